@@ -1,0 +1,27 @@
+using System;
+
+using PELTELOR.ElreVia;
+using PELTELOR.ElreVia.Core.Objects;
+using PELTELOR.ElreVia.Utilities;
+
+namespace PELTELOR.ElreVia.AxisGroupObject
+{
+	/// <summary>
+	/// Various (static) helpers for <c>IKinematicsConfig</c> administration 
+	/// </summary>
+	internal static class AGO
+	{
+		public static IParameterValue FindParam(IKinematicsConfig kin, uint Id)
+		{
+			if(kin != null)
+				return Fun.Find<IParameterValue>(delegate(IParameterValue pv) { return pv.Id == Id; }, kin.ParameterValues);
+			return null;
+		} // FindParam
+
+		public static string FindMapping(IKinematicsConfig kin, uint Id)
+		{
+			// Id is used directly as a zero-based index into the axis mapping.
+			return (kin == null || Id >= kin.AxisMapping.Count) ? null : kin.AxisMapping[(int)Id];
+		} // FindMapping
+	} // AGO
+}

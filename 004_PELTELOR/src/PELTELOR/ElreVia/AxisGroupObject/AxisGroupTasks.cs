@@ -1,0 +1,36 @@
+using System.Diagnostics;
+using PELTELOR.ElreVia.Core;
+using PELTELOR.ElreVia.Core.Components;
+using PELTELOR.ElreVia.Core.Objects;
+namespace PELTELOR.ElreVia.AxisGroupObject {
+  [TypeGuid("{1B01AC5F-F7EE-4D17-823A-AB7D923F4CDC}")]
+  [StorageVersion("4.1.0.0")]
+  [DebuggerDisplay("Tasks, PlanningTask={PlanningTaskName}")]
+  class AxisGroupTasks : GenericObject2, IAxisGroupTasks {
+    [DefaultSerialization("PlanningTaskName")]
+    [DefaultDuplication(DuplicationMethod.Deep)]
+    [StorageDefaultValue("")]
+    [StorageVersion("4.1.0.0")]
+    string m_stPlanningTaskName;
+
+    public AxisGroupTasks() {
+      m_stPlanningTaskName = "";
+    }
+
+    /// <summary>
+    /// Null is rejected but an empty name is allowed.
+    /// </summary>
+    public AxisGroupTasks(string stPlanningTaskName) {
+      if (stPlanningTaskName == null) {
+        throw new System.ArgumentNullException("stPlanningTaskName");
+      }
+      m_stPlanningTaskName = stPlanningTaskName;
+    }
+
+    #region IAxisGroupTasks
+    public string PlanningTaskName {
+      get { return m_stPlanningTaskName; }
+    }
+    #endregion IAxisGroupTasks
+  }
+}

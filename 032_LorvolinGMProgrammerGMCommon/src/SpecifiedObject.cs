@@ -1,0 +1,111 @@
+using _3S.ElreVia.Core.Objects;
+
+
+
+namespace Lorvolin.GMProgrammer.GMCommon
+{
+    /// <summary>
+    /// GM.specified.config から読み取る特殊オブジェクト
+    /// </summary>
+    public enum SpecifiedObject
+    {
+        /// <summary>
+        /// プロジェクト
+        /// </summary>
+        Project,
+        /// <summary>
+        /// デバイスツリー
+        /// </summary>
+        Device,
+        /// <summary>
+        /// プログラミング
+        /// </summary>
+        PlcLogic,
+        /// <summary>
+        /// アプリケーション
+        /// </summary>
+        Application,
+        /// <summary>
+        /// ライブラリ
+        /// </summary>
+        LibraryManager,
+        /// <summary>
+        /// タスク設定
+        /// </summary>
+        TaskConfig,
+
+        //以下、PlcLogic内 //
+        /// <summary>
+        /// モーションフォルダ
+        /// </summary>
+        MotionFolder,
+        /// <summary>
+        /// モーションタスク
+        /// </summary>
+        MotionTask,
+        /// <summary>
+        /// ユーザーフォルダ
+        /// </summary>
+        UserFolder,
+        /// <summary>
+        /// システムフォルダ
+        /// </summary>
+        SystemFolder,
+        /// <summary>
+        /// Rtex設定
+        /// </summary>
+        RtexMaster,
+        /// <summary>
+        /// Ecat設定
+        /// </summary>
+        EcatMaster,
+        /// <summary>
+        /// SoftMotion General Axis Pool
+        /// </summary>
+        SoftMotion,
+        /// <summary>
+        /// Unit Configuration(Plug-in Unit 2 / Plug-in Unit 3)
+        /// </summary>
+        UnitConfig,
+        /// <summary>
+        /// CPU_IO
+        /// </summary>
+        CPU_IO,
+        /// <summary>
+        /// CPU_PWM
+        /// </summary>
+        CPU_PWM,
+        /// <summary>
+        /// CPU_HSC
+        /// </summary>
+        CPU_HSC,
+        /// <summary>
+        /// LANPort1
+        /// </summary>
+        LANPort1,
+        /// <summary>
+        /// LANPort2
+        /// </summary>
+        LANPort2,
+        /// <summary>
+        /// シミュレーションデバイス(SIMULATION_DEVICE)
+        /// </summary>
+        SimulationDevice,
+        /// <summary>
+        /// Modbus TCPマスター
+        /// </summary>
+        Modbus_TCP_Master,
+        /// <summary>
+        /// EtherNet/IP Scanner
+        /// </summary>
+        EtherNet_IP_Scanner,
+        /// <summary>
+        /// EtherNet/IP Adapter
+        /// </summary>
+        EtherNet_IP_Adapter,
+        /// <summary>
+        /// DeviceTrace
+        /// </summary>
+        DeviceTrace,
+    };
+}
