@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.DeviceEditor;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.DeviceEditorEthercat;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.DeviceEditorEthercat;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
     /// <summary>
     /// Static helpers that read fieldbus device parameters into IoChannel lists and build the

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.LanguageModel;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion 
+namespace _3S.ElreVia.DeviceEditorSoftMotion 
 {
 	public static class LME
 	{

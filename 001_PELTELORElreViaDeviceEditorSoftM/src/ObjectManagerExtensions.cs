@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	public static class ObjectManagerExtensions
 	{

@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	partial class OnlineControl
 	{
@@ -42,8 +42,8 @@ namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             this.gbOnline = new System.Windows.Forms.GroupBox();
-            this.pbLinearDrive = new PELTELOR.ElreVia.DeviceEditorSoftMotion.LinearDrive();
-            this.pbRotaryDrive = new PELTELOR.ElreVia.DeviceEditorSoftMotion.RotaryDrive();
+            this.pbLinearDrive = new _3S.ElreVia.DeviceEditorSoftMotion.LinearDrive();
+            this.pbRotaryDrive = new _3S.ElreVia.DeviceEditorSoftMotion.RotaryDrive();
             this.tbCommunicationState = new System.Windows.Forms.TextBox();
             this.label10 = new System.Windows.Forms.Label();
             this.gbErrors = new System.Windows.Forms.GroupBox();

@@ -3,13 +3,13 @@ using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
 
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Application;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Application;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Core.Online;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	internal partial class OnlineControl : UserControl
 	{

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.DeviceObject;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.DeviceObject;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	/// <summary>
 	/// usercontrol, to show and update online information of a IDeviceObject on its login state,

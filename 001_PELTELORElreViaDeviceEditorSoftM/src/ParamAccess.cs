@@ -1,7 +1,7 @@
-using PELTELOR.ElreVia.DeviceEditor;
-using PELTELOR.ElreVia.DeviceObject;
+using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.DeviceObject;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
     /// <summary>
     /// helper to combine IConnectorEditor and IParameterAccess

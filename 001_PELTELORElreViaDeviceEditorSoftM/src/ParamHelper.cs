@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.DeviceEditor;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.DeviceEditor;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	static class ParamHelper
 	{

@@ -1,11 +1,11 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Language;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Language;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.DeviceEditorSoftMotion;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	[TypeGuid( "{D4AEB856-AAE9-4084-B95A-7BA47E77BFEC}" )]
 	public class MessageCatMapping : IMessageCategory

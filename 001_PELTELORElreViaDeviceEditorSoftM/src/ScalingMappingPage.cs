@@ -5,12 +5,12 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.DeviceEditor;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	/// <summary>
 	/// Editor page that lets the user pick a rotary or linear motor, shows the scaling settings
@@ -62,12 +62,12 @@ namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScalingMappingPage));
             this.gbMapping = new System.Windows.Forms.GroupBox();
-            this.m_mappingControl = new PELTELOR.ElreVia.DeviceEditorSoftMotion.MappingControl();
+            this.m_mappingControl = new _3S.ElreVia.DeviceEditorSoftMotion.MappingControl();
             this.tlScaling = new System.Windows.Forms.TableLayoutPanel();
             this.gbScaling = new System.Windows.Forms.GroupBox();
-            this.m_scalingSettingsDrive = new PELTELOR.ElreVia.DeviceEditorSoftMotion.ScalingSettings_ScalingInDrive();
-            this.m_scalingSettingsLinear = new PELTELOR.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Linear();
-            this.m_scalingSettingsFull = new PELTELOR.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Full();
+            this.m_scalingSettingsDrive = new _3S.ElreVia.DeviceEditorSoftMotion.ScalingSettings_ScalingInDrive();
+            this.m_scalingSettingsLinear = new _3S.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Linear();
+            this.m_scalingSettingsFull = new _3S.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Full();
             this.gbMotorType = new System.Windows.Forms.GroupBox();
             this.rbLinear = new System.Windows.Forms.RadioButton();
             this.rbRotary = new System.Windows.Forms.RadioButton();

@@ -3,10 +3,10 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Text;
 
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Components;
 
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
 	public static class SMConstants
 	{

@@ -3,13 +3,13 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.DeviceEditor;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Core.OnlineHelp;
 
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
+namespace _3S.ElreVia.DeviceEditorSoftMotion
 {
     [AssociatedOnlineHelpTopicAttribute("elrevia_softmotion_light.chm::/_sm_f_softmotionlight.htm")]
     [AssociatedOnlineHelpTopicAttribute("elrevia.chm::/softmotionlight_deviceconfiguration.htm")]
@@ -254,14 +254,14 @@ namespace PELTELOR.ElreVia.DeviceEditorSoftMotion
             this.rbLinear = new System.Windows.Forms.RadioButton();
             this.rbRotary = new System.Windows.Forms.RadioButton();
             this.gbScaling = new System.Windows.Forms.GroupBox();
-            this.m_scalingSettings = new PELTELOR.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Full();
+            this.m_scalingSettings = new _3S.ElreVia.DeviceEditorSoftMotion.ScalingSettings_Full();
             this.gbMapping = new System.Windows.Forms.GroupBox();
-            this.m_mappingControl = new PELTELOR.ElreVia.DeviceEditorSoftMotion.MappingControl();
+            this.m_mappingControl = new _3S.ElreVia.DeviceEditorSoftMotion.MappingControl();
             this.gbVelocityRamp = new System.Windows.Forms.GroupBox();
             this.rbVelSin2 = new System.Windows.Forms.RadioButton();
             this.rbVelTrapez = new System.Windows.Forms.RadioButton();
             this.m_gpOnline = new System.Windows.Forms.GroupBox();
-            this.m_onlineControl = new PELTELOR.ElreVia.DeviceEditorSoftMotion.OnlineControlSML();
+            this.m_onlineControl = new _3S.ElreVia.DeviceEditorSoftMotion.OnlineControlSML();
             this.epPositionPeriod = new System.Windows.Forms.ErrorProvider(this.components);
             this.gbGeneralSettings.SuspendLayout();
             this.gbRotarySettings.SuspendLayout();

@@ -1,11 +1,11 @@
-using PELTELOR.ElreVia.Componentmodel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.TextList.Properties;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Componentmodel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.TextList.Properties;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.LanguageModel;
 
-namespace PELTELOR.ElreVia.TextList
+namespace _3S.ElreVia.TextList
 {
     /// <summary>
     /// Weist einem Textlistobjekt einen Wert zu.

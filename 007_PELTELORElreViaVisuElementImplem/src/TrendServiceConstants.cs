@@ -1,6 +1,6 @@
 using System;
 
-namespace PELTELOR.ElreVia.VisuElementImplementationExtensions.Trend.TrendStorage {
+namespace _3S.ElreVia.VisuElementImplementationExtensions.Trend.TrendStorage {
 	/// <summary>
 	/// Constants for communication with <see cref="ITrendAccessor" /> in runtime.
 	/// </summary>

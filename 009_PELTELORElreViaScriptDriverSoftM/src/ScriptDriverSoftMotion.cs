@@ -1,17 +1,17 @@
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.ComponentModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ScriptEngine;
-using PELTELOR.ElreVia.SoftMotion;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.ComponentModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ScriptEngine;
+using _3S.ElreVia.SoftMotion;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
-using PELTELOR.ElreVia.ScriptEngine.BasicFunctionality;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.ApplicationObject;
+using _3S.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.ScriptEngine.BasicFunctionality;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.ApplicationObject;
 
-namespace PELTELOR.ElreVia.ScriptDriverSoftMotion
+namespace _3S.ElreVia.ScriptDriverSoftMotion
 {
     [TypeGuid("{89542636-F752-42A3-AD4D-1FBBD707EA4D}")]
     public class ScriptDriverSoftMotion : IScriptDriver

@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.Core.Options;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.Core.Components;
 
-namespace PELTELOR.ElreVia.LibManEditor
+namespace _3S.ElreVia.LibManEditor
 {
 	/// <summary>
 	/// Settings provider that hides system libraries; it reports a fixed id, group and default and

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.VisualElem;
-using PELTELOR.ElreVia.VisualObject;
-using PELTELOR.ElreVia.VisuGenerated;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.VisualElem;
+using _3S.ElreVia.VisualObject;
+using _3S.ElreVia.VisuGenerated;
 
-namespace PELTELOR.ElreVia.VisualEditor.WebBased
+namespace _3S.ElreVia.VisualEditor.WebBased
 {
     /// <summary>
     /// Writes every element of the current visualization to VisualizationData.bin, the file the

@@ -1,10 +1,10 @@
 using System.Threading.Tasks;
 
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Utilities;
 using System.Windows.Forms;
 using System.Threading;
 
-namespace PELTELOR.ElreVia.VisualEditor.WebBased
+namespace _3S.ElreVia.VisualEditor.WebBased
 {
     internal static class TaskHandling
     {

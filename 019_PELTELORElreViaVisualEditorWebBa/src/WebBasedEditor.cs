@@ -1,10 +1,10 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Options;
-using PELTELOR.ElreVia.VisualElem;
-using PELTELOR.ElreVia.VisualEditor.OfflinePainting;
-using PELTELOR.ElreVia.VisualObject;
-using PELTELOR.ElreVia.VisuGenerated;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.VisualElem;
+using _3S.ElreVia.VisualEditor.OfflinePainting;
+using _3S.ElreVia.VisualObject;
+using _3S.ElreVia.VisuGenerated;
 using Microsoft.Web.WebView2.WinForms;
 using System;
 using System.Collections.Generic;
@@ -12,9 +12,9 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.VisualEditor.WebBased
+namespace _3S.ElreVia.VisualEditor.WebBased
 {
     /// <summary>
     /// Facade the visual editor calls for the browser-based view; single-element edits go to

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Controls;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.VisualElem;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Controls;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.VisualElem;
+using _3S.ElreVia.Utilities;
 
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Web.WebView2.Core;
@@ -16,7 +16,7 @@ using System.Reflection;
 using System.IO;
 using System.Runtime.CompilerServices;
 
-namespace PELTELOR.ElreVia.VisualEditor.WebBased
+namespace _3S.ElreVia.VisualEditor.WebBased
 {
     public class WebBasedEditorBrowserFactory
     {

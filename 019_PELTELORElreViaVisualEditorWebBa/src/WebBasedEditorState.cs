@@ -1,8 +1,8 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Options;
-using PELTELOR.ElreVia.VisualObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.VisualObject;
 
-namespace PELTELOR.ElreVia.VisualEditor.WebBased
+namespace _3S.ElreVia.VisualEditor.WebBased
 {
     /// <summary>
     /// Keeps the user option that says whether the web-based editor is turned on.

@@ -1,15 +1,15 @@
 using System;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
-    using PELTELOR.ElreVia.Core;
-    using PELTELOR.ElreVia.Core.Views;
-    using PELTELOR.ElreVia.Core.Objects;
-    using PELTELOR.ElreVia.Core.Options;
-    using PELTELOR.ElreVia.ProjectCompare;
-    using PELTELOR.ElreVia.Core.LanguageModel;
-    using PELTELOR.ElreVia.PropertyView;
-    using PELTELOR.ElreVia.Core.Printing;
+    using _3S.ElreVia.Core;
+    using _3S.ElreVia.Core.Views;
+    using _3S.ElreVia.Core.Objects;
+    using _3S.ElreVia.Core.Options;
+    using _3S.ElreVia.ProjectCompare;
+    using _3S.ElreVia.Core.LanguageModel;
+    using _3S.ElreVia.PropertyView;
+    using _3S.ElreVia.Core.Printing;
 
     /// <summary>
     /// Static access point to host services, resolved once on first use.
@@ -67,18 +67,18 @@ namespace PELTELOR.ElreVia.CAMEditor
             return s_bag.Value.PropertyViewNodeItemFactoryProvider.Create();
         }
 		
-		public static PELTELOR.ElreVia.Core.IMessageServiceWithKeys MessageService
+		public static _3S.ElreVia.Core.IMessageServiceWithKeys MessageService
 		{
 			get { return s_bag.Value.MessageServiceProvider.Value; }
 		}
     }
 
-    internal class DependencyBag : PELTELOR.ElreVia.Core.ComponentModel.IDependencyInjectable
+    internal class DependencyBag : _3S.ElreVia.Core.ComponentModel.IDependencyInjectable
     {
         public DependencyBag()
         {
             // Fills the attributed properties below from the host's component model.
-            PELTELOR.ElreVia.Core.ComponentModel.ComponentModel.Singleton.InjectDependencies(this, GetType());
+            _3S.ElreVia.Core.ComponentModel.ComponentModel.Singleton.InjectDependencies(this, GetType());
         }
 
         public void InjectionComplete()
@@ -89,42 +89,42 @@ namespace PELTELOR.ElreVia.CAMEditor
         /// <summary>
         /// Shared providers return one instance for the whole host.
         /// </summary>
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IObjectManager> ObjectMgrProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
+        public _3S.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IObjectManager> ObjectMgrProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IOptionStorage> OptionStorageProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
+        public _3S.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IOptionStorage> OptionStorageProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IEngine3> EngineProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared = true)]
+        public _3S.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IEngine3> EngineProvider { get; private set; }
 
         /// <summary>
         /// Specific instances are selected by the GUID of their implementing component.
         /// </summary>
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSpecificInstance("{4ab31b8f-5888-43b3-ae11-04940adfb1aa}")]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericViewer> GenericDiffViewProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSpecificInstance("{4ab31b8f-5888-43b3-ae11-04940adfb1aa}")]
+        public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericViewer> GenericDiffViewProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSpecificInstance("{4f50d56b-3093-4c7b-840b-5a0f4c5ac66e}")]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericModificationsTable> DiffModificationsTableProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSpecificInstance("{4f50d56b-3093-4c7b-840b-5a0f4c5ac66e}")]
+        public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericModificationsTable> DiffModificationsTableProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSpecificInstance("{86434326-e182-4aca-9153-be6473404a00}")]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericListModificationAlgorithm> DiffGenericListModificationProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSpecificInstance("{86434326-e182-4aca-9153-be6473404a00}")]
+        public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<IDiffGenericListModificationAlgorithm> DiffGenericListModificationProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSingleInstanceAttribute(Shared = true)]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<ILanguageModelManager> LanguageModelMgrProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSingleInstanceAttribute(Shared = true)]
+        public _3S.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<ILanguageModelManager> LanguageModelMgrProvider { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSpecificInstanceAttribute("{2464f36c-faa7-4680-ab6d-44da67ca9035}")]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<PELTELOR.ElreVia.PropertyView.IPropertyViewNodeItemFactory> PropertyViewNodeItemFactoryProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSpecificInstanceAttribute("{2464f36c-faa7-4680-ab6d-44da67ca9035}")]
+        public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<_3S.ElreVia.PropertyView.IPropertyViewNodeItemFactory> PropertyViewNodeItemFactoryProvider { get; private set; }
 
 
         /// <summary>
         /// The main window, used as owner of the modal dialogs.
         /// </summary>
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectFrameForm]
-        public PELTELOR.ElreVia.Core.ComponentModel.IWinFormWrapperProxy FrameFormProxy { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectFrameForm]
+        public _3S.ElreVia.Core.ComponentModel.IWinFormWrapperProxy FrameFormProxy { get; private set; }
 
-        [PELTELOR.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared=true)]
-        public PELTELOR.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IMessageServiceWithKeys> MessageServiceProvider { get; private set; }
+        [_3S.ElreVia.Core.ComponentModel.InjectSingleInstance(Shared=true)]
+        public _3S.ElreVia.Core.ComponentModel.ISharedSingleInstanceProvider<IMessageServiceWithKeys> MessageServiceProvider { get; private set; }
 
     }
 

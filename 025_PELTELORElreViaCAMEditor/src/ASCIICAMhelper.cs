@@ -1,11 +1,11 @@
 using System;
 using System.Collections;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core.LanguageModel;
 using System.IO;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// File conversions between cam objects and binary or text files; each method reports failure

@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// Groups all cam commands; the commands read its Guid for their Category.

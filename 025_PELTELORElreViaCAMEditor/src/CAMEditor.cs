@@ -4,18 +4,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.Core.Printing;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.PropertyView;
-using PELTELOR.ElreVia.ToolBox;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.Core.Printing;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.PropertyView;
+using _3S.ElreVia.ToolBox;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     [TypeGuid("{CDBA49B3-A64A-44f4-86B5-3F212C82D3CA}")]
     public class CAMEditor : System.Windows.Forms.UserControl, IEditor, IEditorView, IHasToolBoxItems, IPropertyViewModelProvider, IPrintableEx, IHasAssociatedOnlineHelpTopic

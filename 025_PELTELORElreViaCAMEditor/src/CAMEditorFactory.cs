@@ -1,12 +1,12 @@
 using System;
-using PELTELOR.ElreVia.Core.Views;
+using _3S.ElreVia.Core.Views;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core;
 
 
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     /// <summary>
     /// Creates cam editor views for any object implementing ICAMObject.
@@ -26,7 +26,7 @@ namespace PELTELOR.ElreVia.CAMEditor
         public bool AcceptsObjectType(Type objectItfType, Type[] embeddedObjectItfTypes)
         {
             // Embedded object types are ignored; only the object interface decides.
-            return typeof(PELTELOR.ElreVia.CAMObject.ICAMObject).IsAssignableFrom(objectItfType);
+            return typeof(_3S.ElreVia.CAMObject.ICAMObject).IsAssignableFrom(objectItfType);
         }
 
         public System.Drawing.Icon LargeIcon

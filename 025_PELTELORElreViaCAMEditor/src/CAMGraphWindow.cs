@@ -3,13 +3,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using PELTELOR.ElreVia._PlotLib;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.ObjectsWin;
-using PELTELOR.ElreVia.ToolBox;
+using _3S.ElreVia._PlotLib;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.ObjectsWin;
+using _3S.ElreVia.ToolBox;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// Editor view that stacks four plots (position, velocity, acceleration, jerk) over the master
@@ -138,10 +138,10 @@ namespace PELTELOR.ElreVia.CAMEditor
             // created here.
             InitializeComponent();
 
-            this._plPosition = new PELTELOR.ElreVia._PlotLib.PlotLib();
-            this._plVelocity = new PELTELOR.ElreVia._PlotLib.PlotLib();
-            this._plAcceleration = new PELTELOR.ElreVia._PlotLib.PlotLib();
-            this._plJerk = new PELTELOR.ElreVia._PlotLib.PlotLib();
+            this._plPosition = new _3S.ElreVia._PlotLib.PlotLib();
+            this._plVelocity = new _3S.ElreVia._PlotLib.PlotLib();
+            this._plAcceleration = new _3S.ElreVia._PlotLib.PlotLib();
+            this._plJerk = new _3S.ElreVia._PlotLib.PlotLib();
             this._scalingPosition = new GraphYScaling();
             this._scalingVelocity = new GraphYScaling();
             this._scalingAcceleration = new GraphYScaling();

@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 
-using PELTELOR.ElreVia.CAMEditor;
-using PELTELOR.ElreVia.CAMObject;
+using _3S.ElreVia.CAMEditor;
+using _3S.ElreVia.CAMObject;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// A control which can display and update one ore more tappet tracks

@@ -1,15 +1,15 @@
 using System;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core;
 using System.Drawing;
 using System.ComponentModel;
-using PELTELOR.ElreVia.CAMEditor;
-using PELTELOR.ElreVia.ToolBox;
-using PELTELOR.ElreVia.Engine;
+using _3S.ElreVia.CAMEditor;
+using _3S.ElreVia.ToolBox;
+using _3S.ElreVia.Engine;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     /// <summary>
     /// The tappet graph of the CAM editor

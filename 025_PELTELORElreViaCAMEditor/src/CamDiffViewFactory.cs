@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Plugins;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.ProjectCompare;
-using PELTELOR.ElreVia.CAMObject;
+using _3S.ElreVia.Core.Plugins;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.ProjectCompare;
+using _3S.ElreVia.CAMObject;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     [TypeGuid("{7BA692C9-F141-4BB1-B3C5-E32D0BB1537D}")]
     public class CamDiffViewFactory : IEmbeddedDiffViewerFactory

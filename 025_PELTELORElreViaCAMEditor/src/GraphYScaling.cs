@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     /// <summary>
     /// Keeps the y range of a graph. In display mode each update recomputes a rounded range from

@@ -1,9 +1,9 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using PELTELOR.ElreVia.Controls.Controls;
-using PELTELOR.ElreVia.Controls.Rendering;
+using _3S.ElreVia.Controls.Controls;
+using _3S.ElreVia.Controls.Rendering;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
     internal static class RenderH
     {

@@ -1,17 +1,17 @@
 using System;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
 using System.Drawing;
-using PELTELOR.ElreVia.Controls.MessageBoxes;
+using _3S.ElreVia.Controls.MessageBoxes;
 
 using System.Windows.Forms;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.OnlineHelp;
 using System.ComponentModel;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// Menu command that samples the active cam into a text table of master/slave pairs, one pair

@@ -1,15 +1,15 @@
 using System;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
 using System.Drawing;
-using PELTELOR.ElreVia.Controls.MessageBoxes;
+using _3S.ElreVia.Controls.MessageBoxes;
 
 using System.Windows.Forms;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.OnlineHelp;
 
-namespace PELTELOR.ElreVia.CAMEditor
+namespace _3S.ElreVia.CAMEditor
 {
 	/// <summary>
 	/// Menu command that saves the active cam as a binary cam file.

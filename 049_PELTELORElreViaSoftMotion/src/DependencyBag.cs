@@ -1,20 +1,20 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core.ComponentModel;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Engine;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.LibManObject;
-using PELTELOR.ElreVia.Core.TargetSettings;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Options;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.DeviceEditor;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.Core.ComponentModel;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Engine;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.Core.TargetSettings;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.DeviceEditorSoftMotion;
 
-namespace PELTELOR.ElreVia.SoftMotion {
+namespace _3S.ElreVia.SoftMotion {
 	//Zentrale Zugriffsfunktion auf ElreVia
 	internal static class APEnvironment
 	{
@@ -142,7 +142,7 @@ namespace PELTELOR.ElreVia.SoftMotion {
 		/// Specific, unshared factory implementation selected by type GUID.
 		/// </summary>
 		[InjectSpecificInstance("{84d12aa5-3225-473b-9df6-18af40889bdf}")]
-		public ISingleInstanceProvider<PELTELOR.ElreVia.Core.Objects.IObjectFactory> DeviceObjectFactoryProvider { get; private set; }
+		public ISingleInstanceProvider<_3S.ElreVia.Core.Objects.IObjectFactory> DeviceObjectFactoryProvider { get; private set; }
 
 		/// <summary>
 		/// Specific implementation selected by type GUID, but shared like the single-instance

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.LibManObject;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
     /// <summary>
     /// Keeps motion support consistent when a device is updated or added. One instance carries the

@@ -1,21 +1,21 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Engine;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.Core.TargetSettings;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.LibManObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Engine;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.Core.TargetSettings;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.LibManObject;
 using ElreVia.SoftMotion.Resources;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.DeviceEditorSoftMotion;
 
-namespace PELTELOR.ElreVia.SoftMotion {
+namespace _3S.ElreVia.SoftMotion {
     /// <summary>
     /// Menu and batch command that switches off SoftMotion support for one controller, found by the
     /// name of its root device.

@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Xml;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.NavigatorControl;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.NavigatorControl;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
 	internal static class CH
 	{

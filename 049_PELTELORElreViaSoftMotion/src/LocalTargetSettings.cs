@@ -1,8 +1,8 @@
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.TargetSettings;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.TargetSettings;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
     [TypeGuid("{DAF115AB-E4D1-4612-99E5-A44E8690F1C6}")]
     class LocalTargetSettings : ITargetSettingsUser

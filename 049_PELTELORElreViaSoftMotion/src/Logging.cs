@@ -1,7 +1,7 @@
 using System;
-using PELTELOR.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Messages;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
     class Logging
     {

@@ -1,15 +1,15 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
     /// <summary>
     /// Category for messages from ElreVia SoftMotion
     /// </summary>
-    [PELTELOR.ElreVia.Core.Components.TypeGuidAttribute("{207928E8-2075-49CD-A544-19BB1BC2D4E0}")]
+    [_3S.ElreVia.Core.Components.TypeGuidAttribute("{207928E8-2075-49CD-A544-19BB1BC2D4E0}")]
     public class MessageCatSoftMotion : IMessageCategory 
     {
         /// <summary>

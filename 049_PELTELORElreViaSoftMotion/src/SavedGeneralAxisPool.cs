@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.DeviceEditorSoftMotion;
 
-namespace PELTELOR.ElreVia.SoftMotion
+namespace _3S.ElreVia.SoftMotion
 {
     /// <summary>
     /// Keeps one temporary copy of a general axis pool so it can be put back later; Reset deletes

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.LicenseManagement;
-using PELTELOR.ElreVia.ApplicationObject;
+using _3S.ElreVia.LicenseManagement;
+using _3S.ElreVia.ApplicationObject;
 
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// Builds a tree of the applications below one device, each node carrying metric data made by

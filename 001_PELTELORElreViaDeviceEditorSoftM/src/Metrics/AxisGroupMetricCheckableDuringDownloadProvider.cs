@@ -1,11 +1,11 @@
-using PELTELOR.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Online;
 using System;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.LicenseManagement;
-using static PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.LicenseManagement;
+using static _3S.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
 
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// This class is used to provide an object

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.LicenseManagement;
-using static PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
-using PELTELOR.ElreVia.ApplicationObject;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.LicenseManagement;
+using static _3S.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
+using _3S.ElreVia.ApplicationObject;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// Provider-Object for one specific license class (axis group amount).

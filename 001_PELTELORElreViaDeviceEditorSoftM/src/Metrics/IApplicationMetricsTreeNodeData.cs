@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using PELTELOR.ElreVia.LicenseManagement;
+using _3S.ElreVia.LicenseManagement;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     internal interface IApplicationMetricsTreeNodeData
     {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.LicenseManagement;
+using _3S.ElreVia.LicenseManagement;
 using System.Drawing;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// Leaf metric with no sub-metrics; Size stays null (unknown) until Update sets it.

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using PELTELOR.ElreVia.LicenseManagement;
-using PELTELOR.ElreVia.ApplicationObject;
+using _3S.ElreVia.LicenseManagement;
+using _3S.ElreVia.ApplicationObject;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// Shared base for the axis and axis group providers; subclasses supply the product code, texts

@@ -1,8 +1,8 @@
-using PELTELOR.ElreVia.LicenseManagement;
-using static PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
+using _3S.ElreVia.LicenseManagement;
+using static _3S.ElreVia.DeviceEditorSoftMotion.Metrics.SoftMotionMetricsCommon;
 using System.Drawing;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
 
     internal class SoftMotionMetricsCategory : ILicensedSoftwareMetricsCategory

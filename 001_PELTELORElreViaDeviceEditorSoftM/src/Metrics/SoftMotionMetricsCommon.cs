@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.LicenseManagement;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion.Properties;
+using _3S.ElreVia.LicenseManagement;
+using _3S.ElreVia.DeviceEditorSoftMotion.Properties;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
     /// Shared constants and icons for the SoftMotion licensing metrics of axes and axis groups.
@@ -40,7 +40,7 @@ namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
         }
     }
 
-    internal class InvalidMetricCheckableDuringDownload : PELTELOR.ElreVia.Core.Online.OnlineManager.ILicensedSoftwareMetricCheckableDuringDownload
+    internal class InvalidMetricCheckableDuringDownload : _3S.ElreVia.Core.Online.OnlineManager.ILicensedSoftwareMetricCheckableDuringDownload
     {
         public int ProductCode { get { return SoftMotionMetricsCommon.ProductCodes.INVALID; } }
 

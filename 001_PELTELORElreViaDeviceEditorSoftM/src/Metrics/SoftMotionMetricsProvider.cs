@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Metrics;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Metrics;
 
-namespace PELTELOR.ElreVia.DeviceEditorSoftMotion.Metrics
+namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     [TypeGuid("{8B2EAC8B-B4C6-4A00-967A-9E6F899FDFF9}")]
     public class SoftMotionMetricsProvider :

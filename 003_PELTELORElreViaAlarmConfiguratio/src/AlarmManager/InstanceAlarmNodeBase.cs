@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.Controls.Controls;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Controls.Controls;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager
 {
     /// <summary>
     /// One row of the alarm instance table: column 0 is the variable, 1 the alarm group template, 2

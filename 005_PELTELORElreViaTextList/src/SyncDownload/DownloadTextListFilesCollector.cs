@@ -4,15 +4,15 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.LibManObject;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.LibManObject;
 
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.LanguageModel;
 
-namespace PELTELOR.ElreVia.TextList.SyncDownload
+namespace _3S.ElreVia.TextList.SyncDownload
 {
     #region class TextListDownloadFilesCollector
     /// <summary>

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.OnlineCommands;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.OnlineCommands;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.TextList.SyncDownload
+namespace _3S.ElreVia.TextList.SyncDownload
 {
     /// <summary>
     /// Notwendige Download-Dateien für Textlist Offline bereitstellen

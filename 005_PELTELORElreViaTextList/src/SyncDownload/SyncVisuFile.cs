@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
 
-namespace PELTELOR.ElreVia.TextList.SyncDownload
+namespace _3S.ElreVia.TextList.SyncDownload
 {
     /// <summary>
     /// Describes one visualization file for synchronized transfer to the controller. It is always

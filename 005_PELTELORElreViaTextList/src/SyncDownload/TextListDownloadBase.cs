@@ -4,16 +4,16 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.PlcLogicObject;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.PlcLogicObject;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.LanguageModelUtilities;
 
-namespace PELTELOR.ElreVia.TextList.SyncDownload
+namespace _3S.ElreVia.TextList.SyncDownload
 {
   
     #region class TextListDownloadBase

@@ -1,15 +1,15 @@
-using PELTELOR.ElreVia.Controls.Common;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Controls.Common;
+using _3S.ElreVia.Core.Components;
 using System;
-using PELTELOR.ElreVia.Html5ControlEditor;
-using PELTELOR.ElreVia.VisualToolsUtilities;
-using PELTELOR.ElreVia.VisualToolsUtilities.Commands;
+using _3S.ElreVia.Html5ControlEditor;
+using _3S.ElreVia.VisualToolsUtilities;
+using _3S.ElreVia.VisualToolsUtilities.Commands;
 using PELTELOR.Html5ControlEditor.Editor;
 
 namespace PELTELOR.Html5ControlEditor.Commands
 {
     [TypeGuid("{9769F124-1C9A-463f-A5A4-1D47B92B5176}")]
-    public class FileNewCommand : PELTELOR.ElreVia.VisualToolsUtilities.Commands.FileNewCommand
+    public class FileNewCommand : _3S.ElreVia.VisualToolsUtilities.Commands.FileNewCommand
     {
         #region Base overrides
 

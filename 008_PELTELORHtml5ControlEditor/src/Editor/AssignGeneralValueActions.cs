@@ -1,5 +1,5 @@
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.VisualElemRepository.Html5Controls;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.VisualElemRepository.Html5Controls;
 using System;
 using System.Collections.Generic;
 

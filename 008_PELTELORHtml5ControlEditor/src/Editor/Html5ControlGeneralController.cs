@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.VisualElemRepository.Html5Controls;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.VisualElemRepository.Html5Controls;
 using System;
 using System.Collections.Generic;
 using System.IO;

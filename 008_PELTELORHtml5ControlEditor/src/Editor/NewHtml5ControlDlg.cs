@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Controls.Common;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.VisualToolsUtilities;
+using _3S.ElreVia.Controls.Common;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.VisualToolsUtilities;
 
 namespace PELTELOR.Html5ControlEditor.Editor
 {
@@ -47,7 +47,7 @@ namespace PELTELOR.Html5ControlEditor.Editor
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            var factors = PELTELOR.ElreVia.VisualToolsUtilities.ScalingMeasuringForm.ScalingFactors;
+            var factors = _3S.ElreVia.VisualToolsUtilities.ScalingMeasuringForm.ScalingFactors;
             this.MaximumSize = new System.Drawing.Size((int)(1327 * factors.Width), (int)(264 * factors.Height));
         }
         #endregion

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Views;
+using _3S.ElreVia.Core.Views;
 
 namespace PELTELOR.Html5ControlEditor.Editor
 {

@@ -1,14 +1,14 @@
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.ScriptEngine;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.ScriptEngine;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.ScriptEngine.BasicFunctionality;
+using _3S.ElreVia.ScriptEngine.BasicFunctionality;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.ScriptDriverSoftMotion.CamObject
+namespace _3S.ElreVia.ScriptDriverSoftMotion.CamObject
 {
     [TypeGuid("{BE708466-B4D8-48D1-A1B3-2D48DB575572}")]
     class CamObjectExtender : IObjectExtender

@@ -1,7 +1,7 @@
 using System;
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmClass
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmClass
 {
     /// <summary>
     /// Used to store font name, size and style

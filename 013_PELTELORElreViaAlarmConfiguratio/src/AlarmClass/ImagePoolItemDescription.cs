@@ -1,7 +1,7 @@
 using System;
-using PELTELOR.ElreVia.ImagePool;
+using _3S.ElreVia.ImagePool;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmClass
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmClass
 {
     internal sealed class ImagePoolItemDescription : IImagePoolItemDescription
     {

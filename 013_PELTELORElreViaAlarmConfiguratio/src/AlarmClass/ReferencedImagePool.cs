@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ImagePool;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ImagePool;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmClass
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmClass
 {
     internal sealed class ReferencedImagePool : IReferencedImagePool
     {

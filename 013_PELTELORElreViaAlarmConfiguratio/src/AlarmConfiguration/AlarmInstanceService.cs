@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ObjectManagerUtilities;
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.AlarmConfigurationObjects.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ObjectManagerUtilities;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.AlarmConfigurationObjects.Utilities;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmConfiguration
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration
 {
     /// <summary>
     /// Implements IAlarmInstanceService

@@ -1,18 +1,18 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
+namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
-    using PELTELOR.ElreVia.Compression.Checksums;
-    using PELTELOR.ElreVia.Core;
-    using PELTELOR.ElreVia.Core.ApplicationObject;
-    using PELTELOR.ElreVia.Core.Components;
-    using PELTELOR.ElreVia.Core.Engine;
-    using PELTELOR.ElreVia.Core.LanguageModel;
-    using PELTELOR.ElreVia.Core.Objects;
-    using PELTELOR.ElreVia.Core.ReferenceSupport;
-    using PELTELOR.ElreVia.InputAssistant.Extensibility;
-    using PELTELOR.ElreVia.LanguageModelUtilities;
-    using PELTELOR.ElreVia.LanguageModelUtilities.Checksums;
-    using PELTELOR.ElreVia.LanguageModelUtilities.DataSources;
-    using PELTELOR.ElreVia.Utilities;
+    using _3S.ElreVia.Compression.Checksums;
+    using _3S.ElreVia.Core;
+    using _3S.ElreVia.Core.ApplicationObject;
+    using _3S.ElreVia.Core.Components;
+    using _3S.ElreVia.Core.Engine;
+    using _3S.ElreVia.Core.LanguageModel;
+    using _3S.ElreVia.Core.Objects;
+    using _3S.ElreVia.Core.ReferenceSupport;
+    using _3S.ElreVia.InputAssistant.Extensibility;
+    using _3S.ElreVia.LanguageModelUtilities;
+    using _3S.ElreVia.LanguageModelUtilities.Checksums;
+    using _3S.ElreVia.LanguageModelUtilities.DataSources;
+    using _3S.ElreVia.Utilities;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -268,7 +268,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
                 // entry. The first spelling found is the one kept.
                 Dictionary<string, object> uniqueVariables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
                 foreach (string expression in allEmbeddedExpressions)
-                    foreach (PELTELOR.ElreVia.Core.LanguageModel.IExpression varExpr in APEnvironment.CreateExpressionFinder().FindVariableAccesses(expression, true))
+                    foreach (_3S.ElreVia.Core.LanguageModel.IExpression varExpr in APEnvironment.CreateExpressionFinder().FindVariableAccesses(expression, true))
                     {
                         string exprString = varExpr.ToString();
                         if (!uniqueVariables.ContainsKey(exprString))

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
+namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
 	/// <summary>
 	/// Structured text code generator for an alarm group.
@@ -310,7 +310,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
 			{
 				const string DEF = "AlarmManager.IAlarmGroup2";
 
-				string stAttributes = string.Format("{{attribute '{0}'}}", PELTELOR.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
+				string stAttributes = string.Format("{{attribute '{0}'}}", _3S.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
 				string stDeclaration = string.Format("{0}{1}METHOD {2} : {3}\r\nVAR_IN_OUT\r\n\tuiID\t: AlarmManager.ALARM_ID;\r\nEND_VAR\r\nVAR_OUTPUT\r\n\tuiOffset\t: UINT;\r\nEND_VAR\r\n",
 					CommonPOUDeclPragmas, 
 					stAttributes,
@@ -373,7 +373,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
 		{
 			get
 			{
-				string stAttributes = string.Format("{{attribute '{0}'}}", PELTELOR.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
+				string stAttributes = string.Format("{{attribute '{0}'}}", _3S.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
 				string stDeclaration = string.Format("{0}{1}METHOD {2} : INT\r\nVAR\r\nEND_VAR\r\n",
 					CommonPOUDeclPragmas,
 					stAttributes,
@@ -427,7 +427,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
 		{
 			get
 			{
-				string stAttributes = string.Format("{{attribute '{0}'}}", PELTELOR.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
+				string stAttributes = string.Format("{{attribute '{0}'}}", _3S.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
 				string stDeclaration = string.Format("{0}{1}METHOD {2} : INT",
 					CommonPOUDeclPragmas,
 					stAttributes,
@@ -502,7 +502,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
 		{
 			get
 			{
-				string stAttributes = string.Format("{{attribute '{0}'}}", PELTELOR.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
+				string stAttributes = string.Format("{{attribute '{0}'}}", _3S.ElreVia.Core.LanguageModel.CompileAttributes.ATTRIBUTE_NO_PRECOMPILE_CHECKS);
 				string stVarInput = "VAR_INPUT\r\n\tbInCopyCode: BOOL;\r\nEND_VAR";
 				
 				string stDeclaration = string.Format("{0}{1}METHOD {2} : BOOL \r\n{3}",

@@ -1,13 +1,13 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
+namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
   using System;
   using System.Text;
   using System.Xml;
   using System.Collections.Generic;
   using System.IO;
-  using PELTELOR.ElreVia.Utilities;
-  using PELTELOR.ElreVia.Core;
-  using PELTELOR.ElreVia.Core.LanguageModel;
+  using _3S.ElreVia.Utilities;
+  using _3S.ElreVia.Core;
+  using _3S.ElreVia.Core.LanguageModel;
   using System.Linq;
 
   /// <summary>
@@ -128,7 +128,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
         int handlePrimProject = APEnvironment.Engine.Projects.PrimaryProject.Handle;
         Guid guidAppGuid = AlarmCommon.GetApplicationGuid( _alarmGroupObject.MetaObject.ProjectHandle, _alarmGroupObject.MetaObject.ObjectGuid );
 
-        List<PELTELOR.ElreVia.Core.Objects.IObject> alarmObjList = APEnvironment.ObjectMgr.GetAllObjectsOfApplication( handlePrimProject, typeof( IAlarmConfigurationObject ), guidAppGuid, false );
+        List<_3S.ElreVia.Core.Objects.IObject> alarmObjList = APEnvironment.ObjectMgr.GetAllObjectsOfApplication( handlePrimProject, typeof( IAlarmConfigurationObject ), guidAppGuid, false );
         // A configuration object is returned only when the application holds exactly one; with
         // none or with several the result is null.
         if ( alarmObjList.Count == 1 )

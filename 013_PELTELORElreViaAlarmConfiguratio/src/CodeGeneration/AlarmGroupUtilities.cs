@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
+namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
     abstract class AlarmGroupUtilities
     {

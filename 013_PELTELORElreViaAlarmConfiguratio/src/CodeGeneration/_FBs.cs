@@ -4,15 +4,15 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using PELTELOR.ElreVia.AlarmConfigurationObjects.RuntimeConfiguration;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Mixins;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.AlarmConfigurationObjects.RuntimeConfiguration;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Mixins;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration
+namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
 	#region Classes
 

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Device;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.AlarmConfigurationObjects.CodeGeneration;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Device;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.Refactoring
+namespace _3S.ElreVia.AlarmConfigurationObjects.Refactoring
 {
 	/// <summary>
 	/// Provides some handling for reations between alarm class objects and their notification action executables

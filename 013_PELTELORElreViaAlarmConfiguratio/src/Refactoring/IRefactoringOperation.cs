@@ -1,9 +1,9 @@
 using System;
-using PELTELOR.ElreVia;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.LanguageModelUtilities;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.Refactoring
+namespace _3S.ElreVia.AlarmConfigurationObjects.Refactoring
 {
 	/// <summary>
 	/// Contract for alarm configuration objects that must react when a referenced variable is

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Views;
+using _3S.ElreVia.Core.Views;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.RemoteAlarms
+namespace _3S.ElreVia.AlarmConfigurationObjects.RemoteAlarms
 {
 	public class RemoteAlarmsWizardPage : System.Windows.Forms.UserControl, IValidateableControl
 	{

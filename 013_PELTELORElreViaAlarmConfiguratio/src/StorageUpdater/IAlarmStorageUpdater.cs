@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.StorageUpdater
+namespace _3S.ElreVia.AlarmConfigurationObjects.StorageUpdater
 {
 	/// <summary>
 	/// Brings stored alarm data up to one newer storage format version.

@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.Utilities
+namespace _3S.ElreVia.AlarmConfigurationObjects.Utilities
 {
 	/// <summary>
 	/// Per-instance setting for whether alarms are created.

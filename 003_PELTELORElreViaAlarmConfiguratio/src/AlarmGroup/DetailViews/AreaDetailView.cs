@@ -4,14 +4,14 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
 
-using PELTELOR.ElreVia.Core.Application;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Languages;
-using PELTELOR.ElreVia.InputAssistant;
-using PELTELOR.ElreVia.TextList;
+using _3S.ElreVia.Core.Application;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationEditors.Languages;
+using _3S.ElreVia.InputAssistant;
+using _3S.ElreVia.TextList;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
 {
 	/// <summary>
 	/// Panel for an area observation: observed expression, lower and upper bound with comparison
@@ -102,16 +102,16 @@ namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AreaDetailView));
 			this._toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this._tbExpression = new PELTELOR.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
+			this._tbExpression = new _3S.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
 			this._lbExpression = new System.Windows.Forms.Label();
 			this._lbHysteresis = new System.Windows.Forms.Label();
 			this._cmbOperatorLowerBound = new System.Windows.Forms.ComboBox();
-			this._tbUpperBound = new PELTELOR.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
+			this._tbUpperBound = new _3S.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
 			this._lbArea = new System.Windows.Forms.Label();
-			this._tbLowerBound = new PELTELOR.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
+			this._tbLowerBound = new _3S.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
 			this._tbExpressionReadonly = new System.Windows.Forms.TextBox();
 			this._cmbOperatorUpperBound = new System.Windows.Forms.ComboBox();
-			this._tbHysteresis = new PELTELOR.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
+			this._tbHysteresis = new _3S.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
 			this.SuspendLayout();
 			// 
 			// _tbExpression

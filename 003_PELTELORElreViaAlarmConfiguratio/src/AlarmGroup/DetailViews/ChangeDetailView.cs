@@ -4,14 +4,14 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
 
-using PELTELOR.ElreVia.Core.Application;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Languages;
-using PELTELOR.ElreVia.InputAssistant;
-using PELTELOR.ElreVia.TextList;
+using _3S.ElreVia.Core.Application;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationEditors.Languages;
+using _3S.ElreVia.InputAssistant;
+using _3S.ElreVia.TextList;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
 {
 	/// <summary>
 	/// Panel for change monitoring with a single expression box. Notifications always carry
@@ -81,7 +81,7 @@ namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChangeDetailView));
 			this._toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this._tbExpression = new PELTELOR.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
+			this._tbExpression = new _3S.ElreVia.AlarmConfigurationEditors.Common.SingleLineIECTextEditorControl();
 			this._lbExpression = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 

@@ -1,9 +1,9 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup.DetailViews
 {
 	internal static class DetailViewLayoutCommon
 	{

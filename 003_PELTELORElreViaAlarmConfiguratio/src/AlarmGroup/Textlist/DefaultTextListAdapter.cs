@@ -1,12 +1,12 @@
 using System;
 
-using PELTELOR.ElreVia.Core.Application;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Undo;
+using _3S.ElreVia.Core.Application;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Undo;
 
-using PELTELOR.ElreVia.TextList;
+using _3S.ElreVia.TextList;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmGroup.Textlist
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup.Textlist
 {
 	/// <summary>Default implementation of <code>ITextListAdapter</code>.</summary>
 	internal sealed class DefaultTextListAdapter : ITextListAdapter

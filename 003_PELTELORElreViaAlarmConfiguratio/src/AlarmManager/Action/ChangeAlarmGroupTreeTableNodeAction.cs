@@ -1,9 +1,9 @@
 using System;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Common;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Common;
+using _3S.ElreVia.AlarmConfigurationObjects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Action
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Action
 {
     /// <summary>
     /// Undoable change of an alarm instance's alarm group, identified by the instance's unique id

@@ -1,8 +1,8 @@
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Model;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Model;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Action
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Action
 {
     /// <summary>
     /// Undoable change of one alarm manager setting chosen by ModificationAction; only the storage

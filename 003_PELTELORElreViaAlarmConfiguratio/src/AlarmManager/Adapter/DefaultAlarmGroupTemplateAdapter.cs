@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter
 {
     /// <summary>
     /// Adapter that shows an alarm instance's group template, caching its qualified name and

@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common.Commands;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationEditors.Common.Commands;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Commands
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Commands
 {
     [TypeGuid("{33206D5B-B4F3-4BC2-B19A-9BD3446C4BBE}")]
     sealed class ChangeAlarmGroupCommand : IListCommand

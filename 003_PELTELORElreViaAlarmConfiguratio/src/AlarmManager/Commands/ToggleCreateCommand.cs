@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common.Commands;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationEditors.Common.Commands;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Commands
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Commands
 {
     [TypeGuid("{FA3BD639-8F34-4B6B-AC68-7D86402305BD}")]
     sealed class ToggleCreateCommand : IListCommand

@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Common
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Common
 {
     /// <summary>
     /// Holds a row id and a column index for an editor position; both are fixed after construction.

@@ -1,12 +1,12 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
-using PELTELOR.ElreVia.Controls.Controls;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.Controls.Controls;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.AlarmConfigurationEditors.Common;
+using _3S.ElreVia.AlarmConfigurationObjects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Editor
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Editor
 {
     internal sealed class AlarmGroupComboboxTreeTableViewEditor : IconComboBoxTreeTableViewEditor
     {

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Common.Renderer;
-using PELTELOR.ElreVia.Controls.Controls;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.AlarmConfigurationEditors.Common.Renderer;
+using _3S.ElreVia.Controls.Controls;
 using System.Drawing;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Renderer
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Renderer
 {
     #region AlarmGroupTreeTableViewRenderer
 

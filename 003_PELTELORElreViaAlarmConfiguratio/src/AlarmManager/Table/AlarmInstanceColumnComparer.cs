@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.AlarmManager.Table
+namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Table
 {
     /// <summary>
     /// Compares values in two specified TreeTableViewNodes using specified column.

@@ -1,11 +1,11 @@
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
-using PELTELOR.ElreVia.ProjectCompare;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
+using _3S.ElreVia.ProjectCompare;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
+namespace _3S.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
 {
     internal class AlarmConfigurationDiffContentProvider : AlarmConfigurationDiffContentProviderBase, IDiffGenericContentProviderBlockAccept
     {

@@ -1,13 +1,13 @@
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.TreeBuilder;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ProjectCompare;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.TreeBuilder;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ProjectCompare;
 using System;
 using System.Diagnostics;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
+namespace _3S.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
 {
     internal class AlarmConfigurationDiffContentProviderBase : IDiffGenericContentProvider
     {

@@ -1,13 +1,13 @@
 using System.Drawing;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.TreeBuilder;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ProjectCompare;
-using PELTELOR.ElreVia.RuntimeStorage;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.Nodes;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.TreeBuilder;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ProjectCompare;
+using _3S.ElreVia.RuntimeStorage;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
+namespace _3S.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider
 {
 	[TypeGuid("{C4E325A6-D497-4B80-9E70-BBF0AB58B06B}")]
 	internal sealed class FileLimitDiffContentProvider : IDiffGenericSnippetProvider

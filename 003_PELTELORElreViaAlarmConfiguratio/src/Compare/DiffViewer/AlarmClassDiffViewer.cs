@@ -1,11 +1,11 @@
-using PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider;
-using PELTELOR.ElreVia.AlarmConfigurationObjects;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.ProjectCompare;
+using _3S.ElreVia.AlarmConfigurationEditors.Compare.ContentProvider;
+using _3S.ElreVia.AlarmConfigurationObjects;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ProjectCompare;
 using System;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationEditors.Compare.DiffViewer
+namespace _3S.ElreVia.AlarmConfigurationEditors.Compare.DiffViewer
 {
 	[TypeGuid("{B1A8A09D-5E41-45D6-9600-A15F2EF76963}")]
 	public class AlarmClassDiffViewer : IEmbeddedDiffViewerFactory

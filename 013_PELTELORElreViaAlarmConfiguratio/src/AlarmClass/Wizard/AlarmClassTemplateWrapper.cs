@@ -1,6 +1,6 @@
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmClass.Wizard
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmClass.Wizard
 {
     /// <summary>
     /// Holds a IAlarmClassTemplateObject instance and

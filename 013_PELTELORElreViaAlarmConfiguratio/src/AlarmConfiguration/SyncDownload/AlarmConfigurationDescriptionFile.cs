@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
 {
     /// <summary>
     /// Keeps only the identity of the configuration; the XML is built when a stream is requested,

@@ -1,10 +1,10 @@
 using System;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.Compile;
-using PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmConfiguration;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Compile;
+using _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
 {
     /// <summary>
     /// One downloadable description file for one alarm configuration; the provider gets the file

@@ -3,14 +3,14 @@ using System.IO;
 using System.Text;
 using System.Diagnostics;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmClass;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.AlarmConfigurationObjects.AlarmClass;
 
-namespace PELTELOR.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
+namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
 {
     [TypeGuid("{97CD240C-9B31-4EF0-AE43-71714DCD08CB}")]
     internal sealed class SyncAlarmConfigurationDescriptionFileProvider : ISyncOnlineFileProvider2

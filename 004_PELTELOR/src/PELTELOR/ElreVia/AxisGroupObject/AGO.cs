@@ -1,10 +1,10 @@
 using System;
 
-using PELTELOR.ElreVia;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Various (static) helpers for <c>IKinematicsConfig</c> administration 

@@ -1,24 +1,24 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.ComponentModel;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.Options;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.ComponentModel;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Options;
 using System;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.DeviceEditorSoftMotion;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.OnlineCommands;
-using PELTELOR.ElreVia.LibManObject;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.TaskConfig;
-using PELTELOR.ElreVia.POUObject;
-using PELTELOR.ElreVia.STObject;
-using PELTELOR.ElreVia.SoftMotion;
-using PELTELOR.ElreVia.Core.TargetSettings;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.DeviceEditorSoftMotion;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.OnlineCommands;
+using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.TaskConfig;
+using _3S.ElreVia.POUObject;
+using _3S.ElreVia.STObject;
+using _3S.ElreVia.SoftMotion;
+using _3S.ElreVia.Core.TargetSettings;
 
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Static access point to the platform services. Every member goes through one DependencyBag,
@@ -38,13 +38,13 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 		/// </summary>
 		public static IObjectManager8 ObjectMgr { get { return s_bag.Value.ObjectMgrProvider.Value; } }
 
-		public static PELTELOR.ElreVia.Core.Options.IOptionStorage OptionStorage { get { return s_bag.Value.OptionStorageProvider.Value; } }
+		public static _3S.ElreVia.Core.Options.IOptionStorage OptionStorage { get { return s_bag.Value.OptionStorageProvider.Value; } }
 
 		public static IRefactoringService RefactoringService { get { return s_bag.Value.RefactoringServiceProvider.Value; } }
 
 		public static IMessageStorage MessageStorage { get { return s_bag.Value.MessageStorageProvider.Value; } }
 
-		public static PELTELOR.ElreVia.Core.IEngine Engine { get { return s_bag.Value.EngineProvider.Value; } }
+		public static _3S.ElreVia.Core.IEngine Engine { get { return s_bag.Value.EngineProvider.Value; } }
 
 		public static ILanguageModelManager22 LanguageModelMgr { get { return s_bag.Value.LanguageModelMgrProvider.Value; } }
 
@@ -63,39 +63,39 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 			return s_bag.Value.LoginServiceProvider.Create();
 		}
 
-		public static PELTELOR.ElreVia.LibManObject.ILibraryLoader3 LibraryLoader { get { return s_bag.Value.LibraryLoaderProvider.Value; } }
+		public static _3S.ElreVia.LibManObject.ILibraryLoader3 LibraryLoader { get { return s_bag.Value.LibraryLoaderProvider.Value; } }
 
-		public static PELTELOR.ElreVia.LanguageModelUtilities.ILanguageModelUtilities LanguageModelUtilities { get { return s_bag.Value.LanguageModelUtilitiesProvider.Value; } }
+		public static _3S.ElreVia.LanguageModelUtilities.ILanguageModelUtilities LanguageModelUtilities { get { return s_bag.Value.LanguageModelUtilitiesProvider.Value; } }
 		
-		public static PELTELOR.ElreVia.DeviceEditorSoftMotion.IStaticSoftMotionEditor4 StaticSoftMotionEditor { get { return s_bag.Value.StaticSoftMotionEditorProvider.Value; } }
+		public static _3S.ElreVia.DeviceEditorSoftMotion.IStaticSoftMotionEditor4 StaticSoftMotionEditor { get { return s_bag.Value.StaticSoftMotionEditorProvider.Value; } }
 	    
-		public static PELTELOR.ElreVia.TaskConfig.ITaskConfigObject CreateTaskConfigObject()
+		public static _3S.ElreVia.TaskConfig.ITaskConfigObject CreateTaskConfigObject()
 		{
 			return s_bag.Value.TaskConfigObjectProvider.Create();
 		}
 		
-		public static PELTELOR.ElreVia.TaskConfig.ITaskObject CreateTaskObject()
+		public static _3S.ElreVia.TaskConfig.ITaskObject CreateTaskObject()
 		{
 			return s_bag.Value.TaskObjectProvider.Create();
 		}
 	    
-		public static PELTELOR.ElreVia.POUObject.IPOUObject CreatePOUObject()
+		public static _3S.ElreVia.POUObject.IPOUObject CreatePOUObject()
 		{
 			return s_bag.Value.POUObjectProvider.Create();
 		}
 	    
-		public static PELTELOR.ElreVia.STObject.ISTImplementationObject CreateSTImplementationObject()
+		public static _3S.ElreVia.STObject.ISTImplementationObject CreateSTImplementationObject()
 		{
 			return s_bag.Value.STImplementationObjectProvider.Create();
 		}
 
-		public static PELTELOR.ElreVia.SoftMotion.ISoftMotionProfileMgr SoftMotionProfileMgr { get { return s_bag.Value.SoftMotionProfileMgrProvider.Value; } }
+		public static _3S.ElreVia.SoftMotion.ISoftMotionProfileMgr SoftMotionProfileMgr { get { return s_bag.Value.SoftMotionProfileMgrProvider.Value; } }
 
-		public static PELTELOR.ElreVia.Core.TargetSettings.ITargetSettingsManager TargetSettingsMgr { get { return s_bag.Value.TargetSettingsMgrProvider.Value; } }
+		public static _3S.ElreVia.Core.TargetSettings.ITargetSettingsManager TargetSettingsMgr { get { return s_bag.Value.TargetSettingsMgrProvider.Value; } }
 
-		public static PELTELOR.ElreVia.Core.TargetSettings.ITargetSettingsProvider TargetSettingsProvider { get { return s_bag.Value.TargetSettingsProviderProvider.Value; } }
+		public static _3S.ElreVia.Core.TargetSettings.ITargetSettingsProvider TargetSettingsProvider { get { return s_bag.Value.TargetSettingsProviderProvider.Value; } }
 
-		public static PELTELOR.ElreVia.SoftMotion.ISoftMotionPLCSettings SoftMotionPLCSettings { get { return s_bag.Value.SoftMotionPLCSettingsProvider.Value; } }
+		public static _3S.ElreVia.SoftMotion.ISoftMotionPLCSettings SoftMotionPLCSettings { get { return s_bag.Value.SoftMotionPLCSettingsProvider.Value; } }
 }
 	/// <summary>
 	/// The component model fills the provider properties of this holder. Their private setters
@@ -127,7 +127,7 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 		public ISharedSingleInstanceProvider<IObjectManager8> ObjectMgrProvider { get; private set; }
 
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.Core.Options.IOptionStorage> OptionStorageProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.Core.Options.IOptionStorage> OptionStorageProvider { get; private set; }
 		
 		[InjectSingleInstance(Shared = true)]
 		public ISharedSingleInstanceProvider<IRefactoringService> RefactoringServiceProvider { get; private set; }
@@ -136,7 +136,7 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 		public ISharedSingleInstanceProvider<IMessageStorage> MessageStorageProvider { get; private set; }
 
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.Core.IEngine> EngineProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.Core.IEngine> EngineProvider { get; private set; }
 
 		[InjectSingleInstance(Shared = true)]
 		public ISharedSingleInstanceProvider<ILanguageModelManager22> LanguageModelMgrProvider { get; private set; }
@@ -155,13 +155,13 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 		/// only through the Create methods above.
 		/// </summary>
 		[InjectSpecificInstance("{560CFF22-3AAB-4707-853D-91B6D702C666}")]
-		public ISingleInstanceProvider<PELTELOR.ElreVia.OnlineCommands.ILoginService> LoginServiceProvider { get; private set; }
+		public ISingleInstanceProvider<_3S.ElreVia.OnlineCommands.ILoginService> LoginServiceProvider { get; private set; }
 
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.LibManObject.ILibraryLoader3> LibraryLoaderProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.LibManObject.ILibraryLoader3> LibraryLoaderProvider { get; private set; }
 		
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.LanguageModelUtilities.ILanguageModelUtilities> LanguageModelUtilitiesProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.LanguageModelUtilities.ILanguageModelUtilities> LanguageModelUtilitiesProvider { get; private set; }
 
 		/// <summary>
 		/// This one names a specific implementation but is marked Shared, so it is read through
@@ -172,20 +172,20 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 
 		
 		[InjectSpecificInstance("{ae1de277-a207-4a28-9efb-456c06bd52f3}")]
-		public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<PELTELOR.ElreVia.TaskConfig.ITaskConfigObject> TaskConfigObjectProvider { get; private set; }
+		public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<_3S.ElreVia.TaskConfig.ITaskConfigObject> TaskConfigObjectProvider { get; private set; }
 
 		[InjectSpecificInstance("{98a2708a-9b18-4f31-82ed-a1465b24fa2d}")]
-		public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<PELTELOR.ElreVia.TaskConfig.ITaskObject> TaskObjectProvider { get; private set; }
+		public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<_3S.ElreVia.TaskConfig.ITaskObject> TaskObjectProvider { get; private set; }
 	    
 		[InjectSpecificInstance("{6f9dac99-8de1-4efc-8465-68ac443b7d08}")]
-		public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<PELTELOR.ElreVia.POUObject.IPOUObject> POUObjectProvider { get; private set; }
+		public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<_3S.ElreVia.POUObject.IPOUObject> POUObjectProvider { get; private set; }
 
 		[InjectSpecificInstance("{3b83b776-fb25-43b8-99f2-3c507c9143fc}")]
-		public PELTELOR.ElreVia.Core.ComponentModel.ISingleInstanceProvider<PELTELOR.ElreVia.STObject.ISTImplementationObject> STImplementationObjectProvider { get; private set; }
+		public _3S.ElreVia.Core.ComponentModel.ISingleInstanceProvider<_3S.ElreVia.STObject.ISTImplementationObject> STImplementationObjectProvider { get; private set; }
 
 		
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.SoftMotion.ISoftMotionProfileMgr> SoftMotionProfileMgrProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.SoftMotion.ISoftMotionProfileMgr> SoftMotionProfileMgrProvider { get; private set; }
 		
 		[InjectSingleInstance(Shared = true)]
 		public ISharedSingleInstanceProvider<ITargetSettingsManager> TargetSettingsMgrProvider { get; private set; }
@@ -194,6 +194,6 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 		public ISharedSingleInstanceProvider<ITargetSettingsProvider> TargetSettingsProviderProvider { get; private set; }
 
 		[InjectSingleInstance(Shared = true)]
-		public ISharedSingleInstanceProvider<PELTELOR.ElreVia.SoftMotion.ISoftMotionPLCSettings> SoftMotionPLCSettingsProvider { get; private set; }
+		public ISharedSingleInstanceProvider<_3S.ElreVia.SoftMotion.ISoftMotionPLCSettings> SoftMotionPLCSettingsProvider { get; private set; }
 	}
 }

@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Compiler;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Projects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Online;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Compiler;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Projects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Online;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     /// <summary>
     /// Resolves the bus task for an axis group on behalf of callers that do not collect

@@ -1,11 +1,11 @@
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
 using System;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     /// <summary>
     /// Subscribes on construction, so every compile of any application triggers OnBeforeCompile.

@@ -1,10 +1,10 @@
 using System.Drawing;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.NavigatorControl;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.NavigatorControl;
 
-namespace PELTELOR.ElreVia.AxisGroupObject {
+namespace _3S.ElreVia.AxisGroupObject {
   [TypeGuid("{72D6B94F-B2F4-4EC6-A486-DD8206394B2F}")]
   public class AxisGroupNavigatorControlExtension : INavigatorControlExtension3 {
     static readonly Icon ICON_OK = Common.LoadIcon(

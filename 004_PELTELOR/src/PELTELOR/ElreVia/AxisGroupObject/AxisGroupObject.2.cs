@@ -3,11 +3,11 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.InputAssistant;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.InputAssistant;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Translation between cursor column positions and model

@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Writing generated code as XML

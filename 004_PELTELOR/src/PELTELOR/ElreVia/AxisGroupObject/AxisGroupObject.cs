@@ -1,27 +1,27 @@
 using System;
-using CDS = PELTELOR.ElreVia.Core.LanguageModel;
-using CDP = PELTELOR.ElreVia.Core.Projects;
+using CDS = _3S.ElreVia.Core.LanguageModel;
+using CDP = _3S.ElreVia.Core.Projects;
 using System.Diagnostics;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Compiler;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.LibManObject;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.ObjectsWin;
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.OptionStorageWin.BuildProperties;
-using PELTELOR.ElreVia.TargetSettings;
-using PELTELOR.ElreVia.TaskConfig;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.SoftMotion;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.Views;
-using PELTELOR.ElreVia.Core.Online;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Compiler;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.ObjectsWin;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.OptionStorageWin.BuildProperties;
+using _3S.ElreVia.TargetSettings;
+using _3S.ElreVia.TaskConfig;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.SoftMotion;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.Views;
+using _3S.ElreVia.Core.Online;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     [StorageVersion("4.0.0.0")]
     [TypeGuid("{940A539A-1DD2-4C8F-8499-17A4A93BE9BD}")]

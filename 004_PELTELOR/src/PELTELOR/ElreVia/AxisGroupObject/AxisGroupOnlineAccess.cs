@@ -1,15 +1,15 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.OnlineCommands;
-using PELTELOR.ElreVia.Online;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.OnlineCommands;
+using _3S.ElreVia.Online;
+using _3S.ElreVia.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     /// <summary>
     /// System instance that keeps one watcher per logged-in application, keyed by the application

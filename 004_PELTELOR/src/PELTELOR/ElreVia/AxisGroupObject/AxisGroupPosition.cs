@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Position of a subobject of an axisgroup.

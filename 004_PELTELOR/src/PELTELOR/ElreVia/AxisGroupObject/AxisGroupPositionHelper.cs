@@ -1,8 +1,8 @@
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[TypeGuid("{3CB93ECA-0BB7-4806-85DA-39C85947EBA7}")]
 	class AxisGroupPositionHelper : IAxisGroupPositionHelper

@@ -1,10 +1,10 @@
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[TypeGuid("{9F947E53-679C-4C67-B2AF-D54C72AED5EA}")]
 	internal class AxisGroupRefactoring : ISupportExternalRefactoring

@@ -1,8 +1,8 @@
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+namespace _3S.ElreVia.AxisGroupObject {
   [TypeGuid("{1B01AC5F-F7EE-4D17-823A-AB7D923F4CDC}")]
   [StorageVersion("4.1.0.0")]
   [DebuggerDisplay("Tasks, PlanningTask={PlanningTaskName}")]

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	public class AxisGroupWizardPage : System.Windows.Forms.UserControl
 	{

@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.TaskConfig;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.TaskConfig;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[AssociatedOnlineHelpTopic("elrevia_softmotion.chm::/_sm_cmd_create_planning_task.htm")]
 	[TypeGuid("{775BC19D-226E-484B-BD53-C330620B085B}")]

@@ -4,16 +4,16 @@ using System.Text;
 using System.Drawing;
 using System.Xml;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.NavigatorControl;
-using PELTELOR.ElreVia.DeviceObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.NavigatorControl;
+using _3S.ElreVia.DeviceObject;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	internal static class Common
 	{
@@ -34,7 +34,7 @@ namespace PELTELOR.ElreVia.AxisGroupObject
 			// The direct cast throws if the device found implements IDeviceObject but not
 			// IDeviceObject5; null passes through.
 			IDeviceObject5 devObj = (IDeviceObject5)FindDeviceObject(parentObj);
-			string stInterface = typeof(PELTELOR.ElreVia.ApplicationObject.IApplicationObject).FullName;
+			string stInterface = typeof(_3S.ElreVia.ApplicationObject.IApplicationObject).FullName;
 			// All three must hold: a device above the parent, a parent that is an application, and
 			// motion not disabled on that device.
 			return devObj != null

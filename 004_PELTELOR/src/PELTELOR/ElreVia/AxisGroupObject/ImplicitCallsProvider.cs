@@ -1,7 +1,7 @@
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.LanguageModel;
 using System;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     internal class ImplicitCallsProvider : ILanguageModelProvider
     {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+namespace _3S.ElreVia.AxisGroupObject {
   [TypeGuid("{6C194036-041D-4F97-AC86-E8CB614A3FD7}")]
   [StorageVersion("4.0.0.0")]
   [DebuggerDisplay("Kinematics {FBName}")]

@@ -4,14 +4,14 @@ using System.Text;
 using System.IO;
 using System.Globalization;
 using System.Xml;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Compiler;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.TaskConfig;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Compiler;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.TaskConfig;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     internal static class LanguageModel
     {

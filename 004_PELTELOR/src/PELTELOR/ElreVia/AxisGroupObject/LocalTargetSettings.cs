@@ -1,7 +1,7 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.TargetSettings;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.TargetSettings;
+namespace _3S.ElreVia.AxisGroupObject {
   /// <summary>
   /// Lookup failures yield null, so callers must treat a missing setting as unsupported.
   /// </summary>

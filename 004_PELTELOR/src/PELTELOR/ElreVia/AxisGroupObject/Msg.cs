@@ -1,5 +1,5 @@
 using System;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+namespace _3S.ElreVia.AxisGroupObject {
   class Msg {
     public enum ESeverity
       { INFO, WARNING, ERROR }

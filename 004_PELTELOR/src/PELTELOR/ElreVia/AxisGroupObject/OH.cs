@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	/// <summary>
 	/// Various helper methods for the object model

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Device;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.TargetSettings;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.POUObject;
-using PELTELOR.ElreVia.STObject;
-using PELTELOR.ElreVia.TaskConfig;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.VarDeclObject;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Device;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.TargetSettings;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.POUObject;
+using _3S.ElreVia.STObject;
+using _3S.ElreVia.TaskConfig;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.VarDeclObject;
+namespace _3S.ElreVia.AxisGroupObject {
   static class ObjHelper {
     #region TaskObject, TaskConfigObject
     public static void CreateTaskConfigIfMissing(int nProj, Guid gdApp) {

@@ -1,12 +1,12 @@
 using System;
 
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Components;
 
-using PELTELOR.ElreVia.AxisGroupObject;
+using _3S.ElreVia.AxisGroupObject;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[TypeGuid("{C28F33B2-FFFC-4069-9796-1F1F6CF5A7D6}")]
 	[SystemInterface("IAxisObjectLMCreation")]

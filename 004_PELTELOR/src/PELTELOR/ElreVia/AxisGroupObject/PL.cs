@@ -1,6 +1,6 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.LanguageModel;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.LanguageModel;
+namespace _3S.ElreVia.AxisGroupObject {
   static class PL {
     /// <summary>
     /// Loaded means a primary project exists, every project that provides a language model has

@@ -1,8 +1,8 @@
 using System;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.LanguageModel;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.LanguageModel;
+namespace _3S.ElreVia.AxisGroupObject {
   /// <summary>
   /// Subscribes in the constructor; Dispose must run to detach the static handlers.
   /// </summary>

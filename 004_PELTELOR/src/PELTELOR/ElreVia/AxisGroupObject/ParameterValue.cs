@@ -1,8 +1,8 @@
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+namespace _3S.ElreVia.AxisGroupObject {
   /// <summary>
   /// Stored name, id and value triple; the serialization names are storage keys.
   /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Text;
-namespace PELTELOR.ElreVia.AxisGroupObject {
+namespace _3S.ElreVia.AxisGroupObject {
   static class Pragma {
     /// <summary>
     /// Invariant culture keeps the number free of group separators, e.g. 1234 gives "{p 1234}".

@@ -1,10 +1,10 @@
 using System;
 
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Refactoring;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Refactoring;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[TypeGuid("{F09216CC-3A44-448F-8C62-937B943B2BDE}")]
 	public partial class ProvideAxisGroupVariableNameRefactoring : IProvideDependentRefactorings

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 
-using PELTELOR.ElreVia;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.LanguageModelUtilities;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.LanguageModelUtilities;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	static class SearchReplace
 	{

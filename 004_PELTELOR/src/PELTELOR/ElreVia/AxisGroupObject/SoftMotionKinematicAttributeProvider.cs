@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Compiler;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Compiler;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
     /// <summary>
     /// Registers the four attributes that describe kinematics function blocks and their parameters.

@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AxisGroupObject {
+namespace _3S.ElreVia.AxisGroupObject {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

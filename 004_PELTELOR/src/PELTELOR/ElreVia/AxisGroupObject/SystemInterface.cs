@@ -1,13 +1,13 @@
 using System;
 
-using PELTELOR.ElreVia;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupObject
+namespace _3S.ElreVia.AxisGroupObject
 {
 	[SystemInterface("PELTELOR.ElreVia.AxisGroupObject.SystemInterface")]
 	[TypeGuid("{00AF54BD-E952-4935-9E0D-176FCD4172BC}")]

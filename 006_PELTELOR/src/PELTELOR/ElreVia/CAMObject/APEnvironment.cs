@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 
-using PELTELOR.ElreVia.Compiler;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.ComponentModel;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.SoftMotion;
+using _3S.ElreVia.Compiler;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.ComponentModel;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.SoftMotion;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Static access point to the host services. Every property reads through a provider held by

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Base class for functions, containing common functions. 

@@ -1,10 +1,10 @@
 using System.Drawing;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Messages;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Messages;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// Message object source defined for cam engine and typecheck algorithms

@@ -5,22 +5,22 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.Core.Commands;
-using PELTELOR.ElreVia.Controls;
-using PELTELOR.ElreVia;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Compiler;
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Controls;
+using _3S.ElreVia;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Compiler;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.Utilities;
 using System.Xml;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Refactoring;
-using PELTELOR.ElreVia.SoftMotion;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Refactoring;
+using _3S.ElreVia.SoftMotion;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// Summary description for CAMObject.
@@ -286,7 +286,7 @@ namespace PELTELOR.ElreVia.CAMObject
 				Debug.Assert(met != null);
 				if (met.Object is IApplicationObject)
 					appId = met.ObjectGuid;
-				else if (met.Object is PELTELOR.ElreVia.PlcLogicObject.IPlcLogicObject)
+				else if (met.Object is _3S.ElreVia.PlcLogicObject.IPlcLogicObject)
 					plcLogicId = met.ObjectGuid;
 			}
 

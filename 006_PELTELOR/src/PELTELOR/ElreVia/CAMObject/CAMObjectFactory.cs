@@ -2,15 +2,15 @@
 using System;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Components;
 using System.Drawing;
 
 #endregion
 
 
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
   /// <summary>Type factory for CAMTableObject</summary>  
   [TypeGuid("{A1BF52EE-F3B4-40ee-BD65-F314EDCC0066}")]

@@ -1,12 +1,12 @@
 using System;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Storage;
-using PELTELOR.ElreVia.Core.Reflection;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Storage;
+using _3S.ElreVia.Core.Reflection;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// CAMObject property for project settings dialog

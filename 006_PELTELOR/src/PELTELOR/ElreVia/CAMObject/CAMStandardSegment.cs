@@ -1,12 +1,12 @@
 using System;
 using System.Text;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	[TypeGuid("{54415503-E9EE-4990-8509-1BF7602B0C2D}"), StorageVersion("3.3.0.0")]
 	public abstract class CAMStandardSegment<T> : GenericObject2, ICAMSegment3, ICamSegmentLanguageModel where T : IFunction

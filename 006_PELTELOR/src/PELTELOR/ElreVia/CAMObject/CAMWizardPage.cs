@@ -2,12 +2,12 @@
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using PELTELOR.ElreVia.SoftMotion;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.SoftMotion;
+using _3S.ElreVia.Core.Objects;
 
 #endregion
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
   /// <summary>
   /// Wizard page shown when a cam object is created; it holds only the name entry box.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Junction between two neighbouring segments: the left segment's end point and the right

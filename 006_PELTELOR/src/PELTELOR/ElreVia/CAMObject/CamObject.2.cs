@@ -1,21 +1,21 @@
 using System;
 
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Messages;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Compiler;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Compiler;
 
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.ApplicationObject;
-using PELTELOR.ElreVia.PlcLogicObject;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.ApplicationObject;
+using _3S.ElreVia.PlcLogicObject;
 
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Controls;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Controls;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// Data region "Area"

@@ -1,15 +1,15 @@
 using System;
 using System.Collections;
 using System.Linq;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.LanguageModel;
 using System.Diagnostics;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Utilities;
 using System.Text;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// Collection of helpful functions.

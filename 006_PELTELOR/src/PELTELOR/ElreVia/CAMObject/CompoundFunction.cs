@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>Class encapsulating a composition of functions, interpreted as one function.</summary>    
     public class CompoundFunction<T> : IFunction

@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using PELTELOR.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Commands;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.Core.Components;
-using PELTELOR.ElreVia.SoftMotion;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.SoftMotion;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Core.Messages;
 
 #region Using Directives
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Command that shows the declaration code generated for the cam open in the active editor.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     public abstract class EdgeBound : CamBound
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 
-using PELTELOR.ElreVia.CAMObject;
+using _3S.ElreVia.CAMObject;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// f(x) = c0*x + c1*sin(c3*x + c4) + c2*cos(c3*x + c4) + c5, as in Eval; six coefficients are

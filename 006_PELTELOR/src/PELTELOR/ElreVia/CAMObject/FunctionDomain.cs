@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>Domain of a mathematical function.</summary>    
     public struct FunctionDomain

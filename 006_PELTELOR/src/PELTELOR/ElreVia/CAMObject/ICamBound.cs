@@ -1,11 +1,11 @@
 using System;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.CAMObject;
-using PELTELOR.ElreVia.Core.Storage;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core.Storage;
 
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// One segment of a cam, described by its polynomial degree and a point.

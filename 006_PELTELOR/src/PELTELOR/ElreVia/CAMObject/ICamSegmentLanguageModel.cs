@@ -1,13 +1,13 @@
 using System;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Utilities;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Utilities;
 
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Reflection;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Reflection;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Chooses generated code for a cam segment according to the motion library version.

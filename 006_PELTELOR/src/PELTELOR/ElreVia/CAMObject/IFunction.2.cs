@@ -1,9 +1,9 @@
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Reflection;
-using PELTELOR.ElreVia.Core.Storage;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Reflection;
+using _3S.ElreVia.Core.Storage;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Polynomial piece of a cam table, defined over Domain with the given Coefficients.

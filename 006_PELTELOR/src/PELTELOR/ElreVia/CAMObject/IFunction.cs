@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// A real function limited to Domain. Roots and ExtremaLocations are meant to report only x

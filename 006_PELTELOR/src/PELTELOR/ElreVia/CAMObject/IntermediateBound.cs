@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     public class IntermediateBound : CamBound
     {

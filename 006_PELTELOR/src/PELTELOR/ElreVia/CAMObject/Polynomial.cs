@@ -4,7 +4,7 @@ using System.Text;
 using System.Globalization;
 using System.Diagnostics;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
     /// <summary>
     /// Coefficients[n] multiplies x^n. Create returns Lin for one or two coefficients, Parabola for

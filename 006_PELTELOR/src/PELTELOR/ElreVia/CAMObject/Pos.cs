@@ -1,10 +1,10 @@
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Objects;
 using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// Message with position information

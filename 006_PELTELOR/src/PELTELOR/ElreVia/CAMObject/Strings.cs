@@ -1,6 +1,6 @@
 using System.Resources;
 
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
 	/// <summary>
 	/// This class declares no members.

@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.OnlineCommands;
-using PELTELOR.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.OnlineCommands;
+using _3S.ElreVia.Utilities;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	class AppOnlineState : IAppOnlineState, IDisposable
 	{

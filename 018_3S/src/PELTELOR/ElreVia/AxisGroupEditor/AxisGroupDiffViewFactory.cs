@@ -1,10 +1,10 @@
 #region Using directives
 
-using PELTELOR.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Components;
 
 #endregion
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	[TypeGuid("{7D9AC583-5E64-496D-A739-6AB58895D3C3}")]
 	public class AxisGroupDiffViewFactory : ElreVia.ProjectCompare.IEmbeddedDiffViewerFactory

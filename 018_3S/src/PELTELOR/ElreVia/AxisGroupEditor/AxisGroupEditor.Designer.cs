@@ -1,4 +1,4 @@
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
     partial class AxisGroupEditor
     {
@@ -9,22 +9,22 @@ namespace PELTELOR.ElreVia.AxisGroupEditor
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AxisGroupEditor));
-            this.m_egbAxisMapping = new PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox();
+            this.m_egbAxisMapping = new _3S.ElreVia.Controls.Controls.ExpandableGroupBox();
             this.m_mappingLayout = new System.Windows.Forms.TableLayoutPanel();
             this.m_gpToolMapping = new System.Windows.Forms.GroupBox();
             this.m_mappingTool = new Mapping();
             this.m_gpMainMapping = new System.Windows.Forms.GroupBox();
             this.m_mappingMain = new Mapping();
-            this.m_egbMainKinematics = new PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox();
+            this.m_egbMainKinematics = new _3S.ElreVia.Controls.Controls.ExpandableGroupBox();
             this.m_btChangeMainKinematics = new System.Windows.Forms.Button();
             this.m_btSelectMainKinematics = new System.Windows.Forms.Button();
             this.m_layout = new System.Windows.Forms.TableLayoutPanel();
-            this.m_egbOnline = new PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox();
+            this.m_egbOnline = new _3S.ElreVia.Controls.Controls.ExpandableGroupBox();
             this.m_online = new OnlineControl();
-            this.m_egbToolKinematics = new PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox();
+            this.m_egbToolKinematics = new _3S.ElreVia.Controls.Controls.ExpandableGroupBox();
             this.m_btChangeToolKinematics = new System.Windows.Forms.Button();
             this.m_btSelectToolKinematics = new System.Windows.Forms.Button();
-            this.m_egbTasks = new PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox();
+            this.m_egbTasks = new _3S.ElreVia.Controls.Controls.ExpandableGroupBox();
             this.m_taskConfig = new TaskConfig();
             this.m_panel = new System.Windows.Forms.Panel();
             this.m_egbAxisMapping.SuspendLayout();
@@ -231,23 +231,23 @@ namespace PELTELOR.ElreVia.AxisGroupEditor
 
         #endregion
 
-        private PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox m_egbAxisMapping;
-        private PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox m_egbMainKinematics;
+        private _3S.ElreVia.Controls.Controls.ExpandableGroupBox m_egbAxisMapping;
+        private _3S.ElreVia.Controls.Controls.ExpandableGroupBox m_egbMainKinematics;
         private System.Windows.Forms.Button m_btSelectMainKinematics;
         private System.Windows.Forms.TableLayoutPanel m_layout;
         private Mapping m_mappingMain;
         private System.Windows.Forms.GroupBox m_gpMainMapping;
-        private PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox m_egbToolKinematics;
+        private _3S.ElreVia.Controls.Controls.ExpandableGroupBox m_egbToolKinematics;
         private System.Windows.Forms.Button m_btSelectToolKinematics;
         private System.Windows.Forms.TableLayoutPanel m_mappingLayout;
         private System.Windows.Forms.GroupBox m_gpToolMapping;
         private Mapping m_mappingTool;
         private System.Windows.Forms.Panel m_panel;
-        private PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox m_egbOnline;
+        private _3S.ElreVia.Controls.Controls.ExpandableGroupBox m_egbOnline;
         private OnlineControl m_online;
         private System.Windows.Forms.Button m_btChangeMainKinematics;
         private System.Windows.Forms.Button m_btChangeToolKinematics;
-        private PELTELOR.ElreVia.Controls.Controls.ExpandableGroupBox m_egbTasks;
+        private _3S.ElreVia.Controls.Controls.ExpandableGroupBox m_egbTasks;
         private TaskConfig m_taskConfig;
     }
 }

@@ -1,30 +1,30 @@
 #region Using directives
 using System;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Views;
-using PELTELOR.ElreVia.Controls;
-using PELTELOR.ElreVia.Controls.Controls;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.ObjectsWin;
-using PELTELOR.ElreVia.Core.Printing;
-using PELTELOR.ElreVia.ObjectStorage;
-using PELTELOR.ElreVia.AxisGroupObject;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Controls;
+using _3S.ElreVia.Controls.Controls;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.ObjectsWin;
+using _3S.ElreVia.Core.Printing;
+using _3S.ElreVia.ObjectStorage;
+using _3S.ElreVia.AxisGroupObject;
 using System.Collections.Generic;
 using System.Collections;
-using PELTELOR.ElreVia.Core.OnlineHelp;
-using PELTELOR.ElreVia.Core.LanguageModel;
-using PELTELOR.ElreVia.Online;
-using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.Compiler;
+using _3S.ElreVia.Core.OnlineHelp;
+using _3S.ElreVia.Core.LanguageModel;
+using _3S.ElreVia.Online;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Compiler;
 using System.Drawing;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.LibManObject;
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.Core;
 using System.Linq;
 #endregion
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
     [AssociatedOnlineHelpTopic("elrevia_softmotion.chm::/_sm_obj_axis_group.htm")]
     public partial class AxisGroupEditor : UserControl, IEditor, IEditorView, IView, IEditorBasedFindReplace, IPrintableEx, IKinematicsConfigurationEditorFrame

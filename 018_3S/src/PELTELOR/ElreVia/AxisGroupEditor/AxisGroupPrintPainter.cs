@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
-using PELTELOR.ElreVia.Core.Printing;
-using PELTELOR.ElreVia.AxisGroupObject;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Printing;
+using _3S.ElreVia.AxisGroupObject;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Prints the group as indented key/value lines that can span several pages. m_nCurrentLine

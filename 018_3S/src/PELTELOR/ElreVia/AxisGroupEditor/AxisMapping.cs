@@ -3,16 +3,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using PELTELOR.ElreVia.IECTextEditor;
-using PELTELOR.ElreVia.InputAssistant;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.NavigatorControl;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.Core.Messages;
-using PELTELOR.ElreVia.AxisGroupObject;
+using _3S.ElreVia.IECTextEditor;
+using _3S.ElreVia.InputAssistant;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.NavigatorControl;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.AxisGroupObject;
 using System.Diagnostics;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Edits one axis mapping. The error icon shows the text of the most recently added mark.

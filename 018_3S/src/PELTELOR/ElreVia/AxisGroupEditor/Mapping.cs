@@ -6,13 +6,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core;
 
-using PELTELOR.ElreVia.AxisGroupObject;
+using _3S.ElreVia.AxisGroupObject;
 
 #endregion
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Holds one AxisMapping row per logical axis, stacked top to bottom. A row's index in Controls
@@ -113,7 +113,7 @@ namespace PELTELOR.ElreVia.AxisGroupEditor
 			return null;
 		}
 
-		public void Mark(IAxisGroupPosition agp, int nLength, Guid gdCategory, PELTELOR.ElreVia.Core.Messages.IMessage msg)
+		public void Mark(IAxisGroupPosition agp, int nLength, Guid gdCategory, _3S.ElreVia.Core.Messages.IMessage msg)
 		{
 			AxisMapping map = FindMapping(agp.Id);
 			if (map != null)
@@ -122,7 +122,7 @@ namespace PELTELOR.ElreVia.AxisGroupEditor
 			}
 		}
 
-		public void Unmark(IAxisGroupPosition agp, int nLength, Guid gdCategory, PELTELOR.ElreVia.Core.Messages.IMessage msg)
+		public void Unmark(IAxisGroupPosition agp, int nLength, Guid gdCategory, _3S.ElreVia.Core.Messages.IMessage msg)
 		{
 			AxisMapping map = FindMapping(agp.Id);
 			if (map != null)

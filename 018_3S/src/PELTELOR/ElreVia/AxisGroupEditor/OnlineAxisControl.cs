@@ -3,13 +3,13 @@
 using System;
 using System.Windows.Forms;
 
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core.Objects;
 
 #endregion
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Shows the live position and state of one axis's drive. Watches exist only while the

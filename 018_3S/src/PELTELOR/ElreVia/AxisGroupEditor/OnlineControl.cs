@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using PELTELOR.ElreVia.AxisGroupObject;
-using PELTELOR.ElreVia.Core.Online;
-using PELTELOR.ElreVia.Core;
-using PELTELOR.ElreVia.Utilities;
-using PELTELOR.ElreVia.Core.Objects;
+using _3S.ElreVia.AxisGroupObject;
+using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Utilities;
+using _3S.ElreVia.Core.Objects;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Shows live group values and one OnlineAxisControl row for each mapped axis.

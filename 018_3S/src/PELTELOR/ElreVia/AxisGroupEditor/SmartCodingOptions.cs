@@ -1,6 +1,6 @@
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	internal static class SmartCodingOptions
 	{

@@ -1,7 +1,7 @@
 using System.Collections;
-using PELTELOR.ElreVia.Core;
+using _3S.ElreVia.Core;
 
-namespace PELTELOR.ElreVia.AxisGroupEditor
+namespace _3S.ElreVia.AxisGroupEditor
 {
 	/// <summary>
 	/// Stores per-object editor state in the user project options. Each value is keyed by the

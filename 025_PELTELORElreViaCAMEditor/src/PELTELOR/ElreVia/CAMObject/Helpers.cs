@@ -1,7 +1,7 @@
-namespace PELTELOR.ElreVia.CAMObject
+namespace _3S.ElreVia.CAMObject
 {
-    using PELTELOR.ElreVia.CAMEditor;
-    using PELTELOR.ElreVia.Core.LanguageModel;
+    using _3S.ElreVia.CAMEditor;
+    using _3S.ElreVia.Core.LanguageModel;
     using System;
 
     internal static class Helpers
