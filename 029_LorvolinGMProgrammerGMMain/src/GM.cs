@@ -601,7 +601,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
             // an error message is shown before exit.
             if (AutoSaveCrashReport)
             {
-                DisplayMessage.Error(Resources.MSG_ERROR_GM_SYSTEM_ERROR);
+                DisplayMessage.Error(string.Format(Resources.MSG_ERROR_GM_SYSTEM_ERROR, Resources.COMMON_PRODUCT_NAME));
             }
             else
             {

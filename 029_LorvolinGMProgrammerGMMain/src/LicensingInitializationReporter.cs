@@ -71,13 +71,13 @@ namespace Lorvolin.GMProgrammer.GM.Main
             {
                 foreach (PlugInInformation plugIn in plugInInfos)
                 {
-                    // Here field 1 must be a single uint; a comma list or fewer than five fields
-                    // throws, and that plug-in is left out of the report.
+                    // Field 1 may be a comma list of product items, as in CheckLicense; the first
+                    // one is reported. Fewer than five fields throws, and that plug-in is left out.
                     if ((plugIn.LicenseProtectionData.Length != 0) && (plugIn.LicenseProtectionData[0] == "CodeMeter"))
                     {
                         try
                         {
-                            uint productItem = uint.Parse(plugIn.LicenseProtectionData[1]);
+                            uint productItem = uint.Parse(plugIn.LicenseProtectionData[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             uint featureItem = uint.Parse(plugIn.LicenseProtectionData[2]);
                             String fk = plugIn.LicenseProtectionData[3];
                             String s5c = plugIn.LicenseProtectionData[4];

@@ -162,6 +162,24 @@ namespace Lorvolin.GMProgrammer.GMCommon
         /// <summary>
         /// EtherCAT_ExceptServoMotor
         /// </summary>
-        EtherCAT_ExceptServoMotor
+        EtherCAT_ExceptServoMotor,
+        GM_NETIF,
+        SM3FIO,
+        SM3FIO_V2,
+        THIRDPARTYECAT,
+        Robot,
+        RobotSXL,
+        SVCCardSync,
+        SafetyLogic,
+        MotionFunction,
+        ModularBridgeModule,
+        ModularTCPIPBridgeModule,
+        PLCIOEtherCATMaster,
+        ECUMOEtherCATMaster,
+        EtherCATIdentifier,
+        MotorUnitIdentifier,
+        UM01T_D_SYSX_ScractchXD,
+        GM3_SERIES,
+        GM4_SERIES
     }
 }

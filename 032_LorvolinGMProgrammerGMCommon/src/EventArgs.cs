@@ -13,7 +13,9 @@ namespace Lorvolin.GMProgrammer.GMCommon
         /// <summary>
         /// 折り畳み
         /// </summary>
-        Collapse
+        Collapse,
+        Expanded = Expand,
+        Collapsed = Collapse
     }
 
     /// <summary>

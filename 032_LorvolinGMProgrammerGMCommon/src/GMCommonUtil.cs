@@ -1,3 +1,4 @@
+using _3S.ElreVia.ActionObject;
 using _3S.ElreVia.ApplicationObject;
 using _3S.ElreVia.AutoDeclare;
 using _3S.ElreVia.CFCEditor;
@@ -13,12 +14,16 @@ using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.GVLObject;
 using _3S.ElreVia.ImplementationObject;
 using _3S.ElreVia.LibManObject;
+using _3S.ElreVia.MethodObject;
 using _3S.ElreVia.NavigatorControl;
+using _3S.ElreVia.NWLObject;
 using _3S.ElreVia.POUEditor;
 using _3S.ElreVia.POUObject;
+using _3S.ElreVia.PropertyObject;
 using _3S.ElreVia.STObject;
 using _3S.ElreVia.TaskConfig;
 using _3S.ElreVia.TraceObject;
+using _3S.ElreVia.TransitionObject;
 using _3S.ElreVia.VarDeclObject;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
 using System;
@@ -859,10 +864,8 @@ namespace Lorvolin.GMProgrammer.GMCommon
             strCommunicationCycle = "2#001";
             string buff = Convert.ToString(iValue, 2);
             // Pads the binary digits into a five-digit field after the "2#" prefix; e.g. 5 gives
-            // "101" and the result "2#00101", 1 gives "2#00001". A value needing more than five
-            // binary digits (above 31) or a negative value makes the Remove index go out of range
-            // and throws.
-            strCommunicationCycle = strCommunicationCycle.Remove(5 - buff.Length, buff.Length) + buff;
+            // "101" and the result "2#00101", 1 gives "2#00001".
+            strCommunicationCycle = "2#" + buff.PadLeft(5, '0');
             return true;
         }
 
@@ -881,11 +884,11 @@ namespace Lorvolin.GMProgrammer.GMCommon
         /// UnSelect Recursively search controls
         /// </summary>
         /// <param name="parentControl">target parent control</param>
-        public static void UnSelectTextboxes(Control parentControl)
+        public static void UnSelectTextboxes(System.Windows.Forms.Control parentControl)
         {
             foreach (var item in parentControl.Controls)
             {
-                Control control = (Control)item;
+                System.Windows.Forms.Control control = (System.Windows.Forms.Control)item;
                 // Non-textbox controls are searched recursively, so textboxes nested inside panels
                 // are cleared too.
                 TextBox TextBox = control as TextBox;
@@ -1384,6 +1387,42 @@ namespace Lorvolin.GMProgrammer.GMCommon
         }
 
         /// <summary>
+        /// 編集中オブジェクトの実装を変更用に取得する
+        /// </summary>
+        /// <param name="projectHandle">プロジェクトハンドル</param>
+        /// <param name="objectGuid">編集中オブジェクト</param>
+        /// <param name="implementation">期待する実装言語</param>
+        /// <param name="metaObject">変更用に開いたメタオブジェクト（言語が異なる場合はnull）</param>
+        /// <returns>実装オブジェクト</returns>
+        public static IImplementationObject GetEditedObject(int projectHandle, Guid objectGuid, GMProgrammerDefine.EditorImplementation implementation, out IMetaObject metaObject)
+        {
+            metaObject = null;
+            IImplementationObject readImplementation = GetImplementation(SystemInstances.ObjectMgr.GetObjectToRead(projectHandle, objectGuid)?.Object);
+            bool isExpected = implementation switch
+            {
+                GMProgrammerDefine.EditorImplementation.ST => readImplementation is ISTImplementationObject,
+                GMProgrammerDefine.EditorImplementation.NWL => readImplementation is INWLImplementationObject,
+                GMProgrammerDefine.EditorImplementation.CFC => readImplementation is ICFCImplementationObject,
+                _ => false,
+            };
+            if (!isExpected)
+            {
+                return null;
+            }
+
+            metaObject = SystemInstances.ObjectMgr.GetObjectToModify(projectHandle, objectGuid);
+            return GetImplementation(metaObject?.Object);
+        }
+
+        /// <summary>
+        /// ナビゲータがフォーカスを持つか
+        /// </summary>
+        public static bool IsNavigatorFocused()
+        {
+            return SystemInstances.Engine?.Frame?.ActiveView is INavigatorControl;
+        }
+
+        /// <summary>
         /// 言語モデル更新
         /// </summary>
         public static void UpdateLanguageModel(SpecifiedObject specifiedObject)
@@ -1618,6 +1657,25 @@ namespace Lorvolin.GMProgrammer.GMCommon
         private static string AppendEventId(string errorMessage, string eventId)
         {
             return string.Concat(errorMessage, "\r\n\r\nEvent ID: " + eventId);
+        }
+
+        private static IImplementationObject GetImplementation(IObject obj)
+        {
+            switch (obj)
+            {
+                case IPOUObject pou:
+                    return pou.Implementation;
+                case IActionObject action:
+                    return action.Implementation;
+                case ITransitionObject transition:
+                    return transition.Implementation;
+                case IPropertyAccessorObject accessor:
+                    return accessor.Implementation;
+                case IPOUMethodObject method:
+                    return method.Implementation;
+                default:
+                    return null;
+            }
         }
 
         private static ILibManItem[] GetLibManItems(int projectHandle)

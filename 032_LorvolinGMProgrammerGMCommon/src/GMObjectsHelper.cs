@@ -630,7 +630,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
                     return CheckDeviceIdentification(target, SupportedDeviceIdentification[DeviceIdentifire.SIMULATION_DEVICE]);
 
                 default:
-                    return CheckDeviceIdentification(target, SupportedDeviceIdentification[identifire]);
+                    return SupportedDeviceIdentification.TryGetValue(identifire, out DeviceIdentification ident) && CheckDeviceIdentification(target, ident);
             }
         }
 
@@ -1574,7 +1574,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
                     if (metaObject.SubObjectGuids.Count() <= 0)
                     {
                         addingNotServoAMPCount++;
-                        break;
+                        continue;
                     }
 
                     foreach (Guid guid in metaObject.SubObjectGuids)

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using Lorvolin;
-using Lorvolin.ServiceModel;
-using Lorvolin.ObjectModel;
-using Lorvolin.DeviceIdentification;
 
 
 namespace Lorvolin.GMProgrammer.GMCommon
 {
-    public static class GMProgrammerDefine
+    public static partial class GMProgrammerDefine
     {
         public enum SourceDownloadTiming
         {
@@ -26,8 +23,17 @@ namespace Lorvolin.GMProgrammer.GMCommon
             Motion_RTEX = 0,
             Motion_ECAT = 1,
             User = 2,
-            System = 3
-
+            System = 3,
+            TaskMotion,
+            TaskTask,
+            TASK_DEFAULT_TASK,
+            TASK_DEFAULT_MASTERTASK,
+            TASK_DEFAULT_HP_MASTERTASK,
+            TASK_DEFAULT_SLAVETASK,
+            TASK1ONLY,
+            ALLTASK,
+            TaskUser = User,
+            TaskSystem = System
         };
 
         public enum EditorImplementation
@@ -38,7 +44,9 @@ namespace Lorvolin.GMProgrammer.GMCommon
             NON = 0,
             ST,     // == 1
             NWL,    // == 2
-            CFC     // == 3
+            CFC,    // == 3
+            None = NON,
+            SMART = NWL
         }
 
         public class GMDeviceInfo

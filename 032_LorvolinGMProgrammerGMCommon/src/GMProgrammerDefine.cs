@@ -1085,5 +1085,119 @@ namespace Lorvolin.GMProgrammer.GMCommon
 		/// LIBINFO1300.
 		/// </summary>
 		public static readonly Dictionary<string, Dictionary< string, string >> LibraryVersionsDictionary;
+
+		static GMProgrammerDefine()
+		{
+			INVISIBLEVISUALTAB = new Dictionary<string, string>();
+			ZHCHSLIST = new string[] { LANGUAGEZHCHS, LANGUAGEZHCN, LANGUAGEZHSG, "zh-Hans" };
+
+			SLOTDEVICENAMEDICTIONARY = new Dictionary<Tuple<int, string>, string>();
+			SLOTDEVICEPARAMETERIDDICTIONARY = new Dictionary<Tuple<int, string>, uint>();
+			SLOTDEVICEMODULETYPEDICTIONARY = new Dictionary<Tuple<int, string>, int>();
+			var slotUnits = new (string Id, string Name, uint ParameterId, int ModuleType)[]
+			{
+				(AGM1X64D2ID, "64IN", PARAMETERIDAGM1X64D21, 0),
+				(AGM1Y64TID, "64OUT", 2200003001u, 0),
+				(AGM1Y64PID, "64OUT", 2200004001u, 0),
+				(AGM1XY64D2TID, "32IN_32OUT", PARAMETERIDAGM1XY64D2T1, 0),
+				(AGM1XY64D2PID, "32IN_32OUT", PARAMETERIDAGM1XY64D2P, 0),
+				(AGM1AD8ID, "Analog_8IN", 2200007001u, 0xC369),
+				(AGM1DA4ID, "Analog_4OUT", 2200008001u, 0xC36A),
+				(AGM1PG04TID, "Pulse_4Axes", 2200009001u, 0xC36B),
+				(AGM1PG04LID, "Pulse_4Axes", 2200010001u, 0xC36C),
+				(AGM1NSCS1M1ID, "Serial_Com", 2200011001u, 0xC36D),
+				(AGM1NSCM2ID, "Serial_Com", 2200012001u, 0xC36E),
+				(AGM1NSCS2ID, "Serial_Com", 2200013001u, 0xC36F),
+			};
+			foreach (var unit in slotUnits)
+			{
+				var key = Tuple.Create(UNITDEVICETYPE, unit.Id);
+				SLOTDEVICENAMEDICTIONARY.Add(key, unit.Name);
+				SLOTDEVICEPARAMETERIDDICTIONARY.Add(key, unit.ParameterId);
+				if (unit.ModuleType != 0)
+				{
+					SLOTDEVICEMODULETYPEDICTIONARY.Add(key, unit.ModuleType);
+				}
+			}
+
+			PROPERTYTABDISPLAYSITEMS = new Dictionary<SpecifiedObject, List<string>>();
+			GM1PAXISID = new List<string> { "16A9 0009", "16A9 000A", "16A9 000B" };
+			GM1PHIDDENDEVICELIST = new List<GMDeviceInfo>();
+
+			LANPORT1IPADDRESS = IPAddress.Parse("192.168.1.10");
+			LANPORT1SUBNETMASK = IPAddress.Parse("255.255.255.0");
+			LANPORT1GATEWAYADDRESS = IPAddress.Parse("0.0.0.0");
+			LANPORT2IPADDRESS = IPAddress.Parse("192.168.2.10");
+			LANPORT2SUBNETMASK = IPAddress.Parse("255.255.255.0");
+			LANPORT2GATEWAYADDRESS = IPAddress.Parse("0.0.0.0");
+
+			USBCOMNAME = "USB Serial Device";
+			LIBRARYEXTENSION = ".library";
+			PROJECTEXTENSION = ".project";
+
+			COMMANDONLINEHELP = new string[] { "help", "onlinehelp" };
+			STARTPAGEPRODUCTNAME = OEMCUSTOMIZEKEYPRODUCTNAME;
+			COMMANDWELVAREX = new string[] { "tools", "welvarex" };
+			COMMANDABOUTDIALOG = new string[] { "help", "about" };
+			COMMANDCLEARLIST = new string[] { "clearlist" };
+			COMMANDCLEARLISTMESSAGEKEY = "GMClearList";
+
+			NAMEPREFIXDEVICERTEX = "RTEX_";
+			NAMEPREFIXDEVICESOFTMOTION = "SM_";
+			NAMEFORMATDEVICERTEX = "RTEX_{0}";
+			NAMEFORMATDEVICERTEXINSTANCE = DEVICEMANAGERBASENAMEANDCOUNT;
+			NAMEDESCRIPTIONDEVICEONEAXIS = DEVICENAMEANDVENDOR;
+			NAMEPREFIXDEVICEAXIS = "Axis_{0}";
+
+			RTEXMASTERINTERVAL = new int[32];
+			for (int i = 0; i < RTEXMASTERINTERVAL.Length; i++)
+			{
+				RTEXMASTERINTERVAL[i] = NUDCYCLICMILLISECONDMIN * 1000;
+			}
+
+			VERSIONUPSUCCESS = "OK";
+			VERSIONUPFAIL = "NG";
+			VERSIONUPUNITPREFIX = "Slot";
+			VERSIONUPPATH = "LimitDir/PlcLogic";
+
+			DEVICEXMLNS = "http://www.3s-software.com/schemas/DeviceDescription-1.0.xsd";
+			ECATEXCEPTSERVOMOTORNAME = "EtherCAT_ExceptServoMotor";
+			ECATEXCEPTSERVOMOTORTYPECATEGORY = "EtherCAT_ExceptServoMotor";
+			ECATEXCEPTSERVOMOTORVALUEEN = "EtherCAT (except servo motor)";
+			ECATEXCEPTSERVOMOTORVALUEJA = "EtherCAT（サーボモータ以外）";
+			ECATEXCEPTSERVOMOTORVALUEZH = "EtherCAT（伺服电机以外）";
+			ECATSERVOMOTORNAME = "EtherCAT_ServoMotor";
+			ECATSERVOMOTORTYPECATEGORY = "EtherCAT_ServoMotor";
+			ECATSERVOMOTORVALUEEN = "EtherCAT servo motor";
+			ECATSERVOMOTORVALUEJA = "EtherCATサーボモータ";
+			ECATSERVOMOTORVALUEZH = "EtherCAT伺服电机";
+
+			DEVICEVERSION1310 = "1.3.1.0";
+			DEVICEVERSION1320 = "1.3.2.0";
+			DEVICEVERSION1330 = "1.3.3.0";
+			DEVICEVERSION1340 = "1.3.4.0";
+			DEVICEVERSION1410 = "1.4.1.0";
+			DEVICEVERSION1420 = "1.4.2.0";
+			DEVICEVERSION1510 = "1.5.1.0";
+			DEVICEVERSION1610 = "1.6.1.0";
+			DEVICEVERSION2010 = "2.0.1.0";
+
+			LIBINFO1300 = new Dictionary<string, string>();
+			LIBINFO1410 = new Dictionary<string, string>();
+			LIBINFO1510 = new Dictionary<string, string>();
+			LIBINFO2010 = new Dictionary<string, string>();
+			LibraryVersionsDictionary = new Dictionary<string, Dictionary<string, string>>
+			{
+				{ DEVICEVERSION1310, LIBINFO1300 },
+				{ DEVICEVERSION1320, LIBINFO1300 },
+				{ DEVICEVERSION1330, LIBINFO1300 },
+				{ DEVICEVERSION1340, LIBINFO1300 },
+				{ DEVICEVERSION1410, LIBINFO1410 },
+				{ DEVICEVERSION1420, LIBINFO1410 },
+				{ DEVICEVERSION1510, LIBINFO1510 },
+				{ DEVICEVERSION1610, LIBINFO1510 },
+				{ DEVICEVERSION2010, LIBINFO2010 },
+			};
+		}
     }
 }

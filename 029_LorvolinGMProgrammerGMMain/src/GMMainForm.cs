@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using _3S.ElreVia.Controls.MessageBoxes;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Messages;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Host;
+
+namespace Lorvolin.GMProgrammer.GM.Main
+{
+    /// <summary>
+    /// The main window (GMProgrammerGuidDefine.GUIDMAINFORM): a menu built from the registered
+    /// commands by category, the primary project's objects in a tree, the views as documents and
+    /// the message area fed by the message service.
+    /// </summary>
+    [TypeGuid("{6B8D8E26-27AB-4CED-A9A3-ECECCEC50FAE}")]
+    public class GMMainForm : Form, IFrame18
+    {
+        private readonly MenuStrip menuStrip = new MenuStrip();
+        private readonly TreeView projectTree = new TreeView { Dock = DockStyle.Fill };
+        private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
+        private readonly ListView messageList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+        private readonly StatusStrip statusStrip = new StatusStrip();
+        private readonly Dictionary<IView, Guid> viewFactories = new Dictionary<IView, Guid>();
+        private readonly Dictionary<IEditorView, Tuple<int, Guid>> editedObjects = new Dictionary<IEditorView, Tuple<int, Guid>>();
+
+        public GMMainForm()
+        {
+            Text = DisplayMessage.Caption;
+            Size = new Size(1024, 720);
+            StartPosition = FormStartPosition.CenterScreen;
+            messageList.Columns.Add("Category", 120);
+            messageList.Columns.Add("Severity", 90);
+            messageList.Columns.Add("Description", 700);
+            var workArea = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel2 };
+            var mainArea = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
+            mainArea.Panel1.Controls.Add(projectTree);
+            mainArea.Panel2.Controls.Add(documents);
+            workArea.Panel1.Controls.Add(mainArea);
+            workArea.Panel2.Controls.Add(messageList);
+            Controls.Add(workArea);
+            Controls.Add(statusStrip);
+            Controls.Add(menuStrip);
+            MainMenuStrip = menuStrip;
+            Load += (s, e) =>
+            {
+                workArea.SplitterDistance = workArea.Height * 3 / 4;
+                mainArea.SplitterDistance = 240;
+            };
+            projectTree.NodeMouseDoubleClick += (s, e) => OpenObject(e.Node.Tag as IMetaObjectStub);
+            documents.SelectedIndexChanged += (s, e) => ActiveViewChanged?.Invoke(this, EventArgs.Empty);
+            SystemInstances.MessageStorage.MessageAdded += OnMessageAdded;
+            SystemInstances.ObjectMgr.ObjectAdded += (s, e) => RefreshProjectTree();
+            SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => RefreshProjectTree();
+            SystemInstances.ObjectMgr.ObjectModified += (s, e) => RefreshProjectTree();
+            SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) => RefreshProjectTree();
+            BuildMenu();
+            BuildStatusBar();
+        }
+
+        public event ViewEventHandler ViewOpened;
+
+        public event ViewEventHandler ViewClosed;
+
+        public event EventHandler ActiveViewChanged;
+
+        public Form Form => this;
+
+        public IView ActiveView => documents.SelectedTab?.Tag as IView;
+
+        public IEditorView EditorViewInFront => ActiveView as IEditorView;
+
+        public IViewFactoryManager ViewFactoryManager { get; } = new HostViewFactoryManager();
+
+        public IMessageService MessageService => SystemInstances.Engine.MessageService;
+
+        internal TreeView ProjectTree => projectTree;
+
+        internal StatusStrip StatusBar => statusStrip;
+
+        public IView OpenView(Guid factoryGuid, string stInstance)
+        {
+            IView view = GetViews(factoryGuid).FirstOrDefault();
+            if (view == null)
+            {
+                view = ComponentManager.Singleton.CreateInstance<IViewFactory>(factoryGuid).Create();
+                AddView(view, factoryGuid);
+            }
+            documents.SelectedTab = documents.TabPages.Cast<TabPage>().First(p => p.Tag == view);
+            return view;
+        }
+
+        public IView[] GetViews()
+        {
+            return viewFactories.Keys.ToArray();
+        }
+
+        public IView[] GetViews(Guid factoryGuid)
+        {
+            return viewFactories.Where(v => v.Value == factoryGuid).Select(v => v.Key).ToArray();
+        }
+
+        public IEditorView[] GetEditorViews()
+        {
+            return editedObjects.Keys.ToArray();
+        }
+
+        public IEditorView[] GetEditorViews(IMetaObjectStub metaObjectStub)
+        {
+            return editedObjects.Where(v => v.Value.Item1 == metaObjectStub.ProjectHandle && v.Value.Item2 == metaObjectStub.ObjectGuid).Select(v => v.Key).ToArray();
+        }
+
+        public IEditorView OpenEditorView(IMetaObject metaObject, Guid factoryGuid, string stArguments = null)
+        {
+            IEditorView view = editedObjects.Where(v => v.Value.Item1 == metaObject.ProjectHandle && v.Value.Item2 == metaObject.ObjectGuid && viewFactories[v.Key] == factoryGuid).Select(v => v.Key).FirstOrDefault();
+            if (view == null)
+            {
+                IEditorViewFactory factory = ViewFactoryManager.GetEditorViewFactory(factoryGuid);
+                if (factory == null)
+                {
+                    return null;
+                }
+                view = factory.Create();
+                view.SetObject(metaObject.ProjectHandle, metaObject.ObjectGuid);
+                editedObjects.Add(view, Tuple.Create(metaObject.ProjectHandle, metaObject.ObjectGuid));
+                AddView(view, factoryGuid);
+            }
+            documents.SelectedTab = documents.TabPages.Cast<TabPage>().First(p => p.Tag == view);
+            return view;
+        }
+
+        public void CloseView(IView view)
+        {
+            TabPage page = documents.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == view);
+            if (page == null)
+            {
+                return;
+            }
+            documents.TabPages.Remove(page);
+            viewFactories.Remove(view);
+            if (view is IEditorView editorView)
+            {
+                editedObjects.Remove(editorView);
+            }
+            ViewClosed?.Invoke(this, new ViewEventArgs(view));
+        }
+
+        public Icon GetIconForObject(IMetaObjectStub metaObjectStub, bool bLarge)
+        {
+            return null;
+        }
+
+        public void DisplayContextMenu(Guid contextMenuGuid, ICommand[] additionalCommands, object context, Control control, Point location)
+        {
+            var menu = new ContextMenuStrip();
+            foreach (ICommand command in (additionalCommands ?? new ICommand[0]).Concat(GetMenuCommands().Where(c => c.IsVisible(true))))
+            {
+                ICommand item = command;
+                menu.Items.Add(command.Name, null, (s, e) => RunCommand(item));
+            }
+            menu.Show(control, location);
+        }
+
+        internal void RunCommand(ICommand command)
+        {
+            try
+            {
+                string[] arguments = command.CreateBatchArguments();
+                if (arguments != null)
+                {
+                    command.ExecuteBatch(arguments);
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageService.Error(exception.Message);
+            }
+        }
+
+        private void AddView(IView view, Guid factoryGuid)
+        {
+            var page = new TabPage(view.Caption) { Tag = view };
+            view.Control.Dock = DockStyle.Fill;
+            page.Controls.Add(view.Control);
+            viewFactories.Add(view, factoryGuid);
+            documents.TabPages.Add(page);
+            ViewOpened?.Invoke(this, new ViewEventArgs(view));
+        }
+
+        internal void OpenObject(IMetaObjectStub stub)
+        {
+            if (stub == null)
+            {
+                return;
+            }
+            Guid factoryGuid = ViewFactoryManager.GetDefaultEditorViewFactory(stub.ObjectType, stub.EmbeddedObjectTypes);
+            if (factoryGuid == Guid.Empty)
+            {
+                MessageService.Information("No editor is registered for " + stub.Name + ".");
+                return;
+            }
+            OpenEditorView(SystemInstances.ObjectMgr.GetObjectToRead(stub.ProjectHandle, stub.ObjectGuid), factoryGuid);
+        }
+
+        private IEnumerable<ICommand> GetMenuCommands()
+        {
+            var customized = ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().ToList();
+            var replaced = new HashSet<Guid>(customized.Select(c => c.OriginalCommandGuid));
+            return ComponentManager.Singleton.CreateInstances<ICommand>()
+                .Where(c => !replaced.Contains(TypeGuidAttribute.FromObject(c).Guid))
+                .ToList();
+        }
+
+        private void BuildMenu()
+        {
+            var menus = new Dictionary<Guid, ToolStripMenuItem>();
+            foreach (Guid categoryGuid in ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(ICommandCategory).FullName, null))
+            {
+                var category = ComponentManager.Singleton.CreateInstance<ICommandCategory>(categoryGuid);
+                menus[categoryGuid] = new ToolStripMenuItem(category.Text) { ToolTipText = category.Description };
+            }
+            foreach (ICommand command in GetMenuCommands())
+            {
+                if (!menus.TryGetValue(command.Category, out ToolStripMenuItem menu))
+                {
+                    menu = new ToolStripMenuItem(command.Category.ToString());
+                    menus[command.Category] = menu;
+                }
+                ICommand item = command;
+                var menuItem = new ToolStripMenuItem(command.Name, command.SmallIcon?.ToBitmap(), (s, e) => RunCommand(item)) { ToolTipText = command.ToolTipText };
+                menu.DropDownItems.Add(menuItem);
+                menu.DropDownOpening += (s, e) =>
+                {
+                    menuItem.Visible = item.IsVisible(false);
+                    menuItem.Enabled = item.Enabled;
+                };
+                command.AddedToUI();
+            }
+            menuStrip.Items.AddRange(menus.Values.OrderBy(m => m.Text == "File" ? 0 : 1).ToArray());
+        }
+
+        private void BuildStatusBar()
+        {
+            var customizations = ComponentManager.Singleton.CreateInstances<ICustomizedStatusField>().ToList();
+            foreach (Guid fieldGuid in ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IStatusField).FullName, null))
+            {
+                var field = ComponentManager.Singleton.CreateInstance<IStatusField>(fieldGuid);
+                ICustomizedStatusField customization = customizations.FirstOrDefault(c => c.OriginalStatusFieldGuid == fieldGuid);
+                if (customization != null && !customization.IsVisible(field))
+                {
+                    continue;
+                }
+                statusStrip.Items.Add(new ToolStripStatusLabel(field.Text)
+                {
+                    Name = fieldGuid.ToString(),
+                    AutoSize = false,
+                    Width = customization?.GetWidth(field) ?? field.Width,
+                    BackColor = customization?.GetBackColor(field) ?? field.BackColor,
+                    ForeColor = customization?.GetForeColor(field) ?? field.ForeColor,
+                });
+            }
+        }
+
+        private void RefreshProjectTree()
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new MethodInvoker(RefreshProjectTree));
+                return;
+            }
+            projectTree.BeginUpdate();
+            projectTree.Nodes.Clear();
+            IProject project = SystemInstances.Engine.Projects.PrimaryProject;
+            if (project != null)
+            {
+                TreeNode root = projectTree.Nodes.Add(project.ProjectName);
+                IObjectManager objectManager = SystemInstances.ObjectMgr;
+                foreach (Guid objectGuid in objectManager.GetAllObjects(project.Handle).Where(g => objectManager.GetMetaObjectStub(project.Handle, g).ParentObjectGuid == Guid.Empty))
+                {
+                    AddObjectNode(root.Nodes, objectManager.GetMetaObjectStub(project.Handle, objectGuid));
+                }
+                projectTree.ExpandAll();
+            }
+            projectTree.EndUpdate();
+        }
+
+        private void AddObjectNode(TreeNodeCollection nodes, IMetaObjectStub stub)
+        {
+            TreeNode node = nodes.Add(stub.Name);
+            node.Tag = stub;
+            foreach (Guid subObjectGuid in stub.SubObjectGuids)
+            {
+                AddObjectNode(node.Nodes, SystemInstances.ObjectMgr.GetMetaObjectStub(stub.ProjectHandle, subObjectGuid));
+            }
+        }
+
+        private void OnMessageAdded(IMessageCategory category, IMessage message)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new MessageAddedEventHandler(OnMessageAdded), category, message);
+                return;
+            }
+            messageList.Items.Add(new ListViewItem(new[] { category.Text, message.Severity.ToString(), message.Text }));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: an element of a CFC implementation.
+
+namespace _3S.ElreVia.CFCObject
+{
+    public interface ICFCItem
+    {
+        long Id { get; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the host IDE platform: the open projects and the primary one.
+
+namespace _3S.ElreVia.Core
+{
+    public interface IProjectManager
+    {
+        event PrimaryProjectSwitchedHandler PrimaryProjectSwitched;
+
+        IProject PrimaryProject { get; }
+
+        IProject[] Projects { get; }
+
+        IProject GetProjectByHandle(int nProjectHandle);
+
+    IProject CreateProject(string stPath, bool bPrimary);
+    }
+}

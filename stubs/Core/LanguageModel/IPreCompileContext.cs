@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the precompile information of an application.
+
+namespace _3S.ElreVia.Core.LanguageModel
+{
+    public interface IPreCompileContext
+    {
+        ISignature[] AllSignatures { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: a variable of a signature.
+
+namespace _3S.ElreVia.Core.LanguageModel
+{
+    public interface IVariable
+    {
+        string OrgName { get; }
+        bool HasAttribute(string stAttribute);
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the host IDE platform: the objects of the open projects.
+using System;
+
+namespace _3S.ElreVia.Core.Objects
+{
+    public interface IObjectManager
+    {
+        event ObjectEventHandler ObjectAdded;
+
+        event ObjectModifiedEventHandler ObjectModified;
+
+        event ObjectEventHandler ObjectRemoved;
+
+        IMetaObjectStub GetMetaObjectStub(int nProjectHandle, Guid objectGuid);
+
+        IMetaObject GetObjectToRead(int nProjectHandle, Guid objectGuid);
+
+        IMetaObject GetObjectToModify(int nProjectHandle, Guid objectGuid);
+
+        IMetaObject GetObjectToModify(IMetaObject metaObject);
+
+        void SetObject(IMetaObject metaObject, bool bCommit, object editor = null);
+
+        bool ExistsObject(int nProjectHandle, Guid objectGuid);
+
+        Guid[] GetAllObjects(int nProjectHandle);
+
+        Guid[] GetAllObjects(int nProjectHandle, string stName);
+
+        Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex = -1);
+
+        void RemoveObject(int nProjectHandle, Guid objectGuid);
+
+        IStructuredView GetStructuredView(int nProjectHandle, Guid structuredViewGuid);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: the online state of an application.
+
+namespace _3S.ElreVia.Core.Online
+{
+    public interface IOnlineApplication
+    {
+        bool IsLoggedIn { get; }
+        IOnlineDevice OnlineDevice { get; }
+    }
+}

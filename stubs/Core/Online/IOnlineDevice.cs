@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the online connection to a device.
+
+namespace _3S.ElreVia.Core.Online
+{
+    public interface IOnlineDevice
+    {
+        bool IsConnected { get; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the connectors of a device.
+using System.Collections;
+
+namespace _3S.ElreVia.DeviceObject
+{
+    public interface IConnectorCollection : IEnumerable
+    {
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the host IDE platform: the connectors of a device object (none without a device description).
+using System.Collections;
+using System.Collections.Generic;
+using _3S.ElreVia.DeviceObject;
+
+namespace _3S.ElreVia.Host
+{
+    public class HostConnectorCollection : IConnectorCollection
+    {
+        private readonly List<IConnector> connectors = new List<IConnector>();
+
+        public IEnumerator GetEnumerator()
+        {
+            return connectors.GetEnumerator();
+        }
+    }
+}

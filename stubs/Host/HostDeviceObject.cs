@@ -1,0 +1,29 @@
+// Stand-in for the host IDE platform: a device object: the identification it was created with, never in simulation.
+using _3S.ElreVia.Core.Device;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
+
+namespace _3S.ElreVia.Host
+{
+    public class HostDeviceObject : IDeviceObject15
+    {
+        public HostDeviceObject(IDeviceIdentification deviceIdentification)
+        {
+            DeviceIdentification = deviceIdentification;
+        }
+
+        public IMetaObject MetaObject { get; set; }
+
+        public bool CanRename => true;
+
+        public IDeviceIdentification DeviceIdentification { get; }
+
+        public IDeviceIdentification DeviceIdentificationNoSimulation => DeviceIdentification;
+
+        public IConnectorCollection Connectors { get; } = new HostConnectorCollection();
+
+        public bool Disable => false;
+
+        public bool SimulationMode => false;
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the host IDE platform: creates device objects from type, id, version and module id; there are no device descriptions to add more.
+using System;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{84d12aa5-3225-473b-9df6-18af40889bdf}")]
+    public class HostDeviceObjectFactory : IObjectFactory
+    {
+        public IObject Create(params string[] arguments)
+        {
+            int type = int.Parse(arguments[0]);
+            return new HostDeviceObject(arguments.Length > 3 && !string.IsNullOrEmpty(arguments[3])
+                ? new HostModuleIdentification(type, arguments[1], arguments[2], arguments[3])
+                : new HostDeviceIdentification(type, arguments[1], arguments[2]));
+        }
+
+        public void ObjectCreated(int nProjectHandle, Guid objectGuid)
+        {
+        }
+    }
+}

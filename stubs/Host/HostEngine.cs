@@ -1,0 +1,117 @@
+// Stand-in for the host IDE platform: the engine: holds the frame, projects, messages, resources and commands, and runs work on the primary thread.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Utilities;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{95BFEFB9-881B-48B6-807A-73C73E96009D}"), SystemInterface("_3S.ElreVia.Core.IEngine")]
+    public class HostEngine : IEngine9
+    {
+        private readonly List<Action> pendingInvokes = new List<Action>();
+        private readonly HostCommandLineManager commandLineManager = new HostCommandLineManager(new CommandLine());
+        private IFrame frame;
+        private bool shutDown;
+
+        public event EngineStateHandler UIReady;
+
+        public event EngineStateHandler Exiting;
+
+        public IFrame Frame
+        {
+            get => frame;
+            set
+            {
+                frame = value;
+                if (frame?.Form != null)
+                {
+                    frame.Form.Shown += OnFrameShown;
+                }
+            }
+        }
+
+        public IMessageService MessageService { get; private set; } = new HostMessageService();
+
+        public IProjectManager Projects { get; } = new HostProjectManager();
+
+        public IResourceManager ResourceManager { get; } = new HostResourceManager();
+
+        public ICommandManager CommandManager { get; } = new HostCommandManager();
+
+        public ICommandLineManager CommandLineManager => commandLineManager;
+
+        public void Initialize()
+        {
+        }
+
+        public void Initialize(List<ICommandLineSwitchDescription> switchDescriptions, List<ICommandLineOptionDescription> optionDescriptions, List<string> subjectDescriptions)
+        {
+            commandLineManager.Register(switchDescriptions.Cast<ICommandLineDescription>().Concat(optionDescriptions));
+        }
+
+        public object InvokeInPrimaryThread(Delegate method, object[] args, bool bAsync)
+        {
+            Form form = frame?.Form;
+            if (form == null || form.IsDisposed)
+            {
+                return method.DynamicInvoke(args);
+            }
+            if (!form.IsHandleCreated)
+            {
+                lock (pendingInvokes)
+                {
+                    pendingInvokes.Add(() => method.DynamicInvoke(args));
+                }
+                return null;
+            }
+            if (bAsync)
+            {
+                form.BeginInvoke(method, args);
+                return null;
+            }
+            return form.InvokeRequired ? form.Invoke(method, args) : method.DynamicInvoke(args);
+        }
+
+        public void SetMessageService(IMessageService messageService)
+        {
+            MessageService = messageService;
+        }
+
+        public void UpdateLanguageModel(int nProjectHandle, Guid objectGuid)
+        {
+        }
+
+        public void ReportConsoleReady()
+        {
+            SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Information,
+                "Console ready: profile " + ComponentManager.Singleton.ActiveProfileName + ", " + ComponentManager.Singleton.PlugInCache.Types.Count() + " plug-in types"));
+        }
+
+        public void Shutdown()
+        {
+            if (shutDown)
+            {
+                return;
+            }
+            shutDown = true;
+            Exiting?.Invoke();
+        }
+
+        private void OnFrameShown(object sender, EventArgs e)
+        {
+            List<Action> actions;
+            lock (pendingInvokes)
+            {
+                actions = pendingInvokes.ToList();
+                pendingInvokes.Clear();
+            }
+            actions.ForEach(a => a());
+            UIReady?.Invoke();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the host IDE platform: creates folder objects.
+using System;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{E854371F-68E0-40D0-AF02-2E77833A2865}")]
+    public class HostFolderObjectFactory : IObjectFactory
+    {
+        public IObject Create(params string[] arguments)
+        {
+            return new HostFolderObject();
+        }
+
+        public void ObjectCreated(int nProjectHandle, Guid objectGuid)
+        {
+        }
+    }
+}

@@ -1,0 +1,145 @@
+// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{085444DE-9343-4A69-B5CC-46F2C126FA22}"), SystemInterface("_3S.ElreVia.Core.Objects.IObjectManager")]
+    public class HostObjectManager : IObjectManager
+    {
+        private readonly Dictionary<int, Dictionary<Guid, HostMetaObject>> projects = new Dictionary<int, Dictionary<Guid, HostMetaObject>>();
+
+        public event ObjectEventHandler ObjectAdded;
+
+        public event ObjectModifiedEventHandler ObjectModified;
+
+        public event ObjectEventHandler ObjectRemoved;
+
+        public IMetaObjectStub GetMetaObjectStub(int nProjectHandle, Guid objectGuid)
+        {
+            return Find(nProjectHandle, objectGuid);
+        }
+
+        public IMetaObject GetObjectToRead(int nProjectHandle, Guid objectGuid)
+        {
+            return Find(nProjectHandle, objectGuid).Copy(false);
+        }
+
+        public IMetaObject GetObjectToModify(int nProjectHandle, Guid objectGuid)
+        {
+            return Find(nProjectHandle, objectGuid).Copy(true);
+        }
+
+        public IMetaObject GetObjectToModify(IMetaObject metaObject)
+        {
+            return GetObjectToModify(metaObject.ProjectHandle, metaObject.ObjectGuid);
+        }
+
+        public void SetObject(IMetaObject metaObject, bool bCommit, object editor = null)
+        {
+            if (!metaObject.IsToModify)
+            {
+                throw new InvalidOperationException("The object was not fetched to modify.");
+            }
+            HostMetaObject stored = Find(metaObject.ProjectHandle, metaObject.ObjectGuid);
+            stored.Object = metaObject.Object;
+            stored.Name = metaObject.Name;
+            if (metaObject.Object != null)
+            {
+                metaObject.Object.MetaObject = stored;
+            }
+            if (bCommit)
+            {
+                ((HostMetaObject)metaObject).IsToModify = false;
+            }
+            ObjectModified?.Invoke(this, new ObjectModifiedEventArgs(metaObject.ProjectHandle, metaObject.ObjectGuid, editor));
+        }
+
+        public bool ExistsObject(int nProjectHandle, Guid objectGuid)
+        {
+            return projects.TryGetValue(nProjectHandle, out var objects) && objects.ContainsKey(objectGuid);
+        }
+
+        public Guid[] GetAllObjects(int nProjectHandle)
+        {
+            return projects.TryGetValue(nProjectHandle, out var objects) ? objects.Keys.ToArray() : new Guid[0];
+        }
+
+        public Guid[] GetAllObjects(int nProjectHandle, string stName)
+        {
+            return projects.TryGetValue(nProjectHandle, out var objects)
+                ? objects.Values.Where(o => string.Equals(o.Name, stName, StringComparison.OrdinalIgnoreCase)).Select(o => o.ObjectGuid).ToArray()
+                : new Guid[0];
+        }
+
+        public Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex)
+        {
+            if (!projects.TryGetValue(nProjectHandle, out var objects))
+            {
+                objects = new Dictionary<Guid, HostMetaObject>();
+                projects.Add(nProjectHandle, objects);
+            }
+            if (objects.ContainsKey(objectGuid))
+            {
+                throw new ArgumentException("The object exists already: " + objectGuid);
+            }
+            var metaObject = new HostMetaObject(nProjectHandle, objectGuid, parentObjectGuid, stName, obj);
+            if (parentObjectGuid != Guid.Empty)
+            {
+                var parent = Find(nProjectHandle, parentObjectGuid);
+                parent.subObjects.Insert(nIndex < 0 || nIndex > parent.subObjects.Count ? parent.subObjects.Count : nIndex, objectGuid);
+            }
+            objects.Add(objectGuid, metaObject);
+            if (obj != null)
+            {
+                obj.MetaObject = metaObject;
+            }
+            ObjectAdded?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
+            return objectGuid;
+        }
+
+        public void RemoveObject(int nProjectHandle, Guid objectGuid)
+        {
+            HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
+            foreach (Guid sub in metaObject.SubObjectGuids)
+            {
+                RemoveObject(nProjectHandle, sub);
+            }
+            if (metaObject.ParentObjectGuid != Guid.Empty && ExistsObject(nProjectHandle, metaObject.ParentObjectGuid))
+            {
+                Find(nProjectHandle, metaObject.ParentObjectGuid).subObjects.Remove(objectGuid);
+            }
+            projects[nProjectHandle].Remove(objectGuid);
+            ObjectRemoved?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
+        }
+
+        public IStructuredView GetStructuredView(int nProjectHandle, Guid structuredViewGuid)
+        {
+            return projects.ContainsKey(nProjectHandle) ? new HostStructuredView(this, nProjectHandle) : null;
+        }
+
+        internal void MoveObject(int nProjectHandle, Guid objectGuid, Guid newParentObjectGuid, int nIndex)
+        {
+            HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
+            HostMetaObject newParent = Find(nProjectHandle, newParentObjectGuid);
+            if (metaObject.ParentObjectGuid != Guid.Empty)
+            {
+                Find(nProjectHandle, metaObject.ParentObjectGuid).subObjects.Remove(objectGuid);
+            }
+            newParent.subObjects.Insert(nIndex < 0 || nIndex > newParent.subObjects.Count ? newParent.subObjects.Count : nIndex, objectGuid);
+            metaObject.ParentObjectGuid = newParentObjectGuid;
+        }
+
+        private HostMetaObject Find(int nProjectHandle, Guid objectGuid)
+        {
+            if (projects.TryGetValue(nProjectHandle, out var objects) && objects.TryGetValue(objectGuid, out HostMetaObject metaObject))
+            {
+                return metaObject;
+            }
+            throw new ArgumentException(string.Format("No object {0} in project {1}.", objectGuid, nProjectHandle));
+        }
+    }
+}

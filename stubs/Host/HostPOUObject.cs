@@ -1,0 +1,20 @@
+// Stand-in for the host IDE platform: a program organisation unit: its declaration text and its implementation.
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.ImplementationObject;
+using _3S.ElreVia.POUObject;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{6f9dac99-8de1-4efc-8465-68ac443b7d08}")]
+    public class HostPOUObject : IPOUObject
+    {
+        public IMetaObject MetaObject { get; set; }
+
+        public bool CanRename => true;
+
+        public object Interface { get; } = new HostTextVarDeclObject();
+
+        public IImplementationObject Implementation { get; set; }
+    }
+}

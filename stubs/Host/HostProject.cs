@@ -1,0 +1,31 @@
+// Stand-in for the host IDE platform: a project held in memory by the stand-in's object manager.
+using System;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+
+namespace _3S.ElreVia.Host
+{
+    public class HostProject : IProject
+    {
+        public HostProject(int handle, string path, bool primary)
+        {
+            Handle = handle;
+            Path = path;
+            Primary = primary;
+        }
+
+        public int Handle { get; }
+
+        public string Path { get; }
+
+        public string ProjectName => System.IO.Path.GetFileNameWithoutExtension(Path);
+
+        public bool Primary { get; internal set; }
+
+        public string Id => ProjectName;
+
+        public Guid ActiveApplication { get; set; }
+
+        public ISVNode[] SelectedSVNodes { get; set; } = new ISVNode[0];
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the host IDE platform: the open projects; one of them is primary.
+using System.Collections.Generic;
+using System.Linq;
+using _3S.ElreVia.Core;
+
+namespace _3S.ElreVia.Host
+{
+    public class HostProjectManager : IProjectManager
+    {
+        private readonly List<HostProject> projects = new List<HostProject>();
+
+        public event PrimaryProjectSwitchedHandler PrimaryProjectSwitched;
+
+        public IProject PrimaryProject => projects.FirstOrDefault(p => p.Primary);
+
+        public IProject[] Projects => projects.ToArray();
+
+        public IProject GetProjectByHandle(int nProjectHandle)
+        {
+            return projects.FirstOrDefault(p => p.Handle == nProjectHandle);
+        }
+
+        public IProject CreateProject(string stPath, bool bPrimary)
+        {
+            IProject oldPrimary = PrimaryProject;
+            if (bPrimary)
+            {
+                projects.ForEach(p => p.Primary = false);
+            }
+            var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, bPrimary);
+            projects.Add(project);
+            if (bPrimary)
+            {
+                PrimaryProjectSwitched?.Invoke(oldPrimary, project);
+            }
+            return project;
+        }
+    }
+}

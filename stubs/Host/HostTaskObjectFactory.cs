@@ -1,0 +1,20 @@
+// Stand-in for the host IDE platform: creates task objects.
+using System;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{30A87014-29D3-4B91-A797-30F2B3AA8D06}")]
+    public class HostTaskObjectFactory : IObjectFactory
+    {
+        public IObject Create(params string[] arguments)
+        {
+            return new HostTaskObject();
+        }
+
+        public void ObjectCreated(int nProjectHandle, Guid objectGuid)
+        {
+        }
+    }
+}

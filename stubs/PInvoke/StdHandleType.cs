@@ -1,0 +1,11 @@
+// Stand-in for the host IDE platform: the standard handles of a console.
+
+namespace _3S.ElreVia.PInvoke
+{
+    public enum StdHandleType
+    {
+        STD_INPUT_HANDLE = -10,
+        STD_OUTPUT_HANDLE = -11,
+        STD_ERROR_HANDLE = -12,
+    }
+}

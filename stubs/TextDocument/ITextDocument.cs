@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the text of a textual object.
+
+namespace _3S.ElreVia.TextDocument
+{
+    public interface ITextDocument
+    {
+        string Text { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: a declaration part held as text.
+using _3S.ElreVia.TextDocument;
+
+namespace _3S.ElreVia.VarDeclObject
+{
+    public interface ITextVarDeclObject
+    {
+        ITextDocument TextDocument { get; }
+    }
+}

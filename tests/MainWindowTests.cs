@@ -1,0 +1,150 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using Lorvolin.GMProgrammer.GM.Main;
+using Lorvolin.GMProgrammer.GMCommon;
+using Lorvolin.GMProgrammer.GMCommon.Properties;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GMProgrammer.Tests
+{
+    /// <summary>
+    /// The main window as the start creates it, with the stand-in host and every plug-in of the
+    /// test's folder registered.
+    /// </summary>
+    public class MainWindowTests
+    {
+        internal static GMMainForm StartHost()
+        {
+            new ComponentManager5();
+            ComponentManager.Singleton.InitializePlugInCache(null, null, out bool _);
+            ComponentManager.Singleton.ActiveProfileName = "GM Programmer V2.1.1.0";
+            ComponentManager.Singleton.CreateSystemInstances(null);
+            ((ISilencableMessageService)SystemInstances.Engine.MessageService).Silent = true;
+            var frame = (GMMainForm)ComponentManager.Singleton.CreateInstance<IFrame>(GMProgrammerGuidDefine.GUIDMAINFORM);
+            SystemInstances.Engine.Frame = frame;
+            return frame;
+        }
+
+        [Fact]
+        public void MenuHoldsTheRegisteredCategoriesAndRunsTheChosenCommand()
+        {
+            using (GMMainForm frame = StartHost())
+            {
+                var menus = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().ToList();
+                Assert.Contains(menus, m => m.Text == Resources.GMCategoryText);
+
+                menus.Single(m => m.Text == "File").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New Project").PerformClick();
+
+                Assert.NotNull(SystemInstances.Engine.Projects.PrimaryProject);
+                Assert.Equal(SystemInstances.Engine.Projects.PrimaryProject.ProjectName, frame.ProjectTree.Nodes.Cast<TreeNode>().Single().Text);
+            }
+        }
+
+        [Fact]
+        public void SecurityStatusFieldIsHiddenByTheGMCustomisation()
+        {
+            using (GMMainForm frame = StartHost())
+            {
+                Assert.DoesNotContain(frame.StatusBar.Items.Cast<ToolStripItem>(), i => i.Name == GMProgrammerGuidDefine.GUIDSTATUSFIELD.ToString());
+            }
+        }
+
+        [Fact]
+        public void ProjectObjectsShowInTheTreeAndOpenInTheirEditor()
+        {
+            using (GMMainForm frame = StartHost())
+            {
+                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+                Guid deviceGuid = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new TestObject(), "Device", -1);
+                SystemInstances.ObjectMgr.AddObject(project.Handle, deviceGuid, Guid.NewGuid(), new TestObject(), "Application", -1);
+
+                TreeNode device = frame.ProjectTree.Nodes[0].Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("Device", device.Text);
+                Assert.Equal("Application", device.Nodes[0].Text);
+
+                frame.OpenObject((IMetaObjectStub)device.Tag);
+
+                var view = Assert.IsType<TestEditorView>(frame.EditorViewInFront);
+                Assert.Equal(deviceGuid, view.ObjectGuid);
+                Assert.Single(frame.GetEditorViews(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, deviceGuid)));
+            }
+        }
+
+        [Fact]
+        public void MessageAreaShowsWhatTheMessageServiceReports()
+        {
+            using (GMMainForm frame = StartHost())
+            {
+                SystemInstances.MessageService.Error("Download failed");
+
+                ListView messages = frame.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<ListView>().Single();
+                Assert.Equal(new[] { "Messages", "Error", "Download failed" }, messages.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+            }
+        }
+    }
+
+    public class TestObject : IObject
+    {
+        public IMetaObject MetaObject { get; set; }
+
+        public bool CanRename => true;
+    }
+
+    [TypeGuid("{5C43B8B2-2B6B-4D0E-9E55-3C2F4A7E1D90}")]
+    public class TestEditorViewFactory : IEditorViewFactory
+    {
+        public string Name => "Test editor";
+
+        public string Description => Name;
+
+        public Icon SmallIcon => null;
+
+        public Icon LargeIcon => null;
+
+        public bool AcceptsObjectType(Type objectType, Type[] embeddedObjectTypes) => objectType == typeof(TestObject);
+
+        public IEditorView Create() => new TestEditorView();
+    }
+
+    public class TestEditorView : UserControl, IEditorView
+    {
+        public Guid ObjectGuid { get; private set; }
+
+        public IEditor Editor => null;
+
+        public Control Control => this;
+
+        public Control[] Panes => new Control[0];
+
+        public string Caption => "Test";
+
+        public string Description => Caption;
+
+        public Icon SmallIcon => null;
+
+        public Icon LargeIcon => null;
+
+        public DockingPosition DefaultDockingPosition => DockingPosition.Document;
+
+        public DockingPosition PossibleDockingPositions => DockingPosition.Document;
+
+        public bool CanExecuteStandardCommand(Guid commandGuid) => false;
+
+        public void ExecuteStandardCommand(Guid commandGuid)
+        {
+        }
+
+        public void SetObject(int nProjectHandle, Guid objectGuid)
+        {
+            ObjectGuid = objectGuid;
+        }
+    }
+}
