@@ -20,7 +20,7 @@ namespace _3S.ElreVia.Host
 
         public PromptResult Prompt(string stMessage, PromptChoice choice, PromptResult defaultResult)
         {
-            if (Silent || !SystemInformation.UserInteractive)
+            if (Silent)
             {
                 return defaultResult;
             }
@@ -43,7 +43,7 @@ namespace _3S.ElreVia.Host
 
         public int MultipleChoicePrompt(string stMessage, string[] options, int nInitialSelection, bool bCancellable, string stMessageKey, params object[] messageArguments)
         {
-            if (Silent || !SystemInformation.UserInteractive)
+            if (Silent)
             {
                 return nInitialSelection;
             }
@@ -102,7 +102,7 @@ namespace _3S.ElreVia.Host
         private void Show(string stMessage, Severity severity, MessageBoxIcon icon)
         {
             SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(severity, stMessage));
-            if (!Silent && SystemInformation.UserInteractive && SystemInstances.Engine.Frame != null)
+            if (!Silent && SystemInstances.Engine.Frame != null)
             {
                 MessageBox.Show(SystemInstances.FrameForm, stMessage, DisplayMessage.Caption, MessageBoxButtons.OK, icon);
             }

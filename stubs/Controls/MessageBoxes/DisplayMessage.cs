@@ -9,11 +9,6 @@ namespace _3S.ElreVia.Controls.MessageBoxes
 
         public static void Error(string message)
         {
-            if (!SystemInformation.UserInteractive)
-            {
-                System.Console.Error.WriteLine(message);
-                return;
-            }
             MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
