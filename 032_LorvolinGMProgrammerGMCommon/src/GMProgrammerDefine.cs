@@ -1160,7 +1160,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
 			VERSIONUPUNITPREFIX = "Slot";
 			VERSIONUPPATH = "LimitDir/PlcLogic";
 
-			DEVICEXMLNS = "http://www.3s-software.com/schemas/DeviceDescription-1.0.xsd";
+			DEVICEXMLNS = "urn:ElreVia:DeviceDescription-1.0";
 			ECATEXCEPTSERVOMOTORNAME = "EtherCAT_ExceptServoMotor";
 			ECATEXCEPTSERVOMOTORTYPECATEGORY = "EtherCAT_ExceptServoMotor";
 			ECATEXCEPTSERVOMOTORVALUEEN = "EtherCAT (except servo motor)";
