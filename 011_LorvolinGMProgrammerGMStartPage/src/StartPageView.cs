@@ -8,7 +8,7 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.ComponentModel;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core.Utilities;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.FileCommands;
@@ -473,7 +473,7 @@ namespace Lorvolin.GMProgrammer.GMStartPage
             var pinned = ((IPickListService)PickListServiceInstance).IsPinned(dataStruct.Index);
             pickListPanels[dataStruct.Index].Controls[1].Visible = pinned;
             ((PictureBox)pickListPanels[dataStruct.Index].Controls[1]).Image = pinned ? Resources.Pin2 : Resources.Pin;
-            if (pickListPanels[dataStruct.Index].RectangleToScreen(pickListPanels[dataStruct.Index].Bounds).Contains(Control.MousePosition))
+            if (rcentProjectsPanel.RectangleToScreen(pickListPanels[dataStruct.Index].Bounds).Contains(Control.MousePosition))
                 return;
             toolTip.Hide(pickListPanels[dataStruct.Index].Controls[3]);
         }

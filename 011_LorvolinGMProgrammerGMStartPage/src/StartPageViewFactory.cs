@@ -114,7 +114,7 @@ namespace Lorvolin.GMProgrammer.GMStartPage
             ShowEmptyEnvironment,
         }
         /// <summary>
-        /// AtStartup2 repeats AtStartup in the same order and adds ShowStartPage at the end. Keep
+        /// AtStartup2 repeats AtStartup in the same order and adds ShowStartPage and None at the end. Keep
         /// the first four members aligned if the two enums are converted by numeric value.
         /// </summary>
         public enum AtStartup2
@@ -124,6 +124,7 @@ namespace Lorvolin.GMProgrammer.GMStartPage
             ShowNewProjectDialogBox,
             ShowEmptyEnvironment,
             ShowStartPage,
+            None,
         }
         #endregion
 

@@ -159,23 +159,20 @@ namespace Lorvolin.GMProgrammer.GM.Main
         public void DisplayContextMenu(Guid contextMenuGuid, ICommand[] additionalCommands, object context, Control control, Point location)
         {
             var menu = new ContextMenuStrip();
-            foreach (ICommand command in (additionalCommands ?? new ICommand[0]).Concat(GetMenuCommands().Where(c => c.IsVisible(true))))
+            var commands = (additionalCommands ?? new ICommand[0]).Select(c => new KeyValuePair<Guid, ICommand>(TypeGuidAttribute.FromObject(c).Guid, c));
+            foreach (var command in commands.Concat(GetMenuCommands().Where(c => c.Value.IsVisible(true))))
             {
-                ICommand item = command;
-                menu.Items.Add(command.Name, null, (s, e) => RunCommand(item));
+                Guid commandGuid = command.Key;
+                menu.Items.Add(command.Value.Name, null, (s, e) => RunCommand(commandGuid));
             }
             menu.Show(control, location);
         }
 
-        internal void RunCommand(ICommand command)
+        internal void RunCommand(Guid commandGuid)
         {
             try
             {
-                string[] arguments = command.CreateBatchArguments();
-                if (arguments != null)
-                {
-                    command.ExecuteBatch(arguments);
-                }
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteStandardCommand(commandGuid, false);
             }
             catch (Exception exception)
             {
@@ -208,12 +205,12 @@ namespace Lorvolin.GMProgrammer.GM.Main
             OpenEditorView(SystemInstances.ObjectMgr.GetObjectToRead(stub.ProjectHandle, stub.ObjectGuid), factoryGuid);
         }
 
-        private IEnumerable<ICommand> GetMenuCommands()
+        private List<KeyValuePair<Guid, ICommand>> GetMenuCommands()
         {
-            var customized = ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().ToList();
-            var replaced = new HashSet<Guid>(customized.Select(c => c.OriginalCommandGuid));
-            return ComponentManager.Singleton.CreateInstances<ICommand>()
-                .Where(c => !replaced.Contains(TypeGuidAttribute.FromObject(c).Guid))
+            PlugInCache cache = ComponentManager.Singleton.PlugInCache;
+            return cache.GetTypesFast(typeof(ICommand).FullName, null)
+                .Where(g => !typeof(ICustomizedStandardCommand).IsAssignableFrom(cache.GetType(g)))
+                .Select(g => new KeyValuePair<Guid, ICommand>(g, SystemInstances.Engine.CommandManager.GetCommand(g)))
                 .ToList();
         }
 
@@ -225,15 +222,17 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 var category = ComponentManager.Singleton.CreateInstance<ICommandCategory>(categoryGuid);
                 menus[categoryGuid] = new ToolStripMenuItem(category.Text) { ToolTipText = category.Description };
             }
-            foreach (ICommand command in GetMenuCommands())
+            foreach (var entry in GetMenuCommands())
             {
+                ICommand command = entry.Value;
                 if (!menus.TryGetValue(command.Category, out ToolStripMenuItem menu))
                 {
                     menu = new ToolStripMenuItem(command.Category.ToString());
                     menus[command.Category] = menu;
                 }
                 ICommand item = command;
-                var menuItem = new ToolStripMenuItem(command.Name, command.SmallIcon?.ToBitmap(), (s, e) => RunCommand(item)) { ToolTipText = command.ToolTipText };
+                Guid commandGuid = entry.Key;
+                var menuItem = new ToolStripMenuItem(command.Name, command.SmallIcon?.ToBitmap(), (s, e) => RunCommand(commandGuid)) { ToolTipText = command.ToolTipText };
                 menu.DropDownItems.Add(menuItem);
                 menu.DropDownOpening += (s, e) =>
                 {

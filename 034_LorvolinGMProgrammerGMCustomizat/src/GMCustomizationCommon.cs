@@ -52,7 +52,7 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
             };
 
             // コマンド非表示対象リスト
-            RemoveCommandList = new Dictionary<string, List<string>>()
+            RemoveCommandList = new CategoryTable()
             {
                 // しおり
                 {
@@ -381,7 +381,7 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
             };
 
             //コマンドごとのトグルボタンのアイコン
-            CommandIconSupported = new Dictionary<string, List<string>>()
+            CommandIconSupported = new CategoryTable()
             {
                 //GM配置ツール
                 {
@@ -414,5 +414,29 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
         internal static readonly Dictionary<string, List<string>> CommandIconSupported;
 
         #endregion
+
+        /// <summary>
+        /// Command names by category text; a category the host does not know (no text) is left
+        /// out, and two categories with the same text share one entry.
+        /// </summary>
+        private sealed class CategoryTable : Dictionary<string, List<string>>
+        {
+            internal new void Add(string category, List<string> commands)
+            {
+                if (category == null)
+                {
+                    return;
+                }
+
+                if (this.TryGetValue(category, out List<string> known))
+                {
+                    known.AddRange(commands);
+                }
+                else
+                {
+                    base.Add(category, commands);
+                }
+            }
+        }
     }
 }

@@ -76,11 +76,10 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
                 // The command finishes only after its modal dialog closes, so polling ends with
                 // the dialog and a later execution starts again from the customization dialog.
                 this.timer.Enabled = false; // Make the timer inactive - only the 1st dialog should be modified.
-                // The removed handler is built from the mapped delegate's Invoke, so it equals the
-                // one added in OnCommandExecuting; after GetCustomizationDialogForm has swapped in
-                // GetAddCommandDialog, that handler is not removed here, but the disabled timer no
-                // longer raises Tick.
-                this.timer.Tick -= new System.EventHandler(this.customCmdDialog[e.CommandGuid].Invoke);
+                // Whichever handler is attached now (the mapped one, or GetAddCommandDialog after
+                // the swap) is removed, so the next execution starts with the mapped one alone.
+                this.timer.Tick -= this.customCmdDialog[e.CommandGuid];
+                this.timer.Tick -= new System.EventHandler(this.GetAddCommandDialog);
                 this.timer.Stop();
             }
         }
@@ -100,7 +99,7 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
                 // Polling is needed because the dialog is shown modally inside the command, so no
                 // code runs between its creation and its display except through the timer's
                 // message-loop ticks.
-                this.timer.Tick += new System.EventHandler(this.customCmdDialog[e.CommandGuid].Invoke);
+                this.timer.Tick += this.customCmdDialog[e.CommandGuid];
                 this.timer.Enabled = true;
             }
         }

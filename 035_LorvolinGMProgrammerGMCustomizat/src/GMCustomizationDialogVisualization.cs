@@ -4,12 +4,11 @@ using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Controls.Controls;
 using _3S.ElreVia.VisualEditor;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Objects;
 
 namespace Lorvolin.GMProgrammer.GMCustomizationDialogVisualization
 {
@@ -97,16 +96,16 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialogVisualization
                     var panel = (Panel)Engine.Frame.EditorViewInFront
                     .Control?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls["_panelMailbox"];
 
-                    // This runs on every 250 ms tick while the editor is in front, so each tick
-                    // adds one more VisibleChanged handler to the same panel; any attempt to show
-                    // the panel sets it back to hidden.
-                    panel.VisibleChanged += (object sd, EventArgs ex)
-                        =>
-                    {
-                        panel.Visible = false;
-                    };
+                    // This runs on every 250 ms tick while the editor is in front; the handler is
+                    // attached once, and any attempt to show the panel sets it back to hidden.
+                    panel.VisibleChanged -= HidePanel;
+                    panel.VisibleChanged += HidePanel;
                 }
             }
+        }
+        private void HidePanel(object sender, EventArgs e)
+        {
+            ((Control)sender).Visible = false;
         }
         private void GetFormInVisualEditor(object sender, EventArgs e)
         {

@@ -2,7 +2,7 @@ using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -392,15 +392,12 @@ namespace Lorvolin.GMProgrammer.GMDeviceEditor
                 }
                 foreach (IEditorPage tempPage in pages)
                 {
-                    // Once the TTIM page is found the loop breaks, so pages that come after it in
-                    // the input are never repositioned.
                     if (Resources.TTIM_TITLE_PAGE_NAME.Equals(tempPage.PageName))
                     {
                         sortedPages.Remove(tempPage);
                         // Insert at 1, 2, 3 or 6 throws when fewer pages are present. The catch
                         // then returns -1 and sortedPages keeps its partly reordered state.
                         sortedPages.Insert(1, tempPage);
-                        break;
                     }
                     else if (tempPage.PageName.Equals(Resources.InitialConfigPage_Title))
                     {

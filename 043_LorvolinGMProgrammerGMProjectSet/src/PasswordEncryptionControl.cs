@@ -129,8 +129,7 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings
 
         private void CurrentPasswordTextBoxClick(object sender, EventArgs e)
         {
-            if (CapsLockStatus == true) toolTip.Show(String.Empty, this.currentPasswordTextBox, 1000);
-            toolTip.Dispose();
+            if (CapsLockStatus == true) toolTip.Show(Properties.Resources.CapsLockOn, this.currentPasswordTextBox, 1000);
         }
 
         protected override void Dispose(bool disposing)

@@ -6,7 +6,7 @@ using Lorvolin.GMProgrammer.GMCommon;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Controls.Common;
 using _3S.ElreVia.ProjectInfoObject;

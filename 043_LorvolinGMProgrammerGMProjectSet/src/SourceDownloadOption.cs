@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Options;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 
 using Lorvolin.GMProgrammer.GMCommon;
 

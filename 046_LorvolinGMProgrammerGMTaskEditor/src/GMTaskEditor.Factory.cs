@@ -4,7 +4,7 @@ using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.TaskConfig;
 
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
 

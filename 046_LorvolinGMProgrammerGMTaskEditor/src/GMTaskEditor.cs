@@ -27,7 +27,7 @@ using Lorvolin.GMProgrammer.GMCommon;
 namespace Lorvolin.GMProgrammer.GMTaskEditor
 {
     [TypeGuid("{0CFB36E8-8603-42FB-A377-6E0C9E64AA43}")]
-    public partial class GMTaskEditor : UserControl, IEditorView
+    public partial class GMTaskEditor : UserControl, IEditorView, IEditor
     {
         #region Member variables
       
@@ -151,7 +151,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
         {
             get
             {
-                return SystemInstances.Engine.ResourceManager.GetIcon(typeTaskEditor, "_3S.CoDeSys.TaskEditor.Resources.TaskEditorLargeIcon.ico\u200E");
+                return SystemInstances.Engine.ResourceManager.GetIcon(typeTaskEditor, "_3S.CoDeSys.TaskEditor.Resources.TaskEditorLargeIcon.ico");
             }
         }
 
@@ -2462,7 +2462,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
             string name = tmpDGV[e.ColumnIndex, e.RowIndex].Value.ToString();
             if (tkObject.POUs[e.RowIndex].Comment != name)
             {
-                tkObject.POUs[e.RowIndex].Comment = name;
+                this.GetTaskToModify().POUs[e.RowIndex].Comment = name;
                 this.Save(true);
                 if (this.metaObject == null)
                 {

@@ -89,19 +89,18 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
             string strLblPriority = GetTmp(temp);
 
             string strPOUs;
-            // Default tasks print the type, the priority and the external type. Master,
-            // high-priority master and slave tasks add the cyclic interval or the event. Other
-            // task types print only the watchdog and the programs.
+            // Motion tasks with an external cycle print the type, the priority and the external
+            // type. Cycle-list motion, user and system tasks add the cyclic interval or the event.
             switch (taskEd.TaskType)
             {
-                case GMProgrammerDefine.TaskDefault.TASK_DEFAULT_TASK:
+                case GMProgrammerDefine.TaskDefault.TaskMotion:
                     dumpText.Add(new GMPrintLine(taskEd.lblTaskType.Text + taskEd.txtTaskType.Text));
                     dumpText.Add(new GMPrintLine(strLblPriority + ": " + currentTask.Priority.ToString()));
                     dumpText.Add(new GMPrintLine(taskEd.grpType.Text + ": " + taskEd.lblExternal.Text));
 					break;
-                case GMProgrammerDefine.TaskDefault.TASK_DEFAULT_MASTERTASK:
-                case GMProgrammerDefine.TaskDefault.TASK_DEFAULT_HP_MASTERTASK:
-                case GMProgrammerDefine.TaskDefault.TASK_DEFAULT_SLAVETASK:  
+                case GMProgrammerDefine.TaskDefault.TaskTask:
+                case GMProgrammerDefine.TaskDefault.TaskUser:
+                case GMProgrammerDefine.TaskDefault.TaskSystem:
                     dumpText.Add(new GMPrintLine(taskEd.lblTaskType.Text + taskEd.txtTaskType.Text));
                     dumpText.Add(new GMPrintLine(strLblPriority + ": " + currentTask.Priority.ToString()));
                     switch (currentTask.KindOf)

@@ -19,5 +19,7 @@ namespace _3S.ElreVia.Core
         Guid ActiveApplication { get; set; }
 
         ISVNode[] SelectedSVNodes { get; }
+
+        void SetDirty();
     }
 }

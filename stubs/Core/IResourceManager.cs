@@ -9,6 +9,8 @@ namespace _3S.ElreVia.Core
     {
         Icon GetIcon(Type type, string resourceName);
 
+        string GetString(Type type, string stName);
+
         Cursor GetCursor(Type type, string resourceName);
     }
 }

@@ -6,5 +6,7 @@ namespace _3S.ElreVia.DeviceObject
     {
         int ModuleType { get; }
         IParameterSet HostParameterSet { get; }
+
+        IDeviceObject GetDeviceObject();
     }
 }

@@ -7,18 +7,58 @@ using _3S.ElreVia.Core.Components;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostCommandManager : ICommandManager2
+    public class HostCommandManager : ICommandManager5
     {
+        public event EventHandler<CommandExecutingEventArgs> CommandExecuting;
+
+        public event EventHandler<CommandExecutedEventArgs> CommandExecuted;
+
         public ICommand GetCommand(Guid commandGuid)
         {
             var customized = ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().FirstOrDefault(c => c.OriginalCommandGuid == commandGuid);
-            return customized as ICommand ?? ComponentManager.Singleton.TryCreateInstance<ICommand>(commandGuid);
+            ICommand command = ComponentManager.Singleton.TryCreateInstance<ICommand>(commandGuid);
+            return customized != null && command is IStandardCommand original ? new HostCustomizedCommand(customized, original) : command;
+        }
+
+        public ICommandCategory GetCategory(Guid categoryGuid)
+        {
+            return ComponentManager.Singleton.TryCreateInstance<ICommandCategory>(categoryGuid);
+        }
+
+        public string GetCommandContextlessName(Guid commandGuid)
+        {
+            return GetCommand(commandGuid)?.Name;
+        }
+
+        public void ExecuteStandardCommand(Guid commandGuid, bool bInvokedByContextMenu)
+        {
+            ICommand command = GetCommand(commandGuid) ?? throw new ArgumentException("No command is registered for " + commandGuid);
+            string[] arguments = command is IStandardCommand2 standardCommand2 ? standardCommand2.CreateBatchArguments(bInvokedByContextMenu) : command.CreateBatchArguments();
+            if (arguments != null)
+            {
+                ExecuteCommand(commandGuid, arguments);
+            }
+        }
+
+        public void ExecuteListCommand(Guid listCommandGuid, int nIndex, bool bInvokedByContextMenu)
+        {
+            ExecuteCommand(listCommandGuid, new[] { nIndex.ToString(System.Globalization.CultureInfo.InvariantCulture) });
         }
 
         public void ExecuteCommand(Guid commandGuid, string[] arguments)
         {
             ICommand command = GetCommand(commandGuid) ?? throw new ArgumentException("No command is registered for " + commandGuid);
-            command.ExecuteBatch(arguments);
+            bool bCancelled = true;
+            CommandExecuting?.Invoke(this, new CommandExecutingEventArgs(commandGuid));
+            try
+            {
+                command.ExecuteBatch(arguments);
+                bCancelled = false;
+            }
+            finally
+            {
+                CommandExecuted?.Invoke(this, new CommandExecutedEventArgs(commandGuid, bCancelled));
+            }
         }
     }
 }

@@ -5,7 +5,7 @@ using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostDeviceObject : IDeviceObject15
+    public class HostDeviceObject : IDeviceObject15, IDeviceObject2
     {
         public HostDeviceObject(IDeviceIdentification deviceIdentification)
         {
@@ -23,6 +23,8 @@ namespace _3S.ElreVia.Host
         public IConnectorCollection Connectors { get; } = new HostConnectorCollection();
 
         public bool Disable => false;
+
+        public IDriverInfo DriverInfo { get; } = new HostDriverInfo();
 
         public bool SimulationMode => false;
     }

@@ -24,6 +24,8 @@ namespace _3S.ElreVia.Host
 
         public Guid ParentObjectGuid { get; internal set; }
 
+        internal Guid NodeParentGuid { get; set; }
+
         public string Name { get; internal set; }
 
         public IObject Object { get; internal set; }
@@ -38,7 +40,7 @@ namespace _3S.ElreVia.Host
 
         internal HostMetaObject Copy(bool toModify)
         {
-            var copy = new HostMetaObject(ProjectHandle, ObjectGuid, ParentObjectGuid, Name, Object) { IsToModify = toModify };
+            var copy = new HostMetaObject(ProjectHandle, ObjectGuid, ParentObjectGuid, Name, Object) { IsToModify = toModify, NodeParentGuid = NodeParentGuid };
             copy.subObjects.AddRange(subObjects);
             return copy;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events.
+// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events; a folder is a navigator node only, so the objects in it keep the folder's parent object as theirs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +8,10 @@ using _3S.ElreVia.Core.Objects;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{085444DE-9343-4A69-B5CC-46F2C126FA22}"), SystemInterface("_3S.ElreVia.Core.Objects.IObjectManager")]
-    public class HostObjectManager : IObjectManager
+    public class HostObjectManager : IObjectManager2
     {
         private readonly Dictionary<int, Dictionary<Guid, HostMetaObject>> projects = new Dictionary<int, Dictionary<Guid, HostMetaObject>>();
+        private readonly Dictionary<int, string> encryptionPasswords = new Dictionary<int, string>();
 
         public event ObjectEventHandler ObjectAdded;
 
@@ -86,7 +87,7 @@ namespace _3S.ElreVia.Host
             {
                 throw new ArgumentException("The object exists already: " + objectGuid);
             }
-            var metaObject = new HostMetaObject(nProjectHandle, objectGuid, parentObjectGuid, stName, obj);
+            var metaObject = new HostMetaObject(nProjectHandle, objectGuid, ObjectParent(nProjectHandle, parentObjectGuid), stName, obj) { NodeParentGuid = parentObjectGuid };
             if (parentObjectGuid != Guid.Empty)
             {
                 var parent = Find(nProjectHandle, parentObjectGuid);
@@ -108,9 +109,9 @@ namespace _3S.ElreVia.Host
             {
                 RemoveObject(nProjectHandle, sub);
             }
-            if (metaObject.ParentObjectGuid != Guid.Empty && ExistsObject(nProjectHandle, metaObject.ParentObjectGuid))
+            if (metaObject.NodeParentGuid != Guid.Empty && ExistsObject(nProjectHandle, metaObject.NodeParentGuid))
             {
-                Find(nProjectHandle, metaObject.ParentObjectGuid).subObjects.Remove(objectGuid);
+                Find(nProjectHandle, metaObject.NodeParentGuid).subObjects.Remove(objectGuid);
             }
             projects[nProjectHandle].Remove(objectGuid);
             ObjectRemoved?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
@@ -121,16 +122,66 @@ namespace _3S.ElreVia.Host
             return projects.ContainsKey(nProjectHandle) ? new HostStructuredView(this, nProjectHandle) : null;
         }
 
+        public string GetEncryptionPassword(int nProjectHandle)
+        {
+            return encryptionPasswords.TryGetValue(nProjectHandle, out string stPassword) ? stPassword : null;
+        }
+
+        public void EnableEncryption(int nProjectHandle, string stPassword)
+        {
+            encryptionPasswords[nProjectHandle] = stPassword;
+        }
+
+        public void DisableEncryption(int nProjectHandle)
+        {
+            encryptionPasswords.Remove(nProjectHandle);
+        }
+
+        public bool IsObjectToModify(IMetaObject metaObject)
+        {
+            return metaObject != null && metaObject.IsToModify;
+        }
+
+        public string GetFullName(int nProjectHandle, Guid objectGuid)
+        {
+            return string.Join("/", GetPathNames(nProjectHandle, objectGuid));
+        }
+
+        public string GetDottedFullName(int nProjectHandle, Guid objectGuid)
+        {
+            return string.Join(".", GetPathNames(nProjectHandle, objectGuid));
+        }
+
+        private IEnumerable<string> GetPathNames(int nProjectHandle, Guid objectGuid)
+        {
+            var names = new List<string>();
+            for (Guid guid = objectGuid; guid != Guid.Empty; guid = Find(nProjectHandle, guid).ParentObjectGuid)
+            {
+                names.Insert(0, Find(nProjectHandle, guid).Name);
+            }
+            return names;
+        }
+
         internal void MoveObject(int nProjectHandle, Guid objectGuid, Guid newParentObjectGuid, int nIndex)
         {
             HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
             HostMetaObject newParent = Find(nProjectHandle, newParentObjectGuid);
-            if (metaObject.ParentObjectGuid != Guid.Empty)
+            if (metaObject.NodeParentGuid != Guid.Empty)
             {
-                Find(nProjectHandle, metaObject.ParentObjectGuid).subObjects.Remove(objectGuid);
+                Find(nProjectHandle, metaObject.NodeParentGuid).subObjects.Remove(objectGuid);
             }
             newParent.subObjects.Insert(nIndex < 0 || nIndex > newParent.subObjects.Count ? newParent.subObjects.Count : nIndex, objectGuid);
-            metaObject.ParentObjectGuid = newParentObjectGuid;
+            metaObject.NodeParentGuid = newParentObjectGuid;
+            metaObject.ParentObjectGuid = ObjectParent(nProjectHandle, newParentObjectGuid);
+        }
+
+        private Guid ObjectParent(int nProjectHandle, Guid nodeParentGuid)
+        {
+            while (nodeParentGuid != Guid.Empty && Find(nProjectHandle, nodeParentGuid).Object is IFolderObject)
+            {
+                nodeParentGuid = Find(nProjectHandle, nodeParentGuid).ParentObjectGuid;
+            }
+            return nodeParentGuid;
         }
 
         private HostMetaObject Find(int nProjectHandle, Guid objectGuid)

@@ -36,5 +36,35 @@ namespace _3S.ElreVia.Host
             }
             return key;
         }
+
+        public IOptionKey OpenSubKey(string stSubKeyName)
+        {
+            HostOptionKey key = this;
+            foreach (string name in stSubKeyName.Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (!key.subKeys.TryGetValue(name, out key))
+                {
+                    return null;
+                }
+            }
+            return key;
+        }
+
+        public void DeleteValue(string stValueName)
+        {
+            values.Remove(stValueName);
+        }
+
+        internal void Write(System.IO.TextWriter writer, string stPath)
+        {
+            foreach (var value in values)
+            {
+                writer.WriteLine("{0}\t{1}\t{2}\t{3}", stPath, value.Key, value.Value?.GetType().FullName, value.Value);
+            }
+            foreach (var subKey in subKeys)
+            {
+                subKey.Value.Write(writer, stPath + "\\" + subKey.Key);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for the host IDE platform: the option trees of the user, the project and the machine, held in memory.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Options;
 
@@ -18,6 +20,19 @@ namespace _3S.ElreVia.Host
                 roots.Add(root, key);
             }
             return key;
+        }
+
+        public void Save(OptionRoot root, Stream stream)
+        {
+            var writer = new StreamWriter(stream);
+            foreach (OptionRoot optionRoot in root == OptionRoot.Empty ? (OptionRoot[])Enum.GetValues(typeof(OptionRoot)) : new[] { root })
+            {
+                if (optionRoot != OptionRoot.Empty)
+                {
+                    ((HostOptionKey)GetRootKey(optionRoot)).Write(writer, optionRoot.ToString());
+                }
+            }
+            writer.Flush();
         }
     }
 }

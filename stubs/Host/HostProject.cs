@@ -27,5 +27,12 @@ namespace _3S.ElreVia.Host
         public Guid ActiveApplication { get; set; }
 
         public ISVNode[] SelectedSVNodes { get; set; } = new ISVNode[0];
+
+        public bool Dirty { get; private set; }
+
+        public void SetDirty()
+        {
+            Dirty = true;
+        }
     }
 }

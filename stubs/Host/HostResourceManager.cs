@@ -17,6 +17,11 @@ namespace _3S.ElreVia.Host
             }
         }
 
+        public string GetString(Type type, string stName)
+        {
+            return new System.Resources.ResourceManager(type).GetString(stName);
+        }
+
         public Cursor GetCursor(Type type, string resourceName)
         {
             Stream stream = type.Assembly.GetManifestResourceStream(resourceName);

@@ -30,7 +30,7 @@ namespace _3S.ElreVia.Host
         {
             get
             {
-                Guid parent = GetMetaObjectStub().ParentObjectGuid;
+                Guid parent = ((HostMetaObject)GetMetaObjectStub()).NodeParentGuid;
                 return parent == Guid.Empty ? null : new HostSVNode(objectManager, ProjectHandle, parent);
             }
         }

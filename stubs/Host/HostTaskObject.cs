@@ -25,7 +25,11 @@ namespace _3S.ElreVia.Host
 
         public string ExternalEvent { get; set; }
 
-        public IList<IPouObject> POUs { get; } = new List<IPouObject>();
+        public string Event { get; set; } = string.Empty;
+
+        public IWatchdog Watchdog { get; } = new HostWatchdog();
+
+        public IPouObjectList POUs { get; } = new HostPouObjectList();
 
         public IPouObject CreatePOU(string stName)
         {

@@ -11,5 +11,7 @@ namespace _3S.ElreVia.Host
         }
 
         public string Name { get; }
+
+        public string Comment { get; set; } = string.Empty;
     }
 }

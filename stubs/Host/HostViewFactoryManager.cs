@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: finds the registered editor view factories for an object type.
+// Stand-in for the host IDE platform: finds the registered editor view factories for an object type, as the selectors edit the list.
 using System;
 using System.Linq;
 using _3S.ElreVia.Core.Components;
@@ -19,9 +19,16 @@ namespace _3S.ElreVia.Host
             {
                 return new Guid[0];
             }
-            return ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IEditorViewFactory).FullName, null)
+            var factoryGuids = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IEditorViewFactory).FullName, null)
                 .Where(g => GetEditorViewFactory(g).AcceptsObjectType(objectType, embeddedObjectTypes ?? new Type[0]))
-                .ToArray();
+                .Concat(ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IModalEditorViewFactory).FullName, null)
+                .Where(g => ComponentManager.Singleton.CreateInstance<IModalEditorViewFactory>(g).AcceptsObjectType(objectType, embeddedObjectTypes ?? new Type[0])))
+                .ToList();
+            foreach (ICustomizedEditorViewFactorySelector selector in ComponentManager.Singleton.CreateInstances<ICustomizedEditorViewFactorySelector>())
+            {
+                selector.EditEditorViewFactoryList(factoryGuids, objectType, embeddedObjectTypes);
+            }
+            return factoryGuids.ToArray();
         }
 
         public IEditorViewFactory GetEditorViewFactory(Guid factoryGuid)

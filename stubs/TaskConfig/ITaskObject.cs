@@ -12,7 +12,9 @@ namespace _3S.ElreVia.TaskConfig
         string Interval { get; set; }
         string IntervalUnit { get; set; }
         string ExternalEvent { get; set; }
-        IList<IPouObject> POUs { get; }
+        string Event { get; set; }
+        IWatchdog Watchdog { get; }
+        IPouObjectList POUs { get; }
         IPouObject CreatePOU(string stName);
     }
 }

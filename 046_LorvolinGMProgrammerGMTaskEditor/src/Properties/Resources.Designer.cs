@@ -100,6 +100,15 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor.Properties {
         }
         
         /// <summary>
+        ///   Communication cycle に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string RTEXCommunicationCycle {
+            get {
+                return ResourceManager.GetString("RTEXCommunicationCycle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
         internal static System.Drawing.Bitmap removePOUCallButton {

@@ -4,9 +4,11 @@ using System.Drawing;
 
 namespace _3S.ElreVia.Core.Commands
 {
-    public interface ICustomizedStandardCommand
+    public interface ICustomizedStandardCommand : ICustomizedCommand
     {
         Guid OriginalCommandGuid { get; }
+
+        string[] CreateBatchArguments(bool bInvokedByContextMenu, IStandardCommand originalCommand);
 
         Icon SmallIcon { get; }
 

@@ -6,5 +6,6 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         IVariable[] All { get; }
         IVariable this[int nIndex] { get; }
+        bool HasAttribute(string stAttribute);
     }
 }

@@ -6,5 +6,6 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         string OrgName { get; }
         bool HasAttribute(string stAttribute);
+        bool HasFlag(VarFlag flag);
     }
 }

@@ -32,5 +32,11 @@ namespace _3S.ElreVia.Core.Objects
         void RemoveObject(int nProjectHandle, Guid objectGuid);
 
         IStructuredView GetStructuredView(int nProjectHandle, Guid structuredViewGuid);
+
+        bool IsObjectToModify(IMetaObject metaObject);
+
+        string GetFullName(int nProjectHandle, Guid objectGuid);
+
+        string GetDottedFullName(int nProjectHandle, Guid objectGuid);
     }
 }

@@ -5,5 +5,9 @@ namespace _3S.ElreVia.Core.Online
     public interface IOnlineDevice
     {
         bool IsConnected { get; }
+
+        ITaggedServiceWriter CreateService(long lServiceGroup, ushort usCommand);
+
+        IServiceReader ExecuteService(ITaggedServiceWriter writer);
     }
 }

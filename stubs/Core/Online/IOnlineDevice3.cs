@@ -4,5 +4,8 @@ namespace _3S.ElreVia.Core.Online
 {
     public interface IOnlineDevice3 : IOnlineDevice
     {
+        void SharedConnect(object connectObject);
+
+        void SharedDisconnect(object connectObject);
     }
 }

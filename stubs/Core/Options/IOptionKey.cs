@@ -8,5 +8,7 @@ namespace _3S.ElreVia.Core.Options
         object this[string stValueName] { get; set; }
         bool HasValue(string stValueName, Type type);
         IOptionKey CreateSubKey(string stSubKeyName);
+        IOptionKey OpenSubKey(string stSubKeyName);
+        void DeleteValue(string stValueName);
     }
 }

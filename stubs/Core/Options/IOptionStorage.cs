@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.Options
     public interface IOptionStorage
     {
         IOptionKey GetRootKey(OptionRoot root);
+
+        void Save(OptionRoot root, System.IO.Stream stream);
     }
 }

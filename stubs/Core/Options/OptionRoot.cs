@@ -7,5 +7,6 @@ namespace _3S.ElreVia.Core.Options
         User,
         Project,
         Machine,
+        Empty,
     }
 }

@@ -8,5 +8,9 @@ namespace _3S.ElreVia.Core.Views
         int ProjectHandle { get; }
 
         Guid ObjectGuid { get; }
+
+        void SetObject(int nProjectHandle, Guid objectGuid);
+
+        void Reload();
     }
 }

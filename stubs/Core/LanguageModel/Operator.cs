@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the kind of a POU declaration.
+
+namespace _3S.ElreVia.Core.LanguageModel
+{
+    public enum Operator
+    {
+        PROGRAM,
+    }
+}

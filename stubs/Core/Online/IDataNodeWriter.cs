@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: writes the data of one tag of an online service request.
+
+namespace _3S.ElreVia.Core.Online
+{
+    public interface IDataNodeWriter
+    {
+        void Write(byte[] data);
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the host IDE platform: reads one tag of an online service reply.
+
+namespace _3S.ElreVia.Core.Online
+{
+    public interface IServiceTagReader
+    {
+        ushort TagId { get; }
+
+        uint ReadUInt();
+
+        byte[] ReadBytes();
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: the device editor that holds the connector editors.
+using _3S.ElreVia.DeviceObject;
+
+namespace _3S.ElreVia.DeviceEditor
+{
+    public interface IConnectorEditorFrame
+    {
+        IConnector GetConnector(int nConnectorId, bool bToModify = false);
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host IDE platform: the input assistant category that lists variables.
+using System;
+using _3S.ElreVia.Core.LanguageModel;
+
+namespace _3S.ElreVia.InputAssistant
+{
+    public interface IVariablesInputAssistantCategory : IInputAssistantCategory
+    {
+        TypeClass[] typeClasses { get; set; }
+
+        Func<IPreCompileContext, ISignature, IVariable, ISignature, ISignature, bool> CallbackVariable { get; set; }
+
+        void SetFlag(CategoryFlags flag, bool bValue);
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host IDE platform: a task configuration that gives the target's task limits and checker.
+
+namespace _3S.ElreVia.TaskConfig
+{
+    public interface ITaskConfigObject2 : ITaskConfigObject
+    {
+        object Checker { get; }
+
+        ITargetTaskInfo7 GetITargetTaskInfo();
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: a memory stream whose content can be read after it is closed.
+using System.IO;
+
+namespace _3S.ElreVia.Utilities
+{
+    public class ChunkedMemoryStream : MemoryStream
+    {
+    }
+}

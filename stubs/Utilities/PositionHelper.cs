@@ -1,0 +1,13 @@
+// Stand-in for the host IDE platform: splits an editor position into its position (low 48 bits) and offset (high 16 bits).
+
+namespace _3S.ElreVia.Utilities
+{
+    public static class PositionHelper
+    {
+        public static void SplitPosition(long nPosition, out long lPosition, out short sOffset)
+        {
+            lPosition = nPosition & 0xFFFFFFFFFFFFL;
+            sOffset = (short)(nPosition >> 48);
+        }
+    }
+}
