@@ -65,10 +65,14 @@ namespace GMProgrammer.Tests
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 Guid deviceGuid = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new TestObject(), "Device", -1);
                 SystemInstances.ObjectMgr.AddObject(project.Handle, deviceGuid, Guid.NewGuid(), new TestObject(), "Application", -1);
+                IObject folder = ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDFOLDEROBJECTFACTORY).Create();
+                Guid folderGuid = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), folder, "Tasks", -1);
+                SystemInstances.ObjectMgr.AddObject(project.Handle, folderGuid, Guid.NewGuid(), new TestObject(), "MotionTask", -1);
 
-                TreeNode device = frame.ProjectTree.Nodes[0].Nodes.Cast<TreeNode>().Single();
-                Assert.Equal("Device", device.Text);
+                Assert.Equal(new[] { "Device", "Tasks" }, frame.ProjectTree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                TreeNode device = frame.ProjectTree.Nodes[0].Nodes[0];
                 Assert.Equal("Application", device.Nodes[0].Text);
+                Assert.Equal("MotionTask", frame.ProjectTree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().Single().Text);
 
                 frame.OpenObject((IMetaObjectStub)device.Tag);
 

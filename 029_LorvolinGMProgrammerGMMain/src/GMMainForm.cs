@@ -280,7 +280,9 @@ namespace Lorvolin.GMProgrammer.GM.Main
             {
                 TreeNode root = projectTree.Nodes.Add(project.ProjectName);
                 IObjectManager objectManager = SystemInstances.ObjectMgr;
-                foreach (Guid objectGuid in objectManager.GetAllObjects(project.Handle).Where(g => objectManager.GetMetaObjectStub(project.Handle, g).ParentObjectGuid == Guid.Empty))
+                Guid[] objectGuids = objectManager.GetAllObjects(project.Handle);
+                var subObjectGuids = new HashSet<Guid>(objectGuids.SelectMany(g => objectManager.GetMetaObjectStub(project.Handle, g).SubObjectGuids));
+                foreach (Guid objectGuid in objectGuids.Where(g => !subObjectGuids.Contains(g)))
                 {
                     AddObjectNode(root.Nodes, objectManager.GetMetaObjectStub(project.Handle, objectGuid));
                 }
