@@ -206,6 +206,7 @@ namespace GMProgrammer.Tests
 
     public class VisualEditorView : TestEditorView, ICompoundVisualEditor
     {
+        public object VisualEditor => null;
     }
 
     /// <summary>

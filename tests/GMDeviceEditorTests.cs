@@ -23,6 +23,12 @@ namespace GMProgrammer.Tests
         {
             public IDeviceObject Device;
 
+            public int ConnectorId => 0;
+
+            public ConnectorRole ConnectorRole => ConnectorRole.Child;
+
+            public string Interface => string.Empty;
+
             public int ModuleType => 0;
 
             public IParameterSet HostParameterSet => null;

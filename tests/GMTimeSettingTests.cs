@@ -17,6 +17,12 @@ namespace GMProgrammer.Tests
     {
         private class Connector : IConnector
         {
+            public int ConnectorId => 0;
+
+            public ConnectorRole ConnectorRole => ConnectorRole.Child;
+
+            public string Interface => string.Empty;
+
             public int ModuleType { get; set; }
 
             public IParameterSet HostParameterSet => null;

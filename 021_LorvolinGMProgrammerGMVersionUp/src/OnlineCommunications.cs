@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.Application;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Device;
-using _3S.ElreVia.Core.IoDialogHookup;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
@@ -534,12 +532,12 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
 
         /// <summary>
         /// The controller is asked to enter update mode by sending 1 on the mode command. Result
-        /// stays true if the device is disconnected or the reply header does not match.
+        /// is false if the device is disconnected or the reply header does not match.
         /// </summary>
         internal static ExcuteCommandResult UpdateModeChangeCommand()
         {
             ExcuteCommandResult result = new ExcuteCommandResult();
-            result.Result = true;
+            result.Result = false;
             result.Message = Resources.VersionUp_ModeSwitchMessage;
             if (onlineDevice3.IsConnected)
             {
@@ -1009,8 +1007,8 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
             if (SystemInstances.Engine.Projects.PrimaryProject != null)
             {
                 IMetaObject metaObject = GMObjectsHelper.GetMetaObject(SpecifiedObject.Sorce_GMDevice);
-                IDeviceObject deviceObject = (IDeviceObject)metaObject.Object;
-                deviceIdentification = deviceObject.DeviceIdentification;
+                IDeviceObject deviceObject = (IDeviceObject)metaObject?.Object;
+                deviceIdentification = deviceObject?.DeviceIdentification;
             }
             ISelectDeviceService3 service = ComponentManager.Singleton.CreateInstance<ISelectDeviceService3>(GMProgrammerGuidDefine.GUIDSELECTDEVICESERVICE);
             service.InvokeWithFilter((IWin32Window)SystemInstances.FrameForm, out deviceName, out descItemDescriptor, out selectedDeviceIdentification, deviceIdentification, gateway, showManuselectionButton, noDeviceMessage);

@@ -10,7 +10,6 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
     using System.Threading.Tasks;
     using System.Windows.Forms;
     using _3S.ElreVia.Core.Components;
-    using _3S.ElreVia.Core.Plugin;
     using Lorvolin.GMProgrammer.GMCommon;
     using Lorvolin.GMProgrammer.GMCommon.Control;
     using _3S.ElreVia.Core;

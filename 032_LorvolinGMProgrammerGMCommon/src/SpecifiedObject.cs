@@ -139,6 +139,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
         EtherCATMasterIdentifier = EcatMaster,
         UNIT_CONFIGURATION = UnitConfig,
         Device_Object = Device,
+        DeviceObject = Device,
         CONFIGURATION = Device,
         Sorce_GMDevice = Device,
         SpecifiedDevice = Device,

@@ -75,7 +75,7 @@ namespace Lorvolin.GMProgrammer.GMCommunicationSetting
             }
             ICustomizedStandardCommand customizedStandardCommand = commandManager9.GetCustomizedCommand(GMProgrammerGuidDefine.GUIDPROJECTENVIRONMENT) as ICustomizedStandardCommand;
             IStandardCommand standCommand = commandManager9.GetCommand(GMProgrammerGuidDefine.GUIDPROJECTENVIRONMENT) as IStandardCommand;
-            CommandBatchArgument[] commandBatchArguments = customizedStandardCommand.CreateBatchArguments(true, standCommand);
+            string[] commandBatchArguments = customizedStandardCommand.CreateBatchArguments(true, standCommand);
             // Conversion counts as possible only when the customized command yields at least one
             // batch argument.
             return commandBatchArguments.Length != 0;

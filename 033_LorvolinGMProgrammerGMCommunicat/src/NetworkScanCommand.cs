@@ -3,9 +3,8 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Device;
 using _3S.ElreVia.Core.Online;
 using Lorvolin.GMProgrammer.GMCommon;
-using _3S.ElreVia.Core.ObjectManagment;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.SystemInstances;
+using _3S.ElreVia.Core;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
 
 namespace Lorvolin.GMProgrammer.GMCommunicationSetting

@@ -1,6 +1,5 @@
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.DeviceEditor;
-using _3S.ElreVia.SystemInstances.NamedMutex;
 
 namespace Lorvolin.GMProgrammer.GMInitialConfiguration
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.DeviceIdentification;
 using Lorvolin.GMProgrammer.GMCommon;
 
 namespace Lorvolin.GMProgrammer.GMInitialConfiguration

@@ -1,7 +1,7 @@
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -18,7 +18,7 @@ namespace Lorvolin.GMProgrammer.GMInitialConfiguration
     /// <summary>
     /// 軸パラメータチェッククラス
     /// </summary>
-    [TypeGuid("{D170FB3D-A7D3-4310-8D9D-C69D47E35BEB}")]
+    [TypeGuid("{3FB703EF-B5CF-4A2C-87A0-3ABCE2D01510}")]
     [SystemInterface("GMInitialConfiguration")]
     class MotionAxisParameter
     {

@@ -9,7 +9,6 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
     using _3S.ElreVia.Core.Objects;
     using _3S.ElreVia.Core.Security;
     using _3S.ElreVia.Core.Views;
-    using _3S.ElreVia.Implementation;
     using _3S.ElreVia.ProjectArchive;
     using _3S.ElreVia.Refactoring;
     using _3S.ElreVia.VersionCompatibilityManager;

@@ -76,9 +76,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             int hash = type.GetHashCode();
             if (id != null)
             {
-                // This uses the case-sensitive string hash while Equals ignores case, so IDs that
-                // differ only in case compare equal but can hash differently.
-                hash ^= id.GetHashCode();
+                hash ^= id.ToUpperInvariant().GetHashCode();
             }
             return hash;
         }

@@ -24,7 +24,6 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
     using _3S.ElreVia.Utilities;
     using Lorvolin.GMProgrammer.GMCommon;
     using Lorvolin.GMProgrammer.GMCommon.DeviceManagement;
-    using Lorvolin.GMProgrammer.GMCommon.Exception;
     using Lorvolin.GMProgrammer.GMCommon.Properties;
     using Lorvolin.GMProgrammer.GMObjectManagement.DeviceManagement.ExDeviceCacheClass;
     /// <summary>
@@ -133,7 +132,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             {
                 case FunctionMode.Select:
                     this.catalogueFunction = new SelectAxisDeviceCatalogueFunction(target);
-                    this.catalogueFunction.FunctionName = this.IsEtherCATProject ? Resources.APPEND_DEVICE_FUNCTION_NAME_ADD : Resources.APPEND_DEVICE_FUNCTION_NAME_SELECT;
+                    ((SelectAxisDeviceCatalogueFunction)this.catalogueFunction).FunctionName = this.IsEtherCATProject ? Resources.APPEND_DEVICE_FUNCTION_NAME_ADD : Resources.APPEND_DEVICE_FUNCTION_NAME_SELECT;
                     this.targetDeviceLabel.Text = target.Name;
                     break;
                 case FunctionMode.Insert:
@@ -1123,7 +1122,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
                 }
 
                 // the name is not valid identifier
-                else if (!GMCommonUtil.IsValidIdentifier(this.objectNameTextBox.Text))
+                else if (!GMCommonUtil.IsValidIdentifier(this.objectNameTextBox.Text, false, false, false, false))
                 {
                     this.errorMessage.SetError(this.objectNameTextBox, Resources.MSG_INVALID_NAME);
                 }

@@ -4,7 +4,6 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Utilities;
-using _3S.ElreVia.Core.Global;
 
 using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMCommand;

@@ -12,28 +12,20 @@ using System.Windows.Forms;
 using _3S.ElreVia.ApplicationObject;
 using _3S.ElreVia.AxisGroupObject;
 using _3S.ElreVia.Controls.Controls;
-using _3S.ElreVia.CoDeSysPlugin;
-using _3S.ElreVia.Compiler;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
-using _3S.ElreVia.Core.Reporting;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
 
-using _3S.ElreVia.DeviceObject.Commands;
-using _3S.ElreVia.GMCAMSegment;
-using _3S.ElreVia.IniFile;
 using _3S.ElreVia.LibManObject;
-using _3S.ElreVia.Online;
 using _3S.ElreVia.PlcLogicObject;
 using _3S.ElreVia.POUEditor;
 using _3S.ElreVia.Refactoring;
 using _3S.ElreVia.SoftMotion;
 using _3S.ElreVia.TabularDeclarationEditor;
-using _3S.ElreVia.TargetSettings;
 using _3S.ElreVia.TaskConfig;
 using _3S.ElreVia.ToolBox;
 using _3S.ElreVia.TraceObject;
@@ -408,6 +400,9 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
         private void OnCommandExecuted(object sender, CommandExecutedEventArgs e)
         {
             if (e.CommandGuid == GMProgrammerGuidDefine.GUIDGMUNITMANAGECOMMAND)
+                objectRenameCheck = false;
+
+            if (e.CommandGuid.Equals(new Guid("799D1DF3-D0B9-4085-9E4A-4D450D5400BC")))
                 objectRenameCheck = false;
 
             if (e.CommandGuid.Equals(new Guid("9eccaf22-3293-4165-943e-88c2c40b4a58")))

@@ -1,7 +1,6 @@
 namespace Lorvolin.GMProgrammer.GMObjectManagement
 {
     using _3S.ElreVia.Core;
-    using _3S.ElreVia.Core.Applications;
     using _3S.ElreVia.Core.Commands;
     using _3S.ElreVia.Core.Components;
     using _3S.ElreVia.Core.Objects;

@@ -1,9 +1,8 @@
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.ExternalFileObject;
+using _3S.ElreVia.Core;
 using _3S.ElreVia.ImagePool;
-using _3S.ElreVia.LibraryManagerObject;
 using _3S.ElreVia.NavigatorControl;
 using _3S.ElreVia.PlcLogicObject;
 using _3S.ElreVia.VisualObject;

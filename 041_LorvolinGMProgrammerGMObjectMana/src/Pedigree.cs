@@ -6,7 +6,6 @@ using Lorvolin.GMProgrammer.GMCommon;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.Global;
 using _3S.ElreVia.Utilities;
 using System.Runtime.InteropServices;
 

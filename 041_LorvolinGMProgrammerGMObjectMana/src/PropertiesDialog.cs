@@ -6,16 +6,10 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using _3S.ElreVia.ObjectsWin;
-using _3S.ElreVia.Core.Controls;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.Engine;
-using _3S.ElreVia.Core.Project;
-using _3S.ElreVia.Engine;
 using _3S.ElreVia.Utilities;
-using _3S.ElreVia.Online;
 using _3S.ElreVia.OnlineCommands;
 using _3S.ElreVia.Core.Views;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -293,6 +287,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             // Every page except the common one is removed first, so a reload does not add
             // duplicate tabs.
             tabControl.TabPages.Cast<TabPage>().ToList().Where(p => p.Name != _commonTabPage.Name).ToList().ForEach(p => { this.tabControl.TabPages.Remove(p); });
+            editors.Clear();
 
             List<string> lstShowItems;
 

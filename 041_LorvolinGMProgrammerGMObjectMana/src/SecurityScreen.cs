@@ -190,7 +190,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
 					SystemInstances.Engine.Frame.CloseView(this);
 				}
 			}
-			if (newer is IProjects) {
+			if (newer != null) {
 				this.structure = ((IObjectManager8)SystemInstances.ObjectMgr).GetProjectStructure(newer.Handle) as IProjectStructure2;
 				// If the structure is not an IProjectStructure2, no tree changes are reported
 				// until the next switch.

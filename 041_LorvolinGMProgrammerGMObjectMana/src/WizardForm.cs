@@ -122,13 +122,12 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
                             continue;
                         }
 
-                        // Ids are compared case-sensitively against the lowercased forms; only the
-                        // listed Ids of Type 4102 pass.
-                        if (device.DeviceIdentification.Type!=4102||!(device.DeviceIdentification.Id.Equals("16A9 0001".ToLower())||
-                            device.DeviceIdentification.Id.Equals("16A9 0002".ToLower())||
-                            device.DeviceIdentification.Id.Equals("16A9 0006".ToLower())||
-                            device.DeviceIdentification.Id.Equals("16A9 0007".ToLower())||
-                            device.DeviceIdentification.Id.Equals("16A9 0008".ToLower())))                          
+                        // Only the listed Ids of Type 4102 pass, whatever their case.
+                        if (device.DeviceIdentification.Type!=4102||!(device.DeviceIdentification.Id.ToLower().Equals("16A9 0001".ToLower())||
+                            device.DeviceIdentification.Id.ToLower().Equals("16A9 0002".ToLower())||
+                            device.DeviceIdentification.Id.ToLower().Equals("16A9 0006".ToLower())||
+                            device.DeviceIdentification.Id.ToLower().Equals("16A9 0007".ToLower())||
+                            device.DeviceIdentification.Id.ToLower().Equals("16A9 0008".ToLower())))                          
                         {
                             continue;
                         }

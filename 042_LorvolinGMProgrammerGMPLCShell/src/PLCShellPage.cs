@@ -274,21 +274,10 @@ namespace Lorvolin.GMProgrammer.GMPLCShell
                 // An empty reply keeps the previous lastCommands.
                 if(strResult != string.Empty)
                 {
-                    for(int i=0; i < DeleteCmd.Length; i++)
-                    {
-                        // Only the first occurrence of each entry is removed, together with the
-                        // two characters after it, which are expected to be the line break. For
-                        // example, "mem" removes 5 characters.
-                        int iRemovePos = strResult.IndexOf(DeleteCmd[i]);
-                        if (iRemovePos >= 0)
-                        {
-                            strResult = strResult.Remove(iRemovePos, DeleteCmd[i].Length + 2);
-                        }
-                    }
                     ArrayList outputlines = new ArrayList();
                     // StringSplitOptions.None keeps empty entries, so a trailing line break gives
-                    // a final empty string.
-                    outputlines.AddRange(strResult.Split(new string[] { "\r\n" }, StringSplitOptions.None));
+                    // a final empty string. Lines that name an entry of DeleteCmd are left out.
+                    outputlines.AddRange(strResult.Split(new string[] { "\r\n" }, StringSplitOptions.None).Where(line => !DeleteCmd.Contains(line.Trim())).ToArray());
                     lastCommands = new string[outputlines.Count];
                     outputlines.CopyTo(lastCommands);
                 }

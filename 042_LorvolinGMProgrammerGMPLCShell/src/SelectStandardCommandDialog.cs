@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Online;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 
 namespace Lorvolin.GMProgrammer.GMPLCShell
 {
@@ -178,22 +178,11 @@ namespace Lorvolin.GMProgrammer.GMPLCShell
                         // set, so closing the dialog still cancels the command.
                         if (stReturn != String.Empty) 
                         {
-                            int i = 0;
-                            for (; i < PLCShellPage.DeleteCmd.Length; i++)
-                            {
-                                // Only the first occurrence of each DeleteCmd entry is removed.
-                                // The extra 2 also drops the line break after it, so no blank line
-                                // is left: an entry of length 3 removes 5 characters.
-                                int idx = stReturn.IndexOf(PLCShellPage.DeleteCmd[i]);
-                                if (idx >= 0)
-                                {
-                                    stReturn = stReturn.Remove(idx, PLCShellPage.DeleteCmd[i].Length + 2);
-                                }
-                            }
                             System.Collections.ArrayList arrayListCommands = new System.Collections.ArrayList();
                             // StringSplitOptions.None keeps empty entries, so a reply ending in
-                            // "\r\n" gives an empty last item.
-                            arrayListCommands.AddRange(stReturn.Split(new String[] { "\r\n" }, StringSplitOptions.None));
+                            // "\r\n" gives an empty last item. Lines that name an entry of
+                            // PLCShellPage.DeleteCmd are left out.
+                            arrayListCommands.AddRange(Array.FindAll(stReturn.Split(new String[] { "\r\n" }, StringSplitOptions.None), line => Array.IndexOf(PLCShellPage.DeleteCmd, line.Trim()) < 0));
 
                             lastCommands = new String[arrayListCommands.Count];
                             arrayListCommands.CopyTo(lastCommands);

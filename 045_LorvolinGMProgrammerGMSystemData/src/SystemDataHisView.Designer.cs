@@ -107,7 +107,7 @@ namespace Lorvolin.GMProgrammer.GMSystemData
             cmdInfo = OnlineCommunications.SendCommand(cmdInfo);
             if (!cmdInfo.Success)
             {
-                SystemInstances.Engine.MessageService.Error(string.Format("{0}{1}", Resources.RTEXResetFailed, cmdInfo.ErrMessage));
+                SystemInstances.Engine.MessageService.Error(string.Format("{0}{1}", Resources.HistoryClearFailed, cmdInfo.ErrMessage));
             }
             else
             {

@@ -112,8 +112,7 @@ namespace Lorvolin.GMProgrammer.GMSystemData
                             // display refreshes at most twice a second.
                             Thread.Sleep(500);  //待ちを入れないと送りっぱなし？になる？
 
-                            // The reply replaces commandInfo, and that same object is sent on the
-                            // next cycle.
+                            commandInfo.Bytes = null;
                             commandInfo = OnlineCommunications.SendCommand(commandInfo);
                             DateTime plcDateTime = OnlineCommunications.GetDeviceDatetimeCommand();
 

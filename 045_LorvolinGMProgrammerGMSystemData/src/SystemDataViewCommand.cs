@@ -1,6 +1,6 @@
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
 using System;

@@ -25,6 +25,10 @@ namespace _3S.ElreVia.Core
 
         object InvokeInPrimaryThread(Delegate method, object[] args, bool bAsync);
 
+        IProgressCallback StartLengthyOperation();
+
         void Shutdown();
+
+        IEditorManager EditorManager { get; }
     }
 }

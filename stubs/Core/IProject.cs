@@ -21,5 +21,7 @@ namespace _3S.ElreVia.Core
         ISVNode[] SelectedSVNodes { get; }
 
         void SetDirty();
+
+        void Close();
     }
 }

@@ -13,5 +13,7 @@ namespace _3S.ElreVia.Core
         IProject GetProjectByHandle(int nProjectHandle);
 
     IProject CreateProject(string stPath, bool bPrimary);
+
+        IProject CreateProject(string stLocation, string stName, ProjectAttributes attributes, ProjectAttributes additionalAttributes);
     }
 }

@@ -10,5 +10,7 @@ namespace _3S.ElreVia.Core
         YesNoCancel,
         RetryCancel,
         AbortRetryIgnore,
+
+        YESNO = YesNo
     }
 }

@@ -11,5 +11,8 @@ namespace _3S.ElreVia.Core
         Retry,
         Abort,
         Ignore,
+
+        YES = Yes,
+        NO = No
     }
 }

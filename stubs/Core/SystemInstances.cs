@@ -6,6 +6,7 @@ using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.Core.TargetSettings;
 
 namespace _3S.ElreVia.Core
 {
@@ -24,6 +25,8 @@ namespace _3S.ElreVia.Core
         public static ILanguageModelManager LanguageModelMgr => Get<ILanguageModelManager>();
 
         public static IOnlineManager OnlineMgr => Get<IOnlineManager>();
+
+        public static ITargetSettingsManager TargetSettingsMgr => Get<ITargetSettingsManager>();
 
         public static IWin32Window FrameForm => Engine.Frame?.Form;
 

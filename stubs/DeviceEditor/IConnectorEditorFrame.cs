@@ -6,5 +6,7 @@ namespace _3S.ElreVia.DeviceEditor
     public interface IConnectorEditorFrame
     {
         IConnector GetConnector(int nConnectorId, bool bToModify = false);
+
+        IDeviceObject GetAssociatedDeviceObject(bool bToModify);
     }
 }

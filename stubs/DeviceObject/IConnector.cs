@@ -8,5 +8,9 @@ namespace _3S.ElreVia.DeviceObject
         IParameterSet HostParameterSet { get; }
 
         IDeviceObject GetDeviceObject();
+
+        int ConnectorId { get; }
+        ConnectorRole ConnectorRole { get; }
+        string Interface { get; }
     }
 }

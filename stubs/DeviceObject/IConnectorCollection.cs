@@ -5,5 +5,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IConnectorCollection : IEnumerable
     {
+        IConnector this[int nIndex] { get; }
     }
 }

@@ -9,5 +9,10 @@ namespace _3S.ElreVia.DeviceObject
         IDeviceIdentification DeviceIdentification { get; }
         IConnectorCollection Connectors { get; }
         bool Disable { get; }
+        ICommunicationSettings CommunicationSettings { get; }
+
+        IDeviceInfo DeviceInfo { get; }
+        string[] GetPossibleInterfacesForInsert(int nInsertPosition);
+        object Clone();
     }
 }

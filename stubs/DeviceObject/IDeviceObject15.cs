@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.DeviceObject
 {
-    public interface IDeviceObject15 : IDeviceObject5
+    public interface IDeviceObject15 : IDeviceObject6
     {
     }
 }

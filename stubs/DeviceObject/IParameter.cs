@@ -2,9 +2,11 @@
 
 namespace _3S.ElreVia.DeviceObject
 {
-    public interface IParameter
+    public interface IParameter : IDataElement
     {
-        string Value { get; set; }
+        long Id { get; }
+        ChannelType ChannelType { get; }
         bool IsEnumeration { get; }
+        AccessRight GetAccessRight(bool bOnline);
     }
 }

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.DeviceObject
     public interface IRepositorySource
     {
         bool Internal { get; }
+
+        string LocationUrl { get; }
     }
 }

@@ -4,5 +4,7 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface ISlotDeviceObject : IDeviceObject
     {
+        IDeviceObject GetDeviceObject();
+        string[] GetPossibleInterfacesForPlug();
     }
 }

@@ -7,7 +7,7 @@ using _3S.ElreVia.Core.Components;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostCommandManager : ICommandManager5
+    public class HostCommandManager : ICommandManager9
     {
         public event EventHandler<CommandExecutingEventArgs> CommandExecuting;
 
@@ -18,6 +18,11 @@ namespace _3S.ElreVia.Host
             var customized = ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().FirstOrDefault(c => c.OriginalCommandGuid == commandGuid);
             ICommand command = ComponentManager.Singleton.TryCreateInstance<ICommand>(commandGuid);
             return customized != null && command is IStandardCommand original ? new HostCustomizedCommand(customized, original) : command;
+        }
+
+        public ICustomizedCommand GetCustomizedCommand(Guid commandGuid)
+        {
+            return ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().FirstOrDefault(c => c.OriginalCommandGuid == commandGuid);
         }
 
         public ICommandCategory GetCategory(Guid categoryGuid)

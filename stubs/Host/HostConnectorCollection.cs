@@ -9,6 +9,8 @@ namespace _3S.ElreVia.Host
     {
         private readonly List<IConnector> connectors = new List<IConnector>();
 
+        public IConnector this[int nIndex] => connectors[nIndex];
+
         public IEnumerator GetEnumerator()
         {
             return connectors.GetEnumerator();

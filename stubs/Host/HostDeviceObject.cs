@@ -24,6 +24,20 @@ namespace _3S.ElreVia.Host
 
         public bool Disable => false;
 
+        public IDeviceInfo DeviceInfo => null;
+
+        public string[] GetPossibleInterfacesForInsert(int nInsertPosition)
+        {
+            return new string[0];
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        public ICommunicationSettings CommunicationSettings { get; } = new HostCommunicationSettings();
+
         public IDriverInfo DriverInfo { get; } = new HostDriverInfo();
 
         public bool SimulationMode => false;

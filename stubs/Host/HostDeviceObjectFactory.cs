@@ -8,6 +8,12 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{84d12aa5-3225-473b-9df6-18af40889bdf}")]
     public class HostDeviceObjectFactory : IObjectFactory
     {
+        public Guid Namespace => Guid.Empty;
+
+        public string Name => "Device";
+
+        public Type ObjectType => typeof(HostDeviceObject);
+
         public IObject Create(params string[] arguments)
         {
             int type = int.Parse(arguments[0]);

@@ -11,7 +11,7 @@ using _3S.ElreVia.Utilities;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{95BFEFB9-881B-48B6-807A-73C73E96009D}"), SystemInterface("_3S.ElreVia.Core.IEngine")]
-    public class HostEngine : IEngine9
+    public class HostEngine : IEngine10
     {
         private readonly List<Action> pendingInvokes = new List<Action>();
         private readonly HostCommandLineManager commandLineManager = new HostCommandLineManager(new CommandLine());
@@ -42,6 +42,10 @@ namespace _3S.ElreVia.Host
         public IResourceManager ResourceManager { get; } = new HostResourceManager();
 
         public ICommandManager CommandManager { get; } = new HostCommandManager();
+
+        public IEditorManager EditorManager { get; } = new HostEditorManager();
+
+        public IOEMCustomization OEMCustomization { get; } = new HostOEMCustomization();
 
         public ICommandLineManager CommandLineManager => commandLineManager;
 
@@ -75,6 +79,11 @@ namespace _3S.ElreVia.Host
                 return null;
             }
             return form.InvokeRequired ? form.Invoke(method, args) : method.DynamicInvoke(args);
+        }
+
+        public IProgressCallback StartLengthyOperation()
+        {
+            return new HostProgressCallback();
         }
 
         public void SetMessageService(IMessageService messageService)

@@ -1,4 +1,5 @@
 // Stand-in for the host IDE platform: a folder object of a project.
+using System;
 using _3S.ElreVia.Core.Objects;
 
 namespace _3S.ElreVia.Host
@@ -8,5 +9,7 @@ namespace _3S.ElreVia.Host
         public IMetaObject MetaObject { get; set; }
 
         public bool CanRename => true;
+
+        public Guid StructuredViewGuid { get; set; }
     }
 }

@@ -8,6 +8,12 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{E854371F-68E0-40D0-AF02-2E77833A2865}")]
     public class HostFolderObjectFactory : IObjectFactory
     {
+        public Guid Namespace => Guid.Empty;
+
+        public string Name => "Folder";
+
+        public Type ObjectType => typeof(HostFolderObject);
+
         public IObject Create(params string[] arguments)
         {
             return new HostFolderObject();

@@ -8,7 +8,7 @@ using _3S.ElreVia.Core.Objects;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{085444DE-9343-4A69-B5CC-46F2C126FA22}"), SystemInterface("_3S.ElreVia.Core.Objects.IObjectManager")]
-    public class HostObjectManager : IObjectManager2
+    public class HostObjectManager : IObjectManager8
     {
         private readonly Dictionary<int, Dictionary<Guid, HostMetaObject>> projects = new Dictionary<int, Dictionary<Guid, HostMetaObject>>();
         private readonly Dictionary<int, string> encryptionPasswords = new Dictionary<int, string>();
@@ -18,6 +18,46 @@ namespace _3S.ElreVia.Host
         public event ObjectModifiedEventHandler ObjectModified;
 
         public event ObjectEventHandler ObjectRemoved;
+
+        public event EventHandler<ObjectAddingEventArgs> ObjectAdding;
+
+        public event EventHandler<ObjectCancelEventArgs> ObjectRemoving;
+
+        public event EventHandler<ObjectRenamingEventArgs> ObjectRenaming;
+
+        public event EventHandler<ProjectLoadingEventArgs> ProjectLoading;
+
+        public event EventHandler<ProjectLoadedEventArgs> ProjectLoaded;
+
+        public event EventHandler<ProjectSavedEventArgs> ProjectSaved;
+
+        public event EventHandler<ProjectClosingEventArgs> ProjectClosing;
+
+        public event EventHandler<ProjectLoadFinishedEventArgs> ProjectLoadFinished;
+
+        public IProjectStructure2 GetProjectStructure(int nProjectHandle)
+        {
+            return null;
+        }
+
+        public IObjectFactoryManager ObjectFactoryManager { get; } = new HostObjectFactoryManager();
+
+        public IUndoManager GetUndoManager(int nProjectHandle)
+        {
+            return new HostUndoManager();
+        }
+
+        public void RenameObject(int nProjectHandle, Guid objectGuid, string stNewName)
+        {
+            HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
+            var renaming = new ObjectRenamingEventArgs(nProjectHandle, objectGuid, stNewName);
+            ObjectRenaming?.Invoke(this, renaming);
+            if (renaming.CancelException != null)
+            {
+                throw renaming.CancelException;
+            }
+            metaObject.Name = stNewName;
+        }
 
         public IMetaObjectStub GetMetaObjectStub(int nProjectHandle, Guid objectGuid)
         {
@@ -87,6 +127,12 @@ namespace _3S.ElreVia.Host
             {
                 throw new ArgumentException("The object exists already: " + objectGuid);
             }
+            var adding = new ObjectAddingEventArgs(nProjectHandle, parentObjectGuid, objectGuid, obj, stName);
+            ObjectAdding?.Invoke(this, adding);
+            if (adding.CancelException != null)
+            {
+                throw adding.CancelException;
+            }
             var metaObject = new HostMetaObject(nProjectHandle, objectGuid, ObjectParent(nProjectHandle, parentObjectGuid), stName, obj) { NodeParentGuid = parentObjectGuid };
             if (parentObjectGuid != Guid.Empty)
             {
@@ -105,6 +151,12 @@ namespace _3S.ElreVia.Host
         public void RemoveObject(int nProjectHandle, Guid objectGuid)
         {
             HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
+            var removing = new ObjectCancelEventArgs(nProjectHandle, objectGuid);
+            ObjectRemoving?.Invoke(this, removing);
+            if (removing.CancelException != null)
+            {
+                throw removing.CancelException;
+            }
             foreach (Guid sub in metaObject.SubObjectGuids)
             {
                 RemoveObject(nProjectHandle, sub);

@@ -16,6 +16,8 @@ namespace _3S.ElreVia.Host
             set => values[stValueName] = value;
         }
 
+        public string[] ValueNames => new List<string>(values.Keys).ToArray();
+
         public bool HasValue(string stValueName, Type type)
         {
             return values.TryGetValue(stValueName, out object value) && (value == null ? !type.IsValueType : type.IsInstanceOfType(value));

@@ -30,6 +30,13 @@ namespace _3S.ElreVia.Host
 
         public bool Dirty { get; private set; }
 
+        internal Action<HostProject> Closing { get; set; }
+
+        public void Close()
+        {
+            Closing?.Invoke(this);
+        }
+
         public void SetDirty()
         {
             Dirty = true;

@@ -20,6 +20,12 @@ namespace _3S.ElreVia.Host
             return projects.FirstOrDefault(p => p.Handle == nProjectHandle);
         }
 
+        public IProject CreateProject(string stLocation, string stName, ProjectAttributes attributes, ProjectAttributes additionalAttributes)
+        {
+            string stPath = System.IO.Path.Combine(stLocation, System.IO.Path.HasExtension(stName) ? stName : stName + ".project");
+            return CreateProject(stPath, ((attributes | additionalAttributes) & ProjectAttributes.Primary) != 0);
+        }
+
         public IProject CreateProject(string stPath, bool bPrimary)
         {
             IProject oldPrimary = PrimaryProject;
@@ -28,6 +34,7 @@ namespace _3S.ElreVia.Host
                 projects.ForEach(p => p.Primary = false);
             }
             var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, bPrimary);
+            project.Closing = p => { projects.Remove(p); if (p.Primary) PrimaryProjectSwitched?.Invoke(p, PrimaryProject); };
             projects.Add(project);
             if (bPrimary)
             {

@@ -1,5 +1,6 @@
 // Stand-in for the host IDE platform: one node of the navigator tree: an object of the object manager.
 using System;
+using System.IO;
 using System.Linq;
 using _3S.ElreVia.Core.Objects;
 
@@ -36,6 +37,13 @@ namespace _3S.ElreVia.Host
         }
 
         public ISVNode[] Children => GetMetaObjectStub().SubObjectGuids.Select(g => (ISVNode)new HostSVNode(objectManager, ProjectHandle, g)).ToArray();
+
+        public int ChildCount => GetMetaObjectStub().SubObjectGuids.Length;
+
+        public void CopyToStream(Stream stream)
+        {
+            throw new NotSupportedException("The stand-in cannot serialise objects to a stream.");
+        }
 
         public IMetaObject GetObjectToRead()
         {

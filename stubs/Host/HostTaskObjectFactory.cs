@@ -8,6 +8,12 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{30A87014-29D3-4B91-A797-30F2B3AA8D06}")]
     public class HostTaskObjectFactory : IObjectFactory
     {
+        public Guid Namespace => Guid.Empty;
+
+        public string Name => "Task";
+
+        public Type ObjectType => typeof(HostTaskObject);
+
         public IObject Create(params string[] arguments)
         {
             return new HostTaskObject();

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.LibManObject
     public interface ILibManItem
     {
         string DisplayName { get; }
+
+        string Name { get; }
     }
 }

@@ -324,9 +324,8 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.CPUIO
 
                 if(parameter != null)
                 {
-                    // cnt counts only recognised elements, and the change handler uses the stored
-                    // count as a SubElements position. The two match only while no unrecognised
-                    // element comes before a recognised one.
+                    // cnt counts every element, and the change handler uses the stored count as a
+                    // SubElements position.
                     int cnt = 0;
 
                     foreach(IDataElement subItem in parameter.SubElements)
@@ -386,6 +385,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.CPUIO
                         // which may be null for them, is never used.
                         if(valueObj == null)
                         {
+                            cnt++;
                             continue;
                         }
 
@@ -520,7 +520,6 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.CPUIO
             // 
             // PropertyGrid
             // 
-            this.PropertyGrid.CanShowVisualStyleGlyphs = false;
             resources.ApplyResources(this.PropertyGrid, "PropertyGrid");
             this.PropertyGrid.Name = "PropertyGrid";
             this.PropertyGrid.PropertySort = System.Windows.Forms.PropertySort.Categorized;

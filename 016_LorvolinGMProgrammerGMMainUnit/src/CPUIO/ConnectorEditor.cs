@@ -91,7 +91,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.CPUIO
         /// </summary>
         public void Dispose()
         {
-            this.cpuIOPage.Dispose();
+            this.cpuIOPage?.Dispose();
         }
         #endregion Private Members
     }

@@ -448,7 +448,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
             if (auxiliary_In.HasBaseType && !string.IsNullOrEmpty(value_In) && !auxiliary_In.HasSubElements)
             {
                 // Values over 1000 characters are cut into 20-character pieces. The first piece
-                // goes into this row, and each further piece gets its own row in the third column.
+                // goes into this row, and each further piece gets its own row in the same column.
                 // For example, 1005 characters make 51 pieces: 1 inline and 50 extra rows.
                 if (value_In.Length > 1000)
                 {//1000超過
@@ -485,7 +485,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
                         else
                         {
                             //次行へ
-                            this.printContent.Add(new List<string> { string.Empty, string.Empty, valueSubstring, string.Empty, string.Empty });
+                            this.printContent.Add(Enumerable.Range(0, 6).Select(n => n == page_In_Out.Count - 1 ? valueSubstring : string.Empty).ToList());
                         }
                     }
                 }

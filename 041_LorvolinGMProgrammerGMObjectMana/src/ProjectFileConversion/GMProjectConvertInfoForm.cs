@@ -3,7 +3,7 @@ using Lorvolin.GMProgrammer.GMCommon.Properties;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using _3S.ElreVia;
+using DeviceObject = _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Core;
 namespace Lorvolin.GMProgrammer.GMObjectManagement.ProjectFileConversion
 {

@@ -6,6 +6,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.ProjectFileConversion
 	using _3S.ElreVia.Core.Components;
 	using _3S.ElreVia.Core.Device;
 	using _3S.ElreVia.Core.Objects;
+	using _3S.ElreVia.Core.Views;
 	using _3S.ElreVia.DeviceObject;
 	using _3S.ElreVia.IniFiles;
 	using _3S.ElreVia.LibManObject;

@@ -5,7 +5,6 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.Engine;
 using _3S.ElreVia.OnlineCommands;
 using _3S.ElreVia.ProjectArchive;
 using _3S.ElreVia.Utilities;

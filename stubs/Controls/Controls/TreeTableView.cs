@@ -1,6 +1,7 @@
 // Stand-in for the host IDE platform: the tree table control (nodes of cell values, a selection).
 using System.Windows.Forms;
 using _3S.ElreVia.Controls.Collections;
+using System.Collections.Generic;
 
 namespace _3S.ElreVia.Controls.Controls
 {
@@ -25,5 +26,11 @@ namespace _3S.ElreVia.Controls.Controls
         {
             ResumeLayout();
         }
+
+        public event TreeTableViewEditEventHandler BeforeEdit;
+        public List<ColumnHeader> Columns { get; } = new List<ColumnHeader>();
+        public bool MultiSelect { get; set; }
+        public bool ReadOnly { get; set; }
+        public ITreeTableNode GetModelNode(TreeTableViewNode node) => node;
     }
 }

@@ -1,8 +1,10 @@
 // Stand-in for the host IDE platform: a row of the tree table control with its cell values.
 
+using _3S.ElreVia.Controls.Collections;
+
 namespace _3S.ElreVia.Controls.Controls
 {
-    public class TreeTableViewNode
+    public class TreeTableViewNode : ITreeTableNode
     {
         public TreeTableViewNode(params object[] cellValues)
         {
@@ -12,6 +14,59 @@ namespace _3S.ElreVia.Controls.Controls
         public object[] CellValues { get; }
 
         internal TreeTableView View { get; set; }
+
+        private TreeTableViewNodeCollection nodes;
+
+        public TreeTableViewNodeCollection Nodes => nodes ?? (nodes = new TreeTableViewNodeCollection(View));
+
+        public bool Expanded { get; private set; }
+
+        public bool Selected
+        {
+            get => View != null && View.SelectedNodes.Contains(this);
+            set
+            {
+                if (View == null || value == Selected)
+                    return;
+                if (value)
+                    View.SelectedNodes.Add(this);
+                else
+                    View.SelectedNodes.Remove(this);
+            }
+        }
+
+        public void Expand()
+        {
+            Expanded = true;
+        }
+
+        public void Collapse()
+        {
+            Expanded = false;
+        }
+
+        public void ExpandAll()
+        {
+            Expand();
+            foreach (TreeTableViewNode node in Nodes)
+                node.ExpandAll();
+        }
+
+        public void Focus(int nColumnIndex, bool bSelect)
+        {
+            if (bSelect)
+                Selected = true;
+        }
+
+        public object GetValue(int nColumnIndex)
+        {
+            return CellValues[nColumnIndex];
+        }
+
+        public void SetValue(int nColumnIndex, object value)
+        {
+            CellValues[nColumnIndex] = value;
+        }
 
         public void Remove()
         {

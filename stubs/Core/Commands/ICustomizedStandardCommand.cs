@@ -9,9 +9,5 @@ namespace _3S.ElreVia.Core.Commands
         Guid OriginalCommandGuid { get; }
 
         string[] CreateBatchArguments(bool bInvokedByContextMenu, IStandardCommand originalCommand);
-
-        Icon SmallIcon { get; }
-
-        Icon LargeIcon { get; }
     }
 }

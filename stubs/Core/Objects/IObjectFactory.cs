@@ -7,5 +7,9 @@ namespace _3S.ElreVia.Core.Objects
     {
         IObject Create(params string[] arguments);
         void ObjectCreated(int nProjectHandle, Guid objectGuid);
+
+        Guid Namespace { get; }
+        string Name { get; }
+        Type ObjectType { get; }
     }
 }

@@ -38,5 +38,16 @@ namespace _3S.ElreVia.Core.Objects
         string GetFullName(int nProjectHandle, Guid objectGuid);
 
         string GetDottedFullName(int nProjectHandle, Guid objectGuid);
+
+        event EventHandler<ObjectAddingEventArgs> ObjectAdding;
+        event EventHandler<ObjectCancelEventArgs> ObjectRemoving;
+        event EventHandler<ObjectRenamingEventArgs> ObjectRenaming;
+        event EventHandler<ProjectLoadingEventArgs> ProjectLoading;
+        event EventHandler<ProjectLoadedEventArgs> ProjectLoaded;
+        event EventHandler<ProjectSavedEventArgs> ProjectSaved;
+        event EventHandler<ProjectClosingEventArgs> ProjectClosing;
+        IObjectFactoryManager ObjectFactoryManager { get; }
+        IUndoManager GetUndoManager(int nProjectHandle);
+        void RenameObject(int nProjectHandle, Guid objectGuid, string stNewName);
     }
 }

@@ -9,5 +9,7 @@ namespace _3S.ElreVia.Core.Objects
         Guid ParentSVNodeGuid { get; }
         string Name { get; }
         IObject Object { get; }
+
+        Guid OldObjectGuid { get; }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the host IDE platform: a node of a structured view (a navigator tree) of a project.
 using System;
+using System.IO;
 
 namespace _3S.ElreVia.Core.Objects
 {
@@ -16,5 +17,8 @@ namespace _3S.ElreVia.Core.Objects
         IMetaObjectStub GetMetaObjectStub();
         void AddObject(Guid objectGuid, IObject obj, string stName, int nIndex);
         void MoveObject(ISVNode newParent, int nIndex = -1);
+
+        int ChildCount { get; }
+        void CopyToStream(Stream stream);
     }
 }

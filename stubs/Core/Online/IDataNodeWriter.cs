@@ -5,5 +5,9 @@ namespace _3S.ElreVia.Core.Online
     public interface IDataNodeWriter
     {
         void Write(byte[] data);
+
+        void Write(string stValue, System.Text.Encoding encoding);
+
+        void AlignWithFillByte(byte byFill);
     }
 }

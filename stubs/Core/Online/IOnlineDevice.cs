@@ -6,7 +6,7 @@ namespace _3S.ElreVia.Core.Online
     {
         bool IsConnected { get; }
 
-        ITaggedServiceWriter CreateService(long lServiceGroup, ushort usCommand);
+        ITaggedServiceWriter CreateService(long lServiceGroup, int usCommand);
 
         IServiceReader ExecuteService(ITaggedServiceWriter writer);
     }

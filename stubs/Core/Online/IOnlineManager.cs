@@ -7,5 +7,13 @@ namespace _3S.ElreVia.Core.Online
     {
         IOnlineApplication GetApplication(Guid applicationGuid);
         IOnlineDevice GetOnlineDevice(Guid deviceGuid);
+
+        IGateway[] GetGateways();
+
+        IGatewayDriver[] GetGatewayDrivers();
+
+        IGateway AddGateway(string stName, Guid driverGuid, IGatewayParams gatewayParams);
+
+        IOnlineDevice CreateOnlineDevice(string stGatewayName, IDeviceAddress address);
     }
 }

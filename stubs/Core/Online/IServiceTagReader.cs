@@ -6,8 +6,14 @@ namespace _3S.ElreVia.Core.Online
     {
         ushort TagId { get; }
 
+        int ReadInt();
+
         uint ReadUInt();
 
         byte[] ReadBytes();
+
+        ushort ReadUShort();
+
+        string ReadString(System.Text.Encoding encoding);
     }
 }

@@ -10,5 +10,7 @@ namespace _3S.ElreVia.Core.Options
         IOptionKey CreateSubKey(string stSubKeyName);
         IOptionKey OpenSubKey(string stSubKeyName);
         void DeleteValue(string stValueName);
+
+        string[] ValueNames { get; }
     }
 }

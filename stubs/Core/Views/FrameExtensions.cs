@@ -6,7 +6,7 @@ namespace _3S.ElreVia.Core.Views
 {
     public static class FrameExtensions
     {
-        public static IEditorView OpenEditorView(this IFrame frame, IMetaObjectStub metaObjectStub, Guid factoryGuid, string stArguments)
+        public static IEditorView OpenEditorView(this IFrame frame, IMetaObjectStub metaObjectStub, Guid factoryGuid, string stArguments = null)
         {
             return frame.OpenEditorView(SystemInstances.ObjectMgr.GetObjectToRead(metaObjectStub.ProjectHandle, metaObjectStub.ObjectGuid), factoryGuid, stArguments);
         }

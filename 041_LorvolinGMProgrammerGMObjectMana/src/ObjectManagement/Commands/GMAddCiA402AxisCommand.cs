@@ -16,7 +16,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.ObjectManagement.Commands
     /// [Add CiA402 Axis]コマンド
     /// </summary>
     [TypeGuid("{804BED24-D913-4C06-AA4F-CB401E1E1172}")]
-    public class GMAddCiA402AxisCommand : GMEditCommandBase
+    public class GMAddCiA402AxisCommand : GMEditCommandBase, ICustomizedStandardCommand
     {
         /// <summary>
         /// Connector ids for added axes start at this value; the id of a new axis is this base plus

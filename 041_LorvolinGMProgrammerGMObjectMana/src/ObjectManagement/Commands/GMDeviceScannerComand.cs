@@ -1,5 +1,4 @@
 using Lorvolin.GMProgrammer.GMCommon;
-using Lorvolin.GMProgrammer.GMCommon.Ex;
 using _3S.ElreVia.Controls;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;

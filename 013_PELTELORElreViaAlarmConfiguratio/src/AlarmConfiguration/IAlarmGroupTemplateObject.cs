@@ -1,0 +1,6 @@
+namespace _3S.ElreVia.AlarmConfigurationObjects
+{
+    public interface IAlarmGroupTemplateObject
+    {
+    }
+}

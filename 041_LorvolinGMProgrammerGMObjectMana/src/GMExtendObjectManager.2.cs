@@ -1,0 +1,29 @@
+using System;
+using System.Windows.Forms;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+
+namespace Lorvolin.GMProgrammer.GMObjectManagement
+{
+    public partial class GMExtendObjectManager
+    {
+        private void OnUIReady()
+        {
+            if (SystemInstances.Engine.Frame is IFrame4 frame)
+            {
+                frame.ViewOpening += Frame_ViewOpening;
+            }
+        }
+
+        private void CustomTagToolBox(object sender, EventArgs e)
+        {
+            timer.Enabled = false;
+            timer.Tick -= CustomTagToolBox;
+        }
+
+        private void StructuredView_NodeAdded(object sender, SVNodeEventArgs e)
+        {
+        }
+    }
+}

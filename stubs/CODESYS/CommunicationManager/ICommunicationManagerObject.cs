@@ -1,0 +1,8 @@
+// Stand-in for the host IDE platform: the communication manager object of a third-party plug-in.
+
+namespace CODESYS.CommunicationManager
+{
+    public interface ICommunicationManagerObject
+    {
+    }
+}

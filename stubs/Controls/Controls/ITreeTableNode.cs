@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: a node of a tree table.
+
+namespace _3S.ElreVia.Controls.Controls
+{
+    public interface ITreeTableNode
+    {
+        object GetValue(int nColumnIndex);
+        void SetValue(int nColumnIndex, object value);
+    }
+}

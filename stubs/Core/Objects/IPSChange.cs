@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: one change of a project-structure transaction.
+
+namespace _3S.ElreVia.Core.Objects
+{
+    public interface IPSChange
+    {
+        IMetaObjectStub AffectedNode { get; }
+    }
+}

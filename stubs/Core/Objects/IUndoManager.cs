@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the undo history of a project.
+
+namespace _3S.ElreVia.Core.Objects
+{
+    public interface IUndoManager
+    {
+        void Clear();
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host IDE platform: called for each device a gateway finds.
+using _3S.ElreVia.Core.Online;
+
+namespace _3S.ElreVia.Core.Online.GwClient
+{
+    public delegate void EnumDevicesCallback(IDeviceAddress address);
+}

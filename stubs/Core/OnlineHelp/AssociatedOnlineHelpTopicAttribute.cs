@@ -1,0 +1,16 @@
+// Stand-in for the host IDE platform: names the help topic of a view.
+using System;
+
+namespace _3S.ElreVia.Core.OnlineHelp
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class AssociatedOnlineHelpTopicAttribute : Attribute
+    {
+        public AssociatedOnlineHelpTopicAttribute(string stTopic)
+        {
+            Topic = stTopic;
+        }
+
+        public string Topic { get; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: the access a user or the device has to a device parameter.
+
+namespace _3S.ElreVia.DeviceObject
+{
+    public enum AccessRight
+    {
+        None = 0,
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host IDE platform: the target settings of the device descriptions; there are no device descriptions, so a reload reads nothing.
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.TargetSettings;
+
+namespace _3S.ElreVia.Host
+{
+    [TypeGuid("{5B0F8C2E-3D71-4E9A-9C64-2A7E1F0D8B35}"), SystemInterface("_3S.ElreVia.Core.TargetSettings.ITargetSettingsManager")]
+    public class HostTargetSettingsManager : ITargetSettingsManager
+    {
+        public void Reload()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host IDE platform: the library manager object, ninth version.
+
+namespace _3S.ElreVia.LibManObject
+{
+    public interface ILibManObject9 : ILibManObject
+    {
+        IPlaceholderRedirection PlaceholderRedirection { get; }
+        ILibManItem[] GetAllLibraries(bool bRecursive);
+        void Remove(ILibManItem item);
+    }
+}

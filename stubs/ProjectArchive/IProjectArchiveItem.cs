@@ -1,0 +1,8 @@
+// Stand-in for the host IDE platform: an item of a project archive.
+
+namespace _3S.ElreVia.ProjectArchive
+{
+    public interface IProjectArchiveItem
+    {
+    }
+}
