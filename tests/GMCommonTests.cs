@@ -19,15 +19,13 @@ namespace GMProgrammer.Tests
     public class GMCommonTests
     {
         /// <summary>
-        /// A primary project with a device made by AddNewDevice and, under it, the active
-        /// application, as the project wizard builds it.
+        /// A primary project with a device made by AddNewDevice and, under its Plc Logic, the
+        /// active application, as the project wizard builds it.
         /// </summary>
         private static IProject NewProject(string deviceId, out Guid device)
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, deviceId, "1.0.0.0"), "Device", out device));
-            IObject application = ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT);
-            project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), application, "Application", -1);
+            device = MainWindowTests.AddDevice(project, 4102, deviceId).MetaObject.ObjectGuid;
             return project;
         }
 
@@ -316,6 +314,9 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 Assert.True(GMOptionsHelper.EnableAutoDeclare);
+                // The object management stores its own download default at start; cleared, the helper's default shows.
+                GMOptionsHelper.ProjectOptionKey.DeleteValue("SourceDownloadTiming");
+                GMOptionsHelper.ProjectOptionKey.DeleteValue("SourceDownloadTiming2");
                 Assert.Equal(4, GMOptionsHelper.SourceDownloadTiming);
                 GMOptionsHelper.SourceDownloadTiming = 6;
                 Assert.Equal(6, GMOptionsHelper.SourceDownloadTiming);

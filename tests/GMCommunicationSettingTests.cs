@@ -26,12 +26,11 @@ namespace GMProgrammer.Tests
         private static IDeviceObject NewProject(bool withApplication)
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.0.0.0"), "Device", out Guid device));
             if (withApplication)
             {
-                IObject application = ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT);
-                project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), application, "Application", -1);
+                return MainWindowTests.AddDevice(project, 4102, "16A9 0007");
             }
+            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.0.0.0"), "Device", out Guid device));
             return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
         }
 

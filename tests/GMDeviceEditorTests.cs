@@ -154,9 +154,7 @@ namespace GMProgrammer.Tests
                 var devices = new List<IDeviceObject2>();
                 SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) =>
                 {
-                    devices.Add((IDeviceObject2)AddDevice(newProject, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0")).Device);
-                    IObject application = ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT);
-                    newProject.ActiveApplication = SystemInstances.ObjectMgr.AddObject(newProject.Handle, devices.Last().MetaObject.ObjectGuid, Guid.NewGuid(), application, "Application", -1);
+                    devices.Add((IDeviceObject2)MainWindowTests.AddDevice(newProject, 4102, "16A9 0007", "1.3.1.0"));
                 };
                 SystemInstances.Engine.Projects.CreateProject("Opened.project", true);
                 var commandManager = (ICommandManager2)SystemInstances.Engine.CommandManager;

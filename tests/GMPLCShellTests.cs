@@ -102,8 +102,7 @@ namespace GMProgrammer.Tests
         private static IDeviceObject AddDevice(int type, string id)
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(type, id, "1.0.0.0"), "Device", out Guid device));
-            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
+            return MainWindowTests.AddDevice(project, type, id);
         }
 
         private static IConnectorEditorFactory Factory()

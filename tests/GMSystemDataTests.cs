@@ -100,8 +100,7 @@ namespace GMProgrammer.Tests
         private static IProject NewProject()
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0001", "1.0.0.0"), "Device", out Guid device));
-            project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
+            MainWindowTests.AddDevice(project, 4102, "16A9 0001");
             return project;
         }
 

@@ -23,8 +23,7 @@ namespace GMProgrammer.Tests
         private static GMTaskEditor OpenTask(GMMainForm frame, string folderName, out IProject project, out Guid task)
         {
             project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0001", "1.0.0.0"), "Device", out Guid device));
-            project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
+            MainWindowTests.AddDevice(project, 4102, "16A9 0001");
             Guid taskConfig = SystemInstances.ObjectMgr.AddObject(project.Handle, project.ActiveApplication, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDTASKCONFIGOBJECT), "Task Configuration", -1);
             Assert.True(GMCommonUtil.CreateFolder(project.Handle, taskConfig, folderName, out Guid folder));
             Assert.True(GMCommonUtil.CreateTask(project.Handle, folder, 7, KindOfTask.Cyclic, "4000", "µs", string.Empty, new[] { "PLC_PRG", "Axis_PRG" }, "UserTask01", out task));

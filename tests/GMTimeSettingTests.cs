@@ -4,10 +4,8 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
-using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMTimeSetting;
 using Xunit;
 
@@ -37,12 +35,6 @@ namespace GMProgrammer.Tests
             return ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(guid);
         }
 
-        private static IDeviceObject AddDevice(IProject project, int type, string id)
-        {
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(type, id, "1.0.0.0"), "Device", out Guid device));
-            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
-        }
-
         [Fact]
         public void ClockPageOfAGM1CPUShowsThatNoControllerIsConnected()
         {
@@ -50,9 +42,7 @@ namespace GMProgrammer.Tests
             using (var form = new Form())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                IDeviceObject device = AddDevice(project, 4102, "16A9 0007");
-                IObject application = ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT);
-                project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, device.MetaObject.ObjectGuid, Guid.NewGuid(), application, "Application", -1);
+                IDeviceObject device = MainWindowTests.AddDevice(project, 4102, "16A9 0007");
                 var connector = new Connector { ModuleType = 256 };
                 IConnectorEditorFactory factory = Factory();
 
@@ -86,7 +76,7 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                IDeviceObject device = AddDevice(project, type, id);
+                IDeviceObject device = MainWindowTests.AddDevice(project, type, id);
                 var connector = new Connector { ModuleType = moduleType };
 
                 Assert.Equal(matched ? 200 : -1, Factory().GetMatch(device, connector));

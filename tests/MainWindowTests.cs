@@ -6,6 +6,8 @@ using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.PlcLogicObject;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
@@ -31,6 +33,24 @@ namespace GMProgrammer.Tests
             var frame = (GMMainForm)ComponentManager.Singleton.CreateInstance<IFrame>(GMProgrammerGuidDefine.GUIDMAINFORM);
             SystemInstances.Engine.Frame = frame;
             return frame;
+        }
+
+        /// <summary>
+        /// A device where the program puts it: a GM controller is the root "Device" with its
+        /// "Plc Logic" and, under that, the project's active application, as the project wizard
+        /// builds them; any other device sits under such a controller.
+        /// </summary>
+        internal static IDeviceObject AddDevice(IProject project, int type, string id, string version = "1.0.0.0")
+        {
+            bool controller = type == 4102 && new[] { "16A9 0001", "16A9 0002", "16A9 0006", "16A9 0007", "16A9 0008" }.Contains(id, StringComparer.OrdinalIgnoreCase);
+            Guid parent = controller ? Guid.Empty : AddDevice(project, 4102, "16A9 0001").MetaObject.ObjectGuid;
+            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, parent, new GMObjectsHelper.DeviceIdentification(type, id, version), "Device", out Guid device));
+            if (controller)
+            {
+                Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new TestPlcLogic(), "Plc Logic", -1);
+                project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
+            }
+            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
         }
 
         [Fact]
@@ -100,6 +120,10 @@ namespace GMProgrammer.Tests
         public IMetaObject MetaObject { get; set; }
 
         public bool CanRename => true;
+    }
+
+    public class TestPlcLogic : TestObject, IPlcLogicObject
+    {
     }
 
     [TypeGuid("{5C43B8B2-2B6B-4D0E-9E55-3C2F4A7E1D90}")]

@@ -38,7 +38,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
 		public static readonly Guid CATEGORYINSTALLATION = new Guid("{BFE1A18E-3AAB-4727-98ED-50125C63A284}");
 		public static readonly Guid CATEGORYLIBRARYMANAGER = new Guid("{85D5F9E9-22C7-440C-A7F3-A3A9335222BB}");
 		public static readonly Guid CATEGORYOBJECTS = new Guid("{3A1AB53E-67BA-4F84-A6CE-D78E79EFC4C6}");
-		public static readonly Guid CATEGORYONLINE = new Guid("{E63FB6C5-857E-4E96-B564-730BD783F8D4}");
+		public static readonly Guid CATEGORYONLINE = new Guid("{8ddbe3c7-2966-4ba9-a27b-7db46265241d}");
 		public static readonly Guid CATEGORYPREFERENCES = new Guid("{DC79944D-3BBB-4F30-866E-443B7634C8D4}");
 		public static readonly Guid CATEGORYPROJECTLOCALIZATION = new Guid("{AA1EABA0-B2A0-422F-B079-E4A965AEEB64}");
 		public static readonly Guid CATEGORYRECIPECOMMANDS = new Guid("{9BF5BB35-0373-4910-9A26-AB97CB67422D}");

@@ -12,7 +12,6 @@ using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.NavigatorControl;
-using _3S.ElreVia.PlcLogicObject;
 using _3S.ElreVia.VisualObject;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -31,10 +30,9 @@ namespace GMProgrammer.Tests
         private static IProject NewProject(string deviceId, out Guid device, out Guid logic, out Guid application)
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, deviceId, "1.0.0.0"), "Device", out device));
-            logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new TestPlcLogic(), "Plc Logic", -1);
-            application = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), NewApplication(), "Application", -1);
-            project.ActiveApplication = application;
+            device = MainWindowTests.AddDevice(project, 4102, deviceId).MetaObject.ObjectGuid;
+            application = project.ActiveApplication;
+            logic = SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, application).ParentObjectGuid;
             return project;
         }
 
@@ -158,10 +156,6 @@ namespace GMProgrammer.Tests
                 Assert.Contains(new DeviceIdAndType("16a9 5000", 8000), keys);
             }
         }
-    }
-
-    public class TestPlcLogic : TestObject, IPlcLogicObject
-    {
     }
 
     public class TestVisualManager : TestObject, IVisualManagerObject
