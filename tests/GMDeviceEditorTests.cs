@@ -29,6 +29,8 @@ namespace GMProgrammer.Tests
 
             public string Interface => string.Empty;
 
+            public string VisibleInterfaceName => string.Empty;
+
             public int ModuleType => 0;
 
             public IParameterSet HostParameterSet => null;

@@ -26,6 +26,14 @@ namespace GMProgrammer.Tests
 
             public bool IsEnumeration => false;
 
+            public bool IsRangeType => false;
+
+            public string MinValue => null;
+
+            public string MaxValue => null;
+
+            public string GetTypeString() => null;
+
             public long Id => 0;
 
             public ChannelType ChannelType => ChannelType.None;
@@ -66,6 +74,8 @@ namespace GMProgrammer.Tests
 
             public string Interface => null;
 
+            public string VisibleInterfaceName => null;
+
             public IParameterSet HostParameterSet => this;
 
             public IDeviceObject GetDeviceObject() => Device;
@@ -77,6 +87,8 @@ namespace GMProgrammer.Tests
             public IConnector GetConnector(int nConnectorId, bool bToModify = false) => this;
 
             public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
+
+            public event EventHandler OnlineStateChanged { add { } remove { } }
 
             public IEnumerator GetEnumerator() => Parameters.Values.GetEnumerator();
         }

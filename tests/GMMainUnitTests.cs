@@ -38,6 +38,18 @@ namespace GMProgrammer.Tests
 
             public bool IsEnumeration => false;
 
+            public bool IsRangeType => false;
+
+            public string MinValue => null;
+
+            public string MaxValue => null;
+
+            public string GetTypeString() => BaseType;
+
+            public IEnumerationValue EnumerationValue => null;
+
+            public IDataElement this[string stIdentifier] => Children.FirstOrDefault(c => c.Identifier == stIdentifier);
+
             public AccessRight Access { get; set; } = (AccessRight)1;
 
             public AccessRight GetAccessRight(bool bOnline) => Access;
@@ -84,6 +96,8 @@ namespace GMProgrammer.Tests
 
             public string Interface => string.Empty;
 
+            public string VisibleInterfaceName => string.Empty;
+
             public int ModuleType { get; set; }
 
             public IParameterSet HostParameterSet => this;
@@ -99,6 +113,8 @@ namespace GMProgrammer.Tests
             public IConnector GetConnector(int nConnectorId, bool bToModify = false) => bToModify ? Writable : this;
 
             public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
+
+            public event EventHandler OnlineStateChanged { add { } remove { } }
         }
 
         private static IConnectorEditor CreateEditor(int type, string id, int moduleType, Connector connector)

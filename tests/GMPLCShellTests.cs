@@ -28,6 +28,8 @@ namespace GMProgrammer.Tests
 
             public string Interface => string.Empty;
 
+            public string VisibleInterfaceName => string.Empty;
+
             public int ModuleType { get; set; }
 
             public IParameterSet HostParameterSet => null;
@@ -42,6 +44,8 @@ namespace GMProgrammer.Tests
             public IConnector GetConnector(int nConnectorId, bool bToModify = false) => null;
 
             public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
+
+            public event EventHandler OnlineStateChanged { add { } remove { } }
         }
 
         private class Reply : IAsyncResult
@@ -81,6 +85,10 @@ namespace GMProgrammer.Tests
             public ITaggedServiceWriter CreateService(long lServiceGroup, int usCommand) => throw new NotSupportedException();
 
             public IServiceReader ExecuteService(ITaggedServiceWriter writer) => throw new NotSupportedException();
+
+            public IAsyncResult BeginExecuteService(ITaggedServiceWriter writer, AsyncCallback callback, object state) => throw new NotSupportedException();
+
+            public IServiceReader EndExecuteService(IAsyncResult result) => throw new NotSupportedException();
 
             public IAsyncResult BeginExecuteShellCommand(AsyncCallback callback, object asyncState, string stCommand)
             {

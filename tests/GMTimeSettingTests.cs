@@ -21,6 +21,8 @@ namespace GMProgrammer.Tests
 
             public string Interface => string.Empty;
 
+            public string VisibleInterfaceName => string.Empty;
+
             public int ModuleType { get; set; }
 
             public IParameterSet HostParameterSet => null;

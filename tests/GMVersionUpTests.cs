@@ -35,6 +35,10 @@ namespace GMProgrammer.Tests
                 return new Reply { Header = request, Tags = Answer(request) };
             }
 
+            public IAsyncResult BeginExecuteService(ITaggedServiceWriter writer, AsyncCallback callback, object state) => throw new NotSupportedException();
+
+            public IServiceReader EndExecuteService(IAsyncResult result) => throw new NotSupportedException();
+
             public void SharedConnect(object connectObject) => IsConnected = true;
 
             public void SharedDisconnect(object connectObject) => IsConnected = false;
@@ -91,11 +95,29 @@ namespace GMProgrammer.Tests
 
             public ushort ReadUShort() => BitConverter.ToUInt16(Data, 0);
 
+            public int UnreadContentSize => Data.Length;
+
+            public byte ReadByte() => Data[0];
+
+            public byte[] ReadBytes(int nCount) => Data.Take(nCount).ToArray();
+
+            public IEnumerator<IServiceTagReader> GetEnumerator() => Enumerable.Empty<IServiceTagReader>().GetEnumerator();
+
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+            public void Write(byte byValue) => Write(new[] { byValue });
+
+            public void Write(ushort usValue) => Write(BitConverter.GetBytes(usValue));
+
             public string ReadString(System.Text.Encoding encoding) => encoding.GetString(Data);
 
             public void Write(byte[] data) => Request.Tags[TagId] = data;
 
             public void Write(string stValue, System.Text.Encoding encoding) => Write(encoding.GetBytes(stValue));
+
+            public void Write(uint value) => Write(BitConverter.GetBytes(value));
+
+            public void Write(int nValue) => Write(BitConverter.GetBytes(nValue));
 
             public void AlignWithFillByte(byte byFill) { }
         }

@@ -82,7 +82,7 @@ namespace Lorvolin.GMProgrammer.GMProjectArchive
                 List<IProjectArchiveItem> archiveItem = new List<IProjectArchiveItem>();
                 foreach (var item in items.ToList())
                 {
-                    if (item.Category.GetType().ToString().Equals("_3S.CoDeSys.LibManObject.ProjectArchiveCategory"))
+                    if (item.Category.GetType().ToString().Equals("_3S.ElreVia.LibManObject.ProjectArchiveCategory"))
                     {
                         archiveItem.Add(item);
                     }

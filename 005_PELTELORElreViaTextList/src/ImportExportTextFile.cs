@@ -1,4 +1,4 @@
-using _3S.ElreVia.Componentmodel;
+using _3S.ElreVia.Core.ComponentModel;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.TextList.Properties;
 using _3S.ElreVia.LanguageModelUtilities;

@@ -507,8 +507,7 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 		{
 			Graph graphTemp;
 
-			// Types 1-6 and 8 get a LineGraph. Type 7 and any other value get a base Graph, which
-			// draws nothing, although LineGraph.Paint has a rectangle case for 7.
+			// Types 1-8 get a LineGraph. Any other value gets a base Graph, which draws nothing.
 			switch(pConfig.NType)
 			{
 				case 1:
@@ -517,6 +516,7 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 				case 4:
 				case 5:
 				case 6:
+				case 7:
 				case 8:
 					graphTemp = new LineGraph((AxisSystem)pAxis, pConfig);
 					break;
@@ -1568,10 +1568,10 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 						yH1 = yH2 = y1;
 						break;
 					default:
-						// A product below 1 roughly means the Y range contains zero, so the X axis
+						// A product of at most 0 means the Y range contains zero, so the X axis
 						// is drawn at the zero line. Example: Y -50..150 on rows 0..199 gives
 						// 199*50/200 = 49.75 from the top, which is mirrored for direction -1.
-						if((double)fYMax * fYMin < 1)
+						if((double)fYMax * fYMin <= 0)
 						{
 							yH1 = yH2 = y1 + Math.Abs((float)((y2-y1)*(double)fYMin/((double)fYMax-fYMin)));
 							if(pDirection.Y == -1)
@@ -1622,20 +1622,17 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 						xV1 = xV2 = x1;
 						break;
 					default:
-						// This zero test converts the X frontiers with the Y converter.
-						if((double)M_tcYYConverter.ConvertToNumber(oFrontiersX[1]) * M_tcYYConverter.ConvertToNumber(oFrontiersX[0]) < 1)
+						if((double)fXMax * fXMin <= 0)
 						{
-							// Unlike the X-axis case, no x1 offset is added here, so this position
-							// is relative to the control edge and not to the painting area.
-							xV2 = xV1 = Math.Abs((float)((x2-x1)*(double)fXMin/((double)fXMax-fXMin)));
+							xV2 = xV1 = x1 + Math.Abs((float)((x2-x1)*(double)fXMin/((double)fXMax-fXMin)));
 							if(pDirection.X == -1)
-								xV2 = xV1 = x2 - x1 - xV2;
+								xV2 = xV1 = x2 + x1 - xV2;
 						}
 						else
 						{
-							if(pPosition.X == 2)
+							if(pPosition.Y == 2)
 								xV1 = xV2 = x1;
-							else if(pPosition.X == -2)
+							else if(pPosition.Y == -2)
 								xV1 = xV2 = x2;
 							else
 								xV1 = xV2 = x1 + (float)((x2-x1)/2.0);
@@ -2665,10 +2662,7 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 
 					// Variable to indicate an area (warning/normal)
 					int	nLastArea   = -1;
-					// nLength may exceed i, the size of pPoints[k], when the arrays differ in
-					// length. The modulo keeps the reads inside the data, but the writes into
-					// pPoints[k][j] assume nLength <= i.
-					int nLength = Math.Max(k < pXData.GetLength(0) ? pXData[k].GetLength(0) : pYData[k].GetLength(0), k < pYData.GetLength(0) ? pYData[k].GetLength(0) : pXData[k].GetLength(0));
+					int nLength = i;
 					for(int j=0; j < nLength; j++)
 					{
 						// Transform all points on the x and y axis
@@ -2770,12 +2764,10 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 					alMaxWarning.Add(new ArrayList());
 					alMinWarning.Add(new ArrayList());
 
-					// This sizes with pXData[k] while the indexing below uses pXData[0] for i.
-					// Separate X arrays of different lengths can therefore mismatch.
 					pPoints[k]			= new PointF[Math.Min(this.pYData[k].GetLength(0), this.pXData[k].GetLength(0))];
-					pRealPoints[k]		= new PointF[Math.Min(this.pYData[k].GetLength(0), this.pXData[0].GetLength(0))];
+					pRealPoints[k]		= new PointF[Math.Min(this.pYData[k].GetLength(0), this.pXData[k].GetLength(0))];
 
-					int i				= Math.Min(this.pYData[k].GetLength(0), this.pXData[0].GetLength(0));
+					int i				= Math.Min(this.pYData[k].GetLength(0), this.pXData[k].GetLength(0));
 					// Calculate minimum and maximum for the x-axis
 					if(this.pXData[0] != null && this.pXData[0].Length > 0)
 					{
@@ -2808,7 +2800,7 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 
 					// Variable to indicate an area (warning/normal)
 					int	nLastArea   = -1;
-					int nLength = Math.Max(k < pXData.GetLength(0) ? pXData[k].GetLength(0) : pYData[k].GetLength(0), k < pYData.GetLength(0) ? pYData[k].GetLength(0) : pXData[k].GetLength(0));
+					int nLength = i;
 					for(int j=0; j < nLength; j++)
 					{
 						// Transform all points on the x and y axis

@@ -97,6 +97,10 @@ namespace Lorvolin.GMProgrammer.GMCommon
             /// OK_InputAssistant or OK_AutoDeclare
             /// </summary>
             OK_InputAssistantOrOK_AutoDeclare = OK_InputAssistant | OK_AutoDeclare,
+
+            OK = OK_InputAssistant,
+
+            Yes = OK_AutoDeclare,
         }
         #endregion
 

@@ -43,7 +43,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO
                     return new DigitalIO.ConnectorEditor();
                 }
             }
-            else if (typeTarget != null && SLOTDEVICEMODULETYPEDICTIONARY.ContainsKey(typeTarget) && SLOTDEVICEMODULETYPEDICTIONARY.ContainsValue(moduleType))
+            else if (typeTarget != null && SLOTDEVICEMODULETYPEDICTIONARY.ContainsKey(typeTarget) && SLOTDEVICEMODULETYPEDICTIONARY[typeTarget] == moduleType)
             {
                 // Item2 is upper-case, so a case-sensitive compare is enough; these three IDs get
                 // the serial editor, every other dictionary match gets the analog/pulse editor.
@@ -82,7 +82,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO
                     return 200;
                 }
             }
-            else if (typeTarget != null && SLOTDEVICEMODULETYPEDICTIONARY.ContainsKey(typeTarget) && SLOTDEVICEMODULETYPEDICTIONARY.ContainsValue(moduleType))
+            else if (typeTarget != null && SLOTDEVICEMODULETYPEDICTIONARY.ContainsKey(typeTarget) && SLOTDEVICEMODULETYPEDICTIONARY[typeTarget] == moduleType)
             {
                 return 200;
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Online;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Utilities;
 using System.Threading;
@@ -610,18 +610,19 @@ namespace Welvarex.OnlineCommunicationHandler
 			if (onlineCommResult == null)
 				throw new System.ArgumentNullException("result");
 
-			if (onlineCommResult.Exception != null)
-				throw onlineCommResult.Exception;
-
 			// The handle is validated before the wait, so ending an already ended result throws
 			// InvalidOperationException instead of waiting on a closed handle.
 			onlineCommResult.Validate();
-			// This blocks for up to about 30 seconds while pumping UI messages. The boolean result
-			// of the wait is not looked at here.
-			onlineCommResult.AsyncWaitHandle.WaitOne();
+			// This blocks for up to about 30 seconds while pumping UI messages. A wait that runs
+			// out counts as a broken connection.
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
 			// The handle is released here, so the returned axes list is the only thing left to use
 			// afterwards.
 			onlineCommResult.Dispose();
+
+			if (onlineCommResult.Exception != null)
+				throw onlineCommResult.Exception;
 
 			return onlineCommResult.Axes;
 		}
@@ -692,12 +693,13 @@ namespace Welvarex.OnlineCommunicationHandler
 			if (onlineCommResult == null)
 				throw new System.ArgumentNullException("result");
 
+			onlineCommResult.Validate();
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
+			onlineCommResult.Dispose();
+
 			if (onlineCommResult.Exception != null)
 				throw onlineCommResult.Exception;
-
-			onlineCommResult.Validate();
-			onlineCommResult.AsyncWaitHandle.WaitOne();
-			onlineCommResult.Dispose();
 
 			return onlineCommResult.Replies;
 		}
@@ -739,12 +741,13 @@ namespace Welvarex.OnlineCommunicationHandler
 			if (onlineCommResult == null)
 				throw new System.ArgumentNullException("result");
 
+			onlineCommResult.Validate();
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
+			onlineCommResult.Dispose();
+
 			if (onlineCommResult.Exception != null)
 				throw onlineCommResult.Exception;
-
-			onlineCommResult.Validate();
-			onlineCommResult.AsyncWaitHandle.WaitOne();
-			onlineCommResult.Dispose();
 
 			// The returned object copies the two ushort values that were read, for example error 0
 			// and warning 0 when the drive reports neither.
@@ -788,12 +791,13 @@ namespace Welvarex.OnlineCommunicationHandler
 			if (onlineCommResult == null)
 				throw new System.ArgumentNullException("result");
 
+			onlineCommResult.Validate();
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
+			onlineCommResult.Dispose();
+
 			if (onlineCommResult.Exception != null)
 				throw onlineCommResult.Exception;
-
-			onlineCommResult.Validate();
-			onlineCommResult.AsyncWaitHandle.WaitOne();
-			onlineCommResult.Dispose();
 		}
 
 		// Clears the multi turn data of the drive (AMP only).
@@ -833,12 +837,13 @@ namespace Welvarex.OnlineCommunicationHandler
 			if (onlineCommResult == null)
 				throw new System.ArgumentNullException("result");
 
+			onlineCommResult.Validate();
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
+			onlineCommResult.Dispose();
+
 			if (onlineCommResult.Exception != null)
 				throw onlineCommResult.Exception;
-
-			onlineCommResult.Validate();
-			onlineCommResult.AsyncWaitHandle.WaitOne();
-			onlineCommResult.Dispose();
 		}
 
 		// Reads the current states of the drive (AMP only).
@@ -883,14 +888,15 @@ namespace Welvarex.OnlineCommunicationHandler
 				throw new System.ArgumentNullException("result");
 			}
 
+			onlineCommResult.Validate();
+			if (!onlineCommResult.AsyncWaitHandle.WaitOne())
+				throw new OnlineCommunicationHandlerException(Resources.ErrorDeviceNotConnected);
+			onlineCommResult.Dispose();
+
 			if (onlineCommResult.Exception != null)
 			{
 				throw onlineCommResult.Exception;
 			}
-
-			onlineCommResult.Validate();
-			onlineCommResult.AsyncWaitHandle.WaitOne();
-			onlineCommResult.Dispose();
 
 			// The three values are passed on in the same order in which they were read from the
 			// reply.

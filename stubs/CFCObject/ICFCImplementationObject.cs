@@ -5,6 +5,6 @@ namespace _3S.ElreVia.CFCObject
 {
     public interface ICFCImplementationObject : IImplementationObject
     {
-        ICFCItem[] Items { get; }
+        ICFCItemCollection Items { get; }
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.DeviceObject
     public enum AccessRight
     {
         None = 0,
+        NONE = 0,
     }
 }

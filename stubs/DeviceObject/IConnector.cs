@@ -12,5 +12,6 @@ namespace _3S.ElreVia.DeviceObject
         int ConnectorId { get; }
         ConnectorRole ConnectorRole { get; }
         string Interface { get; }
+        string VisibleInterfaceName { get; }
     }
 }

@@ -4,5 +4,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IConnector10 : IConnector
     {
+        IDriverInfo2 DriverInfo { get; }
     }
 }

@@ -4,5 +4,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IConnector3 : IConnector
     {
+        IDeviceObject GetHost();
     }
 }

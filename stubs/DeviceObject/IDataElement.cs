@@ -23,5 +23,15 @@ namespace _3S.ElreVia.DeviceObject
         bool HasSubElements { get; }
 
         IDataElementCollection SubElements { get; }
+
+        bool IsEnumeration { get; }
+
+        bool IsRangeType { get; }
+
+        string MinValue { get; }
+
+        string MaxValue { get; }
+
+        string GetTypeString();
     }
 }

@@ -4,5 +4,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IDataElement2 : IDataElement
     {
+        IEnumerationValue EnumerationValue { get; }
     }
 }

@@ -8,5 +8,7 @@ namespace _3S.ElreVia.DeviceObject
         int Count { get; }
 
         IDataElement this[int nIndex] { get; }
+
+        IDataElement this[string stIdentifier] { get; }
     }
 }

@@ -6,5 +6,6 @@ namespace _3S.ElreVia.DeviceObject
     {
         IEnumerationValue[] EnumerationValues { get; }
         string GetValueForEnumeration(IEnumerationValue enumerationValue);
+        IEnumerationValue GetEnumerationValue(string stValue, out int nIndex);
     }
 }

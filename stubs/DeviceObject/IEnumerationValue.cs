@@ -4,5 +4,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IEnumerationValue
     {
+        string VisibleName { get; }
     }
 }

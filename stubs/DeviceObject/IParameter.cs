@@ -6,7 +6,6 @@ namespace _3S.ElreVia.DeviceObject
     {
         long Id { get; }
         ChannelType ChannelType { get; }
-        bool IsEnumeration { get; }
         AccessRight GetAccessRight(bool bOnline);
     }
 }

@@ -3,12 +3,14 @@ using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostDriverInfo : IDriverInfo12
+    public class HostDriverInfo : IDriverInfo12, IDriverInfo8
     {
         public bool PlcAlwaysMapping { get; set; }
 
         public AlwaysMappingMode PlcAlwaysMappingMode { get; set; }
 
         public bool PlcCreateWarningsAsErros { get; set; }
+
+        public bool EnableDiagnosis { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{d2f02edb-8505-46aa-a9fa-c12b12910f74}")]
     public class HostInputAssistantService : IInputAssistantService
     {
-        public string Invoke(IInputAssistantCategory[] categories, object initialCategory, string stInitialText, object filter, object selection, object context, int nProjectHandle, Guid objectGuid, IWin32Window owner)
+        public string Invoke(IInputAssistantCategory[] categories, object initialCategory, object stInitialText, object filter, object selection, object context, int nProjectHandle, Guid objectGuid, IWin32Window owner)
         {
             return null;
         }

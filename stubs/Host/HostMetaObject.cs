@@ -9,6 +9,8 @@ namespace _3S.ElreVia.Host
     {
         internal readonly List<Guid> subObjects = new List<Guid>();
 
+        private Dictionary<Guid, object> properties = new Dictionary<Guid, object>();
+
         internal HostMetaObject(int nProjectHandle, Guid objectGuid, Guid parentObjectGuid, string stName, IObject obj)
         {
             ProjectHandle = nProjectHandle;
@@ -38,9 +40,25 @@ namespace _3S.ElreVia.Host
 
         public bool IsToModify { get; internal set; }
 
+        public object GetProperty(Guid propertyGuid)
+        {
+            object property;
+            return properties.TryGetValue(propertyGuid, out property) ? property : null;
+        }
+
+        public void AddProperty(Guid propertyGuid, object property)
+        {
+            properties[propertyGuid] = property;
+        }
+
+        public object Clone()
+        {
+            return Copy(IsToModify);
+        }
+
         internal HostMetaObject Copy(bool toModify)
         {
-            var copy = new HostMetaObject(ProjectHandle, ObjectGuid, ParentObjectGuid, Name, Object) { IsToModify = toModify, NodeParentGuid = NodeParentGuid };
+            var copy = new HostMetaObject(ProjectHandle, ObjectGuid, ParentObjectGuid, Name, Object) { IsToModify = toModify, NodeParentGuid = NodeParentGuid, properties = properties };
             copy.subObjects.AddRange(subObjects);
             return copy;
         }

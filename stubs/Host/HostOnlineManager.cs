@@ -2,6 +2,7 @@
 using System;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Device;
+using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.Online;
 
 namespace _3S.ElreVia.Host
@@ -18,6 +19,16 @@ namespace _3S.ElreVia.Host
         {
             return null;
         }
+
+        public IOnlineVarRef CreateWatch(IVarRef varRef)
+        {
+            return null;
+        }
+
+        public event AfterApplicationLoginEventHandler AfterApplicationLogin;
+        public event BeforeApplicationLogoutEventHandler BeforeApplicationLogout;
+        public event AfterDeviceLogoutEventHandler AfterDeviceLogout;
+        public event OperatingStateChangedEventHandler OperatingStateChanged;
 
         public IGateway[] GetGateways()
         {

@@ -17,6 +17,11 @@ namespace _3S.ElreVia.Host
 
         private CategoryFlags flags;
 
+        public IInputAssistantItem[] GetItems(bool bWithLibraries, int nProjectHandle, Guid objectGuid)
+        {
+            return new IInputAssistantItem[0];
+        }
+
         public void SetFlag(CategoryFlags flag, bool bValue)
         {
             flags = bValue ? flags | flag : flags & ~flag;

@@ -7,6 +7,8 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{5B0F8C2E-3D71-4E9A-9C64-2A7E1F0D8B35}"), SystemInterface("_3S.ElreVia.Core.TargetSettings.ITargetSettingsManager")]
     public class HostTargetSettingsManager : ITargetSettingsManager
     {
+        public ITargetSettingsProvider Settings { get; } = new HostTargetSettingsProvider();
+
         public void Reload()
         {
         }

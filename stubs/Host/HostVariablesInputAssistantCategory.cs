@@ -7,15 +7,20 @@ using _3S.ElreVia.InputAssistant;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{f769cd81-01ce-4a23-b68f-9da743f87fd5}")]
-    public class HostVariablesInputAssistantCategory : IVariablesInputAssistantCategory
+    public class HostVariablesInputAssistantCategory : IVariablesInputAssistantCategory, IInputAssistantCategory2
     {
         public string Name { get; set; }
 
         public TypeClass[] typeClasses { get; set; }
 
-        public Func<IPreCompileContext, ISignature, IVariable, ISignature, ISignature, bool> CallbackVariable { get; set; }
+        public AcceptVariableEventHandler CallbackVariable { get; set; }
 
         private CategoryFlags flags;
+
+        public IInputAssistantItem[] GetItems(bool bWithLibraries, int nProjectHandle, Guid objectGuid)
+        {
+            return new IInputAssistantItem[0];
+        }
 
         public void SetFlag(CategoryFlags flag, bool bValue)
         {

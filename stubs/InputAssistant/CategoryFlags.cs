@@ -8,5 +8,6 @@ namespace _3S.ElreVia.InputAssistant
     {
         SHOWWARNINGS = 1,
         HIDEPUUNLINKABLEWITHTASK = 2,
+        SupportLocalStatic = 4,
     }
 }

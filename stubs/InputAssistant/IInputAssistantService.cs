@@ -6,6 +6,6 @@ namespace _3S.ElreVia.InputAssistant
 {
     public interface IInputAssistantService
     {
-        string Invoke(IInputAssistantCategory[] categories, object initialCategory, string stInitialText, object filter, object selection, object context, int nProjectHandle, Guid objectGuid, IWin32Window owner);
+        string Invoke(IInputAssistantCategory[] categories, object initialCategory, object stInitialText, object filter, object selection, object context, int nProjectHandle, Guid objectGuid, IWin32Window owner);
     }
 }

@@ -8,7 +8,7 @@ namespace _3S.ElreVia.InputAssistant
     {
         TypeClass[] typeClasses { get; set; }
 
-        Func<IPreCompileContext, ISignature, IVariable, ISignature, ISignature, bool> CallbackVariable { get; set; }
+        AcceptVariableEventHandler CallbackVariable { get; set; }
 
         void SetFlag(CategoryFlags flag, bool bValue);
     }

@@ -7,5 +7,7 @@ namespace _3S.ElreVia.LibManObject
         string DisplayName { get; }
 
         string Name { get; }
+
+        string Namespace { get; }
     }
 }

@@ -7,5 +7,6 @@ namespace _3S.ElreVia.LibManObject
         IPlaceholderRedirection PlaceholderRedirection { get; }
         ILibManItem[] GetAllLibraries(bool bRecursive);
         void Remove(ILibManItem item);
+        System.Collections.Generic.IEnumerable<ILibManNode> GetLibraryHierarchyCompact();
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.NWLObject
 {
     public interface INWLImplementationObject : IImplementationObject
     {
+        INetwork[] NetworkList { get; }
     }
 }

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.TextDocument
     public interface ITextDocument
     {
         string Text { get; set; }
+        int FindLineByOffset(long lOffset);
+        long GetLineStartOffset(int nLine);
     }
 }

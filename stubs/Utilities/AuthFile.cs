@@ -20,6 +20,11 @@ namespace _3S.ElreVia.Utilities
             return File.GetAttributes(stPath);
         }
 
+        public static AuthFileStream OpenRead(string stPath)
+        {
+            return new AuthFileStream(stPath, FileMode.Open, FileAccess.Read);
+        }
+
         public static void SetAttributes(string stPath, FileAttributes attributes)
         {
             File.SetAttributes(stPath, attributes);

@@ -9,5 +9,10 @@ namespace _3S.ElreVia.Utilities
             : base(stPath, mode)
         {
         }
+
+        public AuthFileStream(string stPath, FileMode mode, FileAccess access)
+            : base(stPath, mode, access, FileShare.Read)
+        {
+        }
     }
 }

@@ -5,5 +5,14 @@ namespace _3S.ElreVia.Utilities
 {
     public class ChunkedMemoryStream : MemoryStream
     {
+        public ChunkedMemoryStream()
+        {
+        }
+
+        public ChunkedMemoryStream(byte[] data)
+        {
+            Write(data, 0, data.Length);
+            Position = 0;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace _3S.ElreVia.Utilities
 {
     public static class Fun
     {
-        public static IEnumerable<T> Tuple<T>(params T[] items)
+        public static IList<T> Tuple<T>(params T[] items)
         {
             return items;
         }
@@ -31,6 +31,16 @@ namespace _3S.ElreVia.Utilities
         public static bool Exists<T>(IEnumerable<T> items, Predicate<T> predicate)
         {
             return items.Any(x => predicate(x));
+        }
+
+        public static IEnumerable<T> Join<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return first.Concat(second);
+        }
+
+        public static T[] ToArr<T>(IEnumerable<T> items)
+        {
+            return items.ToArray();
         }
     }
 }

@@ -7,6 +7,11 @@ namespace _3S.ElreVia.Utilities
     {
         private readonly StringBuilder builder;
 
+        public LStringBuilder()
+        {
+            builder = new StringBuilder();
+        }
+
         public LStringBuilder(int capacity)
         {
             builder = new StringBuilder(capacity);
@@ -21,6 +26,14 @@ namespace _3S.ElreVia.Utilities
         public LStringBuilder Append(string s)
         {
             builder.Append(s);
+            return this;
+        }
+
+        public int Length => builder.Length;
+
+        public LStringBuilder AppendLine(string s)
+        {
+            builder.AppendLine(s);
             return this;
         }
 

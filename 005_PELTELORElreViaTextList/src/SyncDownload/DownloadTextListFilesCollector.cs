@@ -10,6 +10,7 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.LanguageModelUtilities;
 using _3S.ElreVia.LibManObject;
 
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.TextList.SyncDownload
@@ -178,8 +179,7 @@ namespace _3S.ElreVia.TextList.SyncDownload
 
             long id = -1;
             
-            // The last row is never visited because of Count - 1.
-            for (int iLine = 0; iLine < textList.Count - 1; iLine++)
+            for (int iLine = 0; iLine < textList.Count; iLine++)
             {
                 ITextListRow row = textList.GetTextListRowAt(iLine);
                 if (String.IsNullOrEmpty(row.ID))
@@ -319,6 +319,43 @@ namespace _3S.ElreVia.TextList.SyncDownload
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Liefert alle Textlisten der Applikation und der referenzierten Bibliotheken; für Bibliotheks-Textlisten wird der Namespace eingetragen.
+        /// </summary>
+        /// <param name="dicTextLists">Namespace je Textliste aus einer Bibliothek.</param>
+        internal List<IMetaObjectStub> GetAllTextLists(Dictionary<IMetaObjectStub, string> dicTextLists)
+        {
+            List<IMetaObjectStub> alMos = new List<IMetaObjectStub>();
+            GetAllTextListsInProject(alMos);
+
+            List<IObject> allLibManObjsCandidates = new List<IObject>();
+            foreach (Guid gdObject in APEnvironment.ObjectMgr.GetAllObjects(_mosApp.ProjectHandle))
+            {
+                IMetaObjectStub mos = APEnvironment.ObjectMgr.GetMetaObjectStub(_mosApp.ProjectHandle, gdObject);
+                if (typeof(ILibManObject6).IsAssignableFrom(mos.ObjectType))
+                    allLibManObjsCandidates.Add(APEnvironment.ObjectMgr.GetObjectToRead(mos.ProjectHandle, mos.ObjectGuid).Object);
+            }
+            Dictionary<string, object> htAllReferencedLibraries = new Dictionary<string, object>();
+            CollectAllReferencedLibraries(allLibManObjsCandidates, htAllReferencedLibraries, _mosApp.ObjectGuid);
+
+            foreach (IProject project in APEnvironment.Engine.Projects.Projects)
+            {
+                object ns;
+                if (project.Handle == _mosApp.ProjectHandle || !htAllReferencedLibraries.TryGetValue(project.Id, out ns))
+                    continue;
+                foreach (Guid gdObject in APEnvironment.ObjectMgr.GetAllObjects(project.Handle))
+                {
+                    IMetaObjectStub mos = APEnvironment.ObjectMgr.GetMetaObjectStub(project.Handle, gdObject);
+                    if (IsInstantiatableTextList(mos) || typeof(ITextListObjectContainer).IsAssignableFrom(mos.ObjectType))
+                    {
+                        alMos.Add(mos);
+                        dicTextLists[mos] = (string)ns;
+                    }
+                }
+            }
+            return alMos;
         }
 
         /// <summary>

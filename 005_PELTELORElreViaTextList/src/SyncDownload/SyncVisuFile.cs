@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
+using _3S.ElreVia.TextList.Properties;
 
 namespace _3S.ElreVia.TextList.SyncDownload
 {

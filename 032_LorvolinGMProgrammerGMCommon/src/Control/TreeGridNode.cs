@@ -15,6 +15,8 @@ namespace Lorvolin.GMProgrammer.GMCommon
 
         internal bool IsExpanded { get; private set; }
 
+        public int RowIndex => Index;
+
         internal int Level
         {
             get { return ParentNode == null ? 0 : ParentNode.Level + 1; }

@@ -1598,7 +1598,6 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
                 // lowerLimitONLevelCellとlowerLimitOfFLevelCellが取れれば、lowerLimitONLevelをlowerLimitOfFLevelCellと比較する
                 if (long.TryParse(lowerLimitOnLevelCell, out lowerLimitOnLevel) && long.TryParse(lowerLimitOfFLevelCell, out lowerLimitOfFLevel) && lowerLimitOnLevel > lowerLimitOfFLevel)
                 {
-                    upperLimitOfFLevelGrid.ErrorText = string.Empty;
                     // Lower ON must not exceed lower OFF, so the ON cell's upper end is capped at
                     // lower OFF. Example: OFF 10 and ON 20 make the ON cell read "min..10".
                     if (gridMaxValue > lowerLimitOfFLevel)
@@ -2095,7 +2094,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
             // the channel has an error.
             IConnector connector = this.editor.ConnectorEditorFrame.GetConnector(this.editor.ConnectorId);
 
-            if (connector == null && !connector.HostParameterSet.Contains(this.PARAMETERID))
+            if (connector == null || !connector.HostParameterSet.Contains(this.PARAMETERID))
             {
                 return;
             }

@@ -1,7 +1,5 @@
-using Lorvolin.GMProgrammer.GMFTP.COMPARAMETER;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.Util;
 using System.Windows.Forms;
 
 namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Core.Printing;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using Lorvolin.GMProgrammer.GMCommon;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
@@ -179,7 +179,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
         }
 
         //再帰処理にて行を作成
-        private void CreateGridRows(IDataElementCollection subElements)
+        private void CreateGridRows(System.Collections.IEnumerable subElements)
         {
             foreach (IDataElement elem in subElements)
             {
@@ -190,7 +190,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
                 }
             }
         }
-        private void CreatConnectChannelDictionary(IDataElementCollection subElements, IDataElement nodeDataElement = null)
+        private void CreatConnectChannelDictionary(System.Collections.IEnumerable subElements, IDataElement nodeDataElement = null)
         {
             foreach (IDataElement elem in subElements)
             {
@@ -556,7 +556,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
         }
 
         //IdentifierをKeyに、IDataElementを探して返却
-        private IDataElement FindElementForIdentifier(IDataElementCollection subElements, string findKey)
+        private IDataElement FindElementForIdentifier(System.Collections.IEnumerable subElements, string findKey)
         {
             foreach (IDataElement elem in subElements)
             {
@@ -1022,7 +1022,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
         {
             #region チェック対象フィルリング
             var connector = this.editor.ConnectorEditorFrame.GetConnector(this.editor.ConnectorId, false);
-            if (connector == null && connector.HostParameterSet == null)
+            if (connector == null || connector.HostParameterSet == null)
             {
                 return;
             }
@@ -1319,7 +1319,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
                                     return;
                                 }
 
-                                if (IPtoID(ipTemp5) == IPtoID(IPAddress.Parse("0.0.0.0")) || (IPtoID(ipTemp5) > IPtoID(IPAddress.Parse("126.255.255.255")) && IPtoID(ipTemp5) < IPtoID(IPAddress.Parse("128.0.0.0"))))
+                                if (IPtoID(ipTemp5) == IPtoID(IPAddress.Parse("0.0.0.0")) || (IPtoID(ipTemp5) > IPtoID(IPAddress.Parse("126.255.255.255")) && IPtoID(ipTemp5) < IPtoID(IPAddress.Parse("128.0.0.0"))) || IPtoID(ipTemp5) > IPtoID(IPAddress.Parse("223.255.255.255")))
                                 {
                                     cell.ErrorText = ObjectsResources.MESSAGE_ERROR_INPUT_IPADRESS_OUTRANGE;
                                     return;
@@ -1596,6 +1596,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
             if (connector == null)
             {
                 Engine.MessageService.Error(ObjectsResources.MESSAGE_ERROR_PLCPARAMETER_SAVE);
+                return;
             }
 
             string valKey = Convert.ToString(key);
@@ -1898,7 +1899,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
                                         cell.ErrorText = ObjectsResources.MESSAGE_ERROR_INPUT_IPADRESS_INCORRECT;
                                         continue;
                                     }
-                                    if (IPtoID(ipTemp) == IPtoID(IPAddress.Parse("0.0.0.0")) || (IPtoID(ipTemp) > IPtoID(IPAddress.Parse("126.255.255.255")) && IPtoID(ipTemp) < IPtoID(IPAddress.Parse("128.0.0.0"))))
+                                    if (IPtoID(ipTemp) == IPtoID(IPAddress.Parse("0.0.0.0")) || (IPtoID(ipTemp) > IPtoID(IPAddress.Parse("126.255.255.255")) && IPtoID(ipTemp) < IPtoID(IPAddress.Parse("128.0.0.0"))) || IPtoID(ipTemp) > IPtoID(IPAddress.Parse("223.255.255.255")))
                                     {
                                         cell.ErrorText = ObjectsResources.MESSAGE_ERROR_INPUT_IPADRESS_OUTRANGE;
                                         continue;

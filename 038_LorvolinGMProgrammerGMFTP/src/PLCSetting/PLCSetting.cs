@@ -1,14 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using _3S.ElreVia.Core.MessageService;
 using _3S.ElreVia.Core.TargetSettings;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Device;
 using Lorvolin.GMProgrammer.GMCommon;
-using Lorvolin.GMProgrammer.GMCommon.Download;
 
 namespace Lorvolin.GMProgrammer.GMFTP.PLCSetting
 {

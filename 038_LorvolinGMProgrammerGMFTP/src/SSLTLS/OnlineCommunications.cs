@@ -169,8 +169,6 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
 
 							// Transmission completed
 							case DownloadProgress.Completed:
-								// Success is only recorded if a Completed status is seen before
-								// the wait handle signals.
 								isSuccess = true;
 								break;
 						}
@@ -178,6 +176,8 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
 						// Allow Windows to process events
 						Application.DoEvents();
 					}
+					fileDownload.GetProgress(asyncResult, out DownloadProgress finalProgress, out sizeOfDataDownloaded, out totalSize);
+					isSuccess |= finalProgress == DownloadProgress.Completed;
 				}
 				catch(Exception ex)
 				{

@@ -3,7 +3,6 @@ using _3S.ElreVia.Controls;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.Controls;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.InputAssistant;
@@ -318,6 +317,48 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
         /// <summary>
         /// Returns null if the factory fails to build a view.
         /// </summary>
+        private void GetIInputAssistantItem(IInputAssistantItem item)
+        {
+            if (item == null || string.IsNullOrEmpty(item.Name))
+            {
+                return;
+            }
+
+            inputAssistantItemList[item.Name] = item;
+
+            // The signature is also kept under its own name, so an instruction found by its
+            // original name resolves even where the item's display name differs.
+            if (item is ISignatureInputAssistantItem signatureItem && signatureItem.Signature is ISignature2 signature
+                && !string.IsNullOrEmpty(signature.OrgName) && !signatureList.ContainsKey(signature.OrgName))
+            {
+                signatureList.Add(signature.OrgName, signature);
+            }
+        }
+
+        private IVariable2[] GetAllVariables(int nProjectHandle, Guid objGuid, ISignature2 signature, bool bPinOrder)
+        {
+            List<IVariable2> variables = signature?.All?.OfType<IVariable2>().ToList() ?? new List<IVariable2>();
+            if (!bPinOrder)
+            {
+                return variables.ToArray();
+            }
+
+            // Variables named in the pin order attributes come first, in that order; the others
+            // keep their declaration order after them.
+            List<string> orderedNames = new List<string>();
+            foreach (string attribute in pinOrder)
+            {
+                if (GetPinOrderFromAttribute(signature, attribute, out IList<string> names))
+                {
+                    orderedNames.AddRange(names);
+                }
+            }
+
+            return variables.Select((variable, index) => new { variable, index, order = orderedNames.FindIndex(name => string.Equals(name, variable.OrgName, StringComparison.OrdinalIgnoreCase)) })
+                .OrderBy(x => x.order < 0 ? int.MaxValue : x.order).ThenBy(x => x.index)
+                .Select(x => x.variable).ToArray();
+        }
+
         private Control CreateView(ILibManItem libManItem, int nProjectHandle, Guid signatureObjectGuid, Guid controlGuid)
         {
             ILibManEditorViewFactory libManEditorViewFactory = ComponentManager.Singleton.CreateInstance<ILibManEditorViewFactory>(controlGuid);
@@ -892,7 +933,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                         Guid[] guids = SystemInstances.ObjectMgr.GetAllObjects(projectHandle, e.ChangedItem.Value.ToString());
                         if (guids.Length == 0)
                         {
-                            resultDialog = GMCommonUtil.AutoDeclare(projectHandle, e.ChangedItem.Value.ToString(), targetOPD.OriginType.ToString(), implementation, ref outputDeclare, isEnterPressed);
+                            resultDialog = GMCommonUtil.AutoDeclare(projectHandle, e.ChangedItem.Value.ToString(), targetOPD.OriginType.ToString(), implementation, out outputDeclare, isEnterPressed);
 
                             // Both OK and Yes count as accepted. Only Yes writes the returned
                             // declaration text back into the cell.
@@ -922,7 +963,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
             }
             catch
             {
-                resultDialog = GMCommonUtil.AutoDeclare(projectHandle, e.ChangedItem.Value.ToString(), targetOPD.OriginType.ToString(), implementation, ref outputDeclare, isEnterPressed);
+                resultDialog = GMCommonUtil.AutoDeclare(projectHandle, e.ChangedItem.Value.ToString(), targetOPD.OriginType.ToString(), implementation, out outputDeclare, isEnterPressed);
 
                 if ((resultDialog & (GMCommonUtil.ResultOperationGridItem.OK | GMCommonUtil.ResultOperationGridItem.Yes)) != 0)
                 {

@@ -1,7 +1,7 @@
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using Lorvolin.GMProgrammer.GMCommon;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using System;
 using System.Drawing;
 using _3S.ElreVia.Utilities;
@@ -74,8 +74,8 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                 }
                 else
                 {
-                    // innerLogic is true only for Structured Text.
-                    var innerLogic = (editorImplementation == GMProgrammerDefine.EditorImplementation.ST);
+                    // innerLogic (the EN/ENO choice) is offered only where it is used: CFC and ladder.
+                    var innerLogic = (editorImplementation != GMProgrammerDefine.EditorImplementation.ST);
                     fbGuidance = new FunctionBlockGuidance(EditorView.Editor.ProjectHandle, EditorView.Editor.ObjectGuid, innerLogic, editorImplementation);
                 }
 

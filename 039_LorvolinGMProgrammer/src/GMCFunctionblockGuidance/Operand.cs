@@ -243,6 +243,57 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
     /// before visiting; results add to the existing lists and are never cleared, so visiting twice
     /// gives duplicates.
     /// </summary>
+    internal class OperandPropertyGrid : ICustomTypeDescriptor
+    {
+        private readonly List<OperandProperty> operands = new List<OperandProperty>();
+        private readonly int projectHandle = -1;
+        private readonly Guid objectGuid = Guid.Empty;
+
+        public OperandPropertyGrid(int projectHandle, Guid objectGuid)
+        {
+            this.projectHandle = projectHandle;
+            this.objectGuid = objectGuid;
+        }
+
+        public void Add(OperandProperty property)
+        {
+            operands.Add(property);
+        }
+
+        public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+        {
+            var descriptors = new List<PropertyDescriptor>();
+            for (int i = 0; i < operands.Count; i++)
+            {
+                OperandProperty property = operands[i];
+                descriptors.Add(new OperandPropertyDescriptor(ref property, null) { ProjectHandle = projectHandle, ObjectGuid = objectGuid });
+            }
+            return new PropertyDescriptorCollection(descriptors.ToArray());
+        }
+
+        public PropertyDescriptorCollection GetProperties() => GetProperties(null);
+
+        public AttributeCollection GetAttributes() => TypeDescriptor.GetAttributes(this, true);
+
+        public string GetClassName() => TypeDescriptor.GetClassName(this, true);
+
+        public string GetComponentName() => TypeDescriptor.GetComponentName(this, true);
+
+        public TypeConverter GetConverter() => TypeDescriptor.GetConverter(this, true);
+
+        public EventDescriptor GetDefaultEvent() => TypeDescriptor.GetDefaultEvent(this, true);
+
+        public PropertyDescriptor GetDefaultProperty() => null;
+
+        public object GetEditor(Type editorBaseType) => TypeDescriptor.GetEditor(this, editorBaseType, true);
+
+        public EventDescriptorCollection GetEvents(Attribute[] attributes) => TypeDescriptor.GetEvents(this, attributes, true);
+
+        public EventDescriptorCollection GetEvents() => TypeDescriptor.GetEvents(this, true);
+
+        public object GetPropertyOwner(PropertyDescriptor pd) => this;
+    }
+
     internal class NWLSearchItem
     {
         public NWLSearchItem()

@@ -10,7 +10,7 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.STObject;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Utilities;
 using _3S.ElreVia.TextDocument;
 using _3S.ElreVia.Core.Components;
@@ -140,9 +140,9 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                     // 名前空間
                     object control = null;
                     // The editor control type lives in an assembly reached only by reflection.
-                    // Both the assembly and the control type are returned through the ref
+                    // Both the assembly and the control type are returned through the out
                     // arguments, and only those are used; the returned object is not.
-                    object prop = GMCommonUtil.GetAssemblyObject("Controls, Version=3.5.21.10, Culture=neutral, PublicKeyToken=83380e73b2486719", "_3S.CoDeSys.Controls.Controls.SynEdControl", ref assembly, ref contrlType);
+                    object prop = GMCommonUtil.GetAssemblyObject("Controls, Version=3.5.21.10, Culture=neutral, PublicKeyToken=83380e73b2486719", "_3S.CoDeSys.Controls.Controls.SynEdControl", out assembly, out contrlType);
 
                     // This assumes the first child control of the implementation view is the
                     // SynEdControl whose Buffer is read below.
@@ -233,7 +233,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                         else
                         {
                             // 変数設定
-                            if ((operands.Length > j) && (!string.IsNullOrEmpty((string)operands[i].Value)))
+                            if ((operands.Length > i) && (!string.IsNullOrEmpty((string)operands[i].Value)))
                             {
                                 nwlSearchItem.InputList[j].OperandExpr = operands[i].Value.ToString();
                             }
@@ -244,7 +244,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                     // アウトプット
                     operands = functionBlock.GetOperands(VarFlag.Output).ToArray();
                     int k = 0;
-                    for (int j = 0; j < operands.Length; j++)
+                    for (int j = 0; j < nwlSearchItem.OutputList.Count; j++)
                     {
                         // Enoで変数未設定のアウトプットは飛ばす
                         if (functionBlock.EnEno && j == 0)
@@ -253,7 +253,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                         else
                         {
                             // 変数設定
-                            if (!string.IsNullOrEmpty((string)operands[k].Value))
+                            if ((operands.Length > k) && !string.IsNullOrEmpty((string)operands[k].Value))
                             {
                                 // With EN/ENO, output pin 0 is ENO and is skipped. Operand k is
                                 // then written to pin j, one position further along.
@@ -330,7 +330,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
 
             object control = null;
             // 名前空間
-            object prop = GMCommonUtil.GetAssemblyObject("Controls, Version=3.5.21.10, Culture=neutral, PublicKeyToken=83380e73b2486719", "_3S.CoDeSys.Controls.Controls.SynEdControl", ref assembly, ref contrlType);
+            object prop = GMCommonUtil.GetAssemblyObject("Controls, Version=3.5.21.10, Culture=neutral, PublicKeyToken=83380e73b2486719", "_3S.CoDeSys.Controls.Controls.SynEdControl", out assembly, out contrlType);
             control = implementationEditorView.Control.Controls[0];
             var propertyInfo = contrlType.GetRuntimeProperty("CaretPosition");
             nCaretPosition = Convert.ToInt32(propertyInfo.GetValue(control));
@@ -752,17 +752,15 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                 {
                     ICFCConnection cFCConnectionInOut = ComponentManager.Singleton.CreateInstance<ICFCConnection>(GMProgrammerGuidDefine.GUIDCFCCONNECTION);
                     cFCConnectionInOut.SourcePin = EditorInputList[item.Key].Outputs[0] as ICFCPin;
-                    // The connection uses the operand index as the box pin index. With EN/ENO
-                    // occupying pin 0, the pin at that index is one position before the operand's
-                    // own pin.
-                    cFCConnectionInOut.DestinationPin = cFCElement.Inputs[item.Key] as ICFCPin;
+                    // With EN/ENO occupying pin 0, the operand's own pin is one position further on.
+                    cFCConnectionInOut.DestinationPin = cFCElement.Inputs[item.Key + (functionBlock.EnEno ? 1 : 0)] as ICFCPin;
                     cfceditor.ViewModel.Connect(cFCConnectionInOut.SourcePinId, cFCConnectionInOut.DestinationPinId);
                 }
 
                 foreach (var item in EditorOutputList)
                 {
                     ICFCConnection cFCConnectionOut1 = ComponentManager.Singleton.CreateInstance<ICFCConnection>(GMProgrammerGuidDefine.GUIDCFCCONNECTION);
-                    cFCConnectionOut1.SourcePin = cFCElement.Outputs[item.Key] as ICFCPin;
+                    cFCConnectionOut1.SourcePin = cFCElement.Outputs[item.Key + (functionBlock.EnEno ? 1 : 0)] as ICFCPin;
                     cFCConnectionOut1.DestinationPin = EditorOutputList[item.Key].Inputs[0] as ICFCPin;
                     cfceditor.ViewModel.Connect(cFCConnectionOut1.SourcePinId, cFCConnectionOut1.DestinationPinId);
                 }

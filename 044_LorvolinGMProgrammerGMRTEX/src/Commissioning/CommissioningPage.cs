@@ -4,9 +4,7 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.EngineWin;
 using CommonResources = Lorvolin.GMProgrammer.GMCommon.Properties.Resources;
-using Lorvolin.GMProgrammer.GMCommon.Utility;
 using Lorvolin.GMProgrammer.GMRTEX.Commissioning.View;
 using Lorvolin.GMProgrammer.GMRTEX.Commissioning.Watch;
 using Lorvolin.GMProgrammer.GMRTEX.Commissioning.Watch.Vo;
@@ -1344,17 +1342,17 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
                     // pch.Busy, mjg.Busy and sic.Busy share this handler, so the source is told
                     // apart by the suffix of the watched expression. Renaming any of these
                     // variables needs the same change here.
-                    if (((IExprement)varRef.Expression).ToString().EndsWith("pch.Busy"))
+                    if (((IExpression)varRef.Expression).ToString().EndsWith("pch.Busy"))
                     {
                         // Homing
                         EnableUpdate(Status.Homing);
                     }
-                    else if (((IExprement)varRef.Expression).ToString().EndsWith("mjg.Busy"))
+                    else if (((IExpression)varRef.Expression).ToString().EndsWith("mjg.Busy"))
                     {
                         // Jog
                         EnableUpdate(Status.Joging);
                     }
-                    else if (((IExprement)varRef.Expression).ToString().EndsWith("sic.Busy"))
+                    else if (((IExpression)varRef.Expression).ToString().EndsWith("sic.Busy"))
                     {
                         // Inch
                         EnableUpdate(Status.InchMouseDown);
@@ -1365,11 +1363,11 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
                     // When pch.Busy or mjg.Busy falls, the powered layout returns, and homing also
                     // gets pch.Execute dropped. sic.Busy falling takes the same layout through its
                     // own branch.
-                    if (!((IExprement)varRef.Expression).ToString().EndsWith("sic.Busy"))
+                    if (!((IExpression)varRef.Expression).ToString().EndsWith("sic.Busy"))
                     {
                         this.EnableUpdate(Status.PowerON);
 
-                        if (((IExprement)varRef.Expression).ToString().EndsWith("pch.Busy"))
+                        if (((IExpression)varRef.Expression).ToString().EndsWith("pch.Busy"))
                         {
                             Guid appId = this.Editor.GetAppGuid();
                             if (appId != Guid.Empty)

@@ -6,5 +6,9 @@ namespace _3S.ElreVia.Controls.Controls
     {
         object GetValue(int nColumnIndex);
         void SetValue(int nColumnIndex, object value);
+        int ChildCount { get; }
+        ITreeTableNode GetChild(int nIndex);
+        int GetIndex(ITreeTableNode node);
+        void SwapChildren(int nIndex1, int nIndex2);
     }
 }

@@ -10,7 +10,16 @@ namespace _3S.ElreVia.Controls.Controls
             Label = label;
         }
 
+        public IconLabelTreeTableViewCellData(System.Drawing.Image image, object label)
+        {
+            ImageIndex = -1;
+            Image = image;
+            Label = label;
+        }
+
         public int ImageIndex { get; }
+
+        public System.Drawing.Image Image { get; }
 
         public object Label { get; }
     }

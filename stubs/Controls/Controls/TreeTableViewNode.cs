@@ -13,7 +13,7 @@ namespace _3S.ElreVia.Controls.Controls
 
         public object[] CellValues { get; }
 
-        internal TreeTableView View { get; set; }
+        public TreeTableView View { get; internal set; }
 
         private TreeTableViewNodeCollection nodes;
 
@@ -66,6 +66,19 @@ namespace _3S.ElreVia.Controls.Controls
         public void SetValue(int nColumnIndex, object value)
         {
             CellValues[nColumnIndex] = value;
+        }
+
+        public int ChildCount => Nodes.Count;
+
+        public ITreeTableNode GetChild(int nIndex) => Nodes[nIndex];
+
+        public int GetIndex(ITreeTableNode node) => node is TreeTableViewNode viewNode ? Nodes.IndexOf(viewNode) : -1;
+
+        public void SwapChildren(int nIndex1, int nIndex2)
+        {
+            TreeTableViewNode node = Nodes[nIndex1];
+            Nodes[nIndex1] = Nodes[nIndex2];
+            Nodes[nIndex2] = node;
         }
 
         public void Remove()

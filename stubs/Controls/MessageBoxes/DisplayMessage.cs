@@ -11,5 +11,10 @@ namespace _3S.ElreVia.Controls.MessageBoxes
         {
             MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
+
+        public static void Warning(string message)
+        {
+            MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
     }
 }

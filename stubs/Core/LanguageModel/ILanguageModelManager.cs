@@ -8,5 +8,12 @@ namespace _3S.ElreVia.Core.LanguageModel
         ILMScanner CreateScanner(string stText, bool bIncludeComments, bool bIncludeEndOfLines, bool bIncludePragmas, bool bIncludeWhitespaces);
         IPreCompileContext GetPrecompileContext(Guid applicationGuid);
         ISignature FindSignature(Guid objectGuid, out IPreCompileContext context);
+        event EventHandler<CompileEventArgs> BeforeCompile;
+        void PutLanguageModel(ILanguageModelProvider provider, bool bIgnoreErrors);
+        void RemoveLanguageModelOfObject(int nProjectHandle, Guid objectGuid);
+        IVarRef GetVarReference(Guid applicationGuid, string stExpression);
+        IConverterFromIEC GetConverterFromIEC();
+        IConverterToIEC GetConverterToIEC(bool bTyped, bool bFullPrecision, DisplayMode displayMode);
+        string GetApplicationNameByGuid(Guid applicationGuid);
     }
 }

@@ -4,8 +4,13 @@ namespace _3S.ElreVia.Core.LanguageModel
 {
     public interface ISignature
     {
+        int Id { get; }
+        string Name { get; }
         IVariable[] All { get; }
         IVariable this[int nIndex] { get; }
         bool HasAttribute(string stAttribute);
+        string GetAttributeValue(string stAttribute);
+        Operator POUType { get; }
+        string OrgName { get; }
     }
 }

@@ -7,5 +7,8 @@ namespace _3S.ElreVia.Core.LanguageModel
         string OrgName { get; }
         bool HasAttribute(string stAttribute);
         bool HasFlag(VarFlag flag);
+        bool GetFlag(VarFlag flag);
+        IType Type { get; }
+        string Comment { get; }
     }
 }

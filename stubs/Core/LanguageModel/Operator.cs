@@ -5,5 +5,11 @@ namespace _3S.ElreVia.Core.LanguageModel
     public enum Operator
     {
         PROGRAM,
+        FUNC,
+        IncreaseByOne,
+        Conversion,
+        MethodCall,
+        Call,
+        FBInstanceCall,
     }
 }

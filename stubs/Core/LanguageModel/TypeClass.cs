@@ -6,5 +6,22 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         Bool,
         Bit,
+        Int,
+        DInt,
+        DWord,
+        Word,
+        LReal,
+        Time,
+        LInt,
+        Duration,
+        UInt,
+        UDInt,
+        Date,
+        ULInt,
+        Simple,
+        Array,
+        FunctionBlock,
+        Program,
+        Struct,
     }
 }

@@ -7,5 +7,11 @@ namespace _3S.ElreVia.Core.LanguageModel
     public enum VarFlag
     {
         VARGLOBAL = 1,
+        None = 0,
+        VAR = None,
+        Input = 2,
+        Output = 4,
+        InOut = 8,
+        InputOutput = InOut,
     }
 }

@@ -18,5 +18,7 @@ namespace _3S.ElreVia.Core.Objects
         Guid[] SubObjectGuids { get; }
 
         bool IsToModify { get; }
+
+        object Clone();
     }
 }

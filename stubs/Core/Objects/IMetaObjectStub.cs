@@ -18,5 +18,7 @@ namespace _3S.ElreVia.Core.Objects
         Type[] EmbeddedObjectTypes { get; }
 
         Guid[] SubObjectGuids { get; }
+
+        object GetProperty(Guid propertyGuid);
     }
 }

@@ -6,6 +6,9 @@ namespace _3S.ElreVia.Core.Online
     {
         Idle,
         Downloading,
-        Finished
+        Finished,
+        Unknown = Idle,
+        InProgress = Downloading,
+        Completed = Finished
     }
 }

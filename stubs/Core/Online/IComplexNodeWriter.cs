@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.Online
     public interface IComplexNodeWriter
     {
         IDataNodeWriter AddDataTag(int nTagId, ContentAlignment alignment);
+
+        IComplexNodeWriter AddComplexTag(int nTagId);
     }
 }

@@ -5,6 +5,8 @@ namespace _3S.ElreVia.Core.Online
     public interface IOnlineApplication
     {
         bool IsLoggedIn { get; }
+        OperatingState OperatingState { get; }
+        void WriteVariables(IOnlineVarRef[] varRefs);
         IOnlineDevice OnlineDevice { get; }
     }
 }

@@ -9,5 +9,9 @@ namespace _3S.ElreVia.Core.Online
         ITaggedServiceWriter CreateService(long lServiceGroup, int usCommand);
 
         IServiceReader ExecuteService(ITaggedServiceWriter writer);
+
+        System.IAsyncResult BeginExecuteService(ITaggedServiceWriter writer, System.AsyncCallback callback, object state);
+
+        IServiceReader EndExecuteService(System.IAsyncResult result);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the host IDE platform: the online applications and devices.
 using System;
+using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.Core.Online
 {
@@ -7,6 +8,11 @@ namespace _3S.ElreVia.Core.Online
     {
         IOnlineApplication GetApplication(Guid applicationGuid);
         IOnlineDevice GetOnlineDevice(Guid deviceGuid);
+        IOnlineVarRef CreateWatch(IVarRef varRef);
+        event AfterApplicationLoginEventHandler AfterApplicationLogin;
+        event BeforeApplicationLogoutEventHandler BeforeApplicationLogout;
+        event AfterDeviceLogoutEventHandler AfterDeviceLogout;
+        event OperatingStateChangedEventHandler OperatingStateChanged;
 
         IGateway[] GetGateways();
 

@@ -2,15 +2,21 @@
 
 namespace _3S.ElreVia.Core.Online
 {
-    public interface IServiceTagReader
+    public interface IServiceTagReader : System.Collections.Generic.IEnumerable<IServiceTagReader>
     {
         ushort TagId { get; }
+
+        int UnreadContentSize { get; }
+
+        byte ReadByte();
 
         int ReadInt();
 
         uint ReadUInt();
 
         byte[] ReadBytes();
+
+        byte[] ReadBytes(int nCount);
 
         ushort ReadUShort();
 

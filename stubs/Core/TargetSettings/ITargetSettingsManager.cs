@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.TargetSettings
     public interface ITargetSettingsManager
     {
         void Reload();
+
+        ITargetSettingsProvider Settings { get; }
     }
 }

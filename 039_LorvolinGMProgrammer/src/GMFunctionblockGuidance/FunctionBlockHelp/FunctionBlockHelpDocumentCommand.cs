@@ -10,7 +10,7 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.OnlineHelp;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.POUEditor;
 using Lorvolin.GMProgrammer.GMCommon;
 

@@ -1,5 +1,5 @@
 using _3S.ElreVia.Core.Online;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using System;
 
 namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning.Watch

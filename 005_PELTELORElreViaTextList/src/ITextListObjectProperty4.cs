@@ -1,0 +1,7 @@
+namespace _3S.ElreVia.TextList
+{
+    public interface ITextListObjectProperty4
+    {
+        bool DownloadForApplication { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: what kind of constant a literal is.
+
+namespace _3S.ElreVia.Core.LanguageModel
+{
+    public enum KindOfLiteral
+    {
+        SignedInteger,
+        UnsignedInteger,
+    }
+}

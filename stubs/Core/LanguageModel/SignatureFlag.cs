@@ -1,0 +1,10 @@
+// Stand-in for the host IDE platform: flags of a POU signature.
+using System;
+
+namespace _3S.ElreVia.Core.LanguageModel
+{
+    [Flags]
+    public enum SignatureFlag
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host IDE platform: the target settings by device; there are no device descriptions, so none are found.
+using _3S.ElreVia.Core.Device;
+using _3S.ElreVia.Core.TargetSettings;
+
+namespace _3S.ElreVia.Host
+{
+    public class HostTargetSettingsProvider : ITargetSettingsProvider
+    {
+        public ITargetSettings GetTargetSettingsById(IDeviceIdentification deviceIdentification)
+        {
+            return null;
+        }
+    }
+}
