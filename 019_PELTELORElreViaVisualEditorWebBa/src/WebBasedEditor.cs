@@ -263,22 +263,15 @@ namespace _3S.ElreVia.VisualEditor.WebBased
                 {
                     var visu = APEnvironment.ObjectMgr.GetObjectToRead(nContainerId, objGuid).Object as IVisualObject;
 
-                    List<Task> tasks = new List<Task>();
                     // Registers the frame's visualization under the frame element's id so the page
                     // can look it up.
                     _factory.DataProvider.AddVisualObject(visu, elem.Id);
                     foreach (IVisualElem templElem in visu.VisualElemList)
                     {
                         ((IVisualElem13)templElem).NestedElementParent = elem;
-                        // The parent is reset right after this call returns, so only the part of
-                        // AddElemToBrowser that runs before its first await sees it.
-                        tasks.Add(AddElemToBrowser(browser, templElem as IVisualElem16));
+                        await AddElemToBrowser(browser, templElem as IVisualElem16);
                         ((IVisualElem13)templElem).NestedElementParent = null;
                     }
-
-                    // The template elements are started one after another and awaited together, so
-                    // the order they are added to the page is not fixed.
-                    await Task.WhenAll(tasks);
                 }
             }
         }

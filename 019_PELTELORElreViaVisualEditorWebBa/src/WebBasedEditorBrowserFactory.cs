@@ -82,7 +82,6 @@ namespace _3S.ElreVia.VisualEditor.WebBased
             faster.CoreWebView2.Settings.AreDevToolsEnabled = true;
             faster.CoreWebView2.Settings.IsStatusBarEnabled = true;
             faster.CoreWebView2.Settings.IsZoomControlEnabled = true;
-            faster.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
             faster.DefaultBackgroundColor = System.Drawing.Color.White;
             faster.Name = "browser";
@@ -259,9 +258,8 @@ namespace _3S.ElreVia.VisualEditor.WebBased
 
         }
 
-        /// <summary>
-        /// Not marked ComVisible, unlike the other handlers passed to the script.
-        /// </summary>
+        [ComVisible(true)]
+        [ClassInterface(ClassInterfaceType.AutoDual)]
         public class KeyboardEventHandler : EventHandlerBase
         {
             public KeyboardEventHandler(VisualEditor ed, WebView2 browser) : base(ed)

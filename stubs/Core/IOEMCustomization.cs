@@ -9,5 +9,7 @@ namespace _3S.ElreVia.Core
         bool HasValue(string stSection, string stKey);
 
         string GetStringValue(string stSection, string stKey);
+
+        object GetValue(string stSection, string stKey);
     }
 }

@@ -13,6 +13,11 @@ namespace _3S.ElreVia.Host
             return null;
         }
 
+        public object GetValue(string stSection, string stKey)
+        {
+            return null;
+        }
+
         public bool HasValue(string stSection, string stKey)
         {
             return false;

@@ -20,6 +20,11 @@ namespace _3S.ElreVia.Utilities
             return File.GetAttributes(stPath);
         }
 
+        public static AuthFileStream Create(string stPath)
+        {
+            return new AuthFileStream(stPath, FileMode.Create, FileAccess.Write);
+        }
+
         public static AuthFileStream OpenRead(string stPath)
         {
             return new AuthFileStream(stPath, FileMode.Open, FileAccess.Read);

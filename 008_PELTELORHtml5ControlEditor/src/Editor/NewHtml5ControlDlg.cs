@@ -139,7 +139,7 @@ namespace PELTELOR.Html5ControlEditor.Editor
                     return;
                 }
             }
-            OptionsHelper.Instance.AddNewRecentStylesFolder(_location.Text);
+            OptionsHelper.Instance.AddNewRecentHtml5ControlFolder(_location.Text);
         }
         #endregion
 

@@ -5,5 +5,9 @@ namespace _3S.ElreVia.Core.Objects
     public interface IUndoManager
     {
         void Clear();
+
+        void AddAction(IUndoableAction action);
+
+        bool Dirty { get; }
     }
 }

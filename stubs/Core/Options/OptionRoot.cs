@@ -8,5 +8,6 @@ namespace _3S.ElreVia.Core.Options
         Project,
         Machine,
         Empty,
+        USER = User,
     }
 }

@@ -1,0 +1,12 @@
+// Stand-in for the host IDE platform: the ids of the standard edit commands.
+using System;
+
+namespace _3S.ElreVia.Core.Views
+{
+    public static class Guids
+    {
+        public static readonly Guid EditUndo = new Guid("{7B1B0C5E-3F0A-4C56-9E0B-1D2A3C4B5E01}");
+
+        public static readonly Guid EditRedo = new Guid("{7B1B0C5E-3F0A-4C56-9E0B-1D2A3C4B5E02}");
+    }
+}

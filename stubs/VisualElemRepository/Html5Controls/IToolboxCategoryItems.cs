@@ -1,0 +1,11 @@
+// Stand-in for the host IDE platform: the toolbox categories an HTML5 control can be put in.
+
+namespace _3S.ElreVia.VisualElemRepository.Html5Controls
+{
+    public interface IToolboxCategoryItems
+    {
+        string SelectedItem { get; set; }
+
+        bool IsCustomItem { get; }
+    }
+}
