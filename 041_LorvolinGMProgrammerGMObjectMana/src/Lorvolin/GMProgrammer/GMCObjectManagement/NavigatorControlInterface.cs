@@ -208,7 +208,7 @@ namespace Lorvolin.GMProgrammer.GMCObjectManagement
             }
 
             // -- DISABLE Add CommunicationManager Operation --
-            if (typeof(CODESYS.CommunicationManager.ICommunicationManagerObject).IsAssignableFrom(objectFactory.ObjectType))
+            if (typeof(_3S.ElreVia.CommunicationManager.ICommunicationManagerObject).IsAssignableFrom(objectFactory.ObjectType))
                 return false;
 
             // A handle of -1 stands for "no primary project". The lookup then gives null, and the
