@@ -19,25 +19,6 @@ namespace GMProgrammer.Tests
 {
     public class GMDeviceEditorTests
     {
-        private class Connector : IConnector
-        {
-            public IDeviceObject Device;
-
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-
-            public string Interface => string.Empty;
-
-            public string VisibleInterfaceName => string.Empty;
-
-            public int ModuleType => 0;
-
-            public IParameterSet HostParameterSet => null;
-
-            public IDeviceObject GetDeviceObject() => Device;
-        }
-
         private class Page : IEditorPage, IEditorPageAppearance
         {
             public Page(string identifier, string name = "", Control control = null)
@@ -62,13 +43,13 @@ namespace GMProgrammer.Tests
             return ComponentManager.Singleton.CreateInstance<IAppearancePageFactory2>(guid);
         }
 
-        private static Connector AddDevice(IProject project, Guid parent, IDeviceIdentification identification)
+        private static TestConnector AddDevice(IProject project, Guid parent, IDeviceIdentification identification)
         {
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, parent, identification, "Device", out Guid device));
-            return new Connector { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object };
+            return new TestConnector { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object };
         }
 
-        private static bool Shows(IAppearancePageFactory2 factory, Connector connector, Page page)
+        private static bool Shows(IAppearancePageFactory2 factory, TestConnector connector, Page page)
         {
             Assert.Equal(200, factory.ShowEditor(connector.Device.MetaObject.ProjectHandle, connector.Device.MetaObject.ObjectGuid, connector, page, out bool show));
             return show;
@@ -81,8 +62,8 @@ namespace GMProgrammer.Tests
             {
                 IAppearancePageFactory2 factory = Factory();
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                Connector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
-                Connector oldCpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.0.0"));
+                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
+                TestConnector oldCpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.0.0"));
 
                 Assert.False(Shows(factory, cpu, new Page("PLCShellPage")));
                 Assert.False(Shows(factory, cpu, new Page("ParameterEditor")));
@@ -97,8 +78,8 @@ namespace GMProgrammer.Tests
             using (StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                Connector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
-                Connector unit = AddDevice(project, cpu.Device.MetaObject.ObjectGuid, new HostModuleIdentification(GMProgrammerDefine.UNITDEVICETYPE, GMProgrammerDefine.AGM1AD8ID, "1.0.0.0", "Analog_8IN"));
+                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
+                TestConnector unit = AddDevice(project, cpu.Device.MetaObject.ObjectGuid, new HostModuleIdentification(GMProgrammerDefine.UNITDEVICETYPE, GMProgrammerDefine.AGM1AD8ID, "1.0.0.0", "Analog_8IN"));
 
                 Assert.False(Shows(Factory(), unit, new Page("ParameterEditor")));
                 Assert.True(Shows(Factory(), unit, new Page("LoggerPage")));
@@ -112,7 +93,7 @@ namespace GMProgrammer.Tests
             using (var form = new Form())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                Connector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0002", "1.3.1.0"));
+                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0002", "1.3.1.0"));
                 var control = new UserControl();
                 control.Controls.Add(new LinkLabel { Name = "_lbLearnMore" });
                 for (int i = 1; i < 6; i++)

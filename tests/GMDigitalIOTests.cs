@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -20,118 +18,6 @@ namespace GMProgrammer.Tests
 {
     public class GMDigitalIOTests
     {
-        private class Value : IEnumerationValue
-        {
-            public string Text;
-
-            public string VisibleName => "Value " + Text;
-        }
-
-        /// <summary>A device parameter or one of its elements, as the device description gives them.</summary>
-        private class Element : IParameter, IDataElement6, IEnumerationDataElement, IDataElementCollection
-        {
-            public readonly List<Element> Children = new List<Element>();
-
-            public Element(string identifier, string value = null, params Element[] children)
-            {
-                Identifier = identifier;
-                Value = value;
-                Children.AddRange(children);
-            }
-
-            public long Id { get; set; }
-
-            public string[] Values = new string[0];
-
-            public ChannelType ChannelType => ChannelType.None;
-
-            public AccessRight GetAccessRight(bool bOnline) => (AccessRight)1;
-
-            public string Identifier { get; }
-
-            public string VisibleName => Identifier;
-
-            public string Value { get; set; }
-
-            public string DefaultValue => "0";
-
-            public string Unit => "";
-
-            public string Description => Identifier;
-
-            public bool HasBaseType => !HasSubElements;
-
-            public string BaseType => "INT";
-
-            public bool HasSubElements => Children.Count > 0;
-
-            public IDataElementCollection SubElements => this;
-
-            public bool IsEnumeration => Values.Length > 0;
-
-            public bool IsRangeType => false;
-
-            public string MinValue => null;
-
-            public string MaxValue => null;
-
-            public string GetTypeString() => BaseType;
-
-            public IEnumerationValue[] EnumerationValues => Values.Select(v => new Value { Text = v }).ToArray();
-
-            public IEnumerationValue EnumerationValue => GetEnumerationValue(Value, out int _);
-
-            public string GetValueForEnumeration(IEnumerationValue enumerationValue) => ((Value)enumerationValue).Text;
-
-            public IEnumerationValue GetEnumerationValue(string stValue, out int nIndex)
-            {
-                nIndex = Array.IndexOf(Values, stValue);
-                return nIndex < 0 ? null : new Value { Text = stValue };
-            }
-
-            public int Count => Children.Count;
-
-            public IDataElement this[int nIndex] => Children[nIndex];
-
-            public IDataElement this[string stIdentifier] => Children.FirstOrDefault(c => c.Identifier == stIdentifier);
-
-            public IEnumerator GetEnumerator() => Children.GetEnumerator();
-        }
-
-        /// <summary>A unit's connector with its host parameters, as the device editor hands it to its connector editors.</summary>
-        private class Connector : IConnector, IParameterSet, IConnectorEditorFrame
-        {
-            public readonly List<Element> Parameters = new List<Element>();
-
-            public IDeviceObject Device;
-
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-
-            public string Interface => string.Empty;
-
-            public string VisibleInterfaceName => string.Empty;
-
-            public int ModuleType { get; set; }
-
-            public IParameterSet HostParameterSet => this;
-
-            public IDeviceObject GetDeviceObject() => Device;
-
-            public bool Contains(long lParameterId) => Parameters.Any(p => p.Id == lParameterId);
-
-            public IParameter GetParameter(long lParameterId) => Parameters.Single(p => p.Id == lParameterId);
-
-            public IEnumerator GetEnumerator() => Parameters.GetEnumerator();
-
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => this;
-
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-        }
-
         private static IConnectorEditorFactory Factory()
         {
             Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
@@ -139,15 +25,15 @@ namespace GMProgrammer.Tests
             return ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(guid);
         }
 
-        private static Connector UnitConnector(string id, int moduleType, params Element[] parameters)
+        private static TestConnector UnitConnector(string id, int moduleType, params TestElement[] parameters)
         {
             var device = (IDeviceObject)ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDDEVICEOBJECTFACTORY).Create("40000", id, "1.0.0.0");
-            var connector = new Connector { Device = device, ModuleType = moduleType };
+            var connector = new TestConnector { Device = device, ModuleType = moduleType };
             connector.Parameters.AddRange(parameters);
             return connector;
         }
 
-        private static IConnectorEditor CreateEditor(Connector connector)
+        private static IConnectorEditor CreateEditor(TestConnector connector)
         {
             IConnectorEditor editor = Factory().Create(connector.Device, connector, null);
             editor.ConnectorEditorFrame = connector;
@@ -173,7 +59,7 @@ namespace GMProgrammer.Tests
                 };
                 foreach (var c in cases)
                 {
-                    Connector connector = UnitConnector(c.Id, c.ModuleType);
+                    TestConnector connector = UnitConnector(c.Id, c.ModuleType);
                     IConnectorEditor editor = factory.Create(connector.Device, connector, null);
                     Assert.Equal(c.Editor, editor?.GetType().Namespace.Split('.').Last());
                     Assert.Equal(editor == null ? -1 : 200, factory.GetMatch(connector.Device, connector));
@@ -186,9 +72,9 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                var inputTimeConstant = new Element("ExUnitCfg_t_InCnst", "2");
-                Connector connector = UnitConnector("16A9 0206", 50023,
-                    new Element("ExUnitCfg", null, new Element("ExUnitCfg_t_Reserved", "7"), inputTimeConstant) { Id = GMProgrammerDefine.PARAMETERIDAGM1XY64D2T1 });
+                var inputTimeConstant = new TestElement("ExUnitCfg_t_InCnst", "2");
+                TestConnector connector = UnitConnector("16A9 0206", 50023,
+                    new TestElement("ExUnitCfg", null, new TestElement("ExUnitCfg_t_Reserved", "7"), inputTimeConstant) { Id = GMProgrammerDefine.PARAMETERIDAGM1XY64D2T1 });
                 using (IConnectorEditor editor = CreateEditor(connector))
                 {
                     var page = Assert.IsType<DGIOPage>(editor.Pages.Single());
@@ -212,10 +98,10 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             using (var form = new Form())
             {
-                var serialInterface = new Element("AGM1NSCS1M1ExUnitCfg_t_SerialCommunicationInterface", "1") { Values = new[] { "1", "2" } };
-                var duplex = new Element("AGM1NSCS1M1ExUnitCfg_t_FullDuplexHalfDuplexMode", "0") { Values = new[] { "0", "1" } };
-                Connector connector = UnitConnector("16A9 0801", 0xC36D,
-                    new Element("SerialCfg", null, new Element("Port", null, serialInterface, duplex)) { Id = 2200011001L });
+                var serialInterface = new TestElement("AGM1NSCS1M1ExUnitCfg_t_SerialCommunicationInterface", "1") { Values = new[] { "1", "2" } };
+                var duplex = new TestElement("AGM1NSCS1M1ExUnitCfg_t_FullDuplexHalfDuplexMode", "0") { Values = new[] { "0", "1" } };
+                TestConnector connector = UnitConnector("16A9 0801", 0xC36D,
+                    new TestElement("SerialCfg", null, new TestElement("Port", null, serialInterface, duplex)) { Id = 2200011001L });
                 using (IConnectorEditor editor = CreateEditor(connector))
                 {
                     var page = Assert.IsType<SerialComPage>(editor.Pages.Single());
@@ -245,12 +131,12 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             using (var form = new Form())
             {
-                var offset = new Element("ExUnitCfgPrm_t_OffsetValue", "0");
-                Connector connector = UnitConnector("16A9 0400", 0xC369,
-                    new Element("AnalogCfg", null, new Element("CH0", null,
-                        new Element("ExUnitCfgPrm_t_ConversionEnable", "0") { Values = new[] { "0", "1" } },
-                        new Element("ExUnitCfgPrm_t_InputRange", "0") { Values = new[] { "0", "1", "2", "3", "4", "5", "6" } },
-                        new Element("ExUnitCfgPrm_t_AveragingProcess", "0") { Values = new[] { "0", "1", "2", "3" } },
+                var offset = new TestElement("ExUnitCfgPrm_t_OffsetValue", "0");
+                TestConnector connector = UnitConnector("16A9 0400", 0xC369,
+                    new TestElement("AnalogCfg", null, new TestElement("CH0", null,
+                        new TestElement("ExUnitCfgPrm_t_ConversionEnable", "0") { Values = new[] { "0", "1" } },
+                        new TestElement("ExUnitCfgPrm_t_InputRange", "0") { Values = new[] { "0", "1", "2", "3", "4", "5", "6" } },
+                        new TestElement("ExUnitCfgPrm_t_AveragingProcess", "0") { Values = new[] { "0", "1", "2", "3" } },
                         offset)) { Id = 2200007001L });
                 using (IConnectorEditor editor = CreateEditor(connector))
                 {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -20,79 +18,6 @@ namespace GMProgrammer.Tests
 {
     public class GMInitialConfigurationTests
     {
-        private class Parameter : IParameter
-        {
-            public string Value { get; set; }
-
-            public bool IsEnumeration => false;
-
-            public bool IsRangeType => false;
-
-            public string MinValue => null;
-
-            public string MaxValue => null;
-
-            public string GetTypeString() => null;
-
-            public long Id => 0;
-
-            public ChannelType ChannelType => ChannelType.None;
-
-            public string Identifier => null;
-
-            public string VisibleName => null;
-
-            public string DefaultValue => null;
-
-            public string Unit => null;
-
-            public string Description => null;
-
-            public bool HasBaseType => false;
-
-            public string BaseType => null;
-
-            public bool HasSubElements => false;
-
-            public IDataElementCollection SubElements => null;
-
-            public AccessRight GetAccessRight(bool bOnline) => AccessRight.None;
-        }
-
-        /// <summary>The axis connector with its host parameters, as the device editor hands it to its connector editors.</summary>
-        private class Axis : IConnector, IParameterSet, IConnectorEditorFrame
-        {
-            public readonly Dictionary<long, Parameter> Parameters = new[] { 1L, 2L, 11L, 12L }.ToDictionary(id => id, id => new Parameter { Value = "0" });
-
-            public IDeviceObject Device;
-
-            public int ModuleType { get; set; } = 1027;
-
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => default(ConnectorRole);
-
-            public string Interface => null;
-
-            public string VisibleInterfaceName => null;
-
-            public IParameterSet HostParameterSet => this;
-
-            public IDeviceObject GetDeviceObject() => Device;
-
-            public bool Contains(long lParameterId) => Parameters.ContainsKey(lParameterId);
-
-            public IParameter GetParameter(long lParameterId) => Parameters[lParameterId];
-
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => this;
-
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-
-            public IEnumerator GetEnumerator() => Parameters.Values.GetEnumerator();
-        }
-
         // The host SoftMotion axis editor's pages keep their error providers in private fields.
         private class BasicPage : UserControl
         {
@@ -113,16 +38,18 @@ namespace GMProgrammer.Tests
             return child;
         }
 
-        private static Axis NewAxis(string cpuId = "16A9 0007", string axisId = "16A9 0009")
+        private static TestConnector NewAxis(string cpuId = "16A9 0007", string axisId = "16A9 0009")
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, cpuId, "1.0.0.0"), "Device", out Guid cpu));
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, cpu, new GMObjectsHelper.DeviceIdentification(1027, axisId, "1.0.0.0"), "Test", out Guid axis));
-            return new Axis { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, axis).Object };
+            var connector = new TestConnector { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, axis).Object, ModuleType = 1027 };
+            connector.Parameters.AddRange(new[] { 1L, 2L, 11L, 12L }.Select(id => new TestElement(null, "0") { Id = id }));
+            return connector;
         }
 
         /// <summary>The device editor's way: the best-scoring registered connector editor factory makes the connector's editor.</summary>
-        private static IConnectorEditor OpenEditor(Axis axis, out int match)
+        private static IConnectorEditor OpenEditor(TestConnector axis, out int match)
         {
             IConnectorEditorFactory factory = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
                 .Select(g => ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(g)).OrderByDescending(f => f.GetMatch(axis.Device, axis)).First();
@@ -140,7 +67,7 @@ namespace GMProgrammer.Tests
         /// Opens the axis (object "Test") in front, laid out as the host SoftMotion axis editor with
         /// the initial configuration tab, and selects the tab with the given tag suffix.
         /// </summary>
-        private static Control OpenAxisEditor(GMMainForm frame, Axis axis, InitialConfigPage page, string selected)
+        private static Control OpenAxisEditor(GMMainForm frame, TestConnector axis, InitialConfigPage page, string selected)
         {
             var view = (Control)frame.OpenEditorView(axis.Device.MetaObject, TypeGuidAttribute.FromType(typeof(TestEditorViewFactory)).Guid);
             var tabs = (TabControl)Add(Add(view, new Panel(), "_pnlVerticalTabControl"), new TabControl(), "_tabControl");
@@ -182,9 +109,9 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
-                axis.Parameters[1].Value = "2";
-                axis.Parameters[2].Value = "true";
+                TestConnector axis = NewAxis();
+                axis.GetParameter(1).Value = "2";
+                axis.GetParameter(2).Value = "true";
 
                 var page = Assert.IsType<InitialConfigPage>(OpenEditor(axis, out int match).Pages.Single());
 
@@ -194,9 +121,9 @@ namespace GMProgrammer.Tests
                 var noHoming = (CheckBox)page.Controls["chkNoHomingRequiredAxis"];
                 Assert.True(noHoming.Checked);
                 noHoming.Checked = false;
-                Assert.Equal("FALSE", axis.Parameters[2].Value);
+                Assert.Equal("FALSE", axis.GetParameter(2).Value);
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 3;
-                Assert.Equal("3", axis.Parameters[1].Value);
+                Assert.Equal("3", axis.GetParameter(1).Value);
             }
         }
 
@@ -207,7 +134,7 @@ namespace GMProgrammer.Tests
             {
                 Assert.Null(OpenEditor(NewAxis(cpuId: "16A9 0002"), out int match));
                 Assert.Null(OpenEditor(NewAxis(axisId: "16A9 0601"), out match));
-                Assert.Null(OpenEditor(new Axis { Device = NewAxis().Device, ModuleType = 1026 }, out match));
+                Assert.Null(OpenEditor(new TestConnector { Device = NewAxis().Device, ModuleType = 1026 }, out match));
                 Assert.Equal(-1, match);
             }
         }
@@ -217,8 +144,8 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
-                axis.Parameters[1].Value = "3";
+                TestConnector axis = NewAxis();
+                axis.GetParameter(1).Value = "3";
                 var page = (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single();
                 frame.Show();
                 Application.DoEvents();
@@ -227,13 +154,13 @@ namespace GMProgrammer.Tests
                 Box(view, "m_scalingSettingsFull", "tbUnits").Text = "360";
 
                 var watch = Stopwatch.StartNew();
-                while (axis.Parameters[11].Value == "0" && watch.ElapsedMilliseconds < 5000)
+                while (axis.GetParameter(11).Value == "0" && watch.ElapsedMilliseconds < 5000)
                 {
                     Application.DoEvents();
                 }
 
-                Assert.Equal("16384", axis.Parameters[11].Value);
-                Assert.Equal((5625 / 1000.0).ToString(), axis.Parameters[12].Value);
+                Assert.Equal("16384", axis.GetParameter(11).Value);
+                Assert.Equal((5625 / 1000.0).ToString(), axis.GetParameter(12).Value);
             }
         }
 
@@ -242,7 +169,7 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
+                TestConnector axis = NewAxis();
                 Control view = OpenAxisEditor(frame, axis, (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single(), "BasicPage");
                 Box(view, "BasicPage", "tbSWLimitPos").Text = "274877906.943";
                 Assert.True(MotionAxisParameter.CheckSoftLimit(3));
@@ -267,7 +194,7 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
+                TestConnector axis = NewAxis();
                 Control view = OpenAxisEditor(frame, axis, (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single(), "ScalingMappingPage");
                 Box(view, "m_scalingSettingsFull", "tbInc").Text = "2147483647";
                 Box(view, "m_scalingSettingsFull", "tbMotorTurns2").Text = "2";
@@ -295,15 +222,15 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
+                TestConnector axis = NewAxis();
                 var page = (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single();
                 Control view = OpenAxisEditor(frame, axis, page, "BasicPage");
                 Box(view, "BasicPage", "tbSWLimitPos").Text = "300000";
 
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 6;
 
-                Assert.Equal("6", axis.Parameters[1].Value);
-                Assert.Equal("0", axis.Parameters[11].Value);
+                Assert.Equal("6", axis.GetParameter(1).Value);
+                Assert.Equal("0", axis.GetParameter(11).Value);
                 Assert.Equal(string.Empty, Box(view, "BasicPage", "tbSWLimitPos").Text);
                 Assert.Equal(string.Empty, Error(view, "BasicPage", "tbSWLimitPos"));
                 Assert.Equal("-1", Box(view, "BasicPage", "tbSWLimitNeg").Text);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -19,105 +18,7 @@ namespace GMProgrammer.Tests
 {
     public class GMMainUnitTests
     {
-        private class Element : IParameter, IDataElement2, IDataElementCollection
-        {
-            public readonly List<Element> Children = new List<Element>();
-
-            public Element(string identifier, string value = null, params Element[] children)
-            {
-                Identifier = identifier;
-                VisibleName = identifier;
-                Value = value;
-                DefaultValue = "0";
-                Children.AddRange(children);
-            }
-
-            public long Id { get; set; }
-
-            public ChannelType ChannelType => ChannelType.None;
-
-            public bool IsEnumeration => false;
-
-            public bool IsRangeType => false;
-
-            public string MinValue => null;
-
-            public string MaxValue => null;
-
-            public string GetTypeString() => BaseType;
-
-            public IEnumerationValue EnumerationValue => null;
-
-            public IDataElement this[string stIdentifier] => Children.FirstOrDefault(c => c.Identifier == stIdentifier);
-
-            public AccessRight Access { get; set; } = (AccessRight)1;
-
-            public AccessRight GetAccessRight(bool bOnline) => Access;
-
-            public string Identifier { get; }
-
-            public string VisibleName { get; }
-
-            public string Value { get; set; }
-
-            public string DefaultValue { get; set; }
-
-            public string Unit => "";
-
-            public string Description => "";
-
-            public bool HasBaseType => !HasSubElements;
-
-            public string BaseType => "INT";
-
-            public bool HasSubElements => Children.Count > 0;
-
-            public IDataElementCollection SubElements => this;
-
-            public int Count => Children.Count;
-
-            public IDataElement this[int nIndex] => Children[nIndex];
-
-            public IEnumerator GetEnumerator() => Children.GetEnumerator();
-        }
-
-        /// <summary>A connector with its host parameters, as the device editor hands it to its connector editors; only a write request gets the parameters to write into.</summary>
-        private class Connector : IConnector, IParameterSet, IConnectorEditorFrame
-        {
-            public readonly List<Element> Read = new List<Element>();
-
-            public Connector Writable;
-
-            public IDeviceObject Device;
-
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-
-            public string Interface => string.Empty;
-
-            public string VisibleInterfaceName => string.Empty;
-
-            public int ModuleType { get; set; }
-
-            public IParameterSet HostParameterSet => this;
-
-            public IDeviceObject GetDeviceObject() => Device;
-
-            public bool Contains(long lParameterId) => Read.Any(p => p.Id == lParameterId);
-
-            public IParameter GetParameter(long lParameterId) => Read.Single(p => p.Id == lParameterId);
-
-            public IEnumerator GetEnumerator() => Read.GetEnumerator();
-
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => bToModify ? Writable : this;
-
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-        }
-
-        private static IConnectorEditor CreateEditor(int type, string id, int moduleType, Connector connector)
+        private static IConnectorEditor CreateEditor(int type, string id, int moduleType, TestConnector connector)
         {
             connector.Device = (IDeviceObject)ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDDEVICEOBJECTFACTORY).Create(type.ToString(), id, "1.0.0.0");
             connector.ModuleType = moduleType;
@@ -133,13 +34,13 @@ namespace GMProgrammer.Tests
             return editor;
         }
 
-        private static Connector CPUIOConnector()
+        private static TestConnector CPUIOConnector()
         {
-            var elements = new[] { new Element("ExUnitCfg_t_Reserved", "7"), new Element("ExUnitCfg_t_InCnst", "2") }
-                .Concat(Enumerable.Range(0, 4).Select(i => new Element("ExUnitCfg_t_Select_Ch0_In0" + i, "0")))
-                .Concat(Enumerable.Range(0, 8).Select(i => new Element("ExUnitCfg_t_Select_Ch0_Out0" + i, "0")));
-            var parameter = new Element("ExUnitCfg", null, elements.ToArray()) { Id = 2200001001L };
-            var connector = new Connector { Read = { parameter } };
+            var elements = new[] { new TestElement("ExUnitCfg_t_Reserved", "7"), new TestElement("ExUnitCfg_t_InCnst", "2") }
+                .Concat(Enumerable.Range(0, 4).Select(i => new TestElement("ExUnitCfg_t_Select_Ch0_In0" + i, "0")))
+                .Concat(Enumerable.Range(0, 8).Select(i => new TestElement("ExUnitCfg_t_Select_Ch0_Out0" + i, "0")));
+            var parameter = new TestElement("ExUnitCfg", null, elements.ToArray()) { Id = 2200001001L };
+            var connector = new TestConnector { Parameters = { parameter } };
             connector.Writable = connector;
             return connector;
         }
@@ -150,7 +51,7 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             using (var form = new Form())
             {
-                Connector connector = CPUIOConnector();
+                TestConnector connector = CPUIOConnector();
                 using (IConnectorEditor editor = CreateEditor(40000, "16A9 0100", 50012, connector))
                 {
                     editor.Reload();
@@ -173,7 +74,7 @@ namespace GMProgrammer.Tests
                     typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)
                         .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(item, CPUIOParameter.Ch0Out01Type.TCIO_VALUE_Ch0Out01_0) });
 
-                    List<Element> elements = connector.Read[0].Children;
+                    List<TestElement> elements = connector.Parameters[0].Children;
                     Assert.Equal("1", elements.Single(e => e.Identifier == "ExUnitCfg_t_Select_Ch0_Out01").Value);
                     Assert.Equal("7", elements[0].Value);
                     Assert.Equal("0", elements.Single(e => e.Identifier == "ExUnitCfg_t_Select_Ch0_Out00").Value);
@@ -194,9 +95,9 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             using (var form = new Form())
             {
-                var read = new Element("Ch0", null, new Element("_CounterType", "1"), new Element("Compare", null, new Element("_CmpFunc", "0"))) { Id = 10 };
-                var written = new Element("Ch0", null, new Element("_CounterType", "1"), new Element("Compare", null, new Element("_CmpFunc", "0"))) { Id = 10 };
-                var connector = new Connector { Read = { read, new Element("Hidden", "0") { Id = 11, Access = AccessRight.None } }, Writable = new Connector { Read = { written } } };
+                var read = new TestElement("Ch0", null, new TestElement("_CounterType", "1"), new TestElement("Compare", null, new TestElement("_CmpFunc", "0"))) { Id = 10 };
+                var written = new TestElement("Ch0", null, new TestElement("_CounterType", "1"), new TestElement("Compare", null, new TestElement("_CmpFunc", "0"))) { Id = 10 };
+                var connector = new TestConnector { Parameters = { read, new TestElement("Hidden", "0") { Id = 11, Access = AccessRight.None } }, Writable = new TestConnector { Parameters = { written } } };
                 using (IConnectorEditor editor = CreateEditor(40000, "16a9 0120", 50014, connector))
                 {
                     editor.Reload();
@@ -226,8 +127,8 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                var parameter = new Element("Pattern", new string('v', 1010)) { Id = 1, DefaultValue = new string('d', 1010) };
-                var connector = new Connector { Read = { parameter } };
+                var parameter = new TestElement("Pattern", new string('v', 1010)) { Id = 1, DefaultValue = new string('d', 1010) };
+                var connector = new TestConnector { Parameters = { parameter } };
                 using (IConnectorEditor editor = CreateEditor(40000, "16A9 0120", 50014, connector))
                 {
                     var painter = new HSCPrintPainter(editor, null);
@@ -252,7 +153,7 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                IConnectorEditor editor = CreateEditor(type, id, moduleType, new Connector());
+                IConnectorEditor editor = CreateEditor(type, id, moduleType, new TestConnector());
                 Assert.Equal(editorType, editor?.GetType());
                 editor?.Dispose();
             }

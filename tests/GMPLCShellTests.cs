@@ -20,22 +20,6 @@ namespace GMProgrammer.Tests
 {
     public class GMPLCShellTests
     {
-        private class Connector : IConnector
-        {
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-
-            public string Interface => string.Empty;
-
-            public string VisibleInterfaceName => string.Empty;
-
-            public int ModuleType { get; set; }
-
-            public IParameterSet HostParameterSet => null;
-
-            public IDeviceObject GetDeviceObject() => null;
-        }
 
         private class EditorFrame : IConnectorEditorFrame
         {
@@ -148,8 +132,8 @@ namespace GMProgrammer.Tests
             {
                 IDeviceObject device = AddDevice(4102, "16A9 0007");
                 IConnectorEditorFactory factory = Factory();
-                Assert.Equal(200, factory.GetMatch(device, new Connector { ModuleType = 256 }));
-                using (IConnectorEditor editor = factory.Create(device, new Connector { ModuleType = 256 }, null))
+                Assert.Equal(200, factory.GetMatch(device, new TestConnector { ModuleType = 256 }));
+                using (IConnectorEditor editor = factory.Create(device, new TestConnector { ModuleType = 256 }, null))
                 {
                     Control page = ShellPage(editor, device);
 
@@ -173,7 +157,7 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 IDeviceObject device = AddDevice(type, id);
-                var connector = new Connector { ModuleType = moduleType };
+                var connector = new TestConnector { ModuleType = moduleType };
 
                 Assert.Equal(matched ? 200 : -1, Factory().GetMatch(device, connector));
                 Assert.Equal(matched, Factory().Create(device, connector, null) != null);
@@ -187,7 +171,7 @@ namespace GMProgrammer.Tests
             {
                 IDeviceObject device = AddDevice(4102, "16A9 0001");
                 var shell = new ShellDevice { Replies = { ["getcmdlist"] = CommandList, ["status"] = "running", ["dpt-get"] = "" } };
-                using (IConnectorEditor editor = Factory().Create(device, new Connector { ModuleType = 256 }, null))
+                using (IConnectorEditor editor = Factory().Create(device, new TestConnector { ModuleType = 256 }, null))
                 {
                     Control page = ShellPage(editor, device);
                     page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);
@@ -213,7 +197,7 @@ namespace GMProgrammer.Tests
             {
                 IDeviceObject device = AddDevice(4102, "16A9 0001");
                 var shell = new ShellDevice { ConnectFailure = new InteractiveLoginFailedException("cancelled", true) };
-                using (IConnectorEditor editor = Factory().Create(device, new Connector { ModuleType = 256 }, null))
+                using (IConnectorEditor editor = Factory().Create(device, new TestConnector { ModuleType = 256 }, null))
                 {
                     Control page = ShellPage(editor, device);
                     page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);

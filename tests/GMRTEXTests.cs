@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
@@ -17,62 +15,20 @@ namespace GMProgrammer.Tests
 {
     public class GMRTEXTests
     {
-        private class Parameter : IParameter
-        {
-            public long Id { get; set; }
-            public string Value { get; set; }
-            public string VisibleName => "P" + (Id - Constants.HomingMethod);
-            public ChannelType ChannelType => ChannelType.None;
-            public AccessRight GetAccessRight(bool bOnline) => AccessRight.None;
-            public string Identifier => VisibleName;
-            public string DefaultValue => null;
-            public string Unit => null;
-            public string Description => null;
-            public bool HasBaseType => false;
-            public string BaseType => null;
-            public bool HasSubElements => false;
-            public IDataElementCollection SubElements => null;
-            public bool IsEnumeration => false;
-            public bool IsRangeType => false;
-            public string MinValue => null;
-            public string MaxValue => null;
-            public string GetTypeString() => null;
-        }
-
-        /// <summary>The RTEX axis connector with its homing parameters, as the device editor hands it to its connector editors.</summary>
-        private class Axis : IConnector, IParameterSet, IConnectorEditorFrame
-        {
-            public readonly Dictionary<long, Parameter> Parameters = new Dictionary<long, Parameter>();
-            public IDeviceObject Device;
-            public int ModuleType { get; set; } = Constants.A5NModuleType;
-            public IParameterSet HostParameterSet => this;
-            public IDeviceObject GetDeviceObject() => Device;
-            public int ConnectorId => 0;
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-            public string Interface => null;
-            public string VisibleInterfaceName => null;
-            public bool Contains(long lParameterId) => Parameters.ContainsKey(lParameterId);
-            public IParameter GetParameter(long lParameterId) => Parameters[lParameterId];
-            public IEnumerator GetEnumerator() => Parameters.Values.GetEnumerator();
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => this;
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-        }
-
         /// <summary>An A5N axis under a GM controller; method DOG_1, direction, trigger and time as given.</summary>
-        private static Axis NewAxis(string id = "16A9 5020", string direction = "1")
+        private static TestConnector NewAxis(string id = "16A9 5020", string direction = "1")
         {
-            var axis = new Axis { Device = MainWindowTests.AddDevice(SystemInstances.Engine.Projects.CreateProject("Machine.project", true), Constants.A5NModuleType, id) };
+            var axis = new TestConnector { Device = MainWindowTests.AddDevice(SystemInstances.Engine.Projects.CreateProject("Machine.project", true), Constants.A5NModuleType, id), ModuleType = Constants.A5NModuleType };
             string[] values = { "0", "100", "10", "1000", "1000", "0", direction, "17", "5000", "30.5" };
             for (int i = 0; i < values.Length; i++)
             {
-                axis.Parameters.Add(Constants.HomingMethod + i, new Parameter { Id = Constants.HomingMethod + i, Value = values[i] });
+                axis.Parameters.Add(new TestElement("P" + i, values[i]) { Id = Constants.HomingMethod + i });
             }
             return axis;
         }
 
         /// <summary>The device editor's way: the registered connector editor factory makes the connector's editor.</summary>
-        private static IConnectorEditor OpenEditor<TFactory>(Axis axis, out int match)
+        private static IConnectorEditor OpenEditor<TFactory>(TestConnector axis, out int match)
         {
             Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
                 .Single(g => g == TypeGuidAttribute.FromType(typeof(TFactory)).Guid);
@@ -92,7 +48,7 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis();
+                TestConnector axis = NewAxis();
                 using (var editor = (HomingPageEditor)OpenEditor<HomingEditorFactory>(axis, out int match))
                 {
                     Assert.Equal(200, match);
@@ -108,9 +64,9 @@ namespace GMProgrammer.Tests
                     Assert.Equal(new[] { 1, 4, 8, 9 }, Enumerable.Range(0, 10).Where(r => !grid.Rows[r].Visible));
                     Assert.True(page.Parameter.GetItemData(Constants.HomeTargetSpeed).SetText("250"));
                     editor.Save(true);
-                    Assert.Equal("5", axis.Parameters[Constants.HomingMethod].Value);
-                    Assert.Equal("250", axis.Parameters[Constants.HomeTargetSpeed].Value);
-                    Assert.Equal("30.5", axis.Parameters[Constants.HomeTorqueThreshold].Value);
+                    Assert.Equal("5", axis.GetParameter(Constants.HomingMethod).Value);
+                    Assert.Equal("250", axis.GetParameter(Constants.HomeTargetSpeed).Value);
+                    Assert.Equal("30.5", axis.GetParameter(Constants.HomeTorqueThreshold).Value);
                 }
             }
         }
@@ -122,18 +78,18 @@ namespace GMProgrammer.Tests
             {
                 Assert.Null(OpenEditor<HomingEditorFactory>(NewAxis("16A9 5022"), out int match));
                 Assert.Equal(-1, match);
-                Axis other = NewAxis();
+                TestConnector other = NewAxis();
                 other.ModuleType = Constants.A6NModuleType;
                 Assert.Null(OpenEditor<HomingEditorFactory>(other, out match));
 
-                Axis axis = NewAxis(direction: "0");
+                TestConnector axis = NewAxis(direction: "0");
                 using (var editor = (HomingPageEditor)OpenEditor<HomingEditorFactory>(axis, out match))
                 {
                     Assert.False(editor.Page.Grid.Enabled);
                     ItemData speed = editor.Page.Parameter.GetItemData(Constants.HomeTargetSpeed);
                     Assert.True(speed.SetText("7"));
                     editor.Save(true);
-                    Assert.Equal("100", axis.Parameters[Constants.HomeTargetSpeed].Value);
+                    Assert.Equal("100", axis.GetParameter(Constants.HomeTargetSpeed).Value);
 
                     Assert.False(speed.SetText("-1"));
                     Assert.False(speed.SetText("1.5"));
@@ -154,7 +110,7 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                Axis axis = NewAxis("16A9 5021");
+                TestConnector axis = NewAxis("16A9 5021");
                 using (var editor = (CommissioningEditor)OpenEditor<CommissioningEditorFactory>(axis, out int match))
                 {
                     Assert.Equal(200, match);

@@ -13,23 +13,6 @@ namespace GMProgrammer.Tests
 {
     public class GMTimeSettingTests
     {
-        private class Connector : IConnector
-        {
-            public int ConnectorId => 0;
-
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-
-            public string Interface => string.Empty;
-
-            public string VisibleInterfaceName => string.Empty;
-
-            public int ModuleType { get; set; }
-
-            public IParameterSet HostParameterSet => null;
-
-            public IDeviceObject GetDeviceObject() => null;
-        }
-
         private static IConnectorEditorFactory Factory()
         {
             Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
@@ -45,7 +28,7 @@ namespace GMProgrammer.Tests
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 IDeviceObject device = MainWindowTests.AddDevice(project, 4102, "16A9 0007");
-                var connector = new Connector { ModuleType = 256 };
+                var connector = new TestConnector { ModuleType = 256 };
                 IConnectorEditorFactory factory = Factory();
 
                 Assert.Equal(200, factory.GetMatch(device, connector));
@@ -79,7 +62,7 @@ namespace GMProgrammer.Tests
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 IDeviceObject device = MainWindowTests.AddDevice(project, type, id);
-                var connector = new Connector { ModuleType = moduleType };
+                var connector = new TestConnector { ModuleType = moduleType };
 
                 Assert.Equal(matched ? 200 : -1, Factory().GetMatch(device, connector));
                 Assert.Equal(matched, Factory().Create(device, connector, null) != null);
