@@ -61,8 +61,7 @@ public sealed class StatisticsService
     private IStorage _storage = null!;
 
     /// <summary>
-    /// Replaced, not cleared, on every flush; events added between ToArray and the swap land in the
-    /// old buffer and are dropped.
+    /// Drained on every flush.
     /// </summary>
     private BlockingCollection<StatisticEntry> _buffer = [];
 
@@ -214,18 +213,16 @@ public sealed class StatisticsService
             return;
         }
 
-        // Copy buffer to have access away
-        var buffer = _buffer.ToArray();
-
-        // New buffer for new download events to be logged
-        _buffer = [];
+        // Take the buffered events; events added meanwhile stay for the next write
+        var buffer = new List<StatisticEntry>();
+        while (_buffer.TryTake(out var taken)) buffer.Add(taken);
 
         try
         {
             // Files may be large so use temporary stream
             await using var stream = new TemporaryStream(_environment.FileSystem, 1048576, true);
 
-            await using var streamWriter = new StreamWriter(stream);
+            using var streamWriter = new StreamWriter(stream);
 
             foreach (var entry in buffer)
             {
