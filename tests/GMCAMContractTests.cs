@@ -41,6 +41,11 @@ namespace GMProgrammer.Tests
             public Guid Namespace => Guid.Empty;
             public string Name => ObjectType.Name;
             public Type ObjectType { get; }
+            public System.Drawing.Icon SmallIcon => null;
+            public string ObjectBaseName => Name;
+            public Control WizardPage => null;
+            public Control ObjectNameControl => null;
+            public bool AcceptsParentObject(IObject parentObject) => true;
         }
     }
 }

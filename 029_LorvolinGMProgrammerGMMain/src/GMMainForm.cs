@@ -54,6 +54,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 mainArea.SplitterDistance = 240;
             };
             projectTree.NodeMouseDoubleClick += (s, e) => OpenObject(e.Node.Tag as IMetaObjectStub);
+            projectTree.AfterSelect += (s, e) => SelectNode(e.Node.Tag as IMetaObjectStub);
             documents.SelectedIndexChanged += (s, e) => ActiveViewChanged?.Invoke(this, EventArgs.Empty);
             SystemInstances.MessageStorage.MessageAdded += OnMessageAdded;
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => RefreshProjectTree();
@@ -180,6 +181,18 @@ namespace Lorvolin.GMProgrammer.GM.Main
             }
         }
 
+        private void RunListCommand(Guid commandGuid, int nIndex)
+        {
+            try
+            {
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteListCommand(commandGuid, nIndex, false);
+            }
+            catch (Exception exception)
+            {
+                MessageService.Error(exception.Message);
+            }
+        }
+
         private void AddView(IView view, Guid factoryGuid)
         {
             var page = new TabPage(view.Caption) { Tag = view };
@@ -203,6 +216,15 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 return;
             }
             OpenEditorView(SystemInstances.ObjectMgr.GetObjectToRead(stub.ProjectHandle, stub.ObjectGuid), factoryGuid);
+        }
+
+        private static void SelectNode(IMetaObjectStub stub)
+        {
+            if (SystemInstances.Engine.Projects.PrimaryProject is HostProject project)
+            {
+                ISVNode node = stub == null ? null : SystemInstances.ObjectMgr.GetStructuredView(stub.ProjectHandle, Guid.Empty).GetNode(stub.ObjectGuid);
+                project.SelectedSVNodes = node == null ? new ISVNode[0] : new[] { node };
+            }
         }
 
         private List<KeyValuePair<Guid, ICommand>> GetMenuCommands()
@@ -232,12 +254,26 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 }
                 ICommand item = command;
                 Guid commandGuid = entry.Key;
-                var menuItem = new ToolStripMenuItem(command.Name, command.SmallIcon?.ToBitmap(), (s, e) => RunCommand(commandGuid)) { ToolTipText = command.ToolTipText };
+                var menuItem = new ToolStripMenuItem(command.Name, command.SmallIcon?.ToBitmap()) { ToolTipText = command.ToolTipText };
+                if (!(command is IListCommand))
+                {
+                    menuItem.Click += (s, e) => RunCommand(commandGuid);
+                }
                 menu.DropDownItems.Add(menuItem);
                 menu.DropDownOpening += (s, e) =>
                 {
                     menuItem.Visible = item.IsVisible(false);
                     menuItem.Enabled = item.Enabled;
+                    if (item is IListCommand listCommand && menuItem.Enabled)
+                    {
+                        menuItem.DropDownItems.Clear();
+                        string[] subcommands = listCommand.Subcommands;
+                        for (int i = 0; i < subcommands.Length; i++)
+                        {
+                            int nIndex = i;
+                            menuItem.DropDownItems.Add(subcommands[i], null, (s2, e2) => RunListCommand(commandGuid, nIndex));
+                        }
+                    }
                 };
                 command.AddedToUI();
             }
@@ -273,6 +309,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 BeginInvoke(new MethodInvoker(RefreshProjectTree));
                 return;
             }
+            string stSelected = (projectTree.SelectedNode?.Tag as IMetaObjectStub)?.ObjectGuid.ToString();
             projectTree.BeginUpdate();
             projectTree.Nodes.Clear();
             IProject project = SystemInstances.Engine.Projects.PrimaryProject;
@@ -287,13 +324,15 @@ namespace Lorvolin.GMProgrammer.GM.Main
                     AddObjectNode(root.Nodes, objectManager.GetMetaObjectStub(project.Handle, objectGuid));
                 }
                 projectTree.ExpandAll();
+                projectTree.SelectedNode = stSelected == null ? null : projectTree.Nodes.Find(stSelected, true).FirstOrDefault();
             }
             projectTree.EndUpdate();
+            SelectNode(projectTree.SelectedNode?.Tag as IMetaObjectStub);
         }
 
         private void AddObjectNode(TreeNodeCollection nodes, IMetaObjectStub stub)
         {
-            TreeNode node = nodes.Add(stub.Name);
+            TreeNode node = nodes.Add(stub.ObjectGuid.ToString(), stub.Name);
             node.Tag = stub;
             foreach (Guid subObjectGuid in stub.SubObjectGuids)
             {

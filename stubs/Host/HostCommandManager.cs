@@ -47,7 +47,12 @@ namespace _3S.ElreVia.Host
 
         public void ExecuteListCommand(Guid listCommandGuid, int nIndex, bool bInvokedByContextMenu)
         {
-            ExecuteCommand(listCommandGuid, new[] { nIndex.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+            ICommand command = GetCommand(listCommandGuid) ?? throw new ArgumentException("No command is registered for " + listCommandGuid);
+            string[] arguments = command is IListCommand listCommand ? listCommand.CreateBatchArguments(nIndex) : new[] { nIndex.ToString(System.Globalization.CultureInfo.InvariantCulture) };
+            if (arguments != null)
+            {
+                ExecuteCommand(listCommandGuid, arguments);
+            }
         }
 
         public void ExecuteCommand(Guid commandGuid, string[] arguments)

@@ -1,5 +1,7 @@
 // Stand-in for the host IDE platform: creates device objects from type, id, version and module id; there are no device descriptions to add more.
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 
@@ -24,6 +26,20 @@ namespace _3S.ElreVia.Host
 
         public void ObjectCreated(int nProjectHandle, Guid objectGuid)
         {
+        }
+
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => Name;
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject)
+        {
+            // Devices are added by Add Device, from a device identification, not offered by Add Object.
+            return false;
         }
     }
 }

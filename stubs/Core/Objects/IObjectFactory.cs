@@ -1,5 +1,7 @@
 // Stand-in for the host IDE platform: a factory that creates new project objects.
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace _3S.ElreVia.Core.Objects
 {
@@ -11,5 +13,11 @@ namespace _3S.ElreVia.Core.Objects
         Guid Namespace { get; }
         string Name { get; }
         Type ObjectType { get; }
+
+        Icon SmallIcon { get; }
+        string ObjectBaseName { get; }
+        Control WizardPage { get; }
+        Control ObjectNameControl { get; }
+        bool AcceptsParentObject(IObject parentObject);
     }
 }
