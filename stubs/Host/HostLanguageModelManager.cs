@@ -54,6 +54,11 @@ namespace _3S.ElreVia.Host
             return new HostConverterToIEC();
         }
 
+        public IConverterToIEC GetConverterToIEC(bool bTyped)
+        {
+            return new HostConverterToIEC();
+        }
+
         public string GetApplicationNameByGuid(Guid applicationGuid)
         {
             return SystemInstances.Engine.Projects.PrimaryProject == null || !SystemInstances.ObjectMgr.ExistsObject(SystemInstances.Engine.Projects.PrimaryProject.Handle, applicationGuid)

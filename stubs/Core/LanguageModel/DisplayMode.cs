@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.LanguageModel
     public enum DisplayMode
     {
         Decimal,
+        Complete,
+        SingleLine,
     }
 }

@@ -14,6 +14,7 @@ namespace _3S.ElreVia.Core.LanguageModel
         IVarRef GetVarReference(Guid applicationGuid, string stExpression);
         IConverterFromIEC GetConverterFromIEC();
         IConverterToIEC GetConverterToIEC(bool bTyped, bool bFullPrecision, DisplayMode displayMode);
+        IConverterToIEC GetConverterToIEC(bool bTyped);
         string GetApplicationNameByGuid(Guid applicationGuid);
     }
 }

@@ -11,6 +11,7 @@ namespace _3S.ElreVia.Core.LanguageModel
         DWord,
         Word,
         LReal,
+        Lreal = LReal,
         Time,
         LInt,
         Duration,

@@ -3,7 +3,7 @@ using System;
 
 namespace _3S.ElreVia.Core.OnlineHelp
 {
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class AssociatedOnlineHelpTopicAttribute : Attribute
     {
         public AssociatedOnlineHelpTopicAttribute(string stTopic)
