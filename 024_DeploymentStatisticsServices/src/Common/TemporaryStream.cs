@@ -1,6 +1,6 @@
 using System.IO.Abstractions;
 
-namespace Deployment.Storage;
+namespace Deployment.Common;
 
 /// <summary>
 /// Keeps its content in memory up to a threshold, then moves it to a temporary file.
@@ -46,13 +46,33 @@ public sealed class TemporaryStream(IFileSystem fileSystem, int memoryThreshold 
         }
 
         _path = fileSystem.Path.GetTempFileName();
-        var file = fileSystem.File.Open(_path, FileMode.Create, FileAccess.ReadWrite);
+        var file = fileSystem.File.Open(_path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
         var position = _inner.Position;
         _inner.Position = 0;
         _inner.CopyTo(file);
         file.Position = position;
         _inner.Dispose();
         _inner = file;
+    }
+
+    public byte[] ToArray()
+    {
+        using var reader = OpenRead();
+        var bytes = new byte[reader.Length];
+        reader.Read(bytes, 0, bytes.Length);
+        return bytes;
+    }
+
+    /// <summary>
+    /// Opens an independent read-only stream over the whole content, so several readers can use
+    /// the content at once while this stream keeps its own position.
+    /// </summary>
+    public Stream OpenRead()
+    {
+        _inner.Flush();
+        return _path is null
+            ? new MemoryStream(((MemoryStream)_inner).GetBuffer(), 0, (int)_inner.Length, false)
+            : fileSystem.File.Open(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
     }
 
     protected override void Dispose(bool disposing)

@@ -1,0 +1,6 @@
+namespace Deployment.Repository;
+
+public sealed class RepositoryProgressInfo(long bytesTransferred)
+{
+    public long BytesTransferred { get; } = bytesTransferred;
+}
