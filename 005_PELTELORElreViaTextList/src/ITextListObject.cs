@@ -10,6 +10,8 @@ namespace _3S.ElreVia.TextList
 
         ITextListRow GetTextListRowAt(int nIndex);
 
+        void RemoveRow(int nIndex);
+
         void Dump(TextWriter writer);
     }
 }

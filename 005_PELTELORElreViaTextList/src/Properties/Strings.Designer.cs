@@ -35,5 +35,11 @@ namespace _3S.ElreVia.TextList.Properties {
                 return ResourceManager.GetString("DownloadTextListFiles_SyncFileDescription", resourceCulture);
             }
         }
+        
+        internal static string TextListObjectName {
+            get {
+                return ResourceManager.GetString("TextListObjectName", resourceCulture);
+            }
+        }
     }
 }

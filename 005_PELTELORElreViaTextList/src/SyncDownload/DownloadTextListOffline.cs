@@ -32,8 +32,8 @@ namespace _3S.ElreVia.TextList.SyncDownload
         /// <returns><c>true</c> wenn alle Operationen erfolgreich durchgeführt werden konnten, sonst <c>false</c>.</returns>
         internal bool CreateTextListFiles(string stPath, bool bWithSubDirectory, bool bUsePLCLogicFolder)
         {
-            if (!stPath.EndsWith("\\"))
-                stPath += "\\";
+            if (!stPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                stPath += Path.DirectorySeparatorChar;
 
             IProgressCallback cb = APEnvironment.Engine.StartLengthyOperation();
 
@@ -85,28 +85,27 @@ namespace _3S.ElreVia.TextList.SyncDownload
             if (bWithSubDirectory)
             {
                 if (bUsePLCLogicFolder)
-                    stPath = Path.Combine(Path.GetDirectoryName(stPath), @"PlcLogic\visu");
+                    stPath = Path.Combine(Path.GetDirectoryName(stPath), "PlcLogic", "visu");
                 else
                     stPath = Path.Combine(Path.GetDirectoryName(stPath), DownloadTransferHelper.GetDefaultVisuDir(guidDevice));
-                stPath += "\\";
+                stPath += Path.DirectorySeparatorChar;
                 Directory.CreateDirectory(stPath);
             }
 
             foreach (string path in files)
             {
-                // Paths are lower-cased before the comparison and for the copy, so a file whose
-                // path already equals the destination is not copied onto itself.
-                string stSourceFile = path.ToLowerInvariant();
-                string stDestFile = Path.Combine(stPath, Path.GetFileName(path)).ToLowerInvariant();
-                if (!stSourceFile.Equals(stDestFile))
-                    AuthFile.Copy(stSourceFile, stDestFile, true);
+                // The paths are compared without regard to case, so a file whose path already
+                // equals the destination is not copied onto itself; the copy is lower-cased.
+                string stDestFile = Path.Combine(stPath, Path.GetFileName(path).ToLowerInvariant());
+                if (!path.Equals(stDestFile, StringComparison.OrdinalIgnoreCase))
+                    AuthFile.Copy(path, stDestFile, true);
             }
             foreach (MemoryDataFile memoryDataFile in memoryDataFiles)
             {
                 Stream stream = memoryDataFile.Stream;
                 // Only the file name of the text list path is kept, and it is lower-cased, so all
                 // text lists land flat in one folder.
-                string stPathName = Path.Combine(stPath, Path.GetFileName(memoryDataFile.FileName)).ToLowerInvariant();
+                string stPathName = Path.Combine(stPath, Path.GetFileName(memoryDataFile.FileName).ToLowerInvariant());
                 // Every entry added by the collector has a stream, so Stream is not null-checked
                 // here.
                 stream.Position = 0;

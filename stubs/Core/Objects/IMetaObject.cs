@@ -20,5 +20,7 @@ namespace _3S.ElreVia.Core.Objects
         bool IsToModify { get; }
 
         object Clone();
+
+        void AddProperty(Guid propertyGuid, object property);
     }
 }
