@@ -53,6 +53,8 @@ namespace GMProgrammer.Tests
             public void Clear() => Actions.Clear();
             public void AddAction(IUndoableAction action) => Actions.Add(action);
             public bool Dirty => Actions.Count > 0;
+            public void BeginCompoundAction(string stDescription) { }
+            public void EndCompoundAction() { }
         }
 
         private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);

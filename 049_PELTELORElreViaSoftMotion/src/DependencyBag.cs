@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using _3S.ElreVia.Core.ComponentModel;
+using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Engine;
 using _3S.ElreVia.DeviceObject;
@@ -68,7 +69,7 @@ namespace _3S.ElreVia.SoftMotion {
 		/// <summary>
 		/// Each call creates a new factory.
 		/// </summary>
-		public static IObjectFactory CreateDeviceObjectFactory() => s_bag.Value.DeviceObjectFactoryProvider.Create();
+		public static IDeviceObjectFactory CreateDeviceObjectFactory() => s_bag.Value.DeviceObjectFactoryProvider.Create();
 
 		public static IStaticSoftMotionEditor4 StaticSoftMotionEditor => s_bag.Value.StaticSoftMotionEditorProvider.Value;
 
@@ -142,7 +143,7 @@ namespace _3S.ElreVia.SoftMotion {
 		/// Specific, unshared factory implementation selected by type GUID.
 		/// </summary>
 		[InjectSpecificInstance("{84d12aa5-3225-473b-9df6-18af40889bdf}")]
-		public ISingleInstanceProvider<_3S.ElreVia.Core.Objects.IObjectFactory> DeviceObjectFactoryProvider { get; private set; }
+		public ISingleInstanceProvider<IDeviceObjectFactory> DeviceObjectFactoryProvider { get; private set; }
 
 		/// <summary>
 		/// Specific implementation selected by type GUID, but shared like the single-instance

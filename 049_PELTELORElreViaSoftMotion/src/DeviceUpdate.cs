@@ -8,6 +8,7 @@ using _3S.ElreVia.DeviceEditorSoftMotion;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.LibManObject;
 using _3S.ElreVia.Utilities;
+using Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor;
 
 namespace _3S.ElreVia.SoftMotion
 {

@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.Core
 {
-    public interface IMessageService
+    public interface IMessageService : IMessageServiceWithKeys
     {
         void Error(string stMessage);
 

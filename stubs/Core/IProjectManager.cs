@@ -6,6 +6,8 @@ namespace _3S.ElreVia.Core
     {
         event PrimaryProjectSwitchedHandler PrimaryProjectSwitched;
 
+        event PrimaryProjectSwitchedHandler AfterPrimaryProjectSwitched;
+
         IProject PrimaryProject { get; }
 
         IProject[] Projects { get; }

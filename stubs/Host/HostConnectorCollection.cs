@@ -11,9 +11,14 @@ namespace _3S.ElreVia.Host
 
         public IConnector this[int nIndex] => connectors[nIndex];
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<IConnector> GetEnumerator()
         {
             return connectors.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

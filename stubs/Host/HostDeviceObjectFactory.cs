@@ -4,11 +4,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{84d12aa5-3225-473b-9df6-18af40889bdf}")]
-    public class HostDeviceObjectFactory : IObjectFactory
+    public class HostDeviceObjectFactory : IDeviceObjectFactory
     {
         public Guid Namespace => Guid.Empty;
 

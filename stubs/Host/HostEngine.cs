@@ -47,6 +47,8 @@ namespace _3S.ElreVia.Host
 
         public IOEMCustomization OEMCustomization { get; } = new HostOEMCustomization();
 
+        public Core.Engine.ITemporaryFileService TemporaryFileService { get; } = new HostTemporaryFileService();
+
         public ICommandLineManager CommandLineManager => commandLineManager;
 
         public void Initialize()

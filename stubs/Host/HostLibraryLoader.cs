@@ -1,5 +1,6 @@
-// Stand-in for the host IDE platform: loads the libraries of a project; the stand-in has no library repository, so it loads none and never reports a finished load.
+// Stand-in for the host IDE platform: loads the libraries of a project; the stand-in has no library repository, so it opens no library and never reports a finished load; the system placeholder libraries asked for each application are kept as a list of placeholders and their resolutions.
 using System;
+using System.Collections.Generic;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.LibManObject;
 
@@ -8,6 +9,36 @@ namespace _3S.ElreVia.Host
     [TypeGuid("{A4C3E1D7-2B86-4F05-9E1A-7D53C0B2F916}"), SystemInterface("_3S.ElreVia.LibManObject.ILibraryLoader16")]
     public class HostLibraryLoader : ILibraryLoader16
     {
+        private readonly Dictionary<Tuple<int, Guid>, Dictionary<string, string>> systemPlaceholderLibraries = new Dictionary<Tuple<int, Guid>, Dictionary<string, string>>();
+
         public event EventHandler<LoadLibrariesEventArgs> AfterLoadingAllLibraries;
+
+        public Guid DefaultPlaceholderResolverTypeGuid { get; } = new Guid("{6D1F0C8A-3B27-4E59-A0C4-8E2B7F15D903}");
+
+        public void LoadSystemPlaceholderLibrary(string stPlaceholder, string stRedirectedResolution, int nProjectHandle, Guid applicationGuid, Guid resolverTypeGuid)
+        {
+            var key = Tuple.Create(nProjectHandle, applicationGuid);
+            if (!systemPlaceholderLibraries.TryGetValue(key, out var libraries))
+            {
+                systemPlaceholderLibraries[key] = libraries = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
+            }
+            libraries[stPlaceholder] = stRedirectedResolution;
+        }
+
+        public void UnloadSystemPlaceholderLibrary(string stPlaceholder, int nProjectHandle, Guid applicationGuid, Guid resolverTypeGuid)
+        {
+            if (systemPlaceholderLibraries.TryGetValue(Tuple.Create(nProjectHandle, applicationGuid), out var libraries))
+            {
+                libraries.Remove(stPlaceholder);
+            }
+        }
+
+        /// <summary>
+        /// The system placeholder libraries of an application, with the resolution each was loaded with.
+        /// </summary>
+        public IDictionary<string, string> GetSystemPlaceholderLibraries(int nProjectHandle, Guid applicationGuid)
+        {
+            return systemPlaceholderLibraries.TryGetValue(Tuple.Create(nProjectHandle, applicationGuid), out var libraries) ? new Dictionary<string, string>(libraries) : new Dictionary<string, string>();
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events; a folder is a navigator node only, so the objects in it keep the folder's parent object as theirs.
+// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events and their project structure; a folder is a navigator node only, so the objects in it keep the folder's parent object as theirs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,7 @@ namespace _3S.ElreVia.Host
     {
         private readonly Dictionary<int, Dictionary<Guid, HostMetaObject>> projects = new Dictionary<int, Dictionary<Guid, HostMetaObject>>();
         private readonly Dictionary<int, string> encryptionPasswords = new Dictionary<int, string>();
+        private readonly Dictionary<int, HostProjectStructure> projectStructures = new Dictionary<int, HostProjectStructure>();
 
         public event ObjectEventHandler ObjectAdded;
 
@@ -37,7 +38,16 @@ namespace _3S.ElreVia.Host
 
         public IProjectStructure2 GetProjectStructure(int nProjectHandle)
         {
-            return null;
+            if (!projectStructures.TryGetValue(nProjectHandle, out HostProjectStructure structure))
+            {
+                projectStructures[nProjectHandle] = structure = new HostProjectStructure(this, nProjectHandle);
+            }
+            return structure;
+        }
+
+        internal HostPSNode GetNode(int nProjectHandle, Guid objectGuid)
+        {
+            return new HostPSNode(this, Find(nProjectHandle, objectGuid));
         }
 
         public IObjectFactoryManager ObjectFactoryManager { get; } = new HostObjectFactoryManager();
@@ -97,6 +107,7 @@ namespace _3S.ElreVia.Host
                 ((HostMetaObject)metaObject).IsToModify = false;
             }
             ObjectModified?.Invoke(this, new ObjectModifiedEventArgs(metaObject.ProjectHandle, metaObject.ObjectGuid, editor));
+            ((HostProjectStructure)GetProjectStructure(metaObject.ProjectHandle)).RaiseChange(PSChangeAction.EditNode, GetNode(metaObject.ProjectHandle, metaObject.ObjectGuid));
         }
 
         public bool ExistsObject(int nProjectHandle, Guid objectGuid)
@@ -114,6 +125,14 @@ namespace _3S.ElreVia.Host
             return projects.TryGetValue(nProjectHandle, out var objects)
                 ? objects.Values.Where(o => string.Equals(o.Name, stName, StringComparison.OrdinalIgnoreCase)).Select(o => o.ObjectGuid).ToArray()
                 : new Guid[0];
+        }
+
+        /// <summary>
+        /// The objects whose names from the top of the project down are the given path.
+        /// </summary>
+        public Guid[] GetAllObjects(int nProjectHandle, string[] path)
+        {
+            return GetAllObjects(nProjectHandle).Where(g => GetPathNames(nProjectHandle, g).SequenceEqual(path, StringComparer.OrdinalIgnoreCase)).ToArray();
         }
 
         public Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex)
@@ -145,18 +164,36 @@ namespace _3S.ElreVia.Host
                 obj.MetaObject = metaObject;
             }
             ObjectAdded?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
+            ((HostProjectStructure)GetProjectStructure(nProjectHandle)).RaiseChange(PSChangeAction.AddNode, GetNode(nProjectHandle, objectGuid));
             return objectGuid;
         }
 
         public void RemoveObject(int nProjectHandle, Guid objectGuid)
         {
+            RemoveObject(nProjectHandle, objectGuid, true);
+        }
+
+        /// <summary>
+        /// Removes the object without asking whether it may go (no ObjectRemoving for it).
+        /// </summary>
+        public void RemoveObjectWithoutParentCheck(int nProjectHandle, Guid objectGuid)
+        {
+            RemoveObject(nProjectHandle, objectGuid, false);
+        }
+
+        private void RemoveObject(int nProjectHandle, Guid objectGuid, bool bParentCheck)
+        {
             HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
             var removing = new ObjectCancelEventArgs(nProjectHandle, objectGuid);
-            ObjectRemoving?.Invoke(this, removing);
+            if (bParentCheck)
+            {
+                ObjectRemoving?.Invoke(this, removing);
+            }
             if (removing.CancelException != null)
             {
                 throw removing.CancelException;
             }
+            HostPSNode node = GetNode(nProjectHandle, objectGuid);
             foreach (Guid sub in metaObject.SubObjectGuids)
             {
                 RemoveObject(nProjectHandle, sub);
@@ -167,6 +204,7 @@ namespace _3S.ElreVia.Host
             }
             projects[nProjectHandle].Remove(objectGuid);
             ObjectRemoved?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
+            ((HostProjectStructure)GetProjectStructure(nProjectHandle)).RaiseChange(PSChangeAction.RemoveNode, node);
         }
 
         public IStructuredView GetStructuredView(int nProjectHandle, Guid structuredViewGuid)

@@ -11,6 +11,8 @@ namespace _3S.ElreVia.Host
 
         public event PrimaryProjectSwitchedHandler PrimaryProjectSwitched;
 
+        public event PrimaryProjectSwitchedHandler AfterPrimaryProjectSwitched;
+
         public IProject PrimaryProject => projects.FirstOrDefault(p => p.Primary);
 
         public IProject[] Projects => projects.ToArray();
@@ -34,13 +36,19 @@ namespace _3S.ElreVia.Host
                 projects.ForEach(p => p.Primary = false);
             }
             var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, bPrimary);
-            project.Closing = p => { projects.Remove(p); if (p.Primary) PrimaryProjectSwitched?.Invoke(p, PrimaryProject); };
+            project.Closing = p => { projects.Remove(p); if (p.Primary) SwitchPrimary(p, PrimaryProject); };
             projects.Add(project);
             if (bPrimary)
             {
-                PrimaryProjectSwitched?.Invoke(oldPrimary, project);
+                SwitchPrimary(oldPrimary, project);
             }
             return project;
+        }
+
+        private void SwitchPrimary(IProject oldPrimary, IProject newPrimary)
+        {
+            PrimaryProjectSwitched?.Invoke(oldPrimary, newPrimary);
+            AfterPrimaryProjectSwitched?.Invoke(oldPrimary, newPrimary);
         }
     }
 }

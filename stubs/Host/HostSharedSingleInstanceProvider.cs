@@ -1,4 +1,5 @@
-// Stand-in for the host IDE platform: hands out the system instance of a type, or else one shared instance of its first registered plug-in.
+// Stand-in for the host IDE platform: hands out the system instance of a type (or the engine's message service), or else one shared instance of its first registered plug-in.
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.ComponentModel;
 using _3S.ElreVia.Core.Components;
 
@@ -8,6 +9,6 @@ namespace _3S.ElreVia.Host
     {
         private T value;
 
-        public T Value => ComponentManager.Singleton.InstanceFactory.GetSystemInstance<T>() ?? value ?? (value = new HostSingleInstanceProvider<T>().Create());
+        public T Value => ComponentManager.Singleton.InstanceFactory.GetSystemInstance<T>() ?? SystemInstances.Engine?.MessageService as T ?? value ?? (value = new HostSingleInstanceProvider<T>().Create());
     }
 }

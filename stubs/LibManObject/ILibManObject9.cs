@@ -2,9 +2,8 @@
 
 namespace _3S.ElreVia.LibManObject
 {
-    public interface ILibManObject9 : ILibManObject
+    public interface ILibManObject9 : ILibManObject5
     {
-        IPlaceholderRedirection PlaceholderRedirection { get; }
         ILibManItem[] GetAllLibraries(bool bRecursive);
         void Remove(ILibManItem item);
         System.Collections.Generic.IEnumerable<ILibManNode> GetLibraryHierarchyCompact();

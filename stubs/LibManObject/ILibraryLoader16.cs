@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.LibManObject
 {
-    public interface ILibraryLoader16 : ILibraryLoader5
+    public interface ILibraryLoader16 : ILibraryLoader12
     {
     }
 }

@@ -20,6 +20,11 @@ namespace _3S.ElreVia.Utilities
             return File.GetAttributes(stPath);
         }
 
+        public static void Delete(string stPath)
+        {
+            File.Delete(stPath);
+        }
+
         public static AuthFileStream Create(string stPath)
         {
             return new AuthFileStream(stPath, FileMode.Create, FileAccess.Write);

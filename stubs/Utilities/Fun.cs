@@ -42,5 +42,22 @@ namespace _3S.ElreVia.Utilities
         {
             return items.ToArray();
         }
+
+        public static Pair<T1, T2> Pair<T1, T2>(T1 first, T2 second)
+        {
+            return new Pair<T1, T2>(first, second);
+        }
+
+        public static IList<T> Sorted<T>(Comparison<T> comparison, IEnumerable<T> items)
+        {
+            var sorted = new List<T>(items);
+            sorted.Sort(comparison);
+            return sorted;
+        }
+
+        public static T Find<T>(Predicate<T> predicate, IEnumerable<T> items)
+        {
+            return items.FirstOrDefault(x => predicate(x));
+        }
     }
 }

@@ -10,13 +10,13 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor
     using _3S.ElreVia.Utilities;
     using _3S.ElreVia.WorkspaceObject;
 
-    internal static class SoftMotionVersion
+    public static class SoftMotionVersion
     {
-        internal static event EventHandler<SoftMotionVersionChangeEventArgs> VersionChanged;
+        public static event EventHandler<SoftMotionVersionChangeEventArgs> VersionChanged;
 
         // Version で指定された SoftMotion に切り替えをこころみる。
         // すでに指定された SM であれば何もしない。
-        internal static void SetVersion(Version vNew)
+        public static void SetVersion(Version vNew)
         {
             Version vSM = GetVersion();
 
@@ -37,7 +37,7 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor
             CleanAll();
         }
 
-        internal static Version GetVersion()
+        public static Version GetVersion()
         {
             return OptionHelper.GetSoftMotionVersion();
         }
@@ -97,7 +97,7 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor
         }
     }
 
-    internal class SoftMotionVersionChangeEventArgs : EventArgs
+    public class SoftMotionVersionChangeEventArgs : EventArgs
     {
         public SoftMotionVersionChangeEventArgs(Version vOld, Version vNew)
         {

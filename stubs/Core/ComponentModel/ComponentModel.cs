@@ -29,6 +29,11 @@ namespace _3S.ElreVia.Core.ComponentModel
                     Type providerType = single.Shared ? typeof(HostSharedSingleInstanceProvider<>) : typeof(HostSingleInstanceProvider<>);
                     property.SetValue(target, Activator.CreateInstance(providerType.MakeGenericType(instanceType)));
                 }
+                else if (property.GetCustomAttribute<InjectSpecificInstanceAttribute>(true) is InjectSpecificInstanceAttribute specific)
+                {
+                    Type instanceType = property.PropertyType.GetGenericArguments()[0];
+                    property.SetValue(target, Activator.CreateInstance(typeof(HostSpecificInstanceProvider<>).MakeGenericType(instanceType), specific.TypeGuid));
+                }
                 else if (property.IsDefined(typeof(InjectFrameFormAttribute), true))
                 {
                     property.SetValue(target, new HostWinFormWrapperProxy());

@@ -27,6 +27,8 @@ namespace _3S.ElreVia.Core.Objects
 
         Guid[] GetAllObjects(int nProjectHandle, string stName);
 
+        Guid[] GetAllObjects(int nProjectHandle, string[] path);
+
         Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex = -1);
 
         void RemoveObject(int nProjectHandle, Guid objectGuid);

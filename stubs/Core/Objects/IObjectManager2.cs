@@ -1,4 +1,5 @@
-// Stand-in for the host IDE platform: the object manager with project encryption.
+// Stand-in for the host IDE platform: the object manager with project encryption and removal without the parent's check.
+using System;
 
 namespace _3S.ElreVia.Core.Objects
 {
@@ -9,5 +10,7 @@ namespace _3S.ElreVia.Core.Objects
         void EnableEncryption(int nProjectHandle, string stPassword);
 
         void DisableEncryption(int nProjectHandle);
+
+        void RemoveObjectWithoutParentCheck(int nProjectHandle, Guid objectGuid);
     }
 }

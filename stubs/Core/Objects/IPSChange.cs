@@ -4,6 +4,8 @@ namespace _3S.ElreVia.Core.Objects
 {
     public interface IPSChange
     {
-        IMetaObjectStub AffectedNode { get; }
+        PSChangeAction Action { get; }
+
+        IPSNode AffectedNode { get; }
     }
 }

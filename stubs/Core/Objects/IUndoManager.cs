@@ -9,5 +9,9 @@ namespace _3S.ElreVia.Core.Objects
         void AddAction(IUndoableAction action);
 
         bool Dirty { get; }
+
+        void BeginCompoundAction(string stDescription);
+
+        void EndCompoundAction();
     }
 }

@@ -4,6 +4,10 @@ namespace _3S.ElreVia.Core.Objects
 {
     public interface IUndoableAction
     {
+        string Description { get; }
+
+        bool Merge(IUndoableAction action);
+
         object Undo();
 
         object Redo();

@@ -1,0 +1,9 @@
+// Stand-in for the host IDE platform: reports messages that carry a key (so the user may hide them by key).
+
+namespace _3S.ElreVia.Core
+{
+    public interface IMessageServiceWithKeys
+    {
+        void Error(string stMessage, string stMessageKey, params object[] messageArguments);
+    }
+}
