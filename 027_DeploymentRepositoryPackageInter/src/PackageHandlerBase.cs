@@ -86,13 +86,9 @@ namespace Deployment.Repository.Package.Internal
     /// <returns></returns>
     public LocalizedStreamTable GetHtml(TDownload download)
     {
-      using (var archive = Unzip(download))
-      {
-        var manifest = GetPackageManifest(archive);
-        // The returned table is built from the archive, which is disposed when this method
-        // returns.
-        return ConstructLocalizedStreamFromLocalizedPath(archive, manifest.HtmlPath);
-      }
+      // The returned table reads its entries later and closes the archive, so it stays open here.
+      var archive = Unzip(download);
+      return ConstructLocalizedStreamFromLocalizedPath(archive, GetPackageManifest(archive).HtmlPath);
     }
 
     /// <summary>
@@ -102,11 +98,8 @@ namespace Deployment.Repository.Package.Internal
     /// <returns></returns>
     public LocalizedStreamTable GetLicenseAgreement(TDownload download)
     {
-      using (var archive = Unzip(download))
-      {
-        var manifest = GetPackageManifest(archive);
-        return ConstructLocalizedStreamFromLocalizedPath(archive, manifest.LicenseAgreementPath);
-      }
+      var archive = Unzip(download);
+      return ConstructLocalizedStreamFromLocalizedPath(archive, GetPackageManifest(archive).LicenseAgreementPath);
     }
 
     /// <summary>
@@ -146,11 +139,8 @@ namespace Deployment.Repository.Package.Internal
     /// <returns></returns>
     public LocalizedStreamTable GetReadMe(TDownload download)
     {
-      using (var archive = Unzip(download))
-      {
-        var manifest = GetPackageManifest(archive);
-        return ConstructLocalizedStreamFromLocalizedPath(archive, manifest.ReadMePath);
-      }
+      var archive = Unzip(download);
+      return ConstructLocalizedStreamFromLocalizedPath(archive, GetPackageManifest(archive).ReadMePath);
     }
 
     /// <summary>
@@ -270,11 +260,9 @@ namespace Deployment.Repository.Package.Internal
     /// <param name="download">The download.</param>
     public LocalizedStreamTable GetThirdPartyLicenses(TDownload download)
     {
-      using (var archive = Unzip(download))
-      {
-        var manifest = GetPackageManifest(archive);
-        return ConstructLocalizedStreamFromLocalizablePath(archive, $@"License/{manifest.Name?.Neutral} {manifest.Version}.zip");
-      }
+      var archive = Unzip(download);
+      var manifest = GetPackageManifest(archive);
+      return ConstructLocalizedStreamFromLocalizablePath(archive, $@"License/{manifest.Name?.Neutral} {manifest.Version}.zip");
     }
 
     /// <summary>
@@ -364,8 +352,12 @@ namespace Deployment.Repository.Package.Internal
     private LocalizedStreamTable ConstructLocalizedStreamFromLocalizedPath(ZipArchive archive,
       LocalizedStringTable paths)
     {
+      // The table takes the archive over; without a table it is closed here.
       if (paths == null)
+      {
+        archive.Dispose();
         return null;
+      }
       return new LocalizedStreamTable(archive, paths, _environment.FileSystem);
     }
 
@@ -404,6 +396,7 @@ namespace Deployment.Repository.Package.Internal
           return ConstructLocalizedStreamFromLocalizedPath(archive, new LocalizedStringTable(localizedPaths));
       }
 
+      archive.Dispose();
       return null;
     }
 

@@ -1,0 +1,7 @@
+using Deployment.Repository.Versioning;
+
+namespace Deployment.Repository.Package;
+
+public interface IPackageRepositoryCollection : IRepositoryCollection<IPackageRepository, PackageKey, SemanticVersion>
+{
+}
