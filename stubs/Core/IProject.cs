@@ -22,6 +22,8 @@ namespace _3S.ElreVia.Core
 
         void SetDirty();
 
+        bool HasAttribute(ProjectAttributes attribute);
+
         void Close();
     }
 }

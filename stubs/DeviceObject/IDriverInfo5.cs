@@ -4,5 +4,6 @@ namespace _3S.ElreVia.DeviceObject
 {
     public interface IDriverInfo5 : IDriverInfo4
     {
+        System.Guid BusCycleTaskGuid { get; set; }
     }
 }

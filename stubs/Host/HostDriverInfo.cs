@@ -12,5 +12,7 @@ namespace _3S.ElreVia.Host
         public bool PlcCreateWarningsAsErros { get; set; }
 
         public bool EnableDiagnosis { get; set; }
+
+        public System.Guid BusCycleTaskGuid { get; set; }
     }
 }

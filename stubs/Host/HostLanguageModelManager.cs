@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the language model: an IEC scanner; no compiler, so no precompile information is ever found.
+// Stand-in for the host IDE platform: the language model: an IEC scanner; no compiler and no libraries, so the precompile information is always empty, no signature has a base or an interface, nothing is excluded from the build.
 using System;
 using System.Collections.Generic;
 using _3S.ElreVia.Core;
@@ -8,7 +8,7 @@ using _3S.ElreVia.Core.LanguageModel;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{6F0B7C52-3E9A-4C21-9D4B-2A7E51C8F093}"), SystemInterface("_3S.ElreVia.Core.LanguageModel.ILanguageModelManager")]
-    public class HostLanguageModelManager : ILanguageModelManager
+    public class HostLanguageModelManager : ILanguageModelManager22
     {
         public ILMScanner CreateScanner(string stText, bool bIncludeComments, bool bIncludeEndOfLines, bool bIncludePragmas, bool bIncludeWhitespaces)
         {
@@ -17,7 +17,33 @@ namespace _3S.ElreVia.Host
 
         public IPreCompileContext GetPrecompileContext(Guid applicationGuid)
         {
+            return new HostPreCompileContext();
+        }
+
+        public IPreCompileContext GetLibraryPrecompileContext(string stLibraryId)
+        {
+            return new HostPreCompileContext();
+        }
+
+        public event EventHandler AfterLazyLibraryLoad;
+
+        public int PendingLibrariesInLoadQueue => 0;
+
+        public ISignature2 GetBaseSignature(ISignature2 signature)
+        {
             return null;
+        }
+
+        public IEnumerable<ISignature2> GetAllInterfaces(ISignature2 signature)
+        {
+            return new ISignature2[0];
+        }
+
+        public ITypeInfo TypeInfo { get; } = new HostTypeInfo();
+
+        public bool IsExcludedFromBuild(int nProjectHandle, Guid objectGuid)
+        {
+            return false;
         }
 
         public ISignature FindSignature(Guid objectGuid, out IPreCompileContext context)
@@ -26,7 +52,7 @@ namespace _3S.ElreVia.Host
             return null;
         }
 
-        public event EventHandler<CompileEventArgs> BeforeCompile;
+        public event CompileEventHandler BeforeCompile;
 
         private readonly List<ILanguageModelProvider> providers = new List<ILanguageModelProvider>();
 

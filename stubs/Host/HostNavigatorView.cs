@@ -53,6 +53,11 @@ namespace _3S.ElreVia.Host
         {
         }
 
+        public void UpdateNodes(Guid[] objectGuids)
+        {
+            Fill();
+        }
+
         public void Expand(Guid objectGuid)
         {
             Find(tree.Nodes, objectGuid)?.Expand();

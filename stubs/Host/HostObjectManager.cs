@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 
@@ -35,6 +36,13 @@ namespace _3S.ElreVia.Host
         public event EventHandler<ProjectClosingEventArgs> ProjectClosing;
 
         public event EventHandler<ProjectLoadFinishedEventArgs> ProjectLoadFinished;
+
+        // A project is created in memory at once, so its load has finished as soon as it exists.
+        public bool IsLoadProjectFinished(int nProjectHandle, out int nLoadResult)
+        {
+            nLoadResult = 0;
+            return SystemInstances.Engine.Projects.GetProjectByHandle(nProjectHandle) != null;
+        }
 
         public IProjectStructure2 GetProjectStructure(int nProjectHandle)
         {

@@ -3,6 +3,7 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.ImplementationObject;
 using _3S.ElreVia.POUObject;
+using _3S.ElreVia.VarDeclObject;
 
 namespace _3S.ElreVia.Host
 {
@@ -13,7 +14,7 @@ namespace _3S.ElreVia.Host
 
         public bool CanRename => true;
 
-        public object Interface { get; } = new HostTextVarDeclObject();
+        public IVarDeclObject Interface { get; } = new HostTextVarDeclObject();
 
         public IImplementationObject Implementation { get; set; }
     }

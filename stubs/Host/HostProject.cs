@@ -37,6 +37,13 @@ namespace _3S.ElreVia.Host
             Closing?.Invoke(this);
         }
 
+        // The primary project is the one whose code is compiled.
+        public bool HasAttribute(ProjectAttributes attribute)
+        {
+            ProjectAttributes attributes = Primary ? ProjectAttributes.Primary | ProjectAttributes.ProvidesLanguageModel : ProjectAttributes.None;
+            return (attributes & attribute) == attribute;
+        }
+
         public void SetDirty()
         {
             Dirty = true;

@@ -1,6 +1,7 @@
 // Stand-in for the host IDE platform: a scanner of IEC 61131-3 text: identifiers, keywords, numbers and signs.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.Host
@@ -48,6 +49,20 @@ namespace _3S.ElreVia.Host
             return length;
         }
 
+        public void GetInteger(IToken token, out ulong ulValue, out bool bSigned, out Operator typePrefix, out bool bOverflow)
+        {
+            bSigned = false;
+            typePrefix = Operator.None;
+            bOverflow = !ulong.TryParse(((HostToken)token).Text.Replace("_", ""), NumberStyles.None, CultureInfo.InvariantCulture, out ulValue);
+        }
+
+        public void GetReal(IToken token, out double dValue, out Operator typePrefix, out bool bOverflow)
+        {
+            typePrefix = Operator.None;
+            dValue = double.Parse(((HostToken)token).Text.Replace("_", ""), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture);
+            bOverflow = double.IsInfinity(dValue);
+        }
+
         private IToken Scan(out int length)
         {
             int start = position;
@@ -58,7 +73,7 @@ namespace _3S.ElreVia.Host
             if (start >= text.Length)
             {
                 length = start - position;
-                return new HostToken(TokenType.Other, string.Empty);
+                return new HostToken(TokenType.Other, string.Empty, start);
             }
             int end = start;
             TokenType type;
@@ -94,7 +109,7 @@ namespace _3S.ElreVia.Host
                 type = first == '+' || first == '-' ? TokenType.ArSign : TokenType.Other;
             }
             length = end - position;
-            return new HostToken(type, text.Substring(start, end - start));
+            return new HostToken(type, text.Substring(start, end - start), start);
         }
     }
 }

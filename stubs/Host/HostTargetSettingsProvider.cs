@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the target settings by device; there are no device descriptions, so none are found.
+// Stand-in for the host IDE platform: the target settings by device; there are no device descriptions and no setting definitions, so none are found.
 using _3S.ElreVia.Core.Device;
 using _3S.ElreVia.Core.TargetSettings;
 
@@ -7,6 +7,11 @@ namespace _3S.ElreVia.Host
     public class HostTargetSettingsProvider : ITargetSettingsProvider
     {
         public ITargetSettings GetTargetSettingsById(IDeviceIdentification deviceIdentification)
+        {
+            return null;
+        }
+
+        public IRegisteredTargetSetting GetSetting(string stPath)
         {
             return null;
         }

@@ -12,7 +12,7 @@ namespace _3S.ElreVia.Host
 
         public bool CanRename => true;
 
-        public object Checker => null;
+        public object Checker { get; } = new HostTaskChecker();
 
         public ITargetTaskInfo7 GetITargetTaskInfo()
         {

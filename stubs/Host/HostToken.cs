@@ -5,11 +5,16 @@ namespace _3S.ElreVia.Host
 {
     public class HostToken : IToken
     {
-        internal HostToken(TokenType type, string text)
+        internal HostToken(TokenType type, string text, int nSourceColumn)
         {
             Type = type;
             Text = text;
+            SourceColumn = nSourceColumn;
         }
+
+        public int SourceColumn { get; }
+
+        public int Length => Text.Length;
 
         public TokenType Type { get; }
 

@@ -6,5 +6,7 @@ namespace _3S.ElreVia.NavigatorControl
     public interface INavigatorControl
     {
         Guid StructuredViewGuid { get; }
+
+        void UpdateNodes(Guid[] objectGuids);
     }
 }

@@ -5,6 +5,8 @@ namespace _3S.ElreVia.Refactoring
     public enum RefactoringContextType
     {
         contextNone,
-        contextFile
+        contextFile,
+        None = contextNone,
+        Axisgroup,
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.TaskConfig
 {
     public interface ITaskConfigObject : IObject
     {
+        object Checker { get; }
     }
 }

@@ -4,7 +4,6 @@ namespace _3S.ElreVia.TaskConfig
 {
     public interface ITaskConfigObject2 : ITaskConfigObject
     {
-        object Checker { get; }
 
         ITargetTaskInfo7 GetITargetTaskInfo();
     }

@@ -3,7 +3,7 @@ using _3S.ElreVia.TextDocument;
 
 namespace _3S.ElreVia.VarDeclObject
 {
-    public interface ITextVarDeclObject
+    public interface ITextVarDeclObject : IVarDeclObject
     {
         ITextDocument TextDocument { get; }
     }

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         IVariable Variable { get; }
         IType Type { get; }
+
+        ISignature Signature { get; }
     }
 }

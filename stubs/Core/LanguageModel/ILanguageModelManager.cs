@@ -8,7 +8,7 @@ namespace _3S.ElreVia.Core.LanguageModel
         ILMScanner CreateScanner(string stText, bool bIncludeComments, bool bIncludeEndOfLines, bool bIncludePragmas, bool bIncludeWhitespaces);
         IPreCompileContext GetPrecompileContext(Guid applicationGuid);
         ISignature FindSignature(Guid objectGuid, out IPreCompileContext context);
-        event EventHandler<CompileEventArgs> BeforeCompile;
+        event CompileEventHandler BeforeCompile;
         void PutLanguageModel(ILanguageModelProvider provider, bool bIgnoreErrors);
         void RemoveLanguageModelOfObject(int nProjectHandle, Guid objectGuid);
         IVarRef GetVarReference(Guid applicationGuid, string stExpression);

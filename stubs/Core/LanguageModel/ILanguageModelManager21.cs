@@ -1,8 +1,11 @@
 // Stand-in for the host IDE platform: the language-model manager, version 21.
 
+using System;
+
 namespace _3S.ElreVia.Core.LanguageModel
 {
     public interface ILanguageModelManager21 : ILanguageModelManager
     {
+        bool IsExcludedFromBuild(int nProjectHandle, Guid objectGuid);
     }
 }

@@ -9,5 +9,15 @@ namespace _3S.ElreVia.Core.LanguageModel
         void GetSignedLong(out long lValue);
 
         void GetUnsignedLong(out ulong ulValue);
+
+        long SignedLong { get; }
+
+        ulong UnsignedLong { get; }
+
+        double Float { get; }
+
+        bool Bool { get; }
+
+        string String { get; }
     }
 }

@@ -12,5 +12,9 @@ namespace _3S.ElreVia.Core.LanguageModel
         string GetAttributeValue(string stAttribute);
         Operator POUType { get; }
         string OrgName { get; }
+
+        System.Guid ObjectGuid { get; }
+
+        bool GetFlag(SignatureFlag flag);
     }
 }

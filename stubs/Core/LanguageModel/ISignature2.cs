@@ -4,5 +4,10 @@ namespace _3S.ElreVia.Core.LanguageModel
 {
     public interface ISignature2 : ISignature
     {
+        string LibraryPath { get; }
+
+        IVariable[] Inputs { get; }
+
+        IVariable[] Constant { get; }
     }
 }

@@ -5,5 +5,9 @@ namespace _3S.ElreVia.Core.LanguageModel
     public interface IToken
     {
         TokenType Type { get; }
+
+        int SourceColumn { get; }
+
+        int Length { get; }
     }
 }

@@ -10,5 +10,9 @@ namespace _3S.ElreVia.Core.LanguageModel
         bool GetFlag(VarFlag flag);
         IType Type { get; }
         string Comment { get; }
+
+        IExpression Initial { get; }
+
+        string GetAttributeValue(string stAttribute);
     }
 }

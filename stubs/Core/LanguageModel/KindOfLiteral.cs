@@ -6,5 +6,12 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         SignedInteger,
         UnsignedInteger,
+        Float,
+        Bool,
+        String,
+        Signed = SignedInteger,
+        Unsigned = UnsignedInteger,
+        SignedLong = SignedInteger,
+        UnsignedLong = UnsignedInteger,
     }
 }

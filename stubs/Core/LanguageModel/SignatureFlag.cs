@@ -6,5 +6,6 @@ namespace _3S.ElreVia.Core.LanguageModel
     [Flags]
     public enum SignatureFlag
     {
+        Integer = 1,
     }
 }

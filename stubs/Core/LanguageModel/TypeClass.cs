@@ -24,5 +24,12 @@ namespace _3S.ElreVia.Core.LanguageModel
         FunctionBlock,
         Program,
         Struct,
+        SInt,
+        USInt,
+        Byte,
+        LWord,
+        Real,
+        String,
+        UnknownNonFloat,
     }
 }

@@ -6,5 +6,7 @@ namespace _3S.ElreVia.Core.Objects
     public interface IObjectManager6 : IObjectManager2
     {
         event EventHandler<ProjectLoadFinishedEventArgs> ProjectLoadFinished;
+
+        bool IsLoadProjectFinished(int nProjectHandle, out int nLoadResult);
     }
 }

@@ -6,5 +6,7 @@ namespace _3S.ElreVia.Core.TargetSettings
     public interface ITargetSettingsProvider
     {
         ITargetSettings GetTargetSettingsById(IDeviceIdentification deviceIdentification);
+
+        IRegisteredTargetSetting GetSetting(string stPath);
     }
 }
