@@ -1,0 +1,5 @@
+namespace Deployment.Repository.Setup;
+
+public interface ISetupRepository : IRepository<SetupKey, SetupVersion>
+{
+}
