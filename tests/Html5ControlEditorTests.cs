@@ -1,14 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.VisualElemRepository.Html5Controls;
+using System.Xml.Linq;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Host;
+using _3S.ElreVia.Html5ControlEditor;
+using _3S.ElreVia.VisualToolsUtilities;
 using PELTELOR.Html5ControlEditor;
-using PELTELOR.Html5ControlEditor.Commands;
 using PELTELOR.Html5ControlEditor.Editor;
 using Xunit;
 
@@ -16,66 +17,62 @@ namespace GMProgrammer.Tests
 {
     public class Html5ControlEditorTests
     {
-        private class Category : IToolboxCategoryItems
-        {
-            public string SelectedItem { get; set; }
-            public bool IsCustomItem => false;
-        }
-
-        private class Model : IHtml5ControlDataModel
-        {
-            public string Name { get; set; } = "Gauge";
-            public string Company { get; set; }
-            public string Description { get; set; }
-            public string VersionString { get; set; }
-            public string Image { get; set; }
-            public IToolboxCategoryItems Category { get; } = new Category();
-            public IEnumerable<string> AdditionalFiles { get; set; } = new List<string>();
-            public bool ReadOnly => false;
-            public bool Modified;
-            public void SetModified(bool bModified) => Modified = bModified;
-            public void UpdateLocalizationTableKey(string stOldKey, string stNewKey) { }
-        }
-
-        private class Checker : IHtml5ControlDataModelChecker
-        {
-            public string NameError(IHtml5ControlDataModel model) => model.Name == string.Empty ? "Name missing" : null;
-            public string CompanyError(IHtml5ControlDataModel model) => null;
-            public string VersionError(IHtml5ControlDataModel model) => null;
-            public string ImageError(IHtml5ControlDataModel model) => null;
-            public string CategoryError(IHtml5ControlDataModel model) => null;
-            public string AdditionalFilesError(IHtml5ControlDataModel model) => null;
-        }
-
-        private class UndoManager : IUndoManager
-        {
-            public List<IUndoableAction> Actions = new List<IUndoableAction>();
-            public void Clear() => Actions.Clear();
-            public void AddAction(IUndoableAction action) => Actions.Add(action);
-            public bool Dirty => Actions.Count > 0;
-            public void BeginCompoundAction(string stDescription) { }
-            public void EndCompoundAction() { }
-        }
-
         private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
+        private static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
         [Fact]
-        public void FileNewCommandIsRegisteredUnderItsTypeGuid()
+        public void ToolsMenuOpensTheEditorWhoseFileNewWritesTheControlAndWhoseGeneralPageEditsItWithUndo()
         {
             using (MainWindowTests.StartHost())
             {
-                var command = ComponentManager.Singleton.CreateInstance<FileNewCommand>(new Guid("{9769F124-1C9A-463f-A5A4-1D47B92B5176}"));
-                Assert.Equal("New...", command.Name);
+                string folder = NewFolder();
+                OptionsHelper.Instance.AddNewRecentHtml5ControlFolder(folder);
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(_3S.ElreVia.Core.Components.TypeGuidAttribute.FromType(typeof(HostHtml5ControlEditorCommand)).Guid, new string[0]);
+                using (MainFormBase tool = Application.OpenForms.OfType<MainFormBase>().Single())
+                {
+                    var menus = tool.MainMenuStrip.Items.Cast<ToolStripMenuItem>().ToList();
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        NewHtml5ControlDlg dlg = Application.OpenForms.OfType<NewHtml5ControlDlg>().FirstOrDefault();
+                        if (dlg != null)
+                        {
+                            timer.Stop();
+                            Field<TextBox>(dlg, "_name").Text = "Gauge";
+                            Field<Button>(dlg, "_ok").PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    menus[0].DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New...").PerformClick();
+
+                    string file = Path.Combine(folder, "Gauge.html5control.xml");
+                    Assert.Equal("Gauge", XDocument.Load(file).Root.Element("Name").Value);
+                    var open = Assert.IsType<Html5ControlAndModel>(tool.ControlAndModel);
+                    Assert.Equal(file, tool.PickList[0]);
+                    var page = (Html5ControlEditorGeneral)open.Control;
+                    Assert.Same(page, tool.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Single());
+                    Assert.Equal("Gauge", Field<TextBox>(page, "_name").Text);
+
+                    Field<TextBox>(page, "_version").Text = "1.2";
+                    Assert.Equal("1.2", open.Model.VersionString);
+                    Assert.True(open.Model.Modified);
+                    Assert.Equal("The version must have four numbers, as in 1.0.0.0.", Field<ErrorProvider>(page, "_errorProvider").GetError(Field<TextBox>(page, "_version")));
+                    menus[1].DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Undo").PerformClick();
+                    Assert.Equal("1.0.0.0", open.Model.VersionString);
+                    Assert.Equal("1.0.0.0", Field<TextBox>(page, "_version").Text);
+                    Assert.Equal(string.Empty, Field<ErrorProvider>(page, "_errorProvider").GetError(Field<TextBox>(page, "_version")));
+                }
             }
         }
 
         [Fact]
-        public void NewDialogProposesAFreeNameAndRemembersTheChosenFolder()
+        public void NewDialogProposesAFreeNameRefusesAnEmptyOneAndRemembersTheChosenFolder()
         {
             using (MainWindowTests.StartHost())
             {
-                string recent = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-                string chosen = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+                string recent = NewFolder();
+                string chosen = NewFolder();
                 File.WriteAllText(Path.Combine(recent, "Untitled.html5control.xml"), "");
                 OptionsHelper.Instance.AddNewRecentHtml5ControlFolder(recent);
                 using (var dlg = new NewHtml5ControlDlg())
@@ -84,6 +81,11 @@ namespace GMProgrammer.Tests
                     Assert.Equal(Path.Combine(recent, "Untitled1.html5control.xml"), dlg.Path);
                     Assert.True(Field<Button>(dlg, "_ok").Enabled);
 
+                    Field<TextBox>(dlg, "_name").Text = " ";
+                    Assert.False(Field<Button>(dlg, "_ok").Enabled);
+                    Assert.Equal(PELTELOR.Html5ControlEditor.Properties.Resources.NoFileNameSpecified, Field<ErrorProvider>(dlg, "_errorProvider").GetError(Field<TextBox>(dlg, "_name")));
+
+                    Field<TextBox>(dlg, "_name").Text = "Pump";
                     Field<ComboBox>(dlg, "_location").Text = chosen;
                     Field<Button>(dlg, "_ok").PerformClick();
                 }
@@ -92,53 +94,30 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void GeneralPageEditIsAnUndoableStepWithItsCheckerError()
-        {
-            var model = new Model();
-            var undo = new UndoManager();
-            var controller = new Html5ControlGeneralController(undo, new Checker());
-            controller.SetModel(model);
-            var view = (Html5ControlEditorGeneral)controller.Control;
-            var name = Field<TextBox>(view, "_name");
-            Assert.Equal("Gauge", name.Text);
-
-            name.Text = "";
-
-            Assert.Equal("", model.Name);
-            Assert.True(model.Modified);
-            Assert.Equal("Name missing", Field<ErrorProvider>(view, "_errorProvider").GetError(name));
-            undo.Actions.Single().Undo();
-            Assert.Equal("Gauge", model.Name);
-            Assert.Equal("Gauge", name.Text);
-        }
-
-        [Fact]
         public void AdditionalFilesKeepOneEntryPerNameAndMoveByOne()
         {
-            var model = new Model();
-            var undo = new UndoManager();
-            var controller = new Html5ControlGeneralController(undo, new Checker());
-            controller.SetModel(model);
-            var view = controller.Control;
+            var open = Html5ControlAndModel.CreateNew(Path.Combine(NewFolder(), "Gauge.html5control.xml"));
+            var view = open.Control;
             void Raise(string name, EventArgs e) => Field<Delegate>(view, name).DynamicInvoke(view, e);
 
             Raise("AdditionalFileAdded", new EditorGeneralAdditionalFileEventArgs(Path.Combine("lib", "a.js")));
             Raise("AdditionalFileAdded", new EditorGeneralAdditionalFileEventArgs("A.JS"));
             Raise("AdditionalFileAdded", new EditorGeneralAdditionalFileEventArgs("b.js"));
-            Assert.Equal(new[] { "a.js", "b.js" }, model.AdditionalFiles);
+            Assert.Equal(new[] { "a.js", "b.js" }, open.Model.AdditionalFiles);
 
             Raise("AdditionalFilesSelectionChanged", new EditorGeneralAdditionalFilesSelectionChangedEventArgs(1));
             Assert.False(Field<Button>(view, "_moveDown").Enabled);
             Assert.True(Field<Button>(view, "_moveUp").Enabled);
 
             Raise("AdditionalFilesOrderChanged", new EditorGeneralAdditionalFilesOrderChangedEventArgs(1, true));
-            Assert.Equal(new[] { "b.js", "a.js" }, model.AdditionalFiles);
-            undo.Actions.Last().Undo();
-            Assert.Equal(new[] { "a.js", "b.js" }, model.AdditionalFiles);
+            Assert.Equal(new[] { "b.js", "a.js" }, open.Model.AdditionalFiles);
+            open.UndoManager.Undo();
+            Assert.Equal(new[] { "a.js", "b.js" }, open.Model.AdditionalFiles);
 
             Raise("AdditionalFileRemoved", new EditorGeneralAdditionalFileEventArgs("B.JS"));
-            Assert.Equal(new[] { "a.js" }, model.AdditionalFiles);
-            Assert.Equal(4, undo.Actions.Count);
+            Assert.Equal(new[] { "a.js" }, open.Model.AdditionalFiles);
+            Raise("AdditionalFileAdded", new EditorGeneralAdditionalFileEventArgs("readme.txt"));
+            Assert.Equal("readme.txt is not a file the control can load (.js, .css, .html, .htm, .json, .png, .svg).", Field<ErrorProvider>(view, "_errorProvider").GetError(Field<ListBox>(view, "_files")));
         }
     }
 }

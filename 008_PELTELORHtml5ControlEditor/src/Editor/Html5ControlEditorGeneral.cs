@@ -13,18 +13,26 @@ namespace PELTELOR.Html5ControlEditor.Editor
     public class Html5ControlEditorGeneral : UserControl, IHtml5ControlGeneralView
     {
         private readonly Dictionary<GeneralEditorPosition, Control> _controls = new Dictionary<GeneralEditorPosition, Control>();
-        private readonly TextBoxUndoRedoByEditor _name = new TextBoxUndoRedoByEditor();
-        private readonly TextBoxUndoRedoByEditor _company = new TextBoxUndoRedoByEditor();
-        private readonly TextBoxUndoRedoByEditor _description = new TextBoxUndoRedoByEditor { Multiline = true, Height = 60 };
-        private readonly TextBoxUndoRedoByEditor _version = new TextBoxUndoRedoByEditor();
-        private readonly TextBoxUndoRedoByEditor _image = new TextBoxUndoRedoByEditor();
-        private readonly ComboBox _category = new ComboBox();
-        private readonly ListBox _files = new ListBox { Height = 80 };
-        private readonly Button _addFile = new Button { Text = "Add..." };
-        private readonly Button _removeFile = new Button { Text = "Remove" };
-        private readonly Button _moveUp = new Button { Text = "Up" };
-        private readonly Button _moveDown = new Button { Text = "Down" };
-        private readonly ErrorProvider _errorProvider = new ErrorProvider();
+        private System.ComponentModel.IContainer components;
+        private Label _lbName;
+        private Label _lbCompany;
+        private Label _lbDescription;
+        private Label _lbVersion;
+        private Label _lbImage;
+        private Label _lbCategory;
+        private Label _lbAdditionalFiles;
+        private TextBoxUndoRedoByEditor _name;
+        private TextBoxUndoRedoByEditor _company;
+        private TextBoxUndoRedoByEditor _description;
+        private TextBoxUndoRedoByEditor _version;
+        private TextBoxUndoRedoByEditor _image;
+        private ComboBox _category;
+        private ListBox _files;
+        private Button _addFile;
+        private Button _removeFile;
+        private Button _moveUp;
+        private Button _moveDown;
+        private ErrorProvider _errorProvider;
         private bool _bUpdating;
 
         public event EventHandler<EditorGeneralEventArgs> NameChanged;
@@ -41,22 +49,17 @@ namespace PELTELOR.Html5ControlEditor.Editor
 
         public Html5ControlEditorGeneral()
         {
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            var buttons = new FlowLayoutPanel { AutoSize = true };
-            buttons.Controls.AddRange(new Control[] { _addFile, _removeFile, _moveUp, _moveDown });
-            AddRow(table, "Name:", GeneralEditorPosition.Name, _name);
-            AddRow(table, "Company:", GeneralEditorPosition.Company, _company);
-            AddRow(table, "Description:", GeneralEditorPosition.Description, _description);
-            AddRow(table, "Version:", GeneralEditorPosition.Version, _version);
-            AddRow(table, "Image:", GeneralEditorPosition.Image, _image);
-            AddRow(table, "Category:", GeneralEditorPosition.Category, _category);
-            AddRow(table, "Additional files:", GeneralEditorPosition.AdditionalFiles, _files);
-            AddRow(table, string.Empty, GeneralEditorPosition.MoveFileUp, buttons);
+            InitializeComponent();
+            _category.Items.AddRange(ToolboxCategoryItems.StandardItems);
+            _controls[GeneralEditorPosition.Name] = _name;
+            _controls[GeneralEditorPosition.Company] = _company;
+            _controls[GeneralEditorPosition.Description] = _description;
+            _controls[GeneralEditorPosition.Version] = _version;
+            _controls[GeneralEditorPosition.Image] = _image;
+            _controls[GeneralEditorPosition.Category] = _category;
+            _controls[GeneralEditorPosition.AdditionalFiles] = _files;
             _controls[GeneralEditorPosition.MoveFileUp] = _moveUp;
             _controls[GeneralEditorPosition.MoveFileDown] = _moveDown;
-            Controls.Add(table);
 
             HookText(_name, e => NameChanged?.Invoke(this, e));
             HookText(_company, e => CompanyChanged?.Invoke(this, e));
@@ -69,14 +72,6 @@ namespace PELTELOR.Html5ControlEditor.Editor
             _removeFile.Click += (s, e) => { if (_files.SelectedItem != null) AdditionalFileRemoved?.Invoke(this, new EditorGeneralAdditionalFileEventArgs((string)_files.SelectedItem)); };
             _moveUp.Click += (s, e) => AdditionalFilesOrderChanged?.Invoke(this, new EditorGeneralAdditionalFilesOrderChangedEventArgs(_files.SelectedIndex, true));
             _moveDown.Click += (s, e) => AdditionalFilesOrderChanged?.Invoke(this, new EditorGeneralAdditionalFilesOrderChangedEventArgs(_files.SelectedIndex, false));
-        }
-
-        private void AddRow(TableLayoutPanel table, string stLabel, GeneralEditorPosition editorPosition, Control control)
-        {
-            control.Dock = DockStyle.Fill;
-            table.Controls.Add(new Label { Text = stLabel, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control);
-            _controls[editorPosition] = control;
         }
 
         /// <summary>
@@ -148,5 +143,129 @@ namespace PELTELOR.Html5ControlEditor.Editor
             if (_controls[editorPosition] is TextBox textBox)
                 textBox.SelectionStart = iSelectionStart;
         }
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Html5ControlEditorGeneral));
+            this._lbName = new System.Windows.Forms.Label();
+            this._lbCompany = new System.Windows.Forms.Label();
+            this._lbDescription = new System.Windows.Forms.Label();
+            this._lbVersion = new System.Windows.Forms.Label();
+            this._lbImage = new System.Windows.Forms.Label();
+            this._lbCategory = new System.Windows.Forms.Label();
+            this._lbAdditionalFiles = new System.Windows.Forms.Label();
+            this._name = new PELTELOR.Html5ControlEditor.Editor.TextBoxUndoRedoByEditor();
+            this._company = new PELTELOR.Html5ControlEditor.Editor.TextBoxUndoRedoByEditor();
+            this._description = new PELTELOR.Html5ControlEditor.Editor.TextBoxUndoRedoByEditor();
+            this._version = new PELTELOR.Html5ControlEditor.Editor.TextBoxUndoRedoByEditor();
+            this._image = new PELTELOR.Html5ControlEditor.Editor.TextBoxUndoRedoByEditor();
+            this._category = new System.Windows.Forms.ComboBox();
+            this._files = new System.Windows.Forms.ListBox();
+            this._addFile = new System.Windows.Forms.Button();
+            this._removeFile = new System.Windows.Forms.Button();
+            this._moveUp = new System.Windows.Forms.Button();
+            this._moveDown = new System.Windows.Forms.Button();
+            this._errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
+            ((System.ComponentModel.ISupportInitialize)(this._errorProvider)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // labels
+            // 
+            resources.ApplyResources(this._lbName, "_lbName");
+            this._lbName.Name = "_lbName";
+            resources.ApplyResources(this._lbCompany, "_lbCompany");
+            this._lbCompany.Name = "_lbCompany";
+            resources.ApplyResources(this._lbDescription, "_lbDescription");
+            this._lbDescription.Name = "_lbDescription";
+            resources.ApplyResources(this._lbVersion, "_lbVersion");
+            this._lbVersion.Name = "_lbVersion";
+            resources.ApplyResources(this._lbImage, "_lbImage");
+            this._lbImage.Name = "_lbImage";
+            resources.ApplyResources(this._lbCategory, "_lbCategory");
+            this._lbCategory.Name = "_lbCategory";
+            resources.ApplyResources(this._lbAdditionalFiles, "_lbAdditionalFiles");
+            this._lbAdditionalFiles.Name = "_lbAdditionalFiles";
+            // 
+            // fields
+            // 
+            resources.ApplyResources(this._name, "_name");
+            this._name.Name = "_name";
+            resources.ApplyResources(this._company, "_company");
+            this._company.Name = "_company";
+            resources.ApplyResources(this._description, "_description");
+            this._description.Multiline = true;
+            this._description.Name = "_description";
+            resources.ApplyResources(this._version, "_version");
+            this._version.Name = "_version";
+            resources.ApplyResources(this._image, "_image");
+            this._image.Name = "_image";
+            resources.ApplyResources(this._category, "_category");
+            this._category.Name = "_category";
+            resources.ApplyResources(this._files, "_files");
+            this._files.Name = "_files";
+            // 
+            // file buttons
+            // 
+            resources.ApplyResources(this._addFile, "_addFile");
+            this._addFile.Name = "_addFile";
+            this._addFile.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this._removeFile, "_removeFile");
+            this._removeFile.Name = "_removeFile";
+            this._removeFile.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this._moveUp, "_moveUp");
+            this._moveUp.Name = "_moveUp";
+            this._moveUp.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this._moveDown, "_moveDown");
+            this._moveDown.Name = "_moveDown";
+            this._moveDown.UseVisualStyleBackColor = true;
+            // 
+            // _errorProvider
+            // 
+            this._errorProvider.ContainerControl = this;
+            // 
+            // Html5ControlEditorGeneral
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this._lbName);
+            this.Controls.Add(this._name);
+            this.Controls.Add(this._lbCompany);
+            this.Controls.Add(this._company);
+            this.Controls.Add(this._lbDescription);
+            this.Controls.Add(this._description);
+            this.Controls.Add(this._lbVersion);
+            this.Controls.Add(this._version);
+            this.Controls.Add(this._lbImage);
+            this.Controls.Add(this._image);
+            this.Controls.Add(this._lbCategory);
+            this.Controls.Add(this._category);
+            this.Controls.Add(this._lbAdditionalFiles);
+            this.Controls.Add(this._files);
+            this.Controls.Add(this._addFile);
+            this.Controls.Add(this._removeFile);
+            this.Controls.Add(this._moveUp);
+            this.Controls.Add(this._moveDown);
+            this.Name = "Html5ControlEditorGeneral";
+            ((System.ComponentModel.ISupportInitialize)(this._errorProvider)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
     }
 }

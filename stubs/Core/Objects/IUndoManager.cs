@@ -13,5 +13,13 @@ namespace _3S.ElreVia.Core.Objects
         void BeginCompoundAction(string stDescription);
 
         void EndCompoundAction();
+
+        bool CanUndo { get; }
+
+        bool CanRedo { get; }
+
+        object Undo();
+
+        object Redo();
     }
 }
