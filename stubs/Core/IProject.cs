@@ -16,6 +16,8 @@ namespace _3S.ElreVia.Core
 
         string Id { get; }
 
+        bool Library { get; }
+
         Guid ActiveApplication { get; set; }
 
         ISVNode[] SelectedSVNodes { get; }

@@ -77,6 +77,32 @@ namespace _3S.ElreVia.Host
             metaObject.Name = stNewName;
         }
 
+        public List<IObject> GetAllObjectsOfApplication(int nProjectHandle, Type objectType, Guid applicationGuid, bool bOnlyDirectChildren)
+        {
+            var result = new List<IObject>();
+            if (!ExistsObject(nProjectHandle, applicationGuid))
+            {
+                return result;
+            }
+            var pending = new Queue<Guid>(Find(nProjectHandle, applicationGuid).SubObjectGuids);
+            while (pending.Count > 0)
+            {
+                HostMetaObject metaObject = Find(nProjectHandle, pending.Dequeue());
+                if (metaObject.Object != null && objectType.IsInstanceOfType(metaObject.Object))
+                {
+                    result.Add(metaObject.Object);
+                }
+                if (!bOnlyDirectChildren)
+                {
+                    foreach (Guid sub in metaObject.SubObjectGuids)
+                    {
+                        pending.Enqueue(sub);
+                    }
+                }
+            }
+            return result;
+        }
+
         public IMetaObjectStub GetMetaObjectStub(int nProjectHandle, Guid objectGuid)
         {
             return Find(nProjectHandle, objectGuid);

@@ -24,6 +24,8 @@ namespace _3S.ElreVia.Host
 
         public string Id => ProjectName;
 
+        public bool Library => !Primary;
+
         public Guid ActiveApplication { get; set; }
 
         public ISVNode[] SelectedSVNodes { get; set; } = new ISVNode[0];

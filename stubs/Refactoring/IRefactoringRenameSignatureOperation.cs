@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.Refactoring
 {
-    public interface IRefactoringRenameSignatureOperation : IRefactoringOperation
+    public interface IRefactoringRenameSignatureOperation : IRefactoringRenameOperation
     {
     }
 }

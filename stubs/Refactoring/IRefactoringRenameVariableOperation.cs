@@ -4,7 +4,7 @@ using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.Refactoring
 {
-    public interface IRefactoringRenameVariableOperation : IRefactoringOperation
+    public interface IRefactoringRenameVariableOperation : IRefactoringRenameOperation
     {
         ISignature Signature { get; }
 

@@ -6,5 +6,6 @@ namespace _3S.ElreVia.Refactoring
     {
         IRefactoringConfiguration Configuration { get; }
         IAutomaticRefactoringHelper AutomaticRefactoringHelper { get; }
+        IRefactoringHelper Helper { get; }
     }
 }

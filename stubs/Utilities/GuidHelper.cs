@@ -7,6 +7,18 @@ namespace _3S.ElreVia.Utilities
 {
     public static class GuidHelper
     {
+        public enum UUIDVersion
+        {
+            Version5 = 5,
+            Version5SHA1 = Version5,
+            Sha1 = Version5,
+        }
+
+        public static Guid CreateNameBasedGuid(Guid namespaceGuid, Guid objectGuid, string stName, UUIDVersion version)
+        {
+            return CreateNameBasedGuid(namespaceGuid, objectGuid, stName);
+        }
+
         public static Guid CreateNameBasedGuid(Guid namespaceGuid, Guid objectGuid, string stName)
         {
             using (SHA1 sha1 = SHA1.Create())

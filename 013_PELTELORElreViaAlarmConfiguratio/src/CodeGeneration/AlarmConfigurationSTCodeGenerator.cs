@@ -2,13 +2,9 @@ namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
 {
     using _3S.ElreVia.Compression.Checksums;
     using _3S.ElreVia.Core;
-    using _3S.ElreVia.Core.ApplicationObject;
     using _3S.ElreVia.Core.Components;
-    using _3S.ElreVia.Core.Engine;
     using _3S.ElreVia.Core.LanguageModel;
     using _3S.ElreVia.Core.Objects;
-    using _3S.ElreVia.Core.ReferenceSupport;
-    using _3S.ElreVia.InputAssistant.Extensibility;
     using _3S.ElreVia.LanguageModelUtilities;
     using _3S.ElreVia.LanguageModelUtilities.Checksums;
     using _3S.ElreVia.LanguageModelUtilities.DataSources;
@@ -348,6 +344,7 @@ namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
                                                                         , upperBound);
                 }
 
+                sbFBDeclaration.AppendLine("{implicit off}");
                 sbFBDeclaration.AppendLine(CompatibilityAttributeDataserverIgnore);
 
                 string alarmGroupDeclarations = sbFBDeclaration.ToString();
@@ -357,7 +354,7 @@ namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
                 string alarmClassDeclaration = string.Empty;
                 string arrayOfAlarmClasses = string.Empty;
                 AlarmClassObject[] usedAlarmClasses = DetermineUsedAlarmClasses(_alarmConfigurationObject.MetaObject.ProjectHandle);
-                if (usedAlarmClasses != null)
+                if (usedAlarmClasses != null && usedAlarmClasses.Length > 0)
                 {
                     // From compiler 3.5.10 on, the array holds interface references instead of
                     // pointers. The FB_Init assignment template below switches at the same
@@ -366,16 +363,11 @@ namespace _3S.ElreVia.AlarmConfigurationObjects.CodeGeneration
                     if (CompilerVersions.GE_V35_10)
                         stDeclAlarmClass = "\t{0} : ARRAY [0..{1}] OF {2}IAlarmClass;";
 
-                    // With no used classes the upper bound is -1, which gives ARRAY [0..-1].
                     arrayOfAlarmClasses = string.Format(stDeclAlarmClass
                                                         , "__genArrAlarmClasses"
                                                         , usedAlarmClasses.Length - 1
                                                         , "AlarmManager.");
                 }
-
-                // This line is added only after the builder's text has been copied into
-                // alarmGroupDeclarations, so "{implicit off}" never reaches the output.
-                sbFBDeclaration.AppendLine("{implicit off}");
 
                 string storageDefinition = string.Empty;
                 if (_storageObject != null)
@@ -653,7 +645,7 @@ END_VAR
                 var alarmClassIdMapping = _alarmConfigurationObject.AlarmInstanceManager?.AlarmClassIdMapping;
 
                 AlarmClassObject[] alarmClasses = DetermineUsedAlarmClasses(_alarmConfigurationObject.MetaObject.ProjectHandle);
-                if (alarmClasses != null)
+                if (alarmClasses != null && alarmClasses.Length > 0)
                 {
                     sbSetArrayPointer.AppendLine("{implicit on}");
                     for (int i = 0; i < alarmClasses.Length; i++)

@@ -4,7 +4,6 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Device;
 using _3S.ElreVia.LanguageModelUtilities;
 using _3S.ElreVia.Refactoring;
 using _3S.ElreVia.Utilities;

@@ -1,5 +1,6 @@
 // Stand-in for the host IDE platform: the objects of the open projects.
 using System;
+using System.Collections.Generic;
 
 namespace _3S.ElreVia.Core.Objects
 {
@@ -51,5 +52,6 @@ namespace _3S.ElreVia.Core.Objects
         IObjectFactoryManager ObjectFactoryManager { get; }
         IUndoManager GetUndoManager(int nProjectHandle);
         void RenameObject(int nProjectHandle, Guid objectGuid, string stNewName);
+        List<IObject> GetAllObjectsOfApplication(int nProjectHandle, Type objectType, Guid applicationGuid, bool bOnlyDirectChildren);
     }
 }

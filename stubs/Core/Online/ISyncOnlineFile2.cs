@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.Core.Online
 {
-    public interface ISyncOnlineFile2
+    public interface ISyncOnlineFile2 : ISyncOnlineFile
     {
     }
 }

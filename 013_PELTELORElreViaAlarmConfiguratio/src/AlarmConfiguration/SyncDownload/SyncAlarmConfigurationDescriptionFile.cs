@@ -1,7 +1,6 @@
 using System;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Online;
-using _3S.ElreVia.Core.Compile;
 using _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration;
 
 namespace _3S.ElreVia.AlarmConfigurationObjects.AlarmConfiguration.SyncDownload
