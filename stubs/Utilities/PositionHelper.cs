@@ -14,10 +14,5 @@ namespace _3S.ElreVia.Utilities
             lPosition = nPosition & 0xFFFFFFFFFFFFL;
             sOffset = (short)(nPosition >> 48);
         }
-
-        public static long CombinePosition(long lPosition, short sOffset)
-        {
-            return (lPosition & 0xFFFFFFFFFFFFL) | ((long)sOffset << 48);
-        }
     }
 }

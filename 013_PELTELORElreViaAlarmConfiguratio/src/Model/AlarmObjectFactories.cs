@@ -1,10 +1,14 @@
 using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using _3S.ElreVia.ApplicationObject;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 
 namespace _3S.ElreVia.AlarmConfigurationObjects
 {
-    /// <summary>Adds an alarm configuration to an application.</summary>
+    /// <summary>Adds the alarm configuration of an application; an application has one.</summary>
     [TypeGuid("{E8304DA7-641D-4235-94F5-5882BA5CEDB7}")]
     public class AlarmConfigurationObjectFactory : IObjectFactory
     {
@@ -13,6 +17,16 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
         public string Name => Strings.AlarmConfigurationObject_Name;
 
         public Type ObjectType => typeof(AlarmConfigurationObject);
+
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => "AlarmConfiguration";
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject) => parentObject is IApplicationObject && !AlarmGroupObjectFactory.HasChild<IAlarmConfigurationObject>(parentObject);
 
         public IObject Create(params string[] arguments)
         {
@@ -39,6 +53,16 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
 
         public Type ObjectType => typeof(AlarmGroupObject);
 
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => "AlarmGroup";
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject) => parentObject is AlarmConfigurationObject;
+
         public IObject Create(params string[] arguments)
         {
             return new AlarmGroupObject();
@@ -47,6 +71,13 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
         public void ObjectCreated(int nProjectHandle, Guid objectGuid)
         {
             AssignInternalId(nProjectHandle, objectGuid, (o, id) => ((AlarmGroupObject)o).InternalID = id);
+        }
+
+        /// <summary>Whether the object already holds a child of the type.</summary>
+        internal static bool HasChild<T>(IObject parentObject)
+        {
+            IMetaObject mo = parentObject.MetaObject;
+            return mo != null && mo.SubObjectGuids.Any(g => typeof(T).IsAssignableFrom(APEnvironment.ObjectMgr.GetMetaObjectStub(mo.ProjectHandle, g).ObjectType));
         }
 
         internal static void AssignInternalId(int nProjectHandle, Guid objectGuid, Action<IObject, int> assign)
@@ -74,6 +105,16 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
 
         public Type ObjectType => typeof(AlarmClassObject);
 
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => "AlarmClass";
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject) => parentObject is AlarmConfigurationObject;
+
         public IObject Create(params string[] arguments)
         {
             return new AlarmClassObject();
@@ -85,7 +126,7 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
         }
     }
 
-    /// <summary>Adds an alarm storage to an alarm configuration.</summary>
+    /// <summary>Adds the alarm storage of an alarm configuration; a configuration has one.</summary>
     [TypeGuid("{7994669C-5BC5-4B10-8656-C3A96FA7756E}")]
     public class DatabaseFileAlarmStorageObjectFactory : IObjectFactory
     {
@@ -94,6 +135,16 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
         public string Name => Strings.AlarmStorageObject_Name;
 
         public Type ObjectType => typeof(DatabaseFileAlarmStorageObject);
+
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => "AlarmStorage";
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject) => parentObject is AlarmConfigurationObject && !AlarmGroupObjectFactory.HasChild<IAlarmStorageObject>(parentObject);
 
         public IObject Create(params string[] arguments)
         {
