@@ -58,15 +58,20 @@ namespace GMProgrammer.Tests
             model.Descendants(element).Single(e => (string)e.Attribute("name") == name).Element("interface").Value;
 
         [Fact]
-        public void AlarmInstanceServiceNeedsTheCompiledApplication()
+        public void AlarmInstanceServiceUpdatesTheInstancesOfTheCompiledApplicationOnly()
         {
             AlarmConfigurationObject config = NewConfiguration(out IProject project);
             var service = ComponentManager.Singleton.CreateInstance<IAlarmInstanceService>(new Guid("{E55151BF-1308-479D-A86E-34E57AD46FF6}"));
 
-            var error = Assert.Throws<InvalidOperationException>(() => service.CreateOrUpdateAlarmInstance(project.Handle, config.MetaObject.ObjectGuid, EInstanceAlarmOptions.AskUser));
+            service.CreateOrUpdateAlarmInstance(project.Handle, config.MetaObject.ObjectGuid, EInstanceAlarmOptions.AskUser);
 
-            Assert.Equal(Strings.AlarmInstanceService_Exception_CompilationFailed, error.Message);
+            Assert.Equal(AlarmCommon.DEFAULT_INSTANCE_ALARM_GROUP, SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, config.MetaObject.SubObjectGuids.Single()).Name);
+            Assert.Equal(string.Format(Strings.AlarmInstanceCheck_Information_Count, 0, 0, 0), SystemInstances.MessageStorage.GetMessages(AlarmManagementMessageCategory.Instance).Last().Text);
             Assert.False(config.AlarmInstanceManager.UpdatingAlarmInstances);
+
+            AlarmConfigurationObject outside = Add<AlarmConfigurationObject>(project, Guid.Empty, "Loose");
+            var error = Assert.Throws<InvalidOperationException>(() => service.CreateOrUpdateAlarmInstance(project.Handle, outside.MetaObject.ObjectGuid, EInstanceAlarmOptions.AskUser));
+            Assert.Equal(Strings.AlarmInstanceService_Exception_CompilationFailed, error.Message);
         }
 
         [Fact]
