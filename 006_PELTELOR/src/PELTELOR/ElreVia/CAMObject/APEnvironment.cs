@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using _3S.ElreVia.Compiler;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.ComponentModel;
 using _3S.ElreVia.Core.LanguageModel;

@@ -5,6 +5,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Messages;
@@ -12,7 +13,6 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Controls;
 using _3S.ElreVia;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Compiler;
 using _3S.ElreVia.ApplicationObject;
 using _3S.ElreVia.Utilities;
 using System.Xml;
@@ -638,10 +638,10 @@ namespace _3S.ElreVia.CAMObject
 			}
 			sb.Append(Properties.Points);
 			sb.Append("_1 := (\r\n\t\t");
-			sb.AppendFormat("fEditorMasterMin := {0}, fEditorMasterMax := {1},", Dimension.dMasterStart, Dimension.dMasterEnd);
-			sb.AppendFormat("fTableMasterMin := {0}, fTableMasterMax := {1},\r\n\t\t", Dimension.dMasterStart, Dimension.dMasterEnd);
-			sb.AppendFormat("fEditorSlaveMin := {0}, fEditorSlaveMax := {1},", Dimension.dSlaveStart, Dimension.dSlaveEnd);
-			sb.AppendFormat("fTableSlaveMin := {0}, fTableSlaveMax := {1},\r\n\t\tTable :=[\r\n", Dimension.dSlaveStart, Dimension.dSlaveEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fEditorMasterMin := {0}, fEditorMasterMax := {1},", Dimension.dMasterStart, Dimension.dMasterEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fTableMasterMin := {0}, fTableMasterMax := {1},\r\n\t\t", Dimension.dMasterStart, Dimension.dMasterEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fEditorSlaveMin := {0}, fEditorSlaveMax := {1},", Dimension.dSlaveStart, Dimension.dSlaveEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fTableSlaveMin := {0}, fTableSlaveMax := {1},\r\n\t\tTable :=[\r\n", Dimension.dSlaveStart, Dimension.dSlaveEnd);
 
 			// Points are spaced evenly from start to end. Example: master 0..360 with 5 points
 			// gives a step of 90, so samples at 0, 90, 180, 270 and 360. Points = 1 divides by
@@ -677,10 +677,10 @@ namespace _3S.ElreVia.CAMObject
 			}
 			sb.Append(Properties.Points);
 			sb.Append("_2 := (\r\n\t\t");
-			sb.AppendFormat("fEditorMasterMin := {0}, fEditorMasterMax := {1},", Dimension.dMasterStart, Dimension.dMasterEnd);
-			sb.AppendFormat("fTableMasterMin := {0}, fTableMasterMax := {1},\r\n\t\t", Dimension.dMasterStart, Dimension.dMasterEnd);
-			sb.AppendFormat("fEditorSlaveMin := {0}, fEditorSlaveMax := {1},", Dimension.dSlaveStart, Dimension.dSlaveEnd);
-			sb.AppendFormat("fTableSlaveMin := {0}, fTableSlaveMax := {1},\r\n\t\tTable :=[\r\n", Dimension.dSlaveStart, Dimension.dSlaveEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fEditorMasterMin := {0}, fEditorMasterMax := {1},", Dimension.dMasterStart, Dimension.dMasterEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fTableMasterMin := {0}, fTableMasterMax := {1},\r\n\t\t", Dimension.dMasterStart, Dimension.dMasterEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fEditorSlaveMin := {0}, fEditorSlaveMax := {1},", Dimension.dSlaveStart, Dimension.dSlaveEnd);
+			sb.AppendFormat(CultureInfo.InvariantCulture, "fTableSlaveMin := {0}, fTableSlaveMax := {1},\r\n\t\tTable :=[\r\n", Dimension.dSlaveStart, Dimension.dSlaveEnd);
 
 			// Same sampling as in SerializeXTable, but each row stores the master value next to
 			// the slave value.

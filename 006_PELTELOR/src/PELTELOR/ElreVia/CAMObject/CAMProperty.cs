@@ -3,8 +3,6 @@ using System;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.Storage;
-using _3S.ElreVia.Core.Reflection;
 
 namespace _3S.ElreVia.CAMObject
 {

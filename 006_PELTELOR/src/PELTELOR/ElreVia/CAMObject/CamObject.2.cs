@@ -6,7 +6,6 @@ using _3S.ElreVia.Core.Messages;
 
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
-using _3S.ElreVia.Compiler;
 
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.ApplicationObject;

@@ -2,5 +2,9 @@ namespace _3S.ElreVia.CAMObject
 {
 	public interface ICAMArea
 	{
+		double dMasterStart { get; set; }
+		double dMasterEnd { get; set; }
+		double dSlaveStart { get; set; }
+		double dSlaveEnd { get; set; }
 	}
 }

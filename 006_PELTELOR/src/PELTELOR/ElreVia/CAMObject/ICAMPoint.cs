@@ -1,6 +1,13 @@
+using System;
+
 namespace _3S.ElreVia.CAMObject
 {
-	public interface ICAMPoint
+	public interface ICAMPoint : ICloneable
 	{
+		double X { get; set; }
+		double Y { get; set; }
+		double V { get; set; }
+		double A { get; set; }
+		double J { get; set; }
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.CAMObject;
-using _3S.ElreVia.Core.Storage;
 
 
 namespace _3S.ElreVia.CAMObject

@@ -5,7 +5,6 @@ using _3S.ElreVia.Core.Utilities;
 
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.Reflection;
 
 namespace _3S.ElreVia.CAMObject
 {

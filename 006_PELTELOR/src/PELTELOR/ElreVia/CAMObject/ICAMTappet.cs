@@ -1,0 +1,11 @@
+using System;
+
+namespace _3S.ElreVia.CAMObject
+{
+	public interface ICAMTappet : ICloneable
+	{
+		double X { get; set; }
+		ICAMTappetAction PositivePass { get; set; }
+		ICAMTappetAction NegativePass { get; set; }
+	}
+}
