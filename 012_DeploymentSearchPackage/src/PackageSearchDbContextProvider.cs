@@ -1,0 +1,7 @@
+using Deployment.Search.Package.Internal;
+
+namespace Deployment.Search.Package;
+
+public class PackageSearchDbContextProvider : LocalSearchDbContextProviderBase<PackageSearchDbContext>
+{
+}
