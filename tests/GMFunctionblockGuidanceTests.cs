@@ -33,8 +33,12 @@ namespace GMProgrammer.Tests
             return SystemInstances.ObjectMgr.AddObject(project.Handle, project.ActiveApplication, Guid.NewGuid(), new HostPOUObject { Implementation = implementation }, "PLC_PRG", -1);
         }
 
-        private static CodeEditorView OpenCodeEditor(GMMainForm frame, int projectHandle, Guid pou) =>
-            (CodeEditorView)frame.OpenEditorView(SystemInstances.ObjectMgr.GetObjectToRead(projectHandle, pou), TypeGuidAttribute.FromType(typeof(CodeEditorFactory)).Guid);
+        /// <summary>The POU opened from the project tree, in the stand-in's code editor.</summary>
+        private static HostPOUEditorView OpenCodeEditor(GMMainForm frame, int projectHandle, Guid pou)
+        {
+            frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(projectHandle, pou));
+            return Assert.IsType<HostPOUEditorView>(frame.EditorViewInFront);
+        }
 
         private static List<string> ReportedMessages()
         {
@@ -44,67 +48,63 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void GuidanceTakesTheInsertBoxPlaceInTheMenuForACodeEditorInFrontAndReportsADialogThatCannotStart()
+        public void GuidanceTakesTheInsertBoxPlaceAndIsEnabledWhenTheCodeEditorHasTheFocus()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
                 Guid pou = AddPou(new HostSTImplementationObject(), out IProject project);
                 ICommand command = SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDINSERTCUSTOMBOX0);
                 var smartCoding = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == "Smart Coding");
-                ToolStripItem item = smartCoding.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Resources.COMMAND_NAME_FUNCTIONBLOCKGUIDANCE + "...");
+                Assert.Contains(smartCoding.DropDownItems.Cast<ToolStripItem>(), i => i.Text == Resources.COMMAND_NAME_FUNCTIONBLOCKGUIDANCE + "...");
                 Assert.False(command.IsVisible(false));
 
-                OpenCodeEditor(frame, project.Handle, pou);
+                frame.Show();
+                Application.DoEvents();
+                HostPOUEditorView editor = OpenCodeEditor(frame, project.Handle, pou);
                 Assert.True(command.IsVisible(false));
+                Assert.False(command.Enabled);
 
-                // The test host has no entry assembly, so the dialog cannot find its catalogue.
-                List<string> reported = ReportedMessages();
-                item.PerformClick();
-                Assert.Equal(new[] { "Failed to start function block guidance." }, reported);
+                editor.Panes[1].Focus();
+                Application.DoEvents();
+                Assert.True(command.Enabled);
             }
         }
 
-        [Fact]
-        public void CatalogueKeepsTheControllersInstructionsGroupedAndFiltersThemBySearch()
+        private static IEnumerable<string> Rows(FunctionBlockGuidance dialog)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var tree = (TreeGridVewEx)typeof(FunctionBlockGuidance).GetField("_tgvFunctionBlock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            return tree.TreeGridView.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToList();
+        }
+
+        [Fact]
+        public void ShippedCatalogueKeepsTheInstructionsGroupedAndFiltersThemBySearch()
+        {
             SpecifiedDeviceType deviceType = GMObjectsHelper.DeviceType;
             using (MainWindowTests.StartHost())
             {
                 try
                 {
-                    Directory.CreateDirectory(folder);
-                    File.WriteAllLines(Path.Combine(folder, "GMFunctionBlockList_en.csv"), new[]
-                    {
-                        "Group1,Group2,Name,Description,GL1R,GL1,GV3",
-                        "Timer,Standard,TON,On delay,1,1,1",
-                        "Timer,Standard,TOF,Off delay,1,1,0",
-                        "Motion,Single axis,MC_Power,Power stage,1,1,1",
-                    });
                     AddPou(new HostSTImplementationObject(), out IProject project);
                     GMObjectsHelper.DeviceType = SpecifiedDeviceType.CSGV3;
 
-                    // The dialog's own start after it has found its folder (the program's folder).
+                    // The dialog's own start after it has found its folder: the program's folder, where 039 ships the catalogue.
                     using (var dialog = new FunctionBlockGuidance(-1, Guid.Empty, false, GMProgrammerDefine.EditorImplementation.ST))
                     {
-                        Func<string, object> field = name => typeof(FunctionBlockGuidance).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
                         Action<string> run = name => typeof(FunctionBlockGuidance).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null);
                         run("InitializeComponent");
-                        typeof(FunctionBlockGuidance).GetField("path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, folder);
+                        typeof(FunctionBlockGuidance).GetField("path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, ComponentManager.Singleton.RootFolder);
                         run("InitializeFunctionBlockTable");
                         run("ReFillFunctionBlockList");
+                        var search = (TextBox)typeof(FunctionBlockGuidance).GetField("_txtSearch", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                        search.Text = "homing";
+                        Assert.Equal(new[] { "Motion|", "Axis|", "SMC_HOMING|Axis functions" }, Rows(dialog));
 
-                        var tree = (TreeGridVewEx)field("_tgvFunctionBlock");
-                        Func<IEnumerable<string>> rows = () => tree.TreeGridView.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value)));
-                        Assert.Equal(new[] { "Timer|", "Standard|", "TON|On delay", "Motion|", "Single axis|", "MC_Power|Power stage" }, rows());
-
-                        ((TextBox)field("_txtSearch")).Text = "power";
-                        Assert.Equal(new[] { "Motion|", "Single axis|", "MC_Power|Power stage" }, rows());
+                        search.Text = "file.open";
+                        Assert.Equal(new[] { "File|", "File|", "FILE.OPEN|File and folder access" }, Rows(dialog));
                     }
                 }
                 finally
                 {
-                    Directory.Delete(folder, true);
                     GMObjectsHelper.DeviceType = deviceType;
                 }
             }
@@ -131,7 +131,7 @@ namespace GMProgrammer.Tests
             {
                 Box box = new Box("inst", inputs: 3, outputs: 3);
                 Guid pou = AddPou(new Ladder(box), out IProject project);
-                CodeEditorView editor = OpenCodeEditor(frame, project.Handle, pou);
+                HostPOUEditorView editor = OpenCodeEditor(frame, project.Handle, pou);
                 var block = new FunctionBlock { FunctionBlockName = "FB_Move", InstanceName = "inst", EnEno = true };
                 foreach (var operand in new[] { ("a", "x", VarFlag.Input), ("b", "y", VarFlag.InOut), ("q", "z", VarFlag.Output), ("r", "w", VarFlag.Output) })
                 {
@@ -225,66 +225,6 @@ namespace GMProgrammer.Tests
             public void ExecuteBatch(string[] arguments) => Arguments = arguments;
 
             public bool IsVisible(bool bContextMenu) => true;
-        }
-    }
-
-    /// <summary>A code editor of a POU: in the host it is the IDE's POU editor, which is not rebuilt.</summary>
-    [TypeGuid("{5C0E7A3B-2D41-4F86-9B17-8E3A6D0C4F29}")]
-    public class CodeEditorFactory : IEditorViewFactory
-    {
-        public string Name => "Code editor";
-
-        public string Description => Name;
-
-        public Icon SmallIcon => null;
-
-        public Icon LargeIcon => null;
-
-        public bool AcceptsObjectType(Type objectType, Type[] embeddedObjectTypes) => false;
-
-        public IEditorView Create() => new CodeEditorView();
-    }
-
-    public class CodeEditorView : UserControl, IEditorView, IEditor, IPOUEditor
-    {
-        public int ProjectHandle { get; private set; }
-
-        public Guid ObjectGuid { get; private set; }
-
-        public IEditor Editor => this;
-
-        public IEditorView ImplementationEditorView => this;
-
-        public Control Control => this;
-
-        public Control[] Panes => new Control[0];
-
-        public string Caption => "PLC_PRG";
-
-        public string Description => Caption;
-
-        public Icon SmallIcon => null;
-
-        public Icon LargeIcon => null;
-
-        public DockingPosition DefaultDockingPosition => DockingPosition.Document;
-
-        public DockingPosition PossibleDockingPositions => DockingPosition.Document;
-
-        public bool CanExecuteStandardCommand(Guid commandGuid) => false;
-
-        public void ExecuteStandardCommand(Guid commandGuid)
-        {
-        }
-
-        public void SetObject(int nProjectHandle, Guid objectGuid)
-        {
-            ProjectHandle = nProjectHandle;
-            ObjectGuid = objectGuid;
-        }
-
-        public void Reload()
-        {
         }
     }
 }

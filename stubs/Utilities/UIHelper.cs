@@ -1,4 +1,5 @@
 // Stand-in for the host IDE platform: finds user-interface elements.
+using System.Linq;
 using System.Windows.Forms;
 
 namespace _3S.ElreVia.Utilities
@@ -7,7 +8,8 @@ namespace _3S.ElreVia.Utilities
     {
         public static T GetFirstFocusedUiElement<T>() where T : class
         {
-            Control control = Form.ActiveForm;
+            // Without a window manager no form is active; the one that holds the focus then counts.
+            Control control = Form.ActiveForm ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.ContainsFocus);
             while (control is ContainerControl container && container.ActiveControl != null)
             {
                 control = container.ActiveControl;

@@ -315,7 +315,7 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
         }
 
         /// <summary>
-        /// Returns null if the factory fails to build a view.
+        /// Keeps the item under its name, and its signature under the signature's own name.
         /// </summary>
         private void GetIInputAssistantItem(IInputAssistantItem item)
         {
@@ -359,6 +359,9 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                 .Select(x => x.variable).ToArray();
         }
 
+        /// <summary>
+        /// Returns null if the factory fails to build a view.
+        /// </summary>
         private Control CreateView(ILibManItem libManItem, int nProjectHandle, Guid signatureObjectGuid, Guid controlGuid)
         {
             ILibManEditorViewFactory libManEditorViewFactory = ComponentManager.Singleton.CreateInstance<ILibManEditorViewFactory>(controlGuid);
@@ -472,15 +475,15 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
 
             WebBrowser webBrowser = new WebBrowser() { Dock = DockStyle.Fill };
 
-            // Help pages are looked up one folder above the executable's folder. Example:
-            // C:\Tool\Bin gives C:\Tool\Online Help\en\FBGuidance\TON.html.
-            string applicationPath = path.Substring(0, path.LastIndexOf("\\") + 1);
+            // Help pages are looked up in the program's root folder, where the instruction help
+            // finds them too. Example: C:\Tool gives C:\Tool\Online Help\en\FBGuidance\TON.html.
+            string guidancePath = Path.Combine(ComponentManager.Singleton.RootFolder, "Online Help", language, "FBGuidance");
 
-            string documentPath = applicationPath + string.Format(@"Online Help\{0}\FBGuidance\", language) + string.Format("{0}.html", sign.OrgName);
+            string documentPath = Path.Combine(guidancePath, string.Format("{0}.html", sign.OrgName));
 
             if (sign.POUType == Operator.FBInstanceCall)
             {
-                documentPath = applicationPath + string.Format(@"Online Help\{0}\FBGuidance\", language) + string.Format("{0}.html", instructionName);
+                documentPath = Path.Combine(guidancePath, string.Format("{0}.html", instructionName));
             }
 
             webBrowser.Navigate(documentPath);

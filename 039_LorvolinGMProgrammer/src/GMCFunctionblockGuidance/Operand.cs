@@ -239,9 +239,8 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
     }
 
     /// <summary>
-    /// Collects the operands wired to the box whose instance expression equals Name. Set Name
-    /// before visiting; results add to the existing lists and are never cleared, so visiting twice
-    /// gives duplicates.
+    /// The operands of the chosen block as the properties the operand grid shows, one
+    /// OperandPropertyDescriptor per operand.
     /// </summary>
     internal class OperandPropertyGrid : ICustomTypeDescriptor
     {
@@ -294,6 +293,11 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
         public object GetPropertyOwner(PropertyDescriptor pd) => this;
     }
 
+    /// <summary>
+    /// Collects the operands wired to the box whose instance expression equals Name. Set Name
+    /// before visiting; results add to the existing lists and are never cleared, so visiting twice
+    /// gives duplicates.
+    /// </summary>
     internal class NWLSearchItem
     {
         public NWLSearchItem()
