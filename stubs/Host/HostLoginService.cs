@@ -13,8 +13,6 @@ namespace _3S.ElreVia.Host
 
         public event CompoundLoginFinishedHandler CompoundLoginFinished;
 
-        public event CompoundAfterLoginFinishedHandler CompoundAfterLoginFinished;
-
         public void ConfigureLogin(object loginHandle, List<Guid> applicationGuids, LoginServiceFlags flags, object loginParameters, object loginCallback)
         {
             configuredLogins[loginHandle] = applicationGuids;

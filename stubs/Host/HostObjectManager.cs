@@ -113,9 +113,16 @@ namespace _3S.ElreVia.Host
             return Find(nProjectHandle, objectGuid).Copy(false);
         }
 
+        // The object then belongs to the meta object fetched to modify, so that it can be set back
+        // through its own meta object; SetObject gives it back to the stored one.
         public IMetaObject GetObjectToModify(int nProjectHandle, Guid objectGuid)
         {
-            return Find(nProjectHandle, objectGuid).Copy(true);
+            HostMetaObject metaObject = Find(nProjectHandle, objectGuid).Copy(true);
+            if (metaObject.Object != null)
+            {
+                metaObject.Object.MetaObject = metaObject;
+            }
+            return metaObject;
         }
 
         public IMetaObject GetObjectToModify(IMetaObject metaObject)

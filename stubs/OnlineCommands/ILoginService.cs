@@ -5,7 +5,5 @@ namespace _3S.ElreVia.OnlineCommands
     public interface ILoginService
     {
         event CompoundLoginFinishedHandler CompoundLoginFinished;
-
-        event CompoundAfterLoginFinishedHandler CompoundAfterLoginFinished;
     }
 }

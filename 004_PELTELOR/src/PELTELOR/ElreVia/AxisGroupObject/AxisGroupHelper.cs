@@ -7,9 +7,7 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Utilities;
-using _3S.ElreVia.Core.Projects;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.Online;
 
 namespace _3S.ElreVia.AxisGroupObject
 {

@@ -35,19 +35,19 @@ namespace _3S.ElreVia.AxisGroupObject
 			// in differs.
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.Root:
 					// The object header position has no editable text, so an empty string is
 					// returned instead of null.
 					return "";
-				case AxisGroupPositionPart.KinConfig:
+				case AxisGroupPositionPart.Main:
 					return GetKinContentString(ag.MainKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.ToolConfig:
+				case AxisGroupPositionPart.Tool:
 					return GetKinContentString(ag.ToolKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.KinAxis:
+				case AxisGroupPositionPart.MainMapping:
 					return GetKinAxisContentString(ag.MainKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.ToolAxis:
+				case AxisGroupPositionPart.ToolMapping:
 					return GetKinAxisContentString(ag.ToolKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.PlanningTask:
+				case AxisGroupPositionPart.Tasks:
 					// The cast assumes the object also implements IAxisGroupObject2; an object
 					// that implements only IAxisGroupObject throws here.
 					return GetTextContentString(((IAxisGroupObject2)ag).Tasks.PlanningTaskName, agp, ref nPosition, ref nLength);
@@ -113,17 +113,17 @@ namespace _3S.ElreVia.AxisGroupObject
 
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.Root:
 					return string.Format("{0} {1}", Strings.ObjectName, ag.MetaObject.Name);
-				case AxisGroupPositionPart.KinConfig:
+				case AxisGroupPositionPart.Main:
 					return GetKinPosText(ag.MainKinematics, agp);
-				case AxisGroupPositionPart.ToolConfig:
+				case AxisGroupPositionPart.Tool:
 					return GetKinPosText(ag.ToolKinematics, agp);
-				case AxisGroupPositionPart.KinAxis:
+				case AxisGroupPositionPart.MainMapping:
 					return GetKinAxisPosText(ag.MainKinematics, agp);
-				case AxisGroupPositionPart.ToolAxis:
+				case AxisGroupPositionPart.ToolMapping:
 					return GetKinAxisPosText(ag.ToolKinematics, agp);
-				case AxisGroupPositionPart.PlanningTask:
+				case AxisGroupPositionPart.Tasks:
 					return GetTaskPosText(agp);
 				default:
 					break;

@@ -1,6 +1,5 @@
 using System;
 using CDS = _3S.ElreVia.Core.LanguageModel;
-using CDP = _3S.ElreVia.Core.Projects;
 using System.Diagnostics;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
@@ -9,16 +8,13 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.LibManObject;
 using _3S.ElreVia.Core.LanguageModel;
-using _3S.ElreVia.ObjectsWin;
 using _3S.ElreVia.ApplicationObject;
 using _3S.ElreVia.OptionStorageWin.BuildProperties;
-using _3S.ElreVia.TargetSettings;
 using _3S.ElreVia.TaskConfig;
 using _3S.ElreVia.Utilities;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.SoftMotion;
 using _3S.ElreVia.Refactoring;
-using _3S.ElreVia.Views;
 using _3S.ElreVia.Core.Online;
 
 namespace _3S.ElreVia.AxisGroupObject

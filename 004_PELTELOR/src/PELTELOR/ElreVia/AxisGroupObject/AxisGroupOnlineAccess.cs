@@ -3,7 +3,6 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.OnlineCommands;
-using _3S.ElreVia.Online;
 using _3S.ElreVia.Utilities;
 using System;
 using System.Collections.Generic;
@@ -70,9 +69,7 @@ namespace _3S.ElreVia.AxisGroupObject
             APEnvironment.OnlineMgr.BeforeApplicationLogout -= new BeforeApplicationLogoutEventHandler(OnBeforeApplicationLogout);
             if(m_lis != null)
             {
-                // Unsubscribes from CompoundAfterLoginFinished, although
-                // OnAllSystemInstancesAvailable subscribed to CompoundLoginFinished.
-                m_lis.CompoundAfterLoginFinished -= new CompoundAfterLoginFinishedHandler(OnAfterApplicationLoginFinished);
+                m_lis.CompoundLoginFinished -= new CompoundLoginFinishedHandler(OnAfterApplicationLoginFinished);
                 m_lis = null;
             }
         }

@@ -4,5 +4,12 @@ namespace _3S.ElreVia.AxisGroupObject
 {
     public interface IAxisGroupObject : IObject
     {
+        uint Id { get; }
+
+        IKinematicsConfig MainKinematics { get; set; }
+
+        IKinematicsConfig ToolKinematics { get; set; }
+
+        IKinematicsConfig CreateKinematicsConfig(string stFBName);
     }
 }

@@ -20,8 +20,8 @@ namespace _3S.ElreVia.AxisGroupObject
 			// Parameters come first, then mappings, then the task; the sort below sets the final
 			// order by decoded position.
 			IEnumerable<SearchableTextBlock> en = Fun.Join<SearchableTextBlock>(
-				GetParamBlocks(AxisGroupPositionPart.MainParam, ag.MainKinematics),
-				GetParamBlocks(AxisGroupPositionPart.ToolParam, ag.ToolKinematics),
+				GetParamBlocks(AxisGroupPositionPart.Main, ag.MainKinematics),
+				GetParamBlocks(AxisGroupPositionPart.Tool, ag.ToolKinematics),
 				GetMappingBlocks(AxisGroupPositionPart.MainMapping, ag.MainKinematics),
 				GetMappingBlocks(AxisGroupPositionPart.ToolMapping, ag.ToolKinematics),
 				GetTaskBlock(ag.Tasks)
@@ -43,15 +43,15 @@ namespace _3S.ElreVia.AxisGroupObject
 			SearchableTextBlock? stb;
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.None:
+				case AxisGroupPositionPart.Root:
 					stb = null;
 					break;
 
-				case AxisGroupPositionPart.MainParam:
+				case AxisGroupPositionPart.Main:
 					stb = GetSelectedParamBlock(ag.MainKinematics, agp, nLength);
 					break;
 
-				case AxisGroupPositionPart.ToolParam:
+				case AxisGroupPositionPart.Tool:
 					stb = GetSelectedParamBlock(ag.ToolKinematics, agp, nLength);
 					break;
 
@@ -63,7 +63,7 @@ namespace _3S.ElreVia.AxisGroupObject
 					stb = GetSelectedMappingBlock(ag.ToolKinematics, agp, nLength);
 					break;
 
-				case AxisGroupPositionPart.Task:
+				case AxisGroupPositionPart.Tasks:
 					stb = GetSelectedTaskBlock(ag.Tasks, agp, nLength);
 					break;
 
@@ -160,7 +160,7 @@ namespace _3S.ElreVia.AxisGroupObject
 
 		private static IEnumerable<SearchableTextBlock> GetTaskBlock(IAxisGroupTasks tasks)
 		{
-			AxisGroupPosition agp = new AxisGroupPosition(AxisGroupPositionPart.Task, 0, 0);
+			AxisGroupPosition agp = new AxisGroupPosition(AxisGroupPositionPart.Tasks, 0, 0);
 			yield return STB(agp.PositionRegular, tasks.PlanningTaskName);
 		}
 
@@ -181,11 +181,11 @@ namespace _3S.ElreVia.AxisGroupObject
 
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.MainParam:
+				case AxisGroupPositionPart.Main:
 					ReplaceInParam(ag.MainKinematics, agp, nLength, stReplacement);
 					break;
 
-				case AxisGroupPositionPart.ToolParam:
+				case AxisGroupPositionPart.Tool:
 					ReplaceInParam(ag.ToolKinematics, agp, nLength, stReplacement);
 					break;
 
@@ -197,7 +197,7 @@ namespace _3S.ElreVia.AxisGroupObject
 					ReplaceInAxisMapping(ag.ToolKinematics, agp, nLength, stReplacement);
 					break;
 
-				case AxisGroupPositionPart.Task:
+				case AxisGroupPositionPart.Tasks:
 					ReplaceInTasks(ag, agp, nLength, stReplacement);
 					break;
 			}

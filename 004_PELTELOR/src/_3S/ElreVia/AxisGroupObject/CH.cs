@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.DeviceFramework;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.LanguageModelUtilities;
-using _3S.ElreVia.ObjectsWin;
-using _3S.ElreVia.TargetSettings;
 using _3S.ElreVia.Utilities;
 
 namespace _3S.ElreVia.AxisGroupObject

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.AxisGroupObject
