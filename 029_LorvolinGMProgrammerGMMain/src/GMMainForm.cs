@@ -164,7 +164,21 @@ namespace Lorvolin.GMProgrammer.GM.Main
             foreach (var command in commands.Concat(GetMenuCommands().Where(c => c.Value.IsVisible(true))))
             {
                 Guid commandGuid = command.Key;
-                menu.Items.Add(command.Value.Name, null, (s, e) => RunCommand(commandGuid));
+                if (command.Value is IListCommand listCommand)
+                {
+                    var item = new ToolStripMenuItem(command.Value.Name);
+                    string[] subcommands = listCommand.Subcommands;
+                    for (int i = 0; i < subcommands.Length; i++)
+                    {
+                        int nIndex = i;
+                        item.DropDownItems.Add(subcommands[i], null, (s, e) => RunListCommand(commandGuid, nIndex));
+                    }
+                    menu.Items.Add(item);
+                }
+                else
+                {
+                    menu.Items.Add(command.Value.Name, null, (s, e) => RunCommand(commandGuid));
+                }
             }
             menu.Show(control, location);
         }

@@ -38,7 +38,7 @@ namespace _3S.ElreVia.Host
         public void ExecuteStandardCommand(Guid commandGuid, bool bInvokedByContextMenu)
         {
             ICommand command = GetCommand(commandGuid) ?? throw new ArgumentException("No command is registered for " + commandGuid);
-            string[] arguments = command is IStandardCommand2 standardCommand2 ? standardCommand2.CreateBatchArguments(bInvokedByContextMenu) : command.CreateBatchArguments();
+            string[] arguments = command is IStandardCommand2 standardCommand2 ? standardCommand2.CreateBatchArguments(bInvokedByContextMenu) : (command as IStandardCommand)?.CreateBatchArguments() ?? (command as IToggleCommand)?.CreateBatchArguments();
             if (arguments != null)
             {
                 ExecuteCommand(commandGuid, arguments);

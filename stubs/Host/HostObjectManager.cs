@@ -60,9 +60,15 @@ namespace _3S.ElreVia.Host
 
         public IObjectFactoryManager ObjectFactoryManager { get; } = new HostObjectFactoryManager();
 
+        private readonly Dictionary<int, HostUndoManager> undoManagers = new Dictionary<int, HostUndoManager>();
+
         public IUndoManager GetUndoManager(int nProjectHandle)
         {
-            return new HostUndoManager();
+            if (!undoManagers.TryGetValue(nProjectHandle, out HostUndoManager undoManager))
+            {
+                undoManagers[nProjectHandle] = undoManager = new HostUndoManager();
+            }
+            return undoManager;
         }
 
         public void RenameObject(int nProjectHandle, Guid objectGuid, string stNewName)

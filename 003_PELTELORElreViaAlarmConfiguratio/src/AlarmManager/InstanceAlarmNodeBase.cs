@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Model;
 using _3S.ElreVia.AlarmConfigurationEditors.Common;
 using _3S.ElreVia.AlarmConfigurationObjects;
 using _3S.ElreVia.Controls.Controls;
@@ -292,8 +293,8 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager
         /// </summary>
         public void SetValue(int nColumnIndex, object value)
         {
-            // This node is never in its own child list, so this index is normally -1.
-            var iIndex = GetIndex(this);
+            // The row's index among the rows of its parent (the model's sentinel for a top row).
+            var iIndex = ((ITreeTableNode)_nodeParent ?? _model.Sentinel).GetIndex(this);
 
             switch (nColumnIndex)
             {

@@ -9,6 +9,7 @@ namespace _3S.ElreVia.Controls.Controls
     public class DefaultTreeTableModel
     {
         private readonly List<ITreeTableNode> rootNodes = new List<ITreeTableNode>();
+        private readonly List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor>> columns = new List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor>>();
 
         public DefaultTreeTableModel()
         {
@@ -24,7 +25,14 @@ namespace _3S.ElreVia.Controls.Controls
         public void AddColumn(string stName, HorizontalAlignment alignment, ITreeTableViewRenderer renderer, ITreeTableViewEditor editor, bool bResizable)
         {
             ColumnCount++;
+            columns.Add(Tuple.Create(stName, renderer, editor));
         }
+
+        public string GetColumnName(int nColumnIndex) => columns[nColumnIndex].Item1;
+
+        public ITreeTableViewRenderer GetRenderer(int nColumnIndex) => columns[nColumnIndex].Item2;
+
+        public ITreeTableViewEditor GetEditor(int nColumnIndex) => columns[nColumnIndex].Item3;
 
         public void AddRootNode(ITreeTableNode node)
         {

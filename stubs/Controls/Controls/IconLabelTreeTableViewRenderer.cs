@@ -10,6 +10,11 @@ namespace _3S.ElreVia.Controls.Controls
         {
         }
 
+        public override void DrawCell(TreeTableViewNode node, int nColumnIndex, Graphics g)
+        {
+            DrawText(node, nColumnIndex, g, GetForeColorBrush(node, nColumnIndex));
+        }
+
         protected virtual Brush GetForeColorBrush(TreeTableViewNode node, int nColumnIndex)
         {
             return SystemBrushes.WindowText;

@@ -13,6 +13,14 @@ namespace _3S.ElreVia.Controls.Controls
 
         public object[] CellValues { get; }
 
+        /// <summary>The node of the view's model this row shows, if the view has a model.</summary>
+        internal ITreeTableNode ModelNode { get; set; }
+
+        public System.Drawing.Rectangle GetBounds(int nColumnIndex, CellBoundsPortion portion)
+        {
+            return View == null ? System.Drawing.Rectangle.Empty : View.GetCellBounds(this, nColumnIndex);
+        }
+
         public TreeTableView View { get; internal set; }
 
         private TreeTableViewNodeCollection nodes;

@@ -26,8 +26,6 @@ namespace _3S.ElreVia.Core.Commands
 
         void RemovedFromUI();
 
-        string[] CreateBatchArguments();
-
         void ExecuteBatch(string[] arguments);
 
         bool IsVisible(bool bContextMenu);

@@ -4,5 +4,6 @@ namespace _3S.ElreVia.Core.Commands
 {
     public interface IStandardCommand : ICommand
     {
+        string[] CreateBatchArguments();
     }
 }

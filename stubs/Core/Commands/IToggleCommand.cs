@@ -7,5 +7,6 @@ namespace _3S.ElreVia.Core.Commands
         bool Checked { get; }
 
         bool RadioCheck { get; }
+        string[] CreateBatchArguments();
     }
 }

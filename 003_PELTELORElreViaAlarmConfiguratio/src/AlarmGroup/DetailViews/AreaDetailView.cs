@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
 
-using _3S.ElreVia.Core.Application;
 using _3S.ElreVia.AlarmConfigurationObjects;
 using _3S.ElreVia.AlarmConfigurationEditors.Common;
 using _3S.ElreVia.AlarmConfigurationEditors.Languages;

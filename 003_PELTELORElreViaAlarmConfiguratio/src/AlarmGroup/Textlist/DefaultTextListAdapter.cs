@@ -1,8 +1,6 @@
 using System;
 
-using _3S.ElreVia.Core.Application;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.Undo;
 
 using _3S.ElreVia.TextList;
 

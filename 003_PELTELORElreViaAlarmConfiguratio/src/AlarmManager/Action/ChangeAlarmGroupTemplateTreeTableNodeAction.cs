@@ -73,12 +73,11 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Action
                 string oldName = "(none)";
                 string newName = "(none)";
 
-                // An old template of null is shown as "(none)"; the description reuses the alarm
-                // group format string.
+                // An old template of null is shown as "(none)".
                 if (_oldAlarmGroupTemplateInstance != null) oldName = _oldAlarmGroupTemplateInstance.MetaObject.Name;
                 if (_newAlarmGroupTemplateInstance != null) newName = _newAlarmGroupTemplateInstance.MetaObject.Name;
 
-                return string.Format(Strings.ChangeAlarmGroupInstanceTreeTableNodeAction_Description, oldName, newName);
+                return string.Format(Strings.ChangeAlarmGroupTemplateInstanceTreeTableNodeAction_Description, oldName, newName);
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
 using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter;
+using _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Model;
 using _3S.ElreVia.Controls.Controls;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.AlarmConfigurationEditors.Common;

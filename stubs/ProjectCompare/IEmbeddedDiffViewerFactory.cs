@@ -1,0 +1,12 @@
+// Stand-in for the host IDE platform: makes the compare view of the objects of a type.
+using System;
+
+namespace _3S.ElreVia.ProjectCompare
+{
+    public interface IEmbeddedDiffViewerFactory
+    {
+        bool AcceptsObjectType(Type objectType, Type[] embeddedObjectTypes);
+
+        IEmbeddedDiffViewer Create(int nLeftProjectHandle, Guid leftObjectGuid, int nRightProjectHandle, Guid rightObjectGuid, bool bIgnoreWhitespace, bool bIgnoreComments, bool bIgnoreProperties, string stLeftLabel, string stRightLabel);
+    }
+}
