@@ -159,7 +159,7 @@ namespace GMProgrammer.Tests
             AlarmConfigurationObject right = ConfigurationWithInstance(project, out AlarmGroupObject _, out AlarmGroupObject _);
             right.StorageTaskPriority = 7;
             var provider = new AlarmConfigurationDiffContentProvider(new Side(project, left.MetaObject.ObjectGuid), new Side(project, right.MetaObject.ObjectGuid));
-            var viewer = (HostGenericDiffView)ComponentManager.Singleton.CreateInstance<IDiffGenericEmbeddedViewer>(new Guid("{8C2D5F70-1A9B-4E36-97C4-3B0E6D12A5F9}"));
+            var viewer = (HostGenericDiffView)ComponentManager.Singleton.CreateInstance<IDiffGenericEmbeddedViewer>(TypeGuidAttribute.FromType(typeof(HostGenericDiffView)).Guid);
             viewer.Initialize(provider, false, false, false, "left", "right");
 
             IDiffGenericNode Priority(IDiffGenericNode tree) => tree.Children.Last().Children[2].Children.Single();

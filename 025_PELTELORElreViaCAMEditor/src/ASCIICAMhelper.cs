@@ -4,6 +4,7 @@ using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Core.LanguageModel;
 using System.IO;
 using _3S.ElreVia.Utilities;
+using Lorvolin.GMProgrammer.GMCAMEditor;
 
 namespace _3S.ElreVia.CAMEditor
 {

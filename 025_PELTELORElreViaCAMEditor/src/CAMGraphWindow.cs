@@ -3,10 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using _3S.ElreVia._PlotLib;
+using Lorvolin.GMProgrammer.GMPlotLib;
 using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.ObjectsWin;
 using _3S.ElreVia.ToolBox;
 
 namespace _3S.ElreVia.CAMEditor
@@ -138,10 +137,10 @@ namespace _3S.ElreVia.CAMEditor
             // created here.
             InitializeComponent();
 
-            this._plPosition = new _3S.ElreVia._PlotLib.PlotLib();
-            this._plVelocity = new _3S.ElreVia._PlotLib.PlotLib();
-            this._plAcceleration = new _3S.ElreVia._PlotLib.PlotLib();
-            this._plJerk = new _3S.ElreVia._PlotLib.PlotLib();
+            this._plPosition = new PlotLib();
+            this._plVelocity = new PlotLib();
+            this._plAcceleration = new PlotLib();
+            this._plJerk = new PlotLib();
             this._scalingPosition = new GraphYScaling();
             this._scalingVelocity = new GraphYScaling();
             this._scalingAcceleration = new GraphYScaling();
@@ -266,7 +265,7 @@ namespace _3S.ElreVia.CAMEditor
             StringFormat sfLabelFormat = new StringFormat();
             sfLabelFormat.Alignment = StringAlignment.Center;
 
-            AxisSystemInterface ax = pl.GetAxis(0);
+            IAxisSystemInterface ax = pl.GetAxis(0);
             if (ax == null) return;
 
             //
@@ -284,33 +283,33 @@ namespace _3S.ElreVia.CAMEditor
             // Minor tick spacing is a power of ten about 1.5 decades below the range, with the
             // exponent truncated toward zero. For a range of 360: Log10 = 2.556, 2.556 - 1.5 =
             // 1.056, truncated to 1, spacing 10.
-            arr[0].fDistance = (float)             Math.Pow(10, (int)(Math.Log10(dMasterZoom) - 1.5));
-            arr[0].fDivision = 0;  // must be defined as zero if fDistance is set.
-            arr[0].nSize     = 2;  // Size of the sub-rows
-            arr[0].nTypeOfLabel = 0;
-            arr[0].pDirection = new Point(1,-1); // Direction of the subrows
-            arr[0].pPen      = pMasterPen; // Pen for drawing the rows
-            arr[0].bGrid     = false;
+            arr[0].FDistance = (float)             Math.Pow(10, (int)(Math.Log10(dMasterZoom) - 1.5));
+            arr[0].FDivision = 0;  // must be defined as zero if fDistance is set.
+            arr[0].NSize     = 2;  // Size of the sub-rows
+            arr[0].NTypeOfLabel = 0;
+            arr[0].PDirection = new Point(1,-1); // Direction of the subrows
+            arr[0].PPen      = pMasterPen; // Pen for drawing the rows
+            arr[0].BGrid     = false;
 
             arr[1] = new SubDivisionConfigClass();
             // Major spacing is one decade below the range, but never less than twice the minor
             // spacing. For 360: max(2*10, 10^(2-1)) = 20. For a range of 1: minor 10^(int)(-1.5) =
             // 0.1, major max(0.2, 0.1) = 0.2.
-            arr[1].fDistance = Math.Max(arr[0].fDistance * 2, (float)Math.Pow(10, (int)Math.Log10(dMasterZoom) - 1)); // Distance                    
-            arr[1].fDivision = 0;  // must be defined as zero if fDistance is set.
-            arr[1].nSize     = 5;  // Size of the sub-rows
-            arr[1].nLabelAlignmentType = 38; // TA_BOTTOM|TA_CENTER
-            arr[1].pDirection = new Point(1,-1); // Direction of the subrows
-            arr[1].pPen      = pMasterPen; // Pen for drawing the rows
-            arr[1].pGridPen  = pMasterPenGrid; // Pen for drawing the grid
-            arr[1].bGrid     = true;
-            arr[1].fLabelFont = new Font("Arial", 8);
-            arr[1].nTypeOfLabel = 1;
-            arr[1].sfLabelFormat = sfLabelFormat;
-            arr[1].bLabelColor = (SolidBrush)Brushes.Black;
+            arr[1].FDistance = Math.Max(arr[0].FDistance * 2, (float)Math.Pow(10, (int)Math.Log10(dMasterZoom) - 1)); // Distance                    
+            arr[1].FDivision = 0;  // must be defined as zero if fDistance is set.
+            arr[1].NSize     = 5;  // Size of the sub-rows
+            arr[1].NLabelAlignmentType = 38; // TA_BOTTOM|TA_CENTER
+            arr[1].PDirection = new Point(1,-1); // Direction of the subrows
+            arr[1].PPen      = pMasterPen; // Pen for drawing the rows
+            arr[1].PGridPen  = pMasterPenGrid; // Pen for drawing the grid
+            arr[1].BGrid     = true;
+            arr[1].FLabelFont = new Font("Arial", 8);
+            arr[1].NTypeOfLabel = 1;
+            arr[1].SfLabelFormat = sfLabelFormat;
+            arr[1].BLabelColor = (SolidBrush)Brushes.Black;
 
             AxisSystemConfigClass props = ax.GetProperties();
-            props.psubX    = arr;        // the array that fully describes the row-section for the axis
+            props.PsubX    = arr;        // the array that fully describes the row-section for the axis
             props.XFrontiers = frontiersMaster;          // The frontiers of the axis
 
             ax.EditProperties(props);
@@ -329,7 +328,7 @@ namespace _3S.ElreVia.CAMEditor
             StringFormat sfLabelFormat = new StringFormat();
             sfLabelFormat.Alignment = StringAlignment.Center;
 
-            AxisSystemInterface ax = pl.GetAxis(0);
+            IAxisSystemInterface ax = pl.GetAxis(0);
             if (ax == null) return;
 
             //
@@ -347,7 +346,7 @@ namespace _3S.ElreVia.CAMEditor
 
             SubDivisionConfigClass[] arr = new SubDivisionConfigClass[2];
             arr[0] = new SubDivisionConfigClass();
-			arr[0].fDistance = (float)(dZoom * Math.Pow(10, (int)(Math.Log10(dZoom) - 2))); // Distance
+			arr[0].FDistance = (float)(dZoom * Math.Pow(10, (int)(Math.Log10(dZoom) - 2))); // Distance
 
 			// Leading digit of the span, rounded. For 30: Log10 = 1.48, floor 1, 30/10 = 3. For
 			// 15: 15/10 = 1.5, rounded to 2. For 80: 8.
@@ -361,40 +360,40 @@ namespace _3S.ElreVia.CAMEditor
 			else if (mantissa == 3) { (mantissa) = 6; count = 2; }
 			else if (mantissa < 3) { mantissa = 4; count = 2; }
 
-			arr[0].fDistance = 0;  // must be defined as zero if fDivision is set.
+			arr[0].FDistance = 0;  // must be defined as zero if fDivision is set.
 			// Minor divisions are the major count times count, so every major tick falls on a
 			// minor tick.
-			arr[0].fDivision = mantissa * count; // Distance
-			arr[0].nSize     = 2;  // Size of the sub-rows
-			arr[0].nTypeOfLabel = 0;
-			arr[0].pDirection = new Point(1,-1); // Direction of the subrows
-            arr[0].pPen      = pPen; // Pen for drawing the rows
-            arr[0].bGrid     = false;
+			arr[0].FDivision = mantissa * count; // Distance
+			arr[0].NSize     = 2;  // Size of the sub-rows
+			arr[0].NTypeOfLabel = 0;
+			arr[0].PDirection = new Point(1,-1); // Direction of the subrows
+            arr[0].PPen      = pPen; // Pen for drawing the rows
+            arr[0].BGrid     = false;
 
             arr[1] = new SubDivisionConfigClass();
 
-			arr[1].fDistance = 0;  // must be defined as zero if fDivision is set.
-			arr[1].fDivision = mantissa; // Distance
+			arr[1].FDistance = 0;  // must be defined as zero if fDivision is set.
+			arr[1].FDivision = mantissa; // Distance
 
-			arr[1].nSize     = 5;  // Size of the sub-rows
-            arr[1].nLabelAlignmentType = 22; // TA_BASELINE|TA_CENTER
-            arr[1].pDirection = new Point(1,-1); // Direction of the subrows
-            arr[1].pPen      = pPen; // Pen for drawing the rows
-            arr[1].pGridPen  = pPenGrid; // Pen for drawing the grid
-            arr[1].bGrid     = true;
-            arr[1].fLabelFont = new Font("Arial", 8);
-            arr[1].nTypeOfLabel = 1;
-            arr[1].sfLabelFormat = sfLabelFormat;
-            arr[1].bLabelColor   = (SolidBrush)Brushes.Black;
+			arr[1].NSize     = 5;  // Size of the sub-rows
+            arr[1].NLabelAlignmentType = 22; // TA_BASELINE|TA_CENTER
+            arr[1].PDirection = new Point(1,-1); // Direction of the subrows
+            arr[1].PPen      = pPen; // Pen for drawing the rows
+            arr[1].PGridPen  = pPenGrid; // Pen for drawing the grid
+            arr[1].BGrid     = true;
+            arr[1].FLabelFont = new Font("Arial", 8);
+            arr[1].NTypeOfLabel = 1;
+            arr[1].SfLabelFormat = sfLabelFormat;
+            arr[1].BLabelColor   = (SolidBrush)Brushes.Black;
 
             AxisSystemConfigClass props = ax.GetProperties();
-            props.psubY = arr; // The array that fully describes the row-section for the axis
-            props.stDescriptionXText = Strings.Graph_MasterPos;
-            props.nDescriptionXStyle = 1; // translate the text
-            props.stDescriptionYText = stDescriptionYText;
-            props.nDescriptionYStyle = 8; // substract the component
+            props.PsubY = arr; // The array that fully describes the row-section for the axis
+            props.StDescriptionXText = Strings.Graph_MasterPos;
+            props.NDescriptionXStyle = 1; // translate the text
+            props.StDescriptionYText = stDescriptionYText;
+            props.NDescriptionYStyle = 8; // substract the component
             // The scaling object already chose the bounds, so the plot must not widen them.
-            props.nForceFrontiers   = 0;  // Do not adjust the external frontiers
+            props.NForceFrontiers   = 0;  // Do not adjust the external frontiers
             props.YFrontiers        = frontiersSlave;
             
 			ax.EditProperties(props);
@@ -419,32 +418,32 @@ namespace _3S.ElreVia.CAMEditor
             frontiersworldy[0] = 0;
             frontiersworldy[1] = 360;
 
-            AxisSystemInterface _axis = pl.AddAxis();
+            IAxisSystemInterface _axis = pl.AddAxis();
 
             AxisSystemConfigClass props = new AxisSystemConfigClass();
             // Stops PlotLib from adjusting the initial frontiers on its own.
-            props.nForceFrontiers = 4;  // Do not adjust the frontiers
+            props.NForceFrontiers = 4;  // Do not adjust the frontiers
 
-            props.pDirection = new Point(1,-1); // Direction
-            props.pPen       = pAxisPen; // Pen for drawing the body of the axis-sytem
+            props.PDirection = new Point(1,-1); // Direction
+            props.PPen       = pAxisPen; // Pen for drawing the body of the axis-sytem
             // Origin offset of the axis system. The plot area itself is positioned later by
             // ResizeView and MoveView.
-            props.pPosition  = new Point(-2,1); // Left lower edge of the axis
+            props.PPosition  = new Point(-2,1); // Left lower edge of the axis
 
             props.XFrontiers = frontiersworld;
             props.YFrontiers = frontiersworldy;
 
             // Converter for universal double converting. The converter is required and may be adjusted to a specific needs.
-            props.tcConverterX = new PlotLibTypeConverter ();
-            props.tcConverterY = new PlotLibTypeConverter ();
+            props.TcConverterX = new PlotLibTypeConverter ();
+            props.TcConverterY = new PlotLibTypeConverter ();
 
             // Arrow settings 
-            props.nPaintArrow = 1; // Paint arrow indicator at the x- and y-axis
-            props.nArrowSize  = 3; // Size of the arrow
+            props.NPaintArrow = 1; // Paint arrow indicator at the x- and y-axis
+            props.NArrowSize  = 3; // Size of the arrow
 
             // Font for the axis parts
-            props.fDescriptionXFont = new Font("Arial", 8);
-            props.fDescriptionYFont = new Font("Arial", 8);
+            props.FDescriptionXFont = new Font("Arial", 8);
+            props.FDescriptionYFont = new Font("Arial", 8);
 
             _axis.EditProperties(props);
 
@@ -580,24 +579,24 @@ namespace _3S.ElreVia.CAMEditor
             
             _plPosition.ClearGraphList();
             GraphTypeConfigClass ptcPos = new GraphTypeConfigClass ();
-            ptcPos.pPen = new Pen(Color.Black, 1);
+            ptcPos.PPen = new Pen(Color.Black, 1);
             // Graph index 0 on every plot is the sampled curve. Hit testing and coordinate
             // conversion read the axis system through GetGraph(0).
             _plPosition.AddGraph(_plPosition.GetAxis(0), ptcPos);
 
             _plVelocity.ClearGraphList();
             GraphTypeConfigClass ptcVel = new GraphTypeConfigClass();
-            ptcVel.pPen = new Pen(Color.Blue, 1);
+            ptcVel.PPen = new Pen(Color.Blue, 1);
             _plVelocity.AddGraph(_plVelocity.GetAxis(0), ptcVel);
 
             _plAcceleration.ClearGraphList();
             GraphTypeConfigClass ptcAcc = new GraphTypeConfigClass();
-            ptcAcc.pPen = new Pen(Color.Green, 1);
+            ptcAcc.PPen = new Pen(Color.Green, 1);
             _plAcceleration.AddGraph(_plAcceleration.GetAxis(0), ptcAcc);
 
             _plJerk.ClearGraphList();
             GraphTypeConfigClass ptcJerk = new GraphTypeConfigClass();
-            ptcJerk.pPen = new Pen(Color.Orange, 1);
+            ptcJerk.PPen = new Pen(Color.Orange, 1);
             _plJerk.AddGraph(_plJerk.GetAxis(0), ptcJerk);
 
             #region Tappets
@@ -632,8 +631,8 @@ namespace _3S.ElreVia.CAMEditor
             if (iNumTappets > 0)
             {
                 GraphTypeConfigClass gcPosTappet = new GraphTypeConfigClass();
-                gcPosTappet.pPen = new Pen(Color.Gray, 1);
-                gcPosTappet.nType = 6; // PaintStylePoints
+                gcPosTappet.PPen = new Pen(Color.Gray, 1);
+                gcPosTappet.NType = 6; // PaintStylePoints
                 _plPosition.AddGraph(_plPosition.GetAxis(0), gcPosTappet);
             }
             #endregion Tappets
@@ -648,13 +647,13 @@ namespace _3S.ElreVia.CAMEditor
             if(_editor.Selection != null)
             {
                 GraphTypeConfigClass gcPosSel = new GraphTypeConfigClass();
-                gcPosSel.pPen = new Pen(Color.Black, 4);
+                gcPosSel.PPen = new Pen(Color.Black, 4);
                 GraphTypeConfigClass gcVelSel = new GraphTypeConfigClass();
-                gcVelSel.pPen = new Pen(Color.Blue, 4);
+                gcVelSel.PPen = new Pen(Color.Blue, 4);
                 GraphTypeConfigClass gcAccSel = new GraphTypeConfigClass();
-                gcAccSel.pPen = new Pen(Color.Green, 4);
+                gcAccSel.PPen = new Pen(Color.Green, 4);
                 GraphTypeConfigClass gcJerkSel = new GraphTypeConfigClass();
-                gcJerkSel.pPen = new Pen(Color.Orange, 4);
+                gcJerkSel.PPen = new Pen(Color.Orange, 4);
 
                 // A selected point is drawn as two identical samples in points style; the arrays
                 // are filled near the end of this method. A selected segment is drawn as a thick
@@ -666,17 +665,17 @@ namespace _3S.ElreVia.CAMEditor
 					daSelVel[0] = new object[2];
 					daSelAcc[0] = new object[2];
 					daSelJerk[0] = new object[2];
-					gcPosSel.nType = 6;
-					gcVelSel.nType = 6;
-					gcAccSel.nType = 6;
-					gcJerkSel.nType = 6;
+					gcPosSel.NType = 6;
+					gcVelSel.NType = 6;
+					gcAccSel.NType = 6;
+					gcJerkSel.NType = 6;
 				}
 				else if (_editor.Selection is ICAMSegment)
 				{
-					gcPosSel.nType = 1;
-					gcVelSel.nType = 1;
-					gcAccSel.nType = 1;
-					gcJerkSel.nType = 1;
+					gcPosSel.NType = 1;
+					gcVelSel.NType = 1;
+					gcAccSel.NType = 1;
+					gcJerkSel.NType = 1;
 				}
 
                 _plPosition.AddGraph(_plPosition.GetAxis(0), gcPosSel);
@@ -789,23 +788,23 @@ namespace _3S.ElreVia.CAMEditor
 
             // Add position for the additional lines
 			GraphTypeConfigClass _ptcGr = new GraphTypeConfigClass();
-            _ptcGr.pPen = new Pen(Color.Black, 1);
-            _ptcGr.nType = 6;
+            _ptcGr.PPen = new Pen(Color.Black, 1);
+            _ptcGr.NType = 6;
 			_plPosition.AddGraph(_plPosition.GetAxis(0), _ptcGr);
             // Add velocity for the additional lines
 			GraphTypeConfigClass _ptcGrv = new GraphTypeConfigClass();
-            _ptcGrv.pPen = new Pen(Color.Blue, 1);
-            _ptcGrv.nType = 6;
+            _ptcGrv.PPen = new Pen(Color.Blue, 1);
+            _ptcGrv.NType = 6;
 			_plVelocity.AddGraph(_plVelocity.GetAxis(0), _ptcGrv);
             // Add acceleration for the additional lines
 			GraphTypeConfigClass _ptcGra = new GraphTypeConfigClass();
-            _ptcGra.pPen = new Pen(Color.Green, 1);
-            _ptcGra.nType = 6;
+            _ptcGra.PPen = new Pen(Color.Green, 1);
+            _ptcGra.NType = 6;
 			_plAcceleration.AddGraph(_plAcceleration.GetAxis(0), _ptcGra);
             // Add jerk for the additional lines
 			GraphTypeConfigClass _ptcGrj = new GraphTypeConfigClass();
-            _ptcGrj.pPen = new Pen(Color.Orange, 1);
-            _ptcGrj.nType = 6;
+            _ptcGrj.PPen = new Pen(Color.Orange, 1);
+            _ptcGrj.NType = 6;
 			_plJerk.AddGraph(_plJerk.GetAxis(0), _ptcGrj);
 
 			// Index 0 matches the curve graph added first.
@@ -999,7 +998,7 @@ namespace _3S.ElreVia.CAMEditor
             }
 
             // function VirtualToReal is needed to map from virtual Position back to real coordinates
-            AxisSystemInterface2 axis = plotLib.GetGraph(0).GetAxisSystem() as AxisSystemInterface2;
+            IAxisSystemInterface2 axis = plotLib.GetGraph(0).GetAxisSystem() as IAxisSystemInterface2;
             if (axis != null)
             {
                 relativePosition = axis.VirtualToReal(camCoordinates, plotLib);
@@ -1097,7 +1096,7 @@ namespace _3S.ElreVia.CAMEditor
 		private PointF RealToVirtualPosition(int PointX, int PointY)
 		{
 			Point p = new Point(PointX,PointY);
-			AxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
 			return axis.RealToVirtual(p, _plPosition);
 		}
 
@@ -1116,7 +1115,7 @@ namespace _3S.ElreVia.CAMEditor
 				_editor.Selection = null;
 
 				Point p = new Point(e.X,e.Y);
-				AxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
                 PointF virt = axis.RealToVirtual(p, _plPosition);
 				// Passing true requests the CAM for editing, and an undo snapshot is saved before
 				// it changes.
@@ -1169,7 +1168,7 @@ namespace _3S.ElreVia.CAMEditor
 					else if(item == CAMEditor.s_pointToolBoxItem) // Point
 					{
 						Point p = new Point(e.X,e.Y);
-						AxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
+						IAxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
 						PointF virt = axis.RealToVirtual(p, _plPosition);
 						ICAMObject co = _editor.GetCAMObject(false);
 						// Same bounds as MouseClick uses, so the cross cursor appears exactly
@@ -1204,14 +1203,14 @@ namespace _3S.ElreVia.CAMEditor
 		/// </summary>
 		private object ObjectWithPosition(Point p, ICAMObject co)
 		{
-			AxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
 			PointF virt = axis.RealToVirtual(p, _plPosition);
             // Only ICAMPoint2 points are candidates for the point hit. Other point types can still
             // be reached through the segment test.
             var closestPointToMouse = co.GetClosestPoint(virt.X) as ICAMPoint2;
 			ICAMSegment seg = co.GetSegmentWithPoint(virt.X);
 			object obj = null;
-            AxisSystemInterface2 axis2 = axis as AxisSystemInterface2;
+            IAxisSystemInterface2 axis2 = axis as IAxisSystemInterface2;
             if (axis2 != null)
             {
                 if (closestPointToMouse != null)
@@ -1273,7 +1272,7 @@ namespace _3S.ElreVia.CAMEditor
                 && item == CAMEditor.s_pointerToolBoxItem)
 			{
 				Point p = new Point(pointX,pointY);
-				AxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plPosition.GetGraph(0).GetAxisSystem();
 				PointF virtualPoint = axis.RealToVirtual(p, _plPosition);
 				// The selection is cloned and the copy is edited, then written back through
 				// ModifyPoint.
@@ -1384,7 +1383,7 @@ namespace _3S.ElreVia.CAMEditor
 		private PointF RealToVirtualVelocity(int PointX, int PointY)
 		{
 			Point p = new Point(PointX,PointY);
-			AxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
 			return axis.RealToVirtual(p, _plVelocity);
 		}
 		#endregion
@@ -1403,10 +1402,11 @@ namespace _3S.ElreVia.CAMEditor
 				_editor.Selection = null;
 
 				Point p = new Point(e.X,e.Y);
-				AxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
 				PointF virt = axis.RealToVirtual(p, _plVelocity);
 				ICAMObject co = _editor.GetCAMObject(true);
-				if(co != null)
+				if(co != null && co.Dimension.dMasterStart <= virt.X
+					&& co.Dimension.dMasterEnd >= virt.X)
 				{
 					_editor.SaveCAMForUndo(co);
 					ICAMSegment s = co.GetSegmentWithPoint(virt.X);
@@ -1443,7 +1443,7 @@ namespace _3S.ElreVia.CAMEditor
 					else if(item == CAMEditor.s_pointToolBoxItem) // Point
 					{
 						Point p = new Point(e.X,e.Y);
-						AxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
+						IAxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
 						PointF virt = axis.RealToVirtual(p, _plVelocity);
 						ICAMObject co = _editor.GetCAMObject(false);
 						// Only the master range is checked, because velocity has no fixed Y
@@ -1480,7 +1480,7 @@ namespace _3S.ElreVia.CAMEditor
                 && item == CAMEditor.s_pointerToolBoxItem)
 			{
 				Point p = new Point(pointX,pointY);
-				AxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
 				PointF virtualPoint = axis.RealToVirtual(p, _plVelocity);
 				ICAMPoint newPoint = (ICAMPoint) ((System.ICloneable) this._editor.Selection).Clone();
 				ICAMObject c = _editor.GetCAMObject(true);
@@ -1525,12 +1525,12 @@ namespace _3S.ElreVia.CAMEditor
 		/// </summary>
 		private object ObjectWithVelocity(Point p, ICAMObject c)
 		{
-			AxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plVelocity.GetGraph(0).GetAxisSystem();
 			PointF virt = axis.RealToVirtual(p, _plVelocity);
             var closestPointToMouse = c.GetClosestPoint(virt.X) as ICAMPoint2;
 			ICAMSegment seg = c.GetSegmentWithPoint(virt.X);
 			Object obj = null;
-            AxisSystemInterface2 axis2 = axis as AxisSystemInterface2;
+            IAxisSystemInterface2 axis2 = axis as IAxisSystemInterface2;
             if (axis2 != null)
             {
                 if (closestPointToMouse != null)
@@ -1639,7 +1639,7 @@ namespace _3S.ElreVia.CAMEditor
 		private PointF RealToVirtualAcceleration(int PointX, int PointY)
 		{
 			Point p = new Point(PointX,PointY);
-			AxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
 			return axis.RealToVirtual(p, _plAcceleration);
 		}
 
@@ -1658,10 +1658,11 @@ namespace _3S.ElreVia.CAMEditor
 				_editor.Selection = null;
 
 				Point p = new Point(e.X,e.Y);
-				AxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
 				PointF virt = axis.RealToVirtual(p, _plAcceleration);
 				ICAMObject co = _editor.GetCAMObject(true);
-				if(co != null)
+				if(co != null && co.Dimension.dMasterStart <= virt.X
+					&& co.Dimension.dMasterEnd >= virt.X)
 				{
 					_editor.SaveCAMForUndo(co);
 					ICAMSegment s = co.GetSegmentWithPoint(virt.X);
@@ -1698,7 +1699,7 @@ namespace _3S.ElreVia.CAMEditor
 					else if(item == CAMEditor.s_pointToolBoxItem) // Point
 					{
 						Point p = new Point(e.X,e.Y);
-						AxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
+						IAxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
 						PointF virt = axis.RealToVirtual(p, _plAcceleration);
 						ICAMObject co = _editor.GetCAMObject(false);
 						if(co != null && co.Dimension.dMasterStart <= virt.X
@@ -1733,7 +1734,7 @@ namespace _3S.ElreVia.CAMEditor
                 && item == CAMEditor.s_pointerToolBoxItem)
 			{
 				Point p = new Point(pointX,pointY);
-				AxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
 				PointF virtualPoint = axis.RealToVirtual(p, _plAcceleration);
 				ICAMPoint newPoint = (ICAMPoint) ((System.ICloneable) this._editor.Selection).Clone();
 				ICAMObject c = _editor.GetCAMObject(true);
@@ -1776,12 +1777,12 @@ namespace _3S.ElreVia.CAMEditor
 		/// </summary>
 		private object ObjectWithAcceleration(Point p, ICAMObject c)
 		{
-			AxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plAcceleration.GetGraph(0).GetAxisSystem();
 			PointF virt = axis.RealToVirtual(p, _plAcceleration);
             var closestPointToMouse = c.GetClosestPoint(virt.X) as ICAMPoint2;
 			ICAMSegment seg = c.GetSegmentWithPoint(virt.X);
 			Object obj = null;
-            AxisSystemInterface2 axis2 = axis as AxisSystemInterface2;
+            IAxisSystemInterface2 axis2 = axis as IAxisSystemInterface2;
             if (axis2 != null)
             {
                 if (closestPointToMouse != null)
@@ -1892,7 +1893,7 @@ namespace _3S.ElreVia.CAMEditor
 		private PointF RealToVirtualJerk(int PointX, int PointY)
 		{
 			Point p = new Point(PointX,PointY);
-			AxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
+			IAxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
 			return axis.RealToVirtual(p, _plJerk);
 		}
 		#endregion
@@ -1910,10 +1911,11 @@ namespace _3S.ElreVia.CAMEditor
 				_editor.Selection = null;
 
 				Point p = new Point(e.X,e.Y);
-				AxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
+				IAxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
 				PointF virt = axis.RealToVirtual(p, _plJerk);
 				ICAMObject co = _editor.GetCAMObject(true);
-				if(co != null)
+				if(co != null && co.Dimension.dMasterStart <= virt.X
+					&& co.Dimension.dMasterEnd >= virt.X)
 				{
 					_editor.SaveCAMForUndo(co);
 					ICAMSegment s = co.GetSegmentWithPoint(virt.X);
@@ -1950,7 +1952,7 @@ namespace _3S.ElreVia.CAMEditor
 					else if(item == CAMEditor.s_pointToolBoxItem) // Point
 					{
 						Point p = new Point(e.X,e.Y);
-						AxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
+						IAxisSystemInterface axis = _plJerk.GetGraph(0).GetAxisSystem();
 						PointF virt = axis.RealToVirtual(p, _plJerk);
 						ICAMObject co = _editor.GetCAMObject(false);
 						if(co != null && co.Dimension.dMasterStart <= virt.X
@@ -2033,7 +2035,7 @@ namespace _3S.ElreVia.CAMEditor
             var closestPointToMouse = c.GetClosestPoint(virt.X) as ICAMPoint2;
 			ICAMSegment seg = c.GetSegmentWithPoint(virt.X);
 			object obj = null;
-            AxisSystemInterface2 axis = _plJerk.GetGraph(0).GetAxisSystem() as AxisSystemInterface2;
+            IAxisSystemInterface2 axis = _plJerk.GetGraph(0).GetAxisSystem() as IAxisSystemInterface2;
             if (axis != null)
             {
                 if (closestPointToMouse != null)

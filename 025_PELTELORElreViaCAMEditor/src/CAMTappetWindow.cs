@@ -7,7 +7,6 @@ using System.Drawing;
 using System.ComponentModel;
 using _3S.ElreVia.CAMEditor;
 using _3S.ElreVia.ToolBox;
-using _3S.ElreVia.Engine;
 
 namespace _3S.ElreVia.CAMEditor
 {
@@ -427,7 +426,7 @@ namespace _3S.ElreVia.CAMEditor
 
             // No final update when the release comes shortly after the press, so a plain click
             // does not shift the tappet.
-            if (e.Button == MouseButtons.Left && ts.Milliseconds > 300)
+            if (e.Button == MouseButtons.Left && ts.TotalMilliseconds > 300)
             {
                 UpdateTappetWithActualPosition(e.X, e.Y);
             }

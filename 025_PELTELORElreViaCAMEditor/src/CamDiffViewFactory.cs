@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using _3S.ElreVia.Core.Plugins;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.ProjectCompare;
 using _3S.ElreVia.CAMObject;

@@ -137,7 +137,7 @@ namespace _3S.ElreVia.CAMEditor
         private double GetElapsedTimeInMoveScaleZone()
         {
             TimeSpan timeSpan = DateTime.Now - _timeEnteredMoveScaleZone;
-            return timeSpan.Seconds;
+            return timeSpan.TotalSeconds;
         }
 
         private double GetAdditionalScale()

@@ -12,7 +12,7 @@ namespace _3S.ElreVia.CAMEditor
         /// </summary>
         public static Brush GetForeColorBrush(TreeTableViewNode node, int nColumnIndex)
         {
-            ITreeModelNode modNode = node.View.GetModelNode(node);
+            ITreeModelNode modNode = (ITreeModelNode)node.View.GetModelNode(node);
             if (modNode.IsEditable(nColumnIndex))
             {
                 return new SolidBrush(node.View.ForeColor);

@@ -10,6 +10,7 @@ using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Utilities;
 using _3S.ElreVia.Core.OnlineHelp;
 using System.ComponentModel;
+using Lorvolin.GMProgrammer.GMCAMEditor;
 
 namespace _3S.ElreVia.CAMEditor
 {
@@ -74,7 +75,7 @@ namespace _3S.ElreVia.CAMEditor
 			{
 				// Exactly two arguments are expected: the target path and the number of sample
 				// points.
-				throw new BatchTooManyArgumentsException(BatchCommand, arguments.Length, 1);
+				throw new BatchTooManyArgumentsException(BatchCommand, arguments.Length, 2);
 			}
 
 			var str = arguments[0];

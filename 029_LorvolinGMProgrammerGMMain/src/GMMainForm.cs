@@ -25,6 +25,10 @@ namespace Lorvolin.GMProgrammer.GM.Main
         private readonly MenuStrip menuStrip = new MenuStrip();
         private readonly TreeView projectTree = new TreeView { Dock = DockStyle.Fill };
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
+        // Tool views docked at the right (tool box, properties) sit beside the documents, so the
+        // active document stays in front while they are open.
+        private readonly TabControl toolViews = new TabControl { Dock = DockStyle.Fill };
+        private readonly SplitContainer documentArea = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2, Panel2Collapsed = true };
         private readonly ListView messageList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
         private readonly StatusStrip statusStrip = new StatusStrip();
         private readonly Dictionary<IView, Guid> viewFactories = new Dictionary<IView, Guid>();
@@ -41,7 +45,9 @@ namespace Lorvolin.GMProgrammer.GM.Main
             var workArea = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel2 };
             var mainArea = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             mainArea.Panel1.Controls.Add(projectTree);
-            mainArea.Panel2.Controls.Add(documents);
+            documentArea.Panel1.Controls.Add(documents);
+            documentArea.Panel2.Controls.Add(toolViews);
+            mainArea.Panel2.Controls.Add(documentArea);
             workArea.Panel1.Controls.Add(mainArea);
             workArea.Panel2.Controls.Add(messageList);
             Controls.Add(workArea);
@@ -52,6 +58,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
             {
                 workArea.SplitterDistance = workArea.Height * 3 / 4;
                 mainArea.SplitterDistance = 240;
+                documentArea.SplitterDistance = Math.Max(documentArea.Panel1MinSize, documentArea.Width - 260);
             };
             projectTree.NodeMouseDoubleClick += (s, e) => OpenObject(e.Node.Tag as IMetaObjectStub);
             projectTree.AfterSelect += (s, e) => SelectNode(e.Node.Tag as IMetaObjectStub);
@@ -59,7 +66,16 @@ namespace Lorvolin.GMProgrammer.GM.Main
             SystemInstances.MessageStorage.MessageAdded += OnMessageAdded;
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => RefreshProjectTree();
             SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => RefreshProjectTree();
-            SystemInstances.ObjectMgr.ObjectModified += (s, e) => RefreshProjectTree();
+            SystemInstances.ObjectMgr.ObjectModified += (s, e) =>
+            {
+                RefreshProjectTree();
+                // An editor of the object reloads it when someone else (a command, another
+                // editor) has changed it.
+                foreach (var edited in editedObjects.Where(v => v.Value.Item1 == e.ProjectHandle && v.Value.Item2 == e.ObjectGuid && v.Key.Editor != e.Editor).ToList())
+                {
+                    edited.Key.Editor.Reload();
+                }
+            };
             SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) => RefreshProjectTree();
             BuildMenu();
             BuildStatusBar();
@@ -93,7 +109,8 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 view = ComponentManager.Singleton.CreateInstance<IViewFactory>(factoryGuid).Create();
                 AddView(view, factoryGuid);
             }
-            documents.SelectedTab = documents.TabPages.Cast<TabPage>().First(p => p.Tag == view);
+            TabControl tabs = TabsOf(view);
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p.Tag == view);
             return view;
         }
 
@@ -138,12 +155,14 @@ namespace Lorvolin.GMProgrammer.GM.Main
 
         public void CloseView(IView view)
         {
-            TabPage page = documents.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == view);
+            TabControl tabs = TabsOf(view);
+            TabPage page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == view);
             if (page == null)
             {
                 return;
             }
-            documents.TabPages.Remove(page);
+            tabs.TabPages.Remove(page);
+            documentArea.Panel2Collapsed = toolViews.TabCount == 0;
             viewFactories.Remove(view);
             if (view is IEditorView editorView)
             {
@@ -213,8 +232,14 @@ namespace Lorvolin.GMProgrammer.GM.Main
             view.Control.Dock = DockStyle.Fill;
             page.Controls.Add(view.Control);
             viewFactories.Add(view, factoryGuid);
-            documents.TabPages.Add(page);
+            TabsOf(view).TabPages.Add(page);
+            documentArea.Panel2Collapsed = toolViews.TabCount == 0;
             ViewOpened?.Invoke(this, new ViewEventArgs(view));
+        }
+
+        private TabControl TabsOf(IView view)
+        {
+            return view.DefaultDockingPosition == DockingPosition.Right ? toolViews : documents;
         }
 
         internal void OpenObject(IMetaObjectStub stub)

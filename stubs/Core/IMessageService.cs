@@ -18,8 +18,6 @@ namespace _3S.ElreVia.Core
 
         PromptResult Prompt(string stMessage, PromptChoice choice, PromptResult defaultResult);
 
-        PromptResult Prompt(string stMessage, PromptChoice choice, PromptResult defaultResult, string stMessageKey, params object[] messageArguments);
-
         PromptResult Prompt(string stMessage, object[] items, PromptChoice choice, PromptResult defaultResult, out bool[] selection);
     }
 }

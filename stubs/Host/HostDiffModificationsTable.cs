@@ -8,7 +8,7 @@ using _3S.ElreVia.ProjectCompare;
 
 namespace _3S.ElreVia.Host
 {
-    [TypeGuid("{4B9E27D1-6C08-4F3A-B5E2-91D7A0C3F846}")]
+    [TypeGuid("{4f50d56b-3093-4c7b-840b-5a0f4c5ac66e}")]
     public class HostDiffModificationsTable : IDiffGenericModificationsTable
     {
         private readonly List<Action<IObject>> modifications = new List<Action<IObject>>();

@@ -6,7 +6,7 @@ using _3S.ElreVia.ProjectCompare;
 
 namespace _3S.ElreVia.Host
 {
-    [TypeGuid("{8C2D5F70-1A9B-4E36-97C4-3B0E6D12A5F9}")]
+    [TypeGuid("{4ab31b8f-5888-43b3-ae11-04940adfb1aa}")]
     public class HostGenericDiffView : IDiffGenericEmbeddedViewer
     {
         public IDiffGenericNode LeftTree { get; private set; }

@@ -323,11 +323,15 @@ namespace _3S.ElreVia.Host
 
         private HostMetaObject Find(int nProjectHandle, Guid objectGuid)
         {
-            if (projects.TryGetValue(nProjectHandle, out var objects) && objects.TryGetValue(objectGuid, out HostMetaObject metaObject))
+            if (!projects.TryGetValue(nProjectHandle, out var objects))
+            {
+                throw new InvalidProjectHandleException(string.Format("No project {0}.", nProjectHandle));
+            }
+            if (objects.TryGetValue(objectGuid, out HostMetaObject metaObject))
             {
                 return metaObject;
             }
-            throw new ArgumentException(string.Format("No object {0} in project {1}.", objectGuid, nProjectHandle));
+            throw new InvalidObjectGuidException(string.Format("No object {0} in project {1}.", objectGuid, nProjectHandle));
         }
     }
 }

@@ -30,6 +30,11 @@ namespace _3S.ElreVia.Utilities
             return new AuthFileStream(stPath, FileMode.Create, FileAccess.Write);
         }
 
+        public static AuthFileStream OpenWrite(string stPath)
+        {
+            return new AuthFileStream(stPath, FileMode.Create, FileAccess.Write);
+        }
+
         public static AuthFileStream OpenRead(string stPath)
         {
             return new AuthFileStream(stPath, FileMode.Open, FileAccess.Read);

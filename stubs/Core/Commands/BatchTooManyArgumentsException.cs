@@ -6,7 +6,7 @@ namespace _3S.ElreVia.Core.Commands
     public class BatchTooManyArgumentsException : ArgumentException
     {
         public BatchTooManyArgumentsException(string[] batchCommand, int nActual, int nExpected)
-            : base(string.Join(" ", batchCommand) + ": " + nActual + " arguments, at most " + nExpected + " expected.")
+            : base(string.Join(" ", batchCommand ?? new string[0]) + ": " + nActual + " arguments, at most " + nExpected + " expected.")
         {
         }
     }

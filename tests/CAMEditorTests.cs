@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using _3S.ElreVia.CAMEditor;
+using _3S.ElreVia.CAMObject;
+using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
+using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.Host;
+using _3S.ElreVia.ToolBox;
+using Lorvolin.GMProgrammer.GM.Main;
+using Xunit;
+
+namespace GMProgrammer.Tests
+{
+    /// <summary>
+    /// Part 025: the cam editor opened from the project tree, with the host's tool box, property
+    /// view and Edit commands, and the cam commands of its menu.
+    /// </summary>
+    public class CAMEditorTests
+    {
+        private static ICommandManager2 Commands => (ICommandManager2)SystemInstances.Engine.CommandManager;
+
+        private static CAMEditor OpenEditor(GMMainForm frame, out CAMObject cam)
+        {
+            cam = CAMObjectTests.AddCam(frame, out IProject project);
+            frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, cam.MetaObject.ObjectGuid));
+            Application.DoEvents();
+            return Assert.IsType<CAMEditor>(frame.ActiveView);
+        }
+
+        private static void Run(Guid commandGuid, params string[] arguments)
+        {
+            Commands.ExecuteCommand(commandGuid, arguments);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void EditorOpensFromTheTreeWithItsToolsBesideIt()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMEditor editor = OpenEditor(frame, out _);
+                Assert.Equal(4, editor.Controls.OfType<TabControl>().Single().TabCount);
+                var toolBox = (HostToolBoxView)frame.GetViews(Guids.ToolBoxViewFactory).Single();
+                Assert.Equal(new[] { CAMEditor.s_pointerToolBoxItem, CAMEditor.s_pointToolBoxItem }, editor.ToolBoxItems);
+                Assert.Same(CAMEditor.s_pointerToolBoxItem, toolBox.SelectedItem);
+                Assert.Single(frame.GetViews(Guids.PropertyViewFactory));
+                // The tool views sit beside the editor, which stays the active view.
+                Assert.Same(editor, frame.ActiveView);
+            }
+        }
+
+        [Fact]
+        public void PropertyEditIsUndoneRedoneAndThePointDeleted()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMEditor editor = OpenEditor(frame, out CAMObject cam);
+                editor.Selection = cam.GetPoint(1);
+                var grid = frame.GetViews(Guids.PropertyViewFactory).Single().Control.Controls.OfType<DataGridView>().Single();
+                DataGridViewRow y = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Y");
+                Assert.Equal("120", y.Cells[1].Value);
+                y.Cells[1].Value = "100";
+                Application.DoEvents();
+                Assert.Equal(100, cam.GetPoint(1).Y);
+
+                Run(Guids.EditUndo);
+                Assert.Equal(120, cam.GetPoint(1).Y);
+                Run(Guids.EditRedo);
+                Assert.Equal(100, cam.GetPoint(1).Y);
+
+                editor.Selection = cam.GetPoint(1);
+                Run(Guids.EditDelete);
+                Assert.Equal(2, cam.NumberOfSegments);
+                Assert.False(new HostEditDeleteCommand().Enabled);
+            }
+        }
+
+        [Fact]
+        public void TappetToolPlacesATappetOnANewTrack()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMEditor editor = OpenEditor(frame, out CAMObject cam);
+                TabControl tabs = editor.Controls.OfType<TabControl>().Single();
+                tabs.SelectedIndex = 2;
+                var toolBox = (IToolBoxView)frame.GetViews(Guids.ToolBoxViewFactory).Single();
+                toolBox.SelectedItem = CAMEditor.s_tappetToolBoxItem;
+                var tappetWindow = tabs.SelectedTab.Controls.OfType<CAMTappetWindow>().Single();
+                var rows = tappetWindow.Controls.OfType<CAMTappetControl>().Single();
+                // The middle of the empty row's band is master position 180.
+                System.Drawing.Rectangle band = rows.Tracks.Values.Cast<TappetTrackDisplayConfig>().Single(t => t.CAMTappetTrack == null).PanelRect;
+                band.Inflate(-_3S.ElreVia.CAMEditor.Common.TAPPETSIZE, 0);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, band.X + band.Width / 2, band.Y + band.Height / 2, 0);
+                typeof(CAMTappetWindow).GetMethod("eh_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tappetWindow, new object[] { rows, click });
+
+                ICAMTappetTrack track = cam.GetTappetTrackByID(1);
+                Assert.Equal(1, track.NumberOfTappets);
+                Assert.Equal(180, track.GetTappet(0).X, 0);
+                Assert.Same(track.GetTappet(0), editor.Selection);
+            }
+        }
+
+        [Fact]
+        public void CamFileAndASCIITableCommandsWriteTheActiveCam()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                OpenEditor(frame, out CAMObject cam);
+                string camFile = Path.GetTempFileName(), table = Path.GetTempFileName();
+                try
+                {
+                    Run(TypeGuidAttribute.FromType(typeof(WriteCamFileCommand)).Guid, camFile);
+                    cam.InsertPoint(60, 60, 1, 0, 0);
+                    Run(TypeGuidAttribute.FromType(typeof(ReadCamFileCommand)).Guid, camFile);
+                    Assert.Equal(3, cam.NumberOfSegments);
+
+                    Guid writeTable = TypeGuidAttribute.FromType(typeof(WriteASCIICamCommand)).Guid;
+                    File.WriteAllText(table, new string('x', 500));
+                    Run(writeTable, table, "5");
+                    string[] lines = File.ReadAllLines(table);
+                    Assert.Equal(new[] { "0; 0", "180; 180", "360; 360" }, new[] { lines[0], lines[2], lines[4] });
+                    Assert.Equal(5, lines.Length);
+                    var error = Assert.Throws<BatchTooManyArgumentsException>(() => Commands.ExecuteCommand(writeTable, new[] { table, "5", "x" }));
+                    Assert.Contains("3 arguments, at most 2 expected", error.Message);
+                }
+                finally
+                {
+                    File.Delete(camFile);
+                    File.Delete(table);
+                }
+            }
+        }
+
+        [Fact]
+        public void DisplayGeneratedCodeShowsTheDeclarationOfTheEditedCam()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                OpenEditor(frame, out CAMObject cam);
+                cam.Properties.CompileType = CAMCompileType.CompileIntoSMCElreviaXYVA;
+                var command = new DisplayGeneratedCode();
+                Assert.True(command.Enabled);
+                string shown = null;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.OfType<GeneratedCode>().FirstOrDefault();
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        shown = dialog.Controls.OfType<TextBox>().Single().Text;
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                command.ExecuteBatch(new string[0]);
+                Assert.Contains("Cam1_A: ARRAY[0..3] OF SMC_CAMXYVA", shown);
+
+                cam.Properties.CompileType = CAMCompileType.OpenCAMOnDevice;
+                Assert.False(command.Enabled);
+            }
+        }
+
+        [Fact]
+        public void DiffViewerTakesCamsAndListsTheirContent()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMObject cam = CAMObjectTests.AddCam(frame, out IProject project);
+                var factory = new CamDiffViewFactory();
+                Assert.True(factory.AcceptsObjectType(typeof(CAMObject), null));
+                Assert.False(factory.AcceptsObjectType(typeof(CAMObject), new[] { typeof(IObject) }));
+                var viewer = (HostGenericDiffView)factory.Create(project.Handle, cam.MetaObject.ObjectGuid, project.Handle, cam.MetaObject.ObjectGuid, false, false, false, "left", "right");
+                Assert.Equal("Poly5 (0, 0, 0, 0) .. (120, 120, 1, 0)", viewer.LeftTree.Children[1].Text);
+                Assert.Equal(4, viewer.RightTree.Children.Count);
+            }
+        }
+    }
+}
