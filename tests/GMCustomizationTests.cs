@@ -9,7 +9,7 @@ using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Views;
-using _3S.ElreVia.VisualEditor;
+using _3S.ElreVia.Host;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
 using Xunit;
@@ -110,7 +110,9 @@ namespace GMProgrammer.Tests
                 Pump(300);
                 Timer timer = TimerOf(CustomizationDialogVisualization, "visuTimer");
 
-                frame.OpenView(VisualEditorViewFactory.Guid, null);
+                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+                Guid visualisation = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new HostVisualObject(), "Visualization", -1);
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, visualisation));
                 Pump(100);
                 Assert.True(timer.Enabled);
 
@@ -204,11 +206,6 @@ namespace GMProgrammer.Tests
         public override string Name => "Introduction Guide";
     }
 
-    public class VisualEditorView : TestEditorView, ICompoundVisualEditor
-    {
-        public object VisualEditor => null;
-    }
-
     /// <summary>
     /// The device editor of an EtherCAT master, with its mailbox panel at the depth the host's
     /// editor has it.
@@ -230,22 +227,6 @@ namespace GMProgrammer.Tests
         public new string Caption => "EtherCAT_Master";
 
         public Panel Mailbox { get; } = new Panel { Name = "_panelMailbox" };
-    }
-
-    [TypeGuid("{0E3B3C53-6F1A-4C52-9B0D-1B7C5E2A4F61}")]
-    public class VisualEditorViewFactory : IViewFactory
-    {
-        public static readonly Guid Guid = new Guid("{0E3B3C53-6F1A-4C52-9B0D-1B7C5E2A4F61}");
-
-        public string Name => "Visualization";
-
-        public string Description => Name;
-
-        public Icon SmallIcon => null;
-
-        public Icon LargeIcon => null;
-
-        public IView Create() => new VisualEditorView();
     }
 
     [TypeGuid("{7D2C4F0E-9A85-4E3B-8C61-2F5B0A9E7D14}")]

@@ -1,12 +1,14 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Options;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.Utilities;
 using _3S.ElreVia.VisualEditor;
 using _3S.ElreVia.VisualEditor.WebBased;
@@ -21,17 +23,50 @@ namespace GMProgrammer.Tests
     public class VisualEditorWebBasedTests
     {
         [Fact]
-        public void WebBasedEditorOptionIsKeptInTheUserOptions()
+        public void OptionPageTurnsTheWebBasedEditorOnAndAVisualisationThenOpensWithTheBrowserFailingWithoutItsRuntime()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                Assert.False(WebBasedEditorState.IsActive);
-                WebBasedEditorState.IsActive = true;
+                var optionPage = new WebBasedEditorOptionEditor();
+                Control page = optionPage.CreateControl();
+                Assert.False(((CheckBox)page.Controls["_chkWebBased"]).Checked);
+                ((CheckBox)page.Controls["_chkWebBased"]).Checked = true;
+                string stMessage = null;
+                Control failed = null;
+                Assert.True(optionPage.Save(page, ref stMessage, ref failed));
                 IOptionKey key = SystemInstances.OptionStorage.GetRootKey(OptionRoot.User).CreateSubKey("{246001F4-279D-43AC-B241-948EB31120E1}");
                 Assert.Equal(true, key["WebBasedEditorActive"]);
-                Assert.True(WebBasedEditorState.IsActive);
+
+                var reported = new System.Collections.Generic.List<string>();
+                SystemInstances.MessageStorage.MessageAdded += (category, message) => reported.Add(message.Text);
+                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+                Guid visualisation = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new HostVisualObject(), "Visualization", -1);
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, visualisation));
                 WebBasedEditorState.IsActive = false;
+
+                var view = Assert.IsType<VisualEditorView>(frame.EditorViewInFront);
+                Assert.IsType<Panel>(view.VisualEditor.Controls.Cast<Control>().Single());
+                Assert.StartsWith("The web-based editor cannot start: ", reported.Single());
             }
+        }
+
+        [Fact]
+        public void PageFilesAreEmbeddedUnderTheNamesTheCodeAsksForAndTheScriptHasTheCalledFunctions()
+        {
+            Func<string, string> resource = name =>
+            {
+                using (var reader = new StreamReader(typeof(WebBasedEditor).Assembly.GetManifestResourceStream("PELTELOR.ElreVia.VisualEditor.Resources.WebBasedEditor." + name)))
+                {
+                    return reader.ReadToEnd();
+                }
+            };
+            Assert.Contains("<script src=\"WebBasedEditor.js\"></script>", resource("webbaseded.html"));
+            string script = resource("WebBasedEditor.js");
+            foreach (string function in new[] { "clear", "loadVisualizationData", "addElementVisu", "addElementHtml", "updateElement", "addElementToGroup", "removeElementFromGroup", "removeElement", "moveElement", "updateGroupScale", "snapLinesRender", "snapLinesRemove", "removeAllSelections", "paintElementSelection", "setMouseDragInformation" })
+            {
+                Assert.Contains(function + ":", script);
+            }
+            Assert.NotNull(typeof(WebBasedEditor).Assembly.GetManifestResourceStream("PELTELOR.ElreVia.VisualEditor.Resources.WebBasedEditor.ArrowsOut.ico"));
         }
 
         [Fact]

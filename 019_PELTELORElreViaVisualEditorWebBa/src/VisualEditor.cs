@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -6,6 +7,7 @@ using _3S.ElreVia.VisualEditor.OfflinePainting;
 using _3S.ElreVia.VisualEditor.WebBased;
 using _3S.ElreVia.VisualElem;
 using _3S.ElreVia.VisualObject;
+using Microsoft.Web.WebView2.Core;
 
 namespace _3S.ElreVia.VisualEditor
 {
@@ -24,6 +26,28 @@ namespace _3S.ElreVia.VisualEditor
             _visu = visu;
             _webBasedEditor = new WebBasedEditor(this);
             Controls.Add(new Panel { Dock = DockStyle.Fill });
+        }
+
+        /// <summary>
+        /// Puts the browser in place of the editor surface. Where the browser cannot start (it
+        /// needs Windows and the WebView2 runtime), the surface comes back and the message service
+        /// tells why.
+        /// </summary>
+        internal void ShowWebBasedEditor()
+        {
+            try
+            {
+                // Without the runtime the browser's start would wait for ever in its nested
+                // message loop, so the runtime is looked up first.
+                CoreWebView2Environment.GetAvailableBrowserVersionString();
+                _webBasedEditor.CreateBrowserOverlay();
+            }
+            catch (Exception exception)
+            {
+                Controls.Clear();
+                Controls.Add(new Panel { Dock = DockStyle.Fill });
+                APEnvironment.Engine.MessageService.Error("The web-based editor cannot start: " + exception.Message);
+            }
         }
 
         internal List<IVisualElem> CurrentVisualElemList
