@@ -55,6 +55,8 @@ namespace GMProgrammer.Tests
 
             public long Id => long.Parse(Identifier);
             public ChannelType ChannelType => ChannelType.None;
+            public IIoMapping IoMapping => null;
+            public uint GetBitSize() => 0;
         }
 
         private class Element : IDataElement6, IEnumerationDataElement, IDataElementCollection
@@ -133,6 +135,7 @@ namespace GMProgrammer.Tests
             public IDeviceObject GetDeviceObject() => Device;
             public bool Contains(long lParameterId) => Parameters.Any(p => p.Id == lParameterId);
             public IParameter GetParameter(long lParameterId) => Parameters.Single(p => p.Id == lParameterId);
+            public IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType) => null;
             public IEnumerator GetEnumerator() => Parameters.GetEnumerator();
             public IConnector GetConnector(int nConnectorId, bool bToModify = false) => bToModify ? Writable : Unreadable ? null : this;
             public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;

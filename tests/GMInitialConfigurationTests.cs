@@ -132,10 +132,10 @@ namespace GMProgrammer.Tests
         {
             using (MainWindowTests.StartHost())
             {
-                Assert.Null(OpenEditor(NewAxis(cpuId: "16A9 0002"), out int match));
-                Assert.Null(OpenEditor(NewAxis(axisId: "16A9 0601"), out match));
-                Assert.Null(OpenEditor(new TestConnector { Device = NewAxis().Device, ModuleType = 1026 }, out match));
-                Assert.Equal(-1, match);
+                // Other drives get the SoftMotion drive editor (part 001), without the tab.
+                Assert.IsNotType<InitialConfigPage>(OpenEditor(NewAxis(cpuId: "16A9 0002"), out int match).Pages.Single());
+                Assert.IsNotType<InitialConfigPage>(OpenEditor(NewAxis(axisId: "16A9 0601"), out match).Pages.Single());
+                Assert.IsNotType<InitialConfigPage>(OpenEditor(new TestConnector { Device = NewAxis().Device, ModuleType = 1026 }, out match).Pages.Single());
             }
         }
 

@@ -36,6 +36,10 @@ namespace GMProgrammer.Tests
 
         public AccessRight GetAccessRight(bool bOnline) => Access;
 
+        public IIoMapping IoMapping => null;
+
+        public uint GetBitSize() => 0;
+
         public string Identifier { get; }
 
         public string VisibleName => Identifier;
@@ -112,7 +116,14 @@ namespace GMProgrammer.Tests
 
         public bool Contains(long lParameterId) => Parameters.Any(p => p.Id == lParameterId);
 
-        public IParameter GetParameter(long lParameterId) => Parameters.Single(p => p.Id == lParameterId);
+        public IParameter GetParameter(long lParameterId) => Parameters.SingleOrDefault(p => p.Id == lParameterId);
+
+        public IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType)
+        {
+            var parameter = new TestElement(stName, "") { Id = lParameterId, Access = offlineAccess };
+            Parameters.Add(parameter);
+            return parameter;
+        }
 
         public IEnumerator GetEnumerator() => Parameters.GetEnumerator();
 

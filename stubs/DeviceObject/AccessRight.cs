@@ -6,5 +6,9 @@ namespace _3S.ElreVia.DeviceObject
     {
         None = 0,
         NONE = 0,
+        Read = 1,
+        Write = 2,
+        ReadWrite = 3,
+        atWrite = 3,
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.DeviceObject
     public enum ChannelType
     {
         None = 0,
+        Default = 0,
     }
 }

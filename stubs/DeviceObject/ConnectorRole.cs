@@ -5,6 +5,7 @@ namespace _3S.ElreVia.DeviceObject
     public enum ConnectorRole
     {
         Parent,
-        Child
+        Child,
+        childConnector = Child
     }
 }

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.DeviceObject
     public interface IIoModuleEditorHelper
     {
         IConnector GetConnector(bool bParent);
+
+        void Save(bool bCommit, object editor);
     }
 }

@@ -7,5 +7,7 @@ namespace _3S.ElreVia.DeviceObject
         long Id { get; }
         ChannelType ChannelType { get; }
         AccessRight GetAccessRight(bool bOnline);
+        IIoMapping IoMapping { get; }
+        uint GetBitSize();
     }
 }

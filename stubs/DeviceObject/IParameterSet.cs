@@ -7,5 +7,6 @@ namespace _3S.ElreVia.DeviceObject
     {
         bool Contains(long lParameterId);
         IParameter GetParameter(long lParameterId);
+        IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType);
     }
 }

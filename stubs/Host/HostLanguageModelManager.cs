@@ -85,6 +85,13 @@ namespace _3S.ElreVia.Host
             return new HostConverterToIEC();
         }
 
+        public ICompileContext GetCompileContext(Guid applicationGuid)
+        {
+            return null;
+        }
+
+        public System.Collections.Generic.IEnumerable<IPreCompileContext> LibraryContexts => new IPreCompileContext[0];
+
         public string GetApplicationNameByGuid(Guid applicationGuid)
         {
             return SystemInstances.Engine.Projects.PrimaryProject == null || !SystemInstances.ObjectMgr.ExistsObject(SystemInstances.Engine.Projects.PrimaryProject.Handle, applicationGuid)

@@ -34,6 +34,18 @@ namespace _3S.ElreVia.Host
         }
 
         /// <summary>
+        /// Splits a library display name of the form "Title, Version (Company)".
+        /// </summary>
+        public bool ParseDisplayName(string stDisplayName, out string stTitle, out string stVersion, out string stCompany)
+        {
+            var match = System.Text.RegularExpressions.Regex.Match(stDisplayName ?? "", @"^\s*(.+?)\s*,\s*(\S+)\s*\((.*)\)\s*$");
+            stTitle = match.Success ? match.Groups[1].Value : null;
+            stVersion = match.Success ? match.Groups[2].Value : null;
+            stCompany = match.Success ? match.Groups[3].Value : null;
+            return match.Success;
+        }
+
+        /// <summary>
         /// The system placeholder libraries of an application, with the resolution each was loaded with.
         /// </summary>
         public IDictionary<string, string> GetSystemPlaceholderLibraries(int nProjectHandle, Guid applicationGuid)

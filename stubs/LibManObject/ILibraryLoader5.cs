@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.LibManObject
 {
-    public interface ILibraryLoader5
+    public interface ILibraryLoader5 : ILibraryLoader3
     {
         event System.EventHandler<LoadLibrariesEventArgs> AfterLoadingAllLibraries;
     }

@@ -16,5 +16,7 @@ namespace _3S.ElreVia.Core.LanguageModel
         IConverterToIEC GetConverterToIEC(bool bTyped, bool bFullPrecision, DisplayMode displayMode);
         IConverterToIEC GetConverterToIEC(bool bTyped);
         string GetApplicationNameByGuid(Guid applicationGuid);
+        ICompileContext GetCompileContext(Guid applicationGuid);
+        System.Collections.Generic.IEnumerable<IPreCompileContext> LibraryContexts { get; }
     }
 }

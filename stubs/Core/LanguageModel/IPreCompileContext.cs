@@ -7,5 +7,7 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         ISignature[] AllSignatures { get; }
         IIdentifierInfo[] GetIdentifierInfo(Guid objectGuid, string stExpression);
+        ISignature GetSignature(string stName);
+        string LibraryPath { get; }
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.Core.Online
     public enum VarRefState
     {
         Ok,
+        OK = Ok,
     }
 }
