@@ -10,6 +10,16 @@ namespace _3S.ElreVia.Host
 
         public ILibraryTable2 LibraryTable { get; } = new HostLibraryTable();
 
+        /// <summary>
+        /// An application's context, not a library's.
+        /// </summary>
+        public string LibraryPath => null;
+
+        public ISignature GetSignature(string stName)
+        {
+            return System.Linq.Enumerable.FirstOrDefault(AllSignatures, s => string.Equals(s.Name, stName, StringComparison.OrdinalIgnoreCase));
+        }
+
         public IIdentifierInfo[] GetIdentifierInfo(Guid objectGuid, string stExpression)
         {
             return new IIdentifierInfo[0];
