@@ -223,5 +223,30 @@ namespace GMProgrammer.Tests
             Assert.IsType<NonExistingTextListRow>(adapter.GetText("3"));
             Assert.Equal(1, ((ITextListObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, guid).Object).Count);
         }
+        [Fact]
+        public void AlarmGroupEditorAddsAlarmsAndKeepsTheirMessagesInTheGroupsTextList()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+                MainWindowTests.AddDevice(project, 4102, "16A9 0001");
+                AlarmConfigurationObject config = AlarmConfigurationObjectsTests.Add<AlarmConfigurationObject>(project, project.ActiveApplication, "AlarmConfiguration");
+                AlarmGroupObject group = AlarmConfigurationObjectsTests.Add<AlarmGroupObject>(project, config.MetaObject.ObjectGuid, "Motors");
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, group.MetaObject.ObjectGuid));
+                var view = Assert.IsType<_3S.ElreVia.AlarmConfigurationEditors.AlarmGroup.AlarmGroupObjectEditorView>(frame.EditorViewInFront);
+                frame.Show();
+
+                view.AddAlarm();
+                view.ChangeDetail.TextBoxExpression.Text = "bOverheat";
+                view.SetMessage("Motor overheated");
+
+                var alarm = (Alarm)group.Alarms.Single();
+                Assert.Equal("bOverheat", alarm.Observation.Expression);
+                Assert.Equal("MotorsMessages", group.TextListName);
+                var texts = (ITextListObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "MotorsMessages").Single()).Object;
+                Assert.Equal("Motor overheated", texts.GetTextListRowAt(0).Default);
+                Assert.Equal("1", alarm.GetMessageID(1));
+            }
+        }
     }
 }

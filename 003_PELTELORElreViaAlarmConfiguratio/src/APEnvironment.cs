@@ -3,6 +3,7 @@ using _3S.ElreVia.AlarmConfigurationObjects;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.ComponentModel;
 using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.InputAssistant;
 using _3S.ElreVia.ProjectCompare;
 using _3S.ElreVia.TextList;
 
@@ -23,6 +24,7 @@ namespace _3S.ElreVia.AlarmConfigurationEditors
         public static IDiffGenericEmbeddedViewer CreateGenericDiffView() { return dependency.Value.GenericDiffViewProvider.Create(); }
         public static IDiffGenericModificationsTable CreateDiffModificationsTable() { return dependency.Value.ModificationsTableProvider.Create(); }
         public static ITextListRow CreateTextListRow() { return new TextListRow(); }
+        public static IInputAssistantCategory CreateVariablesInputAssistantCategory() { return dependency.Value.VariablesCategoryProvider.Create(); }
     }
 
     internal class DependencyBag : IDependencyInjectable
@@ -46,6 +48,9 @@ namespace _3S.ElreVia.AlarmConfigurationEditors
 
         [InjectSingleInstance]
         public ISingleInstanceProvider<IDiffGenericModificationsTable> ModificationsTableProvider { get; private set; }
+
+        [InjectSingleInstance]
+        public ISingleInstanceProvider<IVariablesInputAssistantCategory> VariablesCategoryProvider { get; private set; }
 
         public void InjectionComplete()
         {

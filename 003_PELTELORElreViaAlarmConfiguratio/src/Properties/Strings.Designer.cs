@@ -90,6 +90,42 @@ namespace _3S.ElreVia.AlarmConfigurationEditors {
             }
         }
 
+        internal static string AlarmGroupView_AddAlarm {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_AddAlarm", resourceCulture);
+            }
+        }
+
+        internal static string AlarmGroupView_AlarmClass {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_AlarmClass", resourceCulture);
+            }
+        }
+
+        internal static string AlarmGroupView_Expression {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_Expression", resourceCulture);
+            }
+        }
+
+        internal static string AlarmGroupView_Message {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_Message", resourceCulture);
+            }
+        }
+
+        internal static string AlarmGroupView_Observation {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_Observation", resourceCulture);
+            }
+        }
+
+        internal static string AlarmGroupView_RemoveAlarm {
+            get {
+                return ResourceManager.GetString("AlarmGroupView_RemoveAlarm", resourceCulture);
+            }
+        }
+
         internal static string AlarmInstanceDiffNoInstances {
             get {
                 return ResourceManager.GetString("AlarmInstanceDiffNoInstances", resourceCulture);

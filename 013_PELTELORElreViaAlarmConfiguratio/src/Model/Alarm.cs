@@ -99,11 +99,17 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
 
         public string Hysteresis { get; set; }
 
+        /// <summary>How the lower bound compares with the expression of a range: "&lt;" or "&lt;=".</summary>
+        public string LowerBoundOperator { get; set; } = "<=";
+
+        /// <summary>How the expression of a range compares with the upper bound: "&lt;" or "&lt;=".</summary>
+        public string UpperBoundOperator { get; set; } = "<=";
+
         /// <summary>
         /// The condition under which the alarm is active, in IEC code; null for kinds whose state
         /// is not a condition (change and event).
         /// </summary>
-        internal string Condition
+        public string Condition
         {
             get
             {
@@ -116,9 +122,9 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
                     case ObservationType.LowerLimit:
                         return string.Format("({0}) < ({1})", Expression, LowerBound);
                     case ObservationType.InsideRange:
-                        return string.Format("({1}) <= ({0}) AND ({0}) <= ({2})", Expression, LowerBound, UpperBound);
+                        return string.Format("({1}) {3} ({0}) AND ({0}) {4} ({2})", Expression, LowerBound, UpperBound, LowerBoundOperator, UpperBoundOperator);
                     case ObservationType.OutsideRange:
-                        return string.Format("({0}) < ({1}) OR ({0}) > ({2})", Expression, LowerBound, UpperBound);
+                        return string.Format("NOT (({1}) {3} ({0}) AND ({0}) {4} ({2}))", Expression, LowerBound, UpperBound, LowerBoundOperator, UpperBoundOperator);
                     default:
                         return null;
                 }

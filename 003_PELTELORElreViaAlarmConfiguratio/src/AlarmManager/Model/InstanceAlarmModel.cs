@@ -79,7 +79,7 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Model
             return AlarmConfigurationEditors.Common.Utils.GetIcon("AlarmGroupTemplateSmall");
         }
 
-        private static Guid FindApplicationGuid(int nProjectHandle, Guid objectGuid)
+        internal static Guid FindApplicationGuid(int nProjectHandle, Guid objectGuid)
         {
             for (Guid guid = objectGuid; guid != Guid.Empty && APEnvironment.ObjectMgr.ExistsObject(nProjectHandle, guid); )
             {
