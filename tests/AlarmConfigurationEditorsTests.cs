@@ -248,5 +248,43 @@ namespace GMProgrammer.Tests
                 Assert.Equal("1", alarm.GetMessageID(1));
             }
         }
+        [Fact]
+        public void GroupCompareViewerTakesOverTheDeactivationOfTheRightGroup()
+        {
+            IProject project = AlarmConfigurationObjectsTests.NewProject();
+            AlarmConfigurationObject config = AlarmConfigurationObjectsTests.Add<AlarmConfigurationObject>(project, project.ActiveApplication, "AlarmConfiguration");
+            AlarmGroupObject left = AlarmConfigurationObjectsTests.Add<AlarmGroupObject>(project, config.MetaObject.ObjectGuid, "Left");
+            AlarmGroupObject right = AlarmConfigurationObjectsTests.Add<AlarmGroupObject>(project, config.MetaObject.ObjectGuid, "Right");
+            right.Deactivation = "bMaintenance";
+            var factory = ComponentManager.Singleton.CreateInstance<IEmbeddedDiffViewerFactory>(new Guid("{7CF6668D-9079-4399-9105-0EAFD20D4886}"));
+            Assert.True(factory.AcceptsObjectType(typeof(AlarmGroupObject), null));
+            Assert.False(factory.AcceptsObjectType(typeof(AlarmClassObject), null));
+
+            var viewer = (HostGenericDiffView)factory.Create(project.Handle, left.MetaObject.ObjectGuid, project.Handle, right.MetaObject.ObjectGuid, false, false, false, "left", "right");
+            var provider = new AlarmGroupDiffContentProvider(project.Handle, left.MetaObject.ObjectGuid, project.Handle, right.MetaObject.ObjectGuid);
+            provider.AcceptSingle(new Pair(viewer.LeftTree.Children[0], viewer.RightTree.Children[0]));
+            provider.Finish(true);
+
+            Assert.Equal("bMaintenance", left.Deactivation);
+            Assert.Same(viewer.LeftTree, viewer.GetParentNode(viewer.LeftTree.Children[0]).Left);
+        }
+
+        private class FileLimitContext : _3S.ElreVia.RuntimeStorage.IFileLimitDiffGenericSnippetContext
+        {
+            public _3S.ElreVia.RuntimeStorage.IFileLimit FileLimit => null;
+        }
+
+        [Fact]
+        public void FileLimitRootsAreTakenOverWholeAndOtherNodesOnlyByValue()
+        {
+            var provider = ComponentManager.Singleton.CreateInstance<IDiffGenericSnippetProvider>(new Guid("{C4E325A6-D497-4B80-9E70-BBF0AB58B06B}"));
+            IDiffGenericNode left = provider.GetTree(null, new FileLimitContext());
+            IDiffGenericNode right = provider.GetTree(null, new FileLimitContext());
+
+            Assert.True(provider.CanAcceptSingle(new Pair(left, right)));
+            Assert.False(provider.CanAcceptSingle(new Pair(left, null)));
+            Assert.False(provider.CanAcceptSingle(new Pair(new AlarmConfigMainStaticDiffNode("a"), new AlarmConfigMainStaticDiffNode("b"))));
+            Assert.False(provider.IsDirty());
+        }
     }
 }

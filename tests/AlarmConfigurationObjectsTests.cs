@@ -214,5 +214,32 @@ namespace GMProgrammer.Tests
             Assert.NotEqual(new AlarmFontDescription("Arial", 10f, 2), font);
             Assert.Equal(font.GetHashCode(), font.ToString().GetHashCode());
         }
+        private class ImageItem : _3S.ElreVia.ImagePool.IImagePoolItem
+        {
+            public string ID { get; set; }
+            public string FileID { get; set; }
+        }
+
+        private class ImagePool : _3S.ElreVia.ImagePool.IImagePoolObject
+        {
+            public IMetaObject MetaObject { get; set; }
+            public bool CanRename => true;
+        }
+
+        [Fact]
+        public void ReferencedImagePoolTakesOverOnlyImagesItLacksWithTheirBareFileNames()
+        {
+            var pool = new ReferencedImagePool(new ImagePool());
+            pool.Add(new ImageItem { ID = "Warning", FileID = "lib|images\\warning.png" }, null);
+            var other = new ReferencedImagePool(new ImagePool());
+            other.Add(new ImageItem { ID = "Warning", FileID = "other.png" }, null);
+            other.Add(new ImageItem { ID = "Error", FileID = "error.png" }, null);
+
+            pool.AddItemsIfNotExisting(other);
+
+            Assert.Equal(new[] { "Warning", "Error" }, pool.ImagePoolItems.Select(i => i.ImageID));
+            Assert.Equal("warning.png", pool.ImagePoolItems.First().FileName);
+            Assert.True(pool.ContainsImage("Error"));
+        }
     }
 }
