@@ -146,6 +146,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 }
                 view = factory.Create();
                 view.SetObject(metaObject.ProjectHandle, metaObject.ObjectGuid);
+                view.Editor?.Reload();
                 editedObjects.Add(view, Tuple.Create(metaObject.ProjectHandle, metaObject.ObjectGuid));
                 AddView(view, factoryGuid);
             }

@@ -11,7 +11,7 @@ namespace _3S.ElreVia.Core
 
         IMessageService MessageService { get; }
 
-        IProjectManager Projects { get; }
+        IProjects Projects { get; }
 
         IResourceManager ResourceManager { get; }
 

@@ -37,7 +37,7 @@ namespace _3S.ElreVia.Host
 
         public IMessageService MessageService { get; private set; } = new HostMessageService();
 
-        public IProjectManager Projects { get; } = new HostProjectManager();
+        public IProjects Projects { get; } = new HostProjectManager();
 
         public IResourceManager ResourceManager { get; } = new HostResourceManager();
 

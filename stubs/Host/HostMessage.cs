@@ -11,7 +11,22 @@ namespace _3S.ElreVia.Host
             Text = text;
             Prefix = prefix;
             Number = number;
+            Position = -1;
         }
+
+        // A message about a place in an object.
+        public HostMessage(Severity severity, string text, System.Guid objectGuid, long lPosition, short sLength) : this(severity, text)
+        {
+            ObjectGuid = objectGuid;
+            Position = lPosition;
+            Length = sLength;
+        }
+
+        public System.Guid ObjectGuid { get; }
+
+        public long Position { get; }
+
+        public short Length { get; }
 
         public string Text { get; }
 

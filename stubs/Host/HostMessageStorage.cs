@@ -1,4 +1,5 @@
 // Stand-in for the host IDE platform: keeps the messages of the message area by category.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using _3S.ElreVia.Core.Components;
@@ -7,11 +8,27 @@ using _3S.ElreVia.Core.Messages;
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{0753DDE1-E575-49AA-950F-824C955DA453}"), SystemInterface("_3S.ElreVia.Core.Messages.IMessageStorage")]
-    public class HostMessageStorage : IMessageStorage
+    public class HostMessageStorage : IMessageStorage2
     {
         private readonly List<KeyValuePair<IMessageCategory, IMessage>> messages = new List<KeyValuePair<IMessageCategory, IMessage>>();
 
         public event MessageAddedEventHandler MessageAdded;
+
+        public event MessagesClearedEventHandler MessagesCleared;
+
+        // Messages are only cleared by category, never removed one by one.
+        public event EventHandler<MessagesRemovedEventArgs> MessagesRemoved;
+
+        public IMessageCategory[] Categories
+        {
+            get
+            {
+                lock (messages)
+                {
+                    return messages.Select(m => m.Key).Distinct().ToArray();
+                }
+            }
+        }
 
         public void AddMessage(IMessageCategory category, IMessage message)
         {
@@ -28,6 +45,7 @@ namespace _3S.ElreVia.Host
             {
                 messages.RemoveAll(m => m.Key == category);
             }
+            MessagesCleared?.Invoke(category);
         }
 
         public IMessage[] GetMessages(IMessageCategory category)

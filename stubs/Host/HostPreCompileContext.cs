@@ -4,7 +4,7 @@ using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostPreCompileContext : IPreCompileContext9
+    public class HostPreCompileContext : IPreCompileContext12
     {
         public ISignature[] AllSignatures => new ISignature[0];
 
@@ -23,6 +23,11 @@ namespace _3S.ElreVia.Host
         public IIdentifierInfo[] GetIdentifierInfo(Guid objectGuid, string stExpression)
         {
             return new IIdentifierInfo[0];
+        }
+
+        public IIdentifierInfo[] GetIdentifierInfoFast(Guid objectGuid, string stExpression)
+        {
+            return GetIdentifierInfo(objectGuid, stExpression);
         }
     }
 }

@@ -5,7 +5,7 @@ using _3S.ElreVia.Core;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostProjectManager : IProjectManager
+    public class HostProjectManager : IProjects
     {
         private readonly List<HostProject> projects = new List<HostProject>();
 

@@ -9,5 +9,7 @@ namespace _3S.ElreVia.InputAssistant
         SHOWWARNINGS = 1,
         HIDEPUUNLINKABLEWITHTASK = 2,
         SupportLocalStatic = 4,
+        ShowDocumentationBox = 8,
+        EnableStructuredView = 16,
     }
 }

@@ -5,5 +5,9 @@ namespace _3S.ElreVia.InputAssistant
     public interface IInputAssistantItem
     {
         string Name { get; }
+
+        bool Selectable { get; }
+
+        IInputAssistantItem[] GetItems();
     }
 }

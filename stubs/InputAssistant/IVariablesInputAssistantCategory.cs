@@ -4,12 +4,11 @@ using _3S.ElreVia.Core.LanguageModel;
 
 namespace _3S.ElreVia.InputAssistant
 {
-    public interface IVariablesInputAssistantCategory : IInputAssistantCategory
+    public interface IVariablesInputAssistantCategory : IInputAssistantCategory2
     {
         TypeClass[] typeClasses { get; set; }
 
         AcceptVariableEventHandler CallbackVariable { get; set; }
 
-        void SetFlag(CategoryFlags flag, bool bValue);
     }
 }

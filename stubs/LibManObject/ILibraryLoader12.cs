@@ -3,7 +3,7 @@ using System;
 
 namespace _3S.ElreVia.LibManObject
 {
-    public interface ILibraryLoader12 : ILibraryLoader5
+    public interface ILibraryLoader12 : ILibraryLoader10
     {
         Guid DefaultPlaceholderResolverTypeGuid { get; }
 

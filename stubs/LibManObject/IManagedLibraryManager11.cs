@@ -2,7 +2,7 @@
 
 namespace _3S.ElreVia.LibManObject
 {
-    public interface IManagedLibraryManager11
+    public interface IManagedLibraryManager11 : IManagedLibraryManager10
     {
         ILibraryInfo[] GetAllLibraries(bool bIncludeHidden);
     }

@@ -48,5 +48,7 @@ namespace _3S.ElreVia.AlarmConfigurationObjects
         public Guid ObjectGuid { get; }
 
         public long Position { get; }
+
+        public short Length => 0;
     }
 }

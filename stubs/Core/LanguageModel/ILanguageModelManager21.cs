@@ -4,7 +4,7 @@ using System;
 
 namespace _3S.ElreVia.Core.LanguageModel
 {
-    public interface ILanguageModelManager21 : ILanguageModelManager
+    public interface ILanguageModelManager21 : ILanguageModelManager17
     {
         bool IsExcludedFromBuild(int nProjectHandle, Guid objectGuid);
     }

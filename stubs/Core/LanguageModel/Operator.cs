@@ -13,6 +13,7 @@ namespace _3S.ElreVia.Core.LanguageModel
         FBInstanceCall,
         None,
         FunctionBlock,
+        FBDecl = FunctionBlock,
         Interface,
         Enum,
         SInt,

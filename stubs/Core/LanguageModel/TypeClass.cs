@@ -31,5 +31,6 @@ namespace _3S.ElreVia.Core.LanguageModel
         Real,
         String,
         UnknownNonFloat,
+        Userdef,
     }
 }

@@ -7,5 +7,11 @@ namespace _3S.ElreVia.Core.Messages
         string Text { get; }
 
         Severity Severity { get; }
+
+        System.Guid ObjectGuid { get; }
+
+        long Position { get; }
+
+        short Length { get; }
     }
 }

@@ -5,7 +5,7 @@ namespace _3S.ElreVia.Core.Objects
 {
     public static class ObjectExtensions
     {
-        public static int CheckRelationships(this IObject obj, IObject parentObject, IObject[] childObjects)
+        public static int CheckRelationships(this IObject obj, IObject parentObject, params IObject[] childObjects)
         {
             MethodInfo method = obj.GetType().GetMethod("CheckRelationships", new[] { typeof(IObject), typeof(IObject[]) });
             return method == null ? 0 : (int)method.Invoke(obj, new object[] { parentObject, childObjects });

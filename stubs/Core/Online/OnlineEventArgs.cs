@@ -11,5 +11,7 @@ namespace _3S.ElreVia.Core.Online
         }
 
         public Guid ObjectGuid { get; }
+
+        public Guid GuidObject => ObjectGuid;
     }
 }

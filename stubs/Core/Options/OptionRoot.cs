@@ -9,5 +9,7 @@ namespace _3S.ElreVia.Core.Options
         Machine,
         Empty,
         USER = User,
+        USER_PROJECT_OPTIONS,
+        COMPILE_OPTIONS,
     }
 }

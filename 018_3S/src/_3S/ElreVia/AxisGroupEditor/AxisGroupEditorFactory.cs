@@ -5,8 +5,6 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Controls;
-using _3S.ElreVia.Printing;
-using _3S.ElreVia.Core.Help;
 using _3S.ElreVia.AxisGroupObject;
 
 namespace _3S.ElreVia.AxisGroupEditor

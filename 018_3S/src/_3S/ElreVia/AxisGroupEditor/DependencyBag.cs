@@ -14,7 +14,6 @@ using _3S.ElreVia.LibManObject;
 using _3S.ElreVia.OnlineCommands;
 using _3S.ElreVia.IECTextEditor;
 using _3S.ElreVia.InputAssistant;
-using _3S.ElreVia.Printing;
 using _3S.ElreVia.ProjectCompare;
 using _3S.ElreVia.ImagePool;
 using _3S.ElreVia.DeviceEditorSoftMotion;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.Resources;
 using System.Resources;
 
 
