@@ -132,21 +132,14 @@ namespace GMProgrammer.Tests
         [Fact]
         public void FileNewSetsTheDriverMappingDefaultsOfTheNewProjectsDevice()
         {
-            using (StartHost())
+            using (GMMainForm frame = StartHost())
             {
-                var devices = new List<IDeviceObject2>();
-                SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) =>
-                {
-                    devices.Add((IDeviceObject2)MainWindowTests.AddDevice(newProject, 4102, "16A9 0007", "1.3.1.0"));
-                };
-                SystemInstances.Engine.Projects.CreateProject("Opened.project", true);
-                var commandManager = (ICommandManager2)SystemInstances.Engine.CommandManager;
-                Assert.ThrowsAny<Exception>(() => commandManager.ExecuteCommand(GMProgrammerGuidDefine.GUIDFILENEWCOMMAND, null));
+                var opened = (IDriverInfo12)((IDeviceObject2)MainWindowTests.AddDevice(SystemInstances.Engine.Projects.CreateProject("Opened.project", true), 4102, "16A9 0007")).DriverInfo;
 
-                commandManager.ExecuteCommand(GMProgrammerGuidDefine.GUIDFILENEWCOMMAND, new[] { "New.project" });
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "New", "16A9 0007");
 
-                var opened = (IDriverInfo12)devices[0].DriverInfo;
-                var created = (IDriverInfo12)devices[1].DriverInfo;
+                IMetaObject device = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.Device);
+                var created = (IDriverInfo12)((IDeviceObject2)device.Object).DriverInfo;
                 Assert.False(opened.PlcAlwaysMapping);
                 Assert.True(created.PlcAlwaysMapping);
                 Assert.Equal(AlwaysMappingMode.AlwaysInBusCycle, created.PlcAlwaysMappingMode);

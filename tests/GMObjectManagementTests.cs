@@ -12,6 +12,8 @@ using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.NavigatorControl;
+using _3S.ElreVia.PlcLogicObject;
+using _3S.ElreVia.TaskConfig;
 using _3S.ElreVia.VisualObject;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -41,6 +43,40 @@ namespace GMProgrammer.Tests
         private static IObject NewApplication() => ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT);
 
         [Fact]
+        public void NewProjectBuildsTheGMProjectOfTheChosenControllerAndRefusesAnEmptyName()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                MainWindowTests.WhenShown<HostNewProjectDialog>(dialog =>
+                {
+                    dialog.Controls.Find("projectName", true).Single().Text = string.Empty;
+                    var wizards = (ListBox)dialog.Controls.Find("wizards", true).Single();
+                    wizards.SelectedItem = wizards.Items.Cast<object>().Single(w => w.ToString() == "ProjectWizard");
+                    ((Button)dialog.Controls.Find("ok", true).Single()).PerformClick();
+                });
+                frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == "File").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New Project").PerformClick();
+                Assert.Null(SystemInstances.Engine.Projects.PrimaryProject);
+                Assert.Contains(SystemInstances.MessageStorage.GetMessages(HostMessageCategory.Instance), m => m.Text == "Project name can not be empty.");
+
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+
+                IObjectManager objects = SystemInstances.ObjectMgr;
+                IMetaObject device = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.Device);
+                Assert.Equal("16A9 0007", ((IDeviceObject)device.Object).DeviceIdentification.Id);
+                Assert.Equal(new[] { "Plc Logic", "LANPort1", "LANPort2", "Unit_Configuration", "EtherCAT_Master" }, device.SubObjectGuids.Select(g => objects.GetMetaObjectStub(project.Handle, g).Name));
+                IMetaObjectStub application = objects.GetMetaObjectStub(project.Handle, project.ActiveApplication);
+                Assert.Equal(new[] { "GVL", "LibraryManager", "MC_PRG", "Task Configuration", "Trace" }, application.SubObjectGuids.Select(g => objects.GetMetaObjectStub(project.Handle, g).Name));
+                ISVNode motion = objects.GetStructuredView(project.Handle, GMProgrammerGuidDefine.GUIDDEVICENAVIGATORFACTORY).GetNode(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.MotionFolder).ObjectGuid);
+                var task = (ITaskObject)motion.Children.Single().GetObjectToRead().Object;
+                Assert.Equal(new object[] { KindOfTask.Cyclic, "t#1ms", "MC_PRG" }, new object[] { task.KindOf, task.Interval, task.POUs.Single().Name });
+
+                MainWindowTests.NewProjectFromTheMenu(frame, "Conveyor");
+                Assert.Equal(new[] { "Machine", "Conveyor" }, SystemInstances.Engine.Projects.Projects.Select(p => p.ProjectName));
+                Assert.Equal(KindOfTask.Interrupt, ((ITaskObject)GMObjectsHelper.GetMetaObject(SpecifiedObject.MotionTask).Object).KindOf);
+            }
+        }
+
+        [Fact]
         public void GMProjectKeepsOnePlcLogicAndOneApplicationThatCannotBeRemoved()
         {
             using (MainWindowTests.StartHost())
@@ -48,50 +84,68 @@ namespace GMProgrammer.Tests
                 IProject project = NewProject("16A9 0001", out Guid device, out Guid logic, out Guid application);
                 IObjectManager objects = SystemInstances.ObjectMgr;
 
-                var refused = Assert.Throws<InvalidOperationException>(() => objects.AddObject(project.Handle, device, Guid.NewGuid(), new TestPlcLogic(), "Plc Logic 2", -1));
+                var refused = Assert.Throws<InvalidOperationException>(() => objects.AddObject(project.Handle, device, Guid.NewGuid(), new HostPlcLogicObject(), "Plc Logic 2", -1));
                 Assert.Equal(Res.MSG_CAN_NOT_APPEND, refused.Message);
                 Assert.Throws<InvalidOperationException>(() => objects.AddObject(project.Handle, logic, Guid.NewGuid(), NewApplication(), "Application2", -1));
                 Assert.Throws<InvalidOperationException>(() => objects.AddObject(project.Handle, device, Guid.NewGuid(), NewApplication(), "Application3", -1));
                 Assert.Equal(Res.MSG_CAN_NOT_REMOVE, Assert.Throws<InvalidOperationException>(() => objects.RemoveObject(project.Handle, application)).Message);
                 Assert.Throws<InvalidOperationException>(() => objects.RemoveObject(project.Handle, logic));
 
-                Assert.Equal(new[] { logic }, objects.GetMetaObjectStub(project.Handle, device).SubObjectGuids);
+                Assert.Equal(new[] { logic }, objects.GetMetaObjectStub(project.Handle, device).SubObjectGuids.Where(g => typeof(IPlcLogicObject).IsAssignableFrom(objects.GetMetaObjectStub(project.Handle, g).ObjectType)));
                 Assert.Equal(new[] { application }, objects.GetMetaObjectStub(project.Handle, logic).SubObjectGuids);
             }
         }
 
         [Fact]
-        public void AddDeviceShowsInTheDeviceMenuOfTheNavigatorForTheGMControllerOnly()
+        public void AddDeviceShowsForTheGMDevicesOfTheNavigatorAndAddsWhatTheCatalogueAllowsUnderTheSelection()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IProject project = NewProject("16A9 0001", out Guid device, out Guid _, out Guid _);
-                Guid child = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), NewDevice(8000, "16A9 5000"), "Parameters", -1);
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+                Guid master = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.EcatMaster).ObjectGuid;
+                Guid unit = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid;
                 Assert.IsAssignableFrom<INavigatorControl>(frame.ActiveView);
+                TreeView navigator = frame.ActiveView.Control.Controls.OfType<TreeView>().Single();
                 var menu = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == Res.GMAppendDeviceCategoryText);
                 ToolStripItem addDevice = menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Res.COMMAND_NAME_ADD_DEVICE + "...");
-
-                Assert.Equal(new[] { true, false }, new[] { device, child }.Select(selected =>
+                bool AvailableOn(Guid selected)
                 {
-                    ((HostProject)project).SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(project.Handle, Guid.Empty).GetNode(selected) };
+                    navigator.SelectedNode = Find(navigator.Nodes, selected);
                     menu.ShowDropDown();
                     menu.HideDropDown();
                     return addDevice.Available;
-                }));
-
-                ((HostProject)project).SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(project.Handle, Guid.Empty).GetNode(device) };
-                using (var dialog = new GMAppendDeviceForm(SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device), FunctionMode.Append))
-                {
-                    dialog.Show(frame);
-                    Assert.Empty(dialog.Controls.Find("_devicesView", true).OfType<TreeTableView>().Single().Nodes);
-                    Assert.False(dialog.Controls.Find("addDeviceButton", true).Single().Enabled);
-                    dialog.Close();
                 }
+
+                Assert.Equal(new[] { false, true }, new[] { unit, master }.Select(AvailableOn));
+
+                string[] listed = null;
+                MainWindowTests.WhenShown<GMAppendDeviceForm>(dialog =>
+                {
+                    ListView devices = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<ListView>().Single();
+                    listed = devices.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    devices.Items[0].Selected = true;
+                    ((Button)dialog.Controls.Find("addDeviceButton", true).Single()).PerformClick();
+                    dialog.Close();
+                });
+                addDevice.PerformClick();
+
+                Assert.Equal(new[] { "GM_Axis_1", "GM_Axis_2", "GM_Axis_3" }, listed);
+                IDeviceObject axis = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, master).SubObjectGuids
+                    .Select(g => SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, g).Object).OfType<IDeviceObject>().Single();
+                Assert.Equal(new object[] { 1027, "16A9 0009", 1027 }, new object[] { axis.DeviceIdentification.Type, axis.DeviceIdentification.Id, axis.Connectors[0].ModuleType });
+
+                frame.CloseView(frame.ActiveView);
                 frame.CloseView(frame.ActiveView);
                 menu.ShowDropDown();
                 menu.HideDropDown();
                 Assert.False(addDevice.Available);
             }
+        }
+
+        private static TreeNode Find(TreeNodeCollection nodes, Guid objectGuid)
+        {
+            return nodes.Cast<TreeNode>().Select(n => objectGuid.Equals(n.Tag) ? n : Find(n.Nodes, objectGuid)).FirstOrDefault(n => n != null);
         }
 
         [Fact]

@@ -96,6 +96,7 @@ namespace GMProgrammer.Tests
                 ClickLink(Find<LinkLabel>(view, "openProjectLinkLabel"));
                 Assert.Contains(Errors(), e => e.Contains(GMProgrammerGuidDefine.GUIDFILEOPENCOMMAND.ToString()));
 
+                MainWindowTests.AnswerTheNewProjectDialogs("Machine");
                 ClickLink(Find<LinkLabel>(view, "newProjectLinkLabel"));
                 Assert.NotNull(SystemInstances.Engine.Projects.PrimaryProject);
                 Assert.Empty(frame.GetViews(StartPageViewFactory.Guid));

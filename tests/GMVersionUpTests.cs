@@ -154,7 +154,7 @@ namespace GMProgrammer.Tests
             {
                 var menus = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().ToList();
                 ToolStripItem versionUp = menus.Single(m => m.Text == Res.GMCategoryText).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Res.Versionup_CMD);
-                menus.Single(m => m.Text == "File").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New Project").PerformClick();
+                SystemInstances.Engine.Projects.CreateProject("Empty.project", true);
 
                 versionUp.PerformClick();
 

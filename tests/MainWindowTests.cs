@@ -7,10 +7,12 @@ using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.PlcLogicObject;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
+using Lorvolin.GMProgrammer.GMObjectManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,9 +38,9 @@ namespace GMProgrammer.Tests
         }
 
         /// <summary>
-        /// A device where the program puts it: a GM controller is the root "Device" with its
-        /// "Plc Logic" and, under that, the project's active application, as the project wizard
-        /// builds them; any other device sits under such a controller.
+        /// A device where the program puts it: a GM controller is the root "Device", and its
+        /// "Plc Logic" gets the project's active application, as the project wizard builds them;
+        /// any other device sits under such a controller.
         /// </summary>
         internal static IDeviceObject AddDevice(IProject project, int type, string id, string version = "1.0.0.0")
         {
@@ -47,10 +49,58 @@ namespace GMProgrammer.Tests
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, parent, new GMObjectsHelper.DeviceIdentification(type, id, version), "Device", out Guid device));
             if (controller)
             {
-                Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new TestPlcLogic(), "Plc Logic", -1);
+                Guid logic = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, device).SubObjectGuids.Single(g => SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, g).Name == "Plc Logic");
                 project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
             }
             return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
+        }
+
+        /// <summary>Answers the next dialog of type T that shows, as a user would: the answer fills it in and closes it.</summary>
+        internal static void WhenShown<T>(Action<T> answer) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    answer(form);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// File > New Project as a user runs it: the GM project wizard with the given name, which
+        /// builds the project of the chosen controller (empty ids take the wizard's defaults).
+        /// </summary>
+        internal static IProject NewProjectFromTheMenu(GMMainForm frame, string name, string controllerId = null)
+        {
+            AnswerTheNewProjectDialogs(name, controllerId);
+            frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == "File").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New Project").PerformClick();
+            return SystemInstances.Engine.Projects.PrimaryProject;
+        }
+
+        /// <summary>Answers the New Project dialog with the GM project wizard and the name, and the wizard's form with the controller.</summary>
+        internal static void AnswerTheNewProjectDialogs(string name, string controllerId = null)
+        {
+            WhenShown<HostNewProjectDialog>(dialog =>
+            {
+                var wizards = (ListBox)dialog.Controls.Find("wizards", true).Single();
+                wizards.SelectedItem = wizards.Items.Cast<object>().Single(w => w.ToString() == "ProjectWizard");
+                dialog.Controls.Find("projectName", true).Single().Text = name;
+                ((Button)dialog.Controls.Find("ok", true).Single()).PerformClick();
+            });
+            WhenShown<WizardForm>(wizard =>
+            {
+                var devices = (ComboBox)wizard.Controls.Find("deviceComboBox", true).Single();
+                if (controllerId != null)
+                {
+                    devices.SelectedItem = devices.Items.Cast<DeviceDescriptionEntry>().Single(d => d.DeviceDescription.DeviceIdentification.Id == controllerId);
+                }
+                ((Button)wizard.Controls.Find("okButton", true).Single()).PerformClick();
+            });
         }
 
         [Fact]
@@ -61,10 +111,10 @@ namespace GMProgrammer.Tests
                 var menus = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().ToList();
                 Assert.Contains(menus, m => m.Text == Resources.GMCategoryText);
 
-                menus.Single(m => m.Text == "File").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New Project").PerformClick();
+                IProject project = NewProjectFromTheMenu(frame, "Machine");
 
-                Assert.NotNull(SystemInstances.Engine.Projects.PrimaryProject);
-                Assert.Equal(SystemInstances.Engine.Projects.PrimaryProject.ProjectName, frame.ProjectTree.Nodes.Cast<TreeNode>().Single().Text);
+                Assert.Equal("Machine", project.ProjectName);
+                Assert.Equal(project.ProjectName, frame.ProjectTree.Nodes.Cast<TreeNode>().Single().Text);
             }
         }
 
@@ -120,10 +170,6 @@ namespace GMProgrammer.Tests
         public IMetaObject MetaObject { get; set; }
 
         public bool CanRename => true;
-    }
-
-    public class TestPlcLogic : TestObject, IPlcLogicObject
-    {
     }
 
     [TypeGuid("{5C43B8B2-2B6B-4D0E-9E55-3C2F4A7E1D90}")]

@@ -325,6 +325,16 @@ namespace Lorvolin.GMProgrammer.GMCommon
                     case GMProgrammerDefine.TaskDefault.User:
                         CreateTask(projectHandle, taskConfigObjectGuid, 7, KindOfTask.Cyclic, "4000", "µs", string.Empty, new string[] { }, "UserTask01", out objectGuid);
                         break;
+                    case GMProgrammerDefine.TaskDefault.TASK1ONLY:
+                    case GMProgrammerDefine.TaskDefault.ALLTASK:
+                        // The motion task of the controller's bus; all tasks add the user task.
+                        CreateDefaultTask(projectHandle, taskConfigObjectGuid, GMObjectsHelper.DeviceType == SpecifiedDeviceType.RTEX
+                            ? GMProgrammerDefine.TaskDefault.Motion_RTEX : GMProgrammerDefine.TaskDefault.Motion_ECAT, out objectGuid);
+                        if (taskDefault == GMProgrammerDefine.TaskDefault.ALLTASK)
+                        {
+                            CreateDefaultTask(projectHandle, taskConfigObjectGuid, GMProgrammerDefine.TaskDefault.User, out Guid _);
+                        }
+                        break;
                     default:
                         objectGuid = Guid.Empty;
                         return false;

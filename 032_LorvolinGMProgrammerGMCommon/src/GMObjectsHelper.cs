@@ -215,7 +215,7 @@ namespace Lorvolin.GMProgrammer.GMCommon
         /// Set only when a check fails and never cleared on success, so read it right after a false
         /// result.
         /// </summary>
-        public static string EtherCatDeviceAddMessage { get; set; }
+        public static string EtherCatDeviceAddMessage { get; set; } = string.Empty;
         /// <summary>
         /// Callers set this before an append to the EtherCAT master. CanAppendObject and
         /// CanPasteEtherCatDevice clear it.

@@ -323,7 +323,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
                 }
 
                 // Checking Motion Task
-                var motionTaskDefault = TaskDefault.Motion_RTEX;
+                var motionTaskDefault = TaskDefault.TASK1ONLY;
                 // These device types get all default tasks; every other type gets task 1 only.
                 if (GMObjectsHelper.DeviceType == SpecifiedDeviceType.Type_1hxxx || GMObjectsHelper.DeviceType == SpecifiedDeviceType.Type_2ax_L || GMObjectsHelper.DeviceType == SpecifiedDeviceType.Type_2ax_S || GMObjectsHelper.DeviceType == SpecifiedDeviceType.Type_11hxxx)
                 {

@@ -1596,10 +1596,12 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
         /// </summary>
         private void SetTypeItem()
         {
-            // Only cyclic and event kinds are offered as items.
+            // The items follow CmbTypeIndex, which SetTaskDataType selects by.
             cmbType.Items.Clear();
             cmbType.Items.Add(CreateItem(KindOfTask.Cyclic, GMCommon.Properties.Resources.TASK_TYPE_CYCLIC));
             cmbType.Items.Add(CreateItem(KindOfTask.Event, GMCommon.Properties.Resources.TASK_TYPE_EVENT));
+            cmbType.Items.Add(CreateItem(KindOfTask.Status, GMCommon.Properties.Resources.TASK_TYPE_STATUS));
+            cmbType.Items.Add(CreateItem(KindOfTask.Freewheeling, GMCommon.Properties.Resources.TASK_TYPE_FREEWHEEL));
         }
 
         /// <summary>

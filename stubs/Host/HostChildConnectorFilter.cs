@@ -1,4 +1,5 @@
-// Stand-in for the host IDE platform: a device catalogue filter for the child connectors of some interfaces; the stand-in's descriptions carry no connectors, so it matches none.
+// Stand-in for the host IDE platform: a device catalogue filter for the devices that plug into connectors of some interfaces: those with a child connector of one of them.
+using System.Linq;
 using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
@@ -7,14 +8,14 @@ namespace _3S.ElreVia.Host
     {
         public HostChildConnectorFilter(string[] interfaces)
         {
-            Interfaces = interfaces;
+            Interfaces = interfaces ?? new string[0];
         }
 
         public string[] Interfaces { get; }
 
         public bool Match(IDeviceDescription device)
         {
-            return false;
+            return device is HostDeviceDescription description && description.ChildInterfaces.Any(Interfaces.Contains);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the connectors of a device object (none without a device description).
+// Stand-in for the host IDE platform: the connectors of a device object, as its device description gives them.
 using System.Collections;
 using System.Collections.Generic;
 using _3S.ElreVia.DeviceObject;
@@ -7,7 +7,12 @@ namespace _3S.ElreVia.Host
 {
     public class HostConnectorCollection : IConnectorCollection
     {
-        private readonly List<IConnector> connectors = new List<IConnector>();
+        private readonly List<IConnector> connectors;
+
+        public HostConnectorCollection(IEnumerable<IConnector> connectors)
+        {
+            this.connectors = new List<IConnector>(connectors);
+        }
 
         public IConnector this[int nIndex] => connectors[nIndex];
 

@@ -1,7 +1,9 @@
-// Stand-in for the host IDE platform: creates device objects from type, id, version and module id; there are no device descriptions to add more.
+// Stand-in for the host IDE platform: creates device objects from type, id, version and module id; a new device gets what its device description brings: a programmable device its Plc Logic, and the child devices it names.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.DeviceObject;
@@ -27,6 +29,20 @@ namespace _3S.ElreVia.Host
 
         public void ObjectCreated(int nProjectHandle, Guid objectGuid)
         {
+            HostDeviceDescription description = (SystemInstances.ObjectMgr.GetObjectToRead(nProjectHandle, objectGuid).Object as HostDeviceObject)?.Description;
+            if (description == null)
+            {
+                return;
+            }
+            if (description.HasPlcLogic)
+            {
+                SystemInstances.ObjectMgr.AddObject(nProjectHandle, objectGuid, Guid.NewGuid(), new HostPlcLogicObjectFactory().Create(), "Plc Logic", -1);
+            }
+            foreach (XElement child in description.Element.Elements("Child"))
+            {
+                IObject device = Create((string)child.Attribute("type"), (string)child.Attribute("id"), (string)child.Attribute("version"));
+                ObjectCreated(nProjectHandle, SystemInstances.ObjectMgr.AddObject(nProjectHandle, objectGuid, Guid.NewGuid(), device, (string)child.Attribute("name"), -1));
+            }
         }
 
         public Icon SmallIcon => null;

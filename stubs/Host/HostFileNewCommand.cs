@@ -1,6 +1,7 @@
-// Stand-in for the host IDE platform: File > New Project: opens a new, empty primary project held in memory.
+// Stand-in for the host IDE platform: File > New Project: the user picks a registered project wizard and gives the new project's name and folder; the wizard builds the project.
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
@@ -14,7 +15,7 @@ namespace _3S.ElreVia.Host
 
         public string Name => "New Project";
 
-        public string Description => "Creates a new, empty project.";
+        public string Description => "Creates a new project with a project wizard.";
 
         public string ToolTipText => Name;
 
@@ -36,16 +37,21 @@ namespace _3S.ElreVia.Host
 
         public string[] CreateBatchArguments()
         {
-            return new[] { "Untitled" + (SystemInstances.Engine.Projects.Projects.Length + 1) + ".project" };
+            using (var dialog = new HostNewProjectDialog("Untitled" + (SystemInstances.Engine.Projects.Projects.Length + 1)))
+            {
+                return dialog.ShowDialog(SystemInstances.FrameForm) == DialogResult.OK && dialog.WizardGuid != Guid.Empty
+                    ? new[] { dialog.ProjectLocation, dialog.ProjectName, dialog.WizardGuid.ToString() }
+                    : null;
+            }
         }
 
         public void ExecuteBatch(string[] arguments)
         {
-            if (arguments == null || arguments.Length != 1)
+            if (arguments == null || arguments.Length != 3)
             {
-                throw new ArgumentException("file new takes the project path.");
+                throw new ArgumentException("file new takes the project's folder, its name and the Guid of the project wizard.");
             }
-            SystemInstances.Engine.Projects.CreateProject(arguments[0], true);
+            ComponentManager.Singleton.CreateInstance<IProjectWizard>(new Guid(arguments[2])).Execute(arguments[1], arguments[0]);
         }
 
         public bool IsVisible(bool bContextMenu)

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a navigator view: the objects of the primary project as a plain tree.
+// Stand-in for the host IDE platform: a navigator view: the objects of the primary project as a plain tree; the node selected in it is the project's selection.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -19,6 +19,7 @@ namespace _3S.ElreVia.Host
             StructuredViewGuid = structuredViewGuid;
             Caption = stCaption;
             Controls.Add(tree);
+            tree.AfterSelect += (s, e) => Select(e.Node);
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => Fill();
             SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => Fill();
             Fill();
@@ -61,6 +62,15 @@ namespace _3S.ElreVia.Host
         public void Expand(Guid objectGuid)
         {
             Find(tree.Nodes, objectGuid)?.Expand();
+        }
+
+        /// <summary>The node the user selects becomes the selection of the primary project, which the commands act on.</summary>
+        private static void Select(TreeNode node)
+        {
+            if (SystemInstances.Engine.Projects.PrimaryProject is HostProject project && node?.Tag is Guid objectGuid)
+            {
+                project.SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(project.Handle, Guid.Empty).GetNode(objectGuid) };
+            }
         }
 
         private void Fill()
