@@ -70,6 +70,15 @@ namespace _3S.ElreVia.Host
             return this;
         }
 
+        /// <summary>Stores the edited device, as the device editor does after editing a module.</summary>
+        public void Save(bool bCommit, object editor)
+        {
+            if (device.MetaObject != null)
+            {
+                SystemInstances.ObjectMgr.SetObject(SystemInstances.ObjectMgr.GetObjectToModify(device.MetaObject.ProjectHandle, device.MetaObject.ObjectGuid), bCommit, editor);
+            }
+        }
+
         /// <summary>The parent connector of the host device that this child connector plugs into, or this connector.</summary>
         public IConnector GetConnector(bool bParent)
         {

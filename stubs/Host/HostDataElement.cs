@@ -10,14 +10,13 @@ namespace _3S.ElreVia.Host
 {
     public class HostDataElement : IParameter, IDataElement6, IEnumerationDataElement, IDataElementCollection
     {
-        // A shown parameter may be read and written; the description marks a hidden one.
-        private const AccessRight ReadWrite = (AccessRight)3;
-
         private readonly List<HostDataElement> subElements;
 
         private readonly HostEnumerationValue[] enumerationValues;
 
-        private readonly bool hidden;
+        private readonly AccessRight onlineAccess;
+
+        private readonly AccessRight offlineAccess;
 
         public HostDataElement(XElement description)
         {
@@ -30,9 +29,24 @@ namespace _3S.ElreVia.Host
             Unit = (string)description.Attribute("unit") ?? string.Empty;
             MinValue = (string)description.Attribute("min");
             MaxValue = (string)description.Attribute("max");
-            hidden = (bool?)description.Attribute("hidden") ?? false;
+            // A shown parameter may be read and written; the description marks a hidden one.
+            onlineAccess = offlineAccess = ((bool?)description.Attribute("hidden") ?? false) ? AccessRight.None : AccessRight.ReadWrite;
             subElements = description.Elements("Element").Select(e => new HostDataElement(e)).ToList();
             enumerationValues = description.Elements("Enum").Select(e => new HostEnumerationValue((string)e.Attribute("value"), (string)e.Attribute("name"))).ToArray();
+        }
+
+        /// <summary>A parameter added to a connector after its description: no value, no sub-elements.</summary>
+        public HostDataElement(long lId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, string stType)
+        {
+            Id = lId;
+            Identifier = VisibleName = Description = stName;
+            BaseType = stType;
+            Value = DefaultValue = string.Empty;
+            Unit = string.Empty;
+            this.onlineAccess = onlineAccess;
+            this.offlineAccess = offlineAccess;
+            subElements = new List<HostDataElement>();
+            enumerationValues = new HostEnumerationValue[0];
         }
 
         public long Id { get; }
@@ -79,7 +93,40 @@ namespace _3S.ElreVia.Host
 
         public AccessRight GetAccessRight(bool bOnline)
         {
-            return hidden ? AccessRight.None : ReadWrite;
+            return bOnline ? onlineAccess : offlineAccess;
+        }
+
+        public IIoMapping IoMapping => null;
+
+        /// <summary>The size of an elementary type's value; 0 for other types.</summary>
+        public uint GetBitSize()
+        {
+            switch (BaseType.Replace("std:", string.Empty).ToUpperInvariant())
+            {
+                case "BOOL":
+                case "BIT":
+                    return 1;
+                case "BYTE":
+                case "SINT":
+                case "USINT":
+                    return 8;
+                case "WORD":
+                case "INT":
+                case "UINT":
+                    return 16;
+                case "DWORD":
+                case "DINT":
+                case "UDINT":
+                case "REAL":
+                    return 32;
+                case "LWORD":
+                case "LINT":
+                case "ULINT":
+                case "LREAL":
+                    return 64;
+                default:
+                    return 0;
+            }
         }
 
         public string GetTypeString()

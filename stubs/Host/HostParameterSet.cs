@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the host parameters of a connector, by id and in the order of the device description.
+// Stand-in for the host IDE platform: the host parameters of a connector, by id and in the order of the device description; an editor may add one.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,13 @@ namespace _3S.ElreVia.Host
         public IParameter GetParameter(long lParameterId)
         {
             return parameters.FirstOrDefault(p => p.Id == lParameterId);
+        }
+
+        public IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType)
+        {
+            var parameter = new HostDataElement(lParameterId, stName, onlineAccess, offlineAccess, stType);
+            parameters.Add(parameter);
+            return parameter;
         }
 
         public IEnumerator GetEnumerator()

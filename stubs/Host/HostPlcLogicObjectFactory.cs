@@ -1,5 +1,7 @@
 // Stand-in for the host IDE platform: creates the Plc Logic that a programmable device brings.
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 
@@ -21,6 +23,20 @@ namespace _3S.ElreVia.Host
 
         public void ObjectCreated(int nProjectHandle, Guid objectGuid)
         {
+        }
+
+        public Icon SmallIcon => null;
+
+        public string ObjectBaseName => Name;
+
+        public Control WizardPage => null;
+
+        public Control ObjectNameControl => null;
+
+        public bool AcceptsParentObject(IObject parentObject)
+        {
+            // A Plc Logic comes with its programmable device, not from Add Object.
+            return false;
         }
     }
 }
