@@ -135,8 +135,10 @@ namespace GMProgrammer.Tests
                     .Select(g => SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, g).Object).OfType<IDeviceObject>().Single();
                 Assert.Equal(new object[] { 1027, "16A9 0009", 1027 }, new object[] { axis.DeviceIdentification.Type, axis.DeviceIdentification.Id, axis.Connectors[0].ModuleType });
 
-                frame.CloseView(frame.ActiveView);
-                frame.CloseView(frame.ActiveView);
+                foreach (IView view in frame.GetViews().Where(v => v is INavigatorControl).ToList())
+                {
+                    frame.CloseView(view);
+                }
                 menu.ShowDropDown();
                 menu.HideDropDown();
                 Assert.False(addDevice.Available);
