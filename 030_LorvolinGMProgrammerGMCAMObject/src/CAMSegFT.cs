@@ -164,6 +164,10 @@ namespace Lorvolin.GMProgrammer.GMCAMObject
             double[] xcrit;
             double dT;
 
+            // SeekMinMax only widens the range it is given, so it starts empty.
+            dMinA = double.PositiveInfinity;
+            dMaxA = double.NegativeInfinity;
+
             // Jerk is constant within each cubic piece (6 × P3), so its extremes are just the
             // smallest and largest of those constants.
             if (_subseg.NUM == 5)

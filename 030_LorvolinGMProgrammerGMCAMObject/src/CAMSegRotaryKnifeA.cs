@@ -95,9 +95,8 @@ namespace Lorvolin.GMProgrammer.GMCAMObject
             this.w = w;
             this.l = l;
             this.n = n;
-            // The order here is r, w, l, n. UpdateProifle reads index 0 as n, 1 as r, 2 as l and 3
-            // as w, so a list built here is read back with the fields reassigned.
-            this.profiles = new List<double>() { r, w, l, n };
+            // The order is the one UpdateProifle reads: n, r, l, w.
+            this.profiles = new List<double>() { n, r, l, w };
         }
 
         /// <summary>

@@ -168,7 +168,7 @@ namespace Lorvolin.GMProgrammer.GMCAMObject
                 {
                     foreach (CAMSegSpln434 segment in splineMembers)
                     {
-                        if (!segment.EndPoint.IsXCompleted || !segment.EndPoint.IsYCompleted)
+                        if (!segment.cp1.IsXCompleted || !segment.cp1.IsYCompleted)
                         {
                             return false;
                         }

@@ -12,7 +12,7 @@ using _3S.ElreVia.Controls.MessageBoxes;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.DeviceObject;
 #endregion
@@ -106,13 +106,14 @@ namespace Lorvolin.GMProgrammer.GMCAMObject {
             }
             finally {
                 // This runs even after the early return above, so the pending copy is always
-                // dropped and Apply is disabled.
+                // dropped and Apply is disabled; the loaded format is the one a rejected choice
+                // falls back to.
                 _bDuringReload = false;
                 _coToModify = null;
                 _coCopy = null;
 
                 _btApply.Enabled = false;
-                buttonIndex = 2;
+                buttonIndex = rbPolynomial.Checked ? 0 : rbOneDim.Checked ? 1 : 2;
             }
         }
 
@@ -156,7 +157,7 @@ namespace Lorvolin.GMProgrammer.GMCAMObject {
             if (cao != null) {
                 // Segments are brought up to date for splines each time an object to modify is
                 // fetched.
-                cao.UpdateSegmentForSpline(bKeepMockupOvWays: true, bReCreate: false);
+                cao.UpdateSegmentForSpline(type: true, needtoupdate: false);
             }
             return mo;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: finds the registered editor view factories for an object type, as the selectors edit the list.
+// Stand-in for the host IDE platform: finds the registered editor view factories for an object type, as the selectors edit the list; a properties page factory is never the default editor.
 using System;
 using System.Linq;
 using _3S.ElreVia.Core.Components;
@@ -10,7 +10,7 @@ namespace _3S.ElreVia.Host
     {
         public Guid GetDefaultEditorViewFactory(Type objectType, Type[] embeddedObjectTypes)
         {
-            return GetEditorViewFactories(objectType, embeddedObjectTypes).FirstOrDefault();
+            return GetEditorViewFactories(objectType, embeddedObjectTypes).FirstOrDefault(g => !(GetEditorViewFactory(g) is IPropertiesEditorViewFactory));
         }
 
         public Guid[] GetEditorViewFactories(Type objectType, Type[] embeddedObjectTypes)

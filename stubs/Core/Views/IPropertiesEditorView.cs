@@ -7,6 +7,6 @@ namespace _3S.ElreVia.Core.Views
     {
         Control Control { get; }
 
-        void Initialize(System.Windows.Forms.Form dialog);
+        void Initialize(IEditor editor);
     }
 }

@@ -5,6 +5,6 @@ namespace _3S.ElreVia.Core.Views
 {
     public interface IPropertiesEditorView2 : IPropertiesEditorView
     {
-        void Initialize(Form dialog, Button okButton, Button applyButton);
+        void Initialize(IEditor editor, Button okButton, Button applyButton);
     }
 }
