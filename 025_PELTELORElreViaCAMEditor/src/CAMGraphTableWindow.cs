@@ -32,11 +32,22 @@ namespace _3S.ElreVia.CAMEditor
 				if (_grid.CurrentCell is DataGridViewComboBoxCell)
 					_grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			};
-			_grid.CellValueChanged += OnCellValueChanged;
-			_grid.SelectionChanged += (s, e) =>
+			// A chosen entry of a drop-down list is taken at once, also where the list gives no
+			// dirty notice.
+			_grid.EditingControlShowing += (s, e) =>
 			{
-				if (!_bUpdating && _grid.CurrentRow != null)
-					_editor.Selection = ((CAMTableEntryNode)_grid.CurrentRow.Tag).Point;
+				if (e.Control is ComboBox combo)
+				{
+					combo.SelectionChangeCommitted -= OnListEntryChosen;
+					combo.SelectionChangeCommitted += OnListEntryChosen;
+				}
+			};
+			_grid.CellValueChanged += OnCellValueChanged;
+			// A click on a row selects its point in the editor.
+			_grid.CellClick += (s, e) =>
+			{
+				if (e.RowIndex >= 0)
+					_editor.Selection = ((CAMTableEntryNode)_grid.Rows[e.RowIndex].Tag).Point;
 			};
 			Controls.Add(_grid);
 		}
@@ -71,6 +82,11 @@ namespace _3S.ElreVia.CAMEditor
 			if (current.Y >= 0 && current.Y < _grid.Rows.Count && current.X >= 0)
 				_grid.CurrentCell = _grid[current.X, current.Y];
 			_bUpdating = false;
+		}
+
+		private void OnListEntryChosen(object sender, EventArgs e)
+		{
+			_grid.EndEdit();
 		}
 
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)

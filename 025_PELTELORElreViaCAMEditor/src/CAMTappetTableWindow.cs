@@ -37,6 +37,16 @@ namespace _3S.ElreVia.CAMEditor
 				if (_grid.CurrentCell is DataGridViewComboBoxCell)
 					_grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			};
+			// A chosen entry of a drop-down list is taken at once, also where the list gives no
+			// dirty notice.
+			_grid.EditingControlShowing += (s, e) =>
+			{
+				if (e.Control is ComboBox combo)
+				{
+					combo.SelectionChangeCommitted -= OnListEntryChosen;
+					combo.SelectionChangeCommitted += OnListEntryChosen;
+				}
+			};
 			_grid.CellValueChanged += OnCellValueChanged;
 			Controls.Add(_grid);
 		}
@@ -66,6 +76,11 @@ namespace _3S.ElreVia.CAMEditor
 		public void AdjustColumns()
 		{
 			_grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+		}
+
+		private void OnListEntryChosen(object sender, EventArgs e)
+		{
+			_grid.EndEdit();
 		}
 
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)

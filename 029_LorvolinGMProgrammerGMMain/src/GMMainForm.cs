@@ -22,6 +22,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
     [TypeGuid("{6B8D8E26-27AB-4CED-A9A3-ECECCEC50FAE}")]
     public class GMMainForm : Form, IFrame18
     {
+        // The menus wrap to a further row when they do not fit the window's width.
         private readonly MenuStrip menuStrip = new MenuStrip();
         private readonly TreeView projectTree = new TreeView { Dock = DockStyle.Fill };
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
@@ -58,7 +59,6 @@ namespace Lorvolin.GMProgrammer.GM.Main
             {
                 workArea.SplitterDistance = workArea.Height * 3 / 4;
                 mainArea.SplitterDistance = 240;
-                documentArea.SplitterDistance = Math.Max(documentArea.Panel1MinSize, documentArea.Width - 260);
             };
             projectTree.NodeMouseDoubleClick += (s, e) => OpenObject(e.Node.Tag as IMetaObjectStub);
             projectTree.AfterSelect += (s, e) => SelectNode(e.Node.Tag as IMetaObjectStub);
@@ -234,7 +234,11 @@ namespace Lorvolin.GMProgrammer.GM.Main
             page.Controls.Add(view.Control);
             viewFactories.Add(view, factoryGuid);
             TabsOf(view).TabPages.Add(page);
-            documentArea.Panel2Collapsed = toolViews.TabCount == 0;
+            if (documentArea.Panel2Collapsed && toolViews.TabCount > 0)
+            {
+                documentArea.Panel2Collapsed = false;
+                documentArea.SplitterDistance = Math.Max(documentArea.Panel1MinSize, documentArea.Width - 280);
+            }
             ViewOpened?.Invoke(this, new ViewEventArgs(view));
         }
 

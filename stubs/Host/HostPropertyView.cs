@@ -35,6 +35,16 @@ namespace _3S.ElreVia.Host
                     grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
                 }
             };
+            // A chosen entry of a drop-down list is taken at once, also where the list gives no
+            // dirty notice.
+            grid.EditingControlShowing += (s, e) =>
+            {
+                if (e.Control is ComboBox combo)
+                {
+                    combo.SelectionChangeCommitted -= OnListEntryChosen;
+                    combo.SelectionChangeCommitted += OnListEntryChosen;
+                }
+            };
             grid.CellValueChanged += OnCellValueChanged;
             Controls.Add(grid);
             if (SystemInstances.Engine.Frame is IFrame8 frame)
@@ -83,6 +93,11 @@ namespace _3S.ElreVia.Host
                 row.Cells[0].ReadOnly = true;
             }
             updating = false;
+        }
+
+        private void OnListEntryChosen(object sender, EventArgs e)
+        {
+            grid.EndEdit();
         }
 
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
