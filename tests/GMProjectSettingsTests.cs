@@ -134,7 +134,6 @@ namespace GMProgrammer.Tests
             using (Form dialog = HostOptionsCommand.CreateDialog())
             {
                 IProject project = NewProject();
-                SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, GMProgrammerGuidDefine.GUIDWORKSPACEOBJECT, new HostWorkspaceObject(), "Workspace", -1);
                 SystemInstances.OptionStorage.GetRootKey(OptionRoot.User).CreateSubKey("{ADFBE88D-1C5C-459C-A64E-48BAB890FAA0}")["SoftMotionVersion"] = "3.5.1.0";
                 SoftMotionVersionChangeEventArgs changed = null;
                 EventHandler<SoftMotionVersionChangeEventArgs> onChanged = (s, e) => changed = e;

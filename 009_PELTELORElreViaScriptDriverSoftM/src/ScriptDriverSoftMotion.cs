@@ -80,7 +80,7 @@ namespace _3S.ElreVia.ScriptDriverSoftMotion
         {
             // Fills the injectable properties below; their provider values are read on every
             // property access instead of being cached here.
-            ComponentModel.ComponentModel.Singleton.InjectDependencies(this, GetType());
+            Core.ComponentModel.ComponentModel.Singleton.InjectDependencies(this, GetType());
         }
         public void InjectionComplete()
         {

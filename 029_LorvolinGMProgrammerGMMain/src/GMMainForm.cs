@@ -363,7 +363,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 IObjectManager objectManager = SystemInstances.ObjectMgr;
                 Guid[] objectGuids = objectManager.GetAllObjects(project.Handle);
                 var subObjectGuids = new HashSet<Guid>(objectGuids.SelectMany(g => objectManager.GetMetaObjectStub(project.Handle, g).SubObjectGuids));
-                foreach (Guid objectGuid in objectGuids.Where(g => !subObjectGuids.Contains(g)))
+                foreach (Guid objectGuid in objectGuids.Where(g => !subObjectGuids.Contains(g) && !typeof(IHiddenObject).IsAssignableFrom(objectManager.GetMetaObjectStub(project.Handle, g).ObjectType)))
                 {
                     AddObjectNode(root.Nodes, objectManager.GetMetaObjectStub(project.Handle, objectGuid));
                 }

@@ -101,6 +101,27 @@ namespace _3S.ElreVia.Host
         {
             SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Information,
                 "Console ready: profile " + ComponentManager.Singleton.ActiveProfileName + ", " + ComponentManager.Singleton.PlugInCache.Types.Count() + " plug-in types"));
+            RunScript();
+        }
+
+        /// <summary>
+        /// Runs the script given with --runscript, if any; its failure is reported as a message.
+        /// </summary>
+        private void RunScript()
+        {
+            string stScript = commandLineManager.GetOption("runscript");
+            if (stScript == null)
+            {
+                return;
+            }
+            try
+            {
+                HostScriptExecutor.RunScript(stScript);
+            }
+            catch (Exception exception)
+            {
+                SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Error, "The script " + stScript + " failed: " + exception));
+            }
         }
 
         public void Shutdown()
@@ -123,6 +144,7 @@ namespace _3S.ElreVia.Host
             }
             actions.ForEach(a => a());
             UIReady?.Invoke();
+            RunScript();
         }
     }
 }

@@ -182,6 +182,19 @@ namespace _3S.ElreVia.Host
             return GetAllObjects(nProjectHandle).Where(g => GetPathNames(nProjectHandle, g).SequenceEqual(path, StringComparer.OrdinalIgnoreCase)).ToArray();
         }
 
+        /// <summary>
+        /// An object every new project has: it comes with the project, so it is not announced.
+        /// </summary>
+        internal void AddProjectObject(int nProjectHandle, Guid objectGuid, IObject obj, string stName)
+        {
+            if (!projects.TryGetValue(nProjectHandle, out var objects))
+            {
+                projects[nProjectHandle] = objects = new Dictionary<Guid, HostMetaObject>();
+            }
+            objects[objectGuid] = new HostMetaObject(nProjectHandle, objectGuid, Guid.Empty, stName, obj);
+            obj.MetaObject = objects[objectGuid];
+        }
+
         public Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex)
         {
             if (!projects.TryGetValue(nProjectHandle, out var objects))

@@ -38,6 +38,7 @@ namespace _3S.ElreVia.Host
             var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, bPrimary);
             project.Closing = p => { projects.Remove(p); if (p.Primary) SwitchPrimary(p, PrimaryProject); };
             projects.Add(project);
+            ((HostObjectManager)SystemInstances.ObjectMgr).AddProjectObject(project.Handle, HostWorkspaceObject.WorkspaceObjectGuid, new HostWorkspaceObject(), "Workspace");
             if (bPrimary)
             {
                 SwitchPrimary(oldPrimary, project);
