@@ -95,7 +95,7 @@ namespace GMProgrammer.Tests
         {
             SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, GMProgrammerGuidDefine.GUIDWORKSPACEOBJECT, new HostWorkspaceObject(), "Workspace", -1);
             Guid device = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new MotionPlc(), "Device", -1);
-            Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new TestPlcLogic(), "Plc Logic", -1);
+            Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new HostPlcLogicObject(), "Plc Logic", -1);
             gdApp = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
             var factory = ComponentManager.Singleton.CreateInstance<IObjectFactory>(new Guid("{4C801CD3-233E-4D20-974E-78B1365DF76E}"));
             Assert.True(factory.AcceptsParentObject(SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, gdApp).Object));
