@@ -93,7 +93,6 @@ namespace GMProgrammer.Tests
 
         private static Guid AddGroup(IProject project, out Guid gdApp)
         {
-            SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, GMProgrammerGuidDefine.GUIDWORKSPACEOBJECT, new HostWorkspaceObject(), "Workspace", -1);
             Guid device = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new MotionPlc(), "Device", -1);
             Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new HostPlcLogicObject(), "Plc Logic", -1);
             gdApp = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);

@@ -49,7 +49,6 @@ namespace _3S.ElreVia.VisualEditor
         {
             ProjectHandle = nProjectHandle;
             ObjectGuid = objectGuid;
-            Reload();
         }
 
         /// <summary>
