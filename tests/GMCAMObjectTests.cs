@@ -199,6 +199,9 @@ namespace GMProgrammer.Tests
                 GMCAMObject cam = AddGMCam(frame);
                 Assert.True(cam.CreateSegment("Floating Trapezoid", P(0, 0), P(100, 50), null));
                 cam.Properties.CompileType = CAMCompileType.OneDim;
+                Assert.True(cam.AppendTappetTrack(1));
+                cam.GetTappetTrackByID(1).InsertTappet(50);
+                cam.GetTappetTrackByID(1).InsertTappet(400);
                 IMetaObjectStubOf(cam, out int handle, out Guid guid);
 
                 // Project > Properties offers the cam page for a GM cam.
@@ -226,6 +229,8 @@ namespace GMProgrammer.Tests
                 Assert.True(cam.GetContinuityRequirement(3));
                 Assert.Equal(1001, cam.Properties.Points);
                 Assert.Equal(CAMCompileType.OneDim, cam.Properties.CompileType);
+                // Saving asks to delete the tappet outside the master range.
+                Assert.Equal(new[] { 50.0 }, Enumerable.Range(0, cam.GetTappetTrack(0).NumberOfTappets).Select(i => cam.GetTappetTrack(0).GetTappet(i).X));
             }
         }
 

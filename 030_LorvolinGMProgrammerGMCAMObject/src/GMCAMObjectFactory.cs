@@ -71,8 +71,10 @@ namespace Lorvolin.GMProgrammer.GMCAMObject
         /// </summary>
         public void ObjectCreated(int nProjectHandle, Guid objectGuid)
         {
-            IMetaObject metaObject = _3S.ElreVia.Core.SystemInstances.ObjectMgr.GetObjectToRead(nProjectHandle, objectGuid);
+            IObjectManager objectManager = _3S.ElreVia.Core.SystemInstances.ObjectMgr;
+            IMetaObject metaObject = objectManager.GetObjectToModify(nProjectHandle, objectGuid);
             ((GMCAMObject)metaObject.Object).Name = metaObject.Name;
+            objectManager.SetObject(metaObject, true);
         }
     }
 }
