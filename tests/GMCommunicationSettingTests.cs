@@ -23,15 +23,10 @@ namespace GMProgrammer.Tests
     {
         private static readonly Guid CommunicationSettingCommandGuid = new Guid("{6192803E-7D90-49C9-8EF2-B8246BE9EC94}");
 
-        private static IDeviceObject NewProject(bool withApplication)
+        private static IDeviceObject NewProject(GMMainForm frame)
         {
-            IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            if (withApplication)
-            {
-                return MainWindowTests.AddDevice(project, 4102, "16A9 0007");
-            }
-            Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.0.0.0"), "Device", out Guid device));
-            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
+            IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+            return (IDeviceObject)GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.Device).Object;
         }
 
         private static ToolStripItem OnlineMenuItem(GMMainForm frame, string name) =>
@@ -46,9 +41,9 @@ namespace GMProgrammer.Tests
             {
                 ICommand command = SystemInstances.Engine.CommandManager.GetCommand(CommunicationSettingCommandGuid);
                 Assert.False(command.Enabled);
-                NewProject(false);
+                SystemInstances.Engine.Projects.CreateProject("Empty.project", true);
                 Assert.False(command.Enabled);
-                IDeviceObject device = NewProject(true);
+                IDeviceObject device = NewProject(frame);
                 Assert.True(command.Enabled);
 
                 OnlineMenuItem(frame, Resources.CmdName).PerformClick();
@@ -63,8 +58,11 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IDeviceObject device = NewProject(true);
+                SystemInstances.Engine.Projects.CreateProject("Empty.project", true);
+                OnlineMenuItem(frame, Resources.NETWORKSCAN_CMD).PerformClick();
+                Assert.Empty(Messages());
 
+                IDeviceObject device = NewProject(frame);
                 OnlineMenuItem(frame, Resources.NETWORKSCAN_CMD).PerformClick();
 
                 Assert.Empty(Messages());

@@ -162,18 +162,23 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void ProjectInformationCommandOfTheGMMenuReportsAProjectWithoutInformation()
+        public void ProjectInformationCommandOfTheGMMenuOpensAndSavesTheInformationThatComesWithTheProject()
         {
             using (var frame = MainWindowTests.StartHost())
             {
-                NewProject();
-                var messages = new List<string>();
-                SystemInstances.MessageStorage.MessageAdded += (category, message) => messages.Add(message.Text);
+                IProject project = NewProject();
+                MainWindowTests.WhenShown<ProjectInfoEditor>(editor =>
+                {
+                    editor.SetText(WellknownProperties.TITLE, "Press line");
+                    editor.AcceptButton.PerformClick();
+                });
 
                 frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == Resources.GMCategoryText)
                     .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Resources.ProjectInfoEditorFactoryName).PerformClick();
 
-                Assert.Equal(new[] { Resources.ProjectInfoNotAvailable }, messages);
+                IProjectInfoObject info = SystemInstances.ObjectMgr.GetAllObjects(project.Handle)
+                    .Select(g => SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, g).Object).OfType<IProjectInfoObject>().Single();
+                Assert.Equal("Press line", info.GetValue(WellknownProperties.TITLE));
             }
         }
 

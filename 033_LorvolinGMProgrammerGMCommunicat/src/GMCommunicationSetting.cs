@@ -120,9 +120,8 @@ namespace Lorvolin.GMProgrammer.GMCommunicationSetting
 			if (currentProject != null)
 			{
 				metaObj = GMObjectsHelper.GetMetaObject(SpecifiedObject.CONFIGURATION);
-				// Assumes the configuration object exists; a null meta object throws here.
-				IDeviceObject confTopNodeDevObj = (IDeviceObject)metaObj.Object;
-				devIDToUse = confTopNodeDevObj.DeviceIdentification;
+				// A project without its device takes the no-device path below.
+				devIDToUse = (metaObj?.Object as IDeviceObject)?.DeviceIdentification;
 			}
 			// The loop never repeats, because every path ends in return. The device dialog is
 			// shown once.

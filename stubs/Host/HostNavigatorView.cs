@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a navigator view: the objects of the primary project as a plain tree; the node selected in it is the project's selection.
+// Stand-in for the host IDE platform: a navigator view: the objects of the primary project (not the hidden ones) as a plain tree; the node selected in it is the project's selection.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -84,7 +84,7 @@ namespace _3S.ElreVia.Host
             IObjectManager objectManager = SystemInstances.ObjectMgr;
             Guid[] objectGuids = objectManager.GetAllObjects(project.Handle);
             var subObjectGuids = objectGuids.SelectMany(g => objectManager.GetMetaObjectStub(project.Handle, g).SubObjectGuids).ToList();
-            foreach (Guid objectGuid in objectGuids.Where(g => !subObjectGuids.Contains(g)))
+            foreach (Guid objectGuid in objectGuids.Where(g => !subObjectGuids.Contains(g) && !typeof(IHiddenObject).IsAssignableFrom(objectManager.GetMetaObjectStub(project.Handle, g).ObjectType)))
             {
                 Add(tree.Nodes, objectManager.GetMetaObjectStub(project.Handle, objectGuid));
             }

@@ -1,11 +1,11 @@
-// Stand-in for the host IDE platform: a project information object held in memory.
+// Stand-in for the host IDE platform: a project information object held in memory; hidden from the navigators, it is opened by its command.
 using System.Collections.Generic;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.ProjectInfoObject;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostProjectInfoObject : IProjectInfoObject
+    public class HostProjectInfoObject : IProjectInfoObject, IHiddenObject
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 

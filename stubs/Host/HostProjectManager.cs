@@ -1,4 +1,5 @@
-// Stand-in for the host IDE platform: the open projects; one of them is primary.
+// Stand-in for the host IDE platform: the open projects; one of them is primary; each is created with its hidden workspace and project information objects.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using _3S.ElreVia.Core;
@@ -39,6 +40,7 @@ namespace _3S.ElreVia.Host
             project.Closing = p => { projects.Remove(p); if (p.Primary) SwitchPrimary(p, PrimaryProject); };
             projects.Add(project);
             ((HostObjectManager)SystemInstances.ObjectMgr).AddProjectObject(project.Handle, HostWorkspaceObject.WorkspaceObjectGuid, new HostWorkspaceObject(), "Workspace");
+            ((HostObjectManager)SystemInstances.ObjectMgr).AddProjectObject(project.Handle, Guid.NewGuid(), new HostProjectInfoObject(), "Project Information");
             if (bPrimary)
             {
                 SwitchPrimary(oldPrimary, project);
