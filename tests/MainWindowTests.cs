@@ -27,6 +27,8 @@ namespace GMProgrammer.Tests
     {
         internal static GMMainForm StartHost()
         {
+            // A program start begins with the controller model of no project yet.
+            GMObjectsHelper.DeviceType = SpecifiedDeviceType.RTEX;
             new ComponentManager5();
             ComponentManager.Singleton.InitializePlugInCache(null, null, out bool _);
             ComponentManager.Singleton.ActiveProfileName = "GM Programmer V2.1.1.0";
