@@ -153,7 +153,10 @@ namespace GMProgrammer.Tests
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 MainWindowTests.AddDevice(project, 4102, "16A9 0001");
                 var factory = ComponentManager.Singleton.CreateInstance<IObjectFactory>(new Guid("{4C801CD3-233E-4D20-974E-78B1365DF76E}"));
-                Guid group = SystemInstances.ObjectMgr.AddObject(project.Handle, project.ActiveApplication, Guid.NewGuid(), factory.Create(), "Gantry", -1);
+                // A group directly below the device, not below an application, may not be there.
+                Guid device = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, project.ActiveApplication).ParentObjectGuid;
+                device = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, device).ParentObjectGuid;
+                Guid group = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), factory.Create(), "Gantry", -1);
                 IEditorView editor = ((IEditorViewFactory)ComponentManager.Singleton.CreateInstance<object>(EditorFactoryGuid)).Create();
 
                 Assert.Throws<ArgumentException>(() => editor.SetObject(project.Handle, group));

@@ -80,8 +80,8 @@ namespace GMProgrammer.Tests
                 var group = (AxisGroupObject)factory.Create();
                 IObject application = Read<IObject>(project, project.ActiveApplication);
 
-                // The stand-in's device has no SoftMotion connector and cannot add one.
-                Assert.False(factory.AcceptsParentObject(application));
+                // The GM controller is a motion controller: its application takes the group.
+                Assert.True(factory.AcceptsParentObject(application));
                 Assert.False(factory.AcceptsParentObject(null));
                 Assert.Equal(new[] { -1, 1 }, new[] { group.CheckRelationships(null, new IObject[0]), group.CheckRelationships(application, new[] { application }) });
                 Assert.False(group.AcceptsTopLevel(project.Handle));

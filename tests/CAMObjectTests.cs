@@ -25,17 +25,19 @@ namespace GMProgrammer.Tests
         private static ISoftMotionProfileMgr SoftMotionProfiles => ComponentManager.Singleton.InstanceFactory.GetSystemInstance<ISoftMotionProfileMgr>();
 
         /// <summary>
-        /// A cam added at the top of a library project, the place the cam permission allows
-        /// without a device.
+        /// A cam added below the application of a GM controller, a motion controller.
         /// </summary>
         internal static CAMObject AddCam(GMMainForm frame, out IProject project)
         {
-            project = SystemInstances.Engine.Projects.CreateProject("Cams.library", true);
+            project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+            MainWindowTests.AddDevice(project, 4102, "16A9 0001");
             frame.Show();
+            Guid application = project.ActiveApplication;
+            frame.ProjectTree.SelectedNode = frame.ProjectTree.Nodes.Find(application.ToString(), true).Single();
             var addObject = (IListCommand)SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND);
             Assert.Contains("Cam", addObject.Subcommands);
             ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND,
-                new[] { TypeGuidAttribute.FromType(typeof(CAMObjectFactory)).Guid.ToString(), Guid.Empty.ToString(), "Cam1" });
+                new[] { TypeGuidAttribute.FromType(typeof(CAMObjectFactory)).Guid.ToString(), application.ToString(), "Cam1" });
             Guid cam = SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "Cam1").Single();
             return (CAMObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, cam).Object;
         }
@@ -45,17 +47,18 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                CAMObject cam = AddCam(frame, out _);
+                CAMObject cam = AddCam(frame, out IProject project);
                 Assert.Equal(3, cam.NumberOfSegments);
                 Assert.Equal("Cam1", cam.Name);
+                Assert.Equal(project.ActiveApplication, cam.MetaObject.ParentObjectGuid);
 
-                // Below an application whose device runs no SoftMotion, and at the top of a
-                // plain project, no cam may be placed.
-                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                MainWindowTests.AddDevice(project, 4102, "16A9 0001");
-                IObject application = SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, project.ActiveApplication).Object;
-                Assert.False(new CAMObjectFactory().AcceptsParentObject(application));
+                // Only an application may hold a cam, and the top of a project only when it is a
+                // library.
+                IObject device = SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "Device").First()).Object;
+                Assert.False(new CAMObjectFactory().AcceptsParentObject(device));
                 Assert.False(new CAMObjectFactory().AcceptsParentObject(null));
+                SystemInstances.Engine.Projects.CreateProject("Cams.library", true);
+                Assert.True(new CAMObjectFactory().AcceptsParentObject(null));
             }
         }
 
@@ -120,7 +123,9 @@ namespace GMProgrammer.Tests
                 // Segments need a SoftMotion version that knows them; without one only an error
                 // is compiled.
                 cam.Properties.CompileType = CAMCompileType.CompileIntoSMCElrevia;
-                Assert.Null(SoftMotionProfiles.CurrentVersion);
+                Assert.Equal(new Version(4, 18, 0, 0), SoftMotionProfiles.CurrentVersion);
+                Assert.Contains("Cam1_A: ARRAY[0..2] OF SMC_CAM_SEGMENT", cam.GetLanguageModel());
+                SoftMotionProfiles.CurrentVersion = null;
                 model = cam.GetLanguageModel();
                 Assert.Contains("PROGRAM Cam1_Errors", model);
                 Assert.DoesNotContain("SMC_CAM_SEGMENT", model);

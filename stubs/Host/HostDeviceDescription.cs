@@ -1,13 +1,14 @@
-// Stand-in for the host IDE platform: an installed device description, read from the description data in the program folder.
+// Stand-in for the host IDE platform: an installed device description, read from the description data in the program folder, with its target settings.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using _3S.ElreVia.Core.Device;
+using _3S.ElreVia.Core.TargetSettings;
 using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostDeviceDescription : IDeviceDescription9
+    public class HostDeviceDescription : IDeviceDescription9, ITargetSettings
     {
         public HostDeviceDescription(XElement description, string stVendor)
         {
@@ -34,6 +35,12 @@ namespace _3S.ElreVia.Host
         public bool HideInCatalogue { get; }
 
         public bool AutoInsertDependentDevices => false;
+
+        /// <summary>A target setting of the description (its TargetSetting elements by path), or the default.</summary>
+        public string GetStringValue(string stPath, string stDefault)
+        {
+            return (string)Element.Elements("TargetSetting").FirstOrDefault(t => (string)t.Attribute("path") == stPath)?.Attribute("value") ?? stDefault;
+        }
 
         /// <summary>Whether the device is programmable: a new one gets its Plc Logic.</summary>
         public bool HasPlcLogic { get; }

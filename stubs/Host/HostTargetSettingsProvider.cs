@@ -8,7 +8,7 @@ namespace _3S.ElreVia.Host
     {
         public ITargetSettings GetTargetSettingsById(IDeviceIdentification deviceIdentification)
         {
-            return null;
+            return deviceIdentification == null ? null : HostDeviceRepository.Find(deviceIdentification);
         }
 
         public IRegisteredTargetSetting GetSetting(string stPath)
