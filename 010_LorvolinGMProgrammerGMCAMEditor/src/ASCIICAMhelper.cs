@@ -10,7 +10,6 @@ using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.Core.Plugins;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Controls.MessageBoxes;
 using _3S.ElreVia.DeviceObject;
@@ -146,8 +145,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     {
                         return false;
                     }
-                    // If this is still false, isOk stays false. The finally block then restores
-                    // the previous content even though the method returns true.
+                    // If this is still false, isOk stays false: the finally block then restores
+                    // the previous content and the read reports failure.
                     isVersionCorrect = (bool)otherParams["isVersionCorrect"];
                     string warningText = string.Empty;
                     foreach (string warning in warningMsgs) warningText = string.Concat(warningText, warning, "\n");
@@ -295,7 +294,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                 }
 
                 isOk = isVersionCorrect;
-                return true;
+                return isOk;
             }
             catch (Exception ex) when (isCamFile && (ex is ArgumentException || ex is FormatException || ex is OverflowException))
             {
@@ -615,7 +614,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             double yMax = -10000000000.0;
             try
             {
-                System.IO.StreamReader sr = new System.IO.StreamReader(str);
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(str))
                 while (!sr.EndOfStream)
                 {
                     string line = sr.ReadLine();
@@ -813,7 +812,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     sw.WriteLine(converter.GetReal(co3.CalcSlaveValue(dx), TypeClass.LReal));
                     sw.Flush();
                 }
-                
+                sw.Close();
             }
             catch
             {
@@ -1273,14 +1272,14 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             object result;
             TypeClass typeClass;
             APEnvironment.LanguageModelMgr.GetConverterFromIEC().GetInteger(ReadString(ref br, v), out result, out typeClass);
-            return (int)result;
+            return Convert.ToInt32(result);
         }
         private ulong ReadUnsignedLong(ref BinaryReader br, int v = 40)
         {
             object result;
             TypeClass typeClass;
             APEnvironment.LanguageModelMgr.GetConverterFromIEC().GetInteger(ReadString(ref br, v), out result, out typeClass);
-            return (ulong)result;
+            return Convert.ToUInt64(result);
         }
         /// <summary>
         /// Text without '.' is parsed with long.Parse as a whole number; otherwise the IEC real
@@ -1934,20 +1933,20 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                         // an object at 2.3 reads 2.1 with a warning and rejects both 2.5 and 3.0.
                         if(icamObjectVers.Major != camVer.Major)
                         {
-                            message = string.Format(Resources.ReadFileFailedByMajorVersion, currentProjVer.ToString(), projVer.ToString());
+                            message = string.Format(Resources.ReadFileFailedByMajorVersion, icamObjectVers.ToString(), camVer.ToString());
                             return -1;
 
                         }
                         if (icamObjectVers.Minor < camVer.Minor)
                         {
-                            message = string.Format(Resources.ReadFileFailedByMinorVersion, currentProjVer.ToString(), projVer.ToString());
+                            message = string.Format(Resources.ReadFileFailedByMinorVersion, icamObjectVers.ToString(), camVer.ToString());
                             return -1;
 
                         }
                         if (icamObjectVers.Minor > camVer.Minor)
                         {
                             warningMsgs.Add(string.Format(Resources.ReadFileWarningByMinorVersion,
-                                    currentProjVer.ToString(), projVer.ToString()));
+                                    icamObjectVers.ToString(), camVer.ToString()));
                         }
 
                         otherParams["isVersionCorrect"] = true;

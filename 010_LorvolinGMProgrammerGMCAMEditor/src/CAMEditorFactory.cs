@@ -1,7 +1,5 @@
-using _3S.ElreVia.Core.Editors;
 using _3S.ElreVia.Core.Views;
 using Lorvolin.GMCProgrammer.GM.GMCAMObject;
-using Lorvolin.GMProgrammer.Utilities;
 using Lorvolin.GMProgrammer.GMCAMEditor;
 using Lorvolin.GMProgrammer.GMCAMEditor.Properties;
 using System;

@@ -527,7 +527,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     }
 
                     ICAMPoint2 point2 = selected as ICAMPoint2;
-                    if (point2 == null || point2.IsYEditable)
+                    if (point2 == null || point2.IsVEditable)
                     {
                         // The velocity graph offers only the vertical drag of V. A Shift click on
                         // a point here starts no drag.

@@ -3,20 +3,15 @@ using System.Collections;
 using _3S.ElreVia.CAMObject;
 using System.Windows.Forms;
 using _3S.ElreVia.Controls;
-using _3S.ElreVia.ErrorControl;
 using _3S.ElreVia;
 using _3S.ElreVia.ToolBox;
 using Lorvolin.GMProgrammer.GMPlotLib;
 using Lorvolin.GMProgrammer.GMCAMEditor;
 using Lorvolin.GMCProgrammer.GM.GMCAMObject;
 using _3S.ElreVia.Utilities;
-using Lorvolin.GMProgrammer.GMCAMSegment;
 using _3S.ElreVia.DeviceObject;
 using System.Drawing;
-using Lorvolin.GMProgrammer.GMCAMEditor.Resources;
 using System.Linq;
-using _3S.ElreVia.MessageService;
-using Lorvolin.GMProgrammer.GMCAMEditor.CommandLine;
 using System.Security.Cryptography;
 namespace Lorvolin.GMProgrammer.GMCAMEditor
 {
@@ -180,7 +175,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     ICAMPoint2 tempPoint = obj as ICAMPoint2;
                     // A point can be dragged only if it does not expose edit flags or its
                     // acceleration is editable. With Shift held there is no drag, only selection.
-                    if (tempPoint == null || tempPoint.IsYEditable)
+                    if (tempPoint == null || tempPoint.IsAEditable)
                     {
                         if (obj is ICAMPoint && (ModifierKeys & Keys.Shift) != Keys.Shift)
                         {

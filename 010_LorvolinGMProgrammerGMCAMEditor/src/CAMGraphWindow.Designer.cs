@@ -325,7 +325,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             int newPanelHeight = -1;
             int val = -1;
             double ratio = 0;
-            if (split1distance >= val) val = split1distance;
+            if (split1distance <= split2distance) val = split1distance;
             else val = split2distance;
             if (split3distance <= val) val = split3distance;
             if (split4distance <= val) val = split4distance;

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using _3S.ElreVia.Controls;
 using _3S.ElreVia.Controls.Controls;
 using _3S.ElreVia.CAMObject;
-using Lorvolin.GMProgrammer.GMCommon.UI;
 using Lorvolin.GMProgrammer.GMPlotLib;
-using Lorvolin.GMProgrammer.GMCAMEditor.Model;
 using Lorvolin.GMCProgrammer.GM.GMCAMObject;
-using _3S.ElreVia.CmpGMEditor;
 
 namespace Lorvolin.GMProgrammer.GMCAMEditor
 {
@@ -57,7 +54,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 			{
 				distance = (float)Parse(camObject.Distance);
                 editorSlaveMax = (float)Parse(camObject.EditorSlaveMaxSetting);
-                editorSlaveMin = (float)Parse(camObject.EditorSlaveMaxSetting);
+                editorSlaveMin = (float)Parse(camObject.EditorSlaveMinSetting);
 			}
 			else
 			{

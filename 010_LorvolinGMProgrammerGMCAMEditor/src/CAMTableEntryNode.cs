@@ -5,8 +5,8 @@ using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Controls.Controls;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.LanguageModel;
-using _3S.ElreVia.Core.Object;
-using _3S.ElreVia.Core.SystemInstances;
+using static _3S.ElreVia.Core.SystemInstances;
+using Lorvolin.GMCProgrammer.GM.GMCAMObject;
 using GM_CAM = Lorvolin.GMCProgrammer.GM.GMCAMObject;
 
 namespace Lorvolin.GMProgrammer.GMCAMEditor

@@ -4,10 +4,6 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.LanguageModel;
 using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Utilities;
-using _3S.ElreVia.Utilities.Controls;
-using _3S.ElreVia.Engine.OnlineExtension;
-using _3S.ElreVia.Engine.OnlineExtension.Monitoring;
-using _3S.ElreVia.ObjectManagement;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Controls.Controls;
 

@@ -95,8 +95,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             string[] items2 = str.Split(new string[] { "||" }, StringSplitOptions.RemoveEmptyEntries);
             if (items2.Length > 1)
             {
-                flag = true;
-                for (int i = 0; i < items2.Length - 1; i++)
+                flag = false;
+                for (int i = 0; i < items2.Length; i++)
                 {
                     flag |= Parserange(items2[i]);
                 }
@@ -162,8 +162,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     }
                     else if (items5[1].Contains(">"))
                     {
-                        flag &= GetValue(items5[0]) > GetValue(items5[1].Split(new char[] { '>' })[1]);
-                        flag &= GetValue(items5[1].Split(new char[] { '>' })[1]) >= GetValue(items5[1].Split(new char[] { '>' })[1]);
+                        flag &= GetValue(items5[0]) > GetValue(items5[1].Split(new char[] { '>' })[0]);
+                        flag &= GetValue(items5[1].Split(new char[] { '>' })[0]) >= GetValue(items5[1].Split(new char[] { '>' })[1]);
                     }
                     else
                     {

@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.Core.Reference;
 using _3S.ElreVia.Controls;
-using _3S.ElreVia.Commands;
-using Lorvolin.GMProgrammer.GMCAMSegment;
 
 namespace Lorvolin.GMProgrammer.GMCAMEditor
 {

@@ -104,7 +104,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             if (arguments == null || arguments.Length < 2)
                 return; 
             if (arguments.Length > 2)
-                throw new BatchTooManyArgumentsException(this.BatchCommand, arguments.Length, 1); 
+                throw new BatchTooManyArgumentsException(this.BatchCommand, arguments.Length, 2); 
             if (!new ASCIICAMhelper().WriteASCIIFile(ASCIICAMhelper.GetCAMObject(false), arguments[0], int.Parse(arguments[1])))
                 DisplayMessage.Error(Properties.Resources.CouldNotWriteASCIIFile);  
         }

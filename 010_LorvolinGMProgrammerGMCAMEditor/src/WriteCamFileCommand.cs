@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
-using _3S.ElreVia.CAMObject.XML;
 using _3S.ElreVia.Core.Commands;
 using System.ComponentModel.Design;
-using _3S.ElreVia.Core.UndoManagment;
 using _3S.ElreVia.Core.Objects;
 using System.Windows.Forms;
 using _3S.ElreVia.Core.Components;
@@ -120,7 +118,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                 }
                 // This is shown only when WriteCamFile returns false. An exception shows no
                 // message, and the finally block still runs.
-                DisplayMessage.Error(Properties.Resources.ImportNotSuccessful);
+                DisplayMessage.Error(Properties.Resources.ExportNotSuccessful);
             }
             catch (Exception ex) 
             {

@@ -43,11 +43,20 @@ namespace Lorvolin.GMCProgrammer.GM.GMCAMObject
         /// </summary>
         PointTypeOfSegment PointTypeOfSegment { get; set; }
     }
+    /// <summary>
+    /// The editor names the edited start point pos or Prev (the side of the previous segment),
+    /// the edited end point end or Next, and an edit of neither end None.
+    /// </summary>
     public enum PointTypeOfSegment
     {
         Start = 0,
+        pos = Start,
+        Prev = Start,
         End = 1,
+        end = End,
+        Next = End,
         TypeChang = 2,
-        Unknown = 3
+        Unknown = 3,
+        None = Unknown
     }
 }

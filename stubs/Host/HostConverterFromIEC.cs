@@ -18,5 +18,10 @@ namespace _3S.ElreVia.Host
             value = long.Parse(stText.Replace("_", ""), NumberStyles.Integer, CultureInfo.InvariantCulture);
             typeClass = TypeClass.LInt;
         }
+
+        public bool GetBoolean(string stText)
+        {
+            return bool.Parse(stText.Trim('\0', ' '));
+        }
     }
 }

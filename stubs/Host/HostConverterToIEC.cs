@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: writes numbers as IEC literal text.
+// Stand-in for the host IDE platform: writes numbers and booleans as IEC literal text.
 using System;
 using System.Globalization;
 using _3S.ElreVia.Core.LanguageModel;
@@ -10,6 +10,16 @@ namespace _3S.ElreVia.Host
         public string GetReal(object value, TypeClass typeClass)
         {
             return Convert.ToDouble(value, CultureInfo.InvariantCulture).ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        public string GetInteger(object value, TypeClass typeClass)
+        {
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        public string GetBoolean(bool value)
+        {
+            return value ? "TRUE" : "FALSE";
         }
     }
 }

@@ -5,5 +5,6 @@ namespace _3S.ElreVia.Controls.Controls
     public enum CellBoundsPortion
     {
         Content,
+        Editor,
     }
 }

@@ -9,7 +9,7 @@ namespace _3S.ElreVia.Controls.Controls
     public class DefaultTreeTableModel
     {
         private readonly List<ITreeTableNode> rootNodes = new List<ITreeTableNode>();
-        private readonly List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor>> columns = new List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor>>();
+        private readonly List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor, HorizontalAlignment>> columns = new List<Tuple<string, ITreeTableViewRenderer, ITreeTableViewEditor, HorizontalAlignment>>();
 
         public DefaultTreeTableModel()
         {
@@ -25,7 +25,7 @@ namespace _3S.ElreVia.Controls.Controls
         public void AddColumn(string stName, HorizontalAlignment alignment, ITreeTableViewRenderer renderer, ITreeTableViewEditor editor, bool bResizable)
         {
             ColumnCount++;
-            columns.Add(Tuple.Create(stName, renderer, editor));
+            columns.Add(Tuple.Create(stName, renderer, editor, alignment));
         }
 
         public string GetColumnName(int nColumnIndex) => columns[nColumnIndex].Item1;
@@ -34,14 +34,23 @@ namespace _3S.ElreVia.Controls.Controls
 
         public ITreeTableViewEditor GetEditor(int nColumnIndex) => columns[nColumnIndex].Item3;
 
+        public HorizontalAlignment GetAlignment(int nColumnIndex) => columns[nColumnIndex].Item4;
+
         public void AddRootNode(ITreeTableNode node)
         {
             rootNodes.Add(node);
+            RaiseChanged(new TreeTableModelEventArgs(Sentinel, rootNodes.Count - 1, node));
         }
 
         public void RemoveRootNode(ITreeTableNode node)
         {
             rootNodes.Remove(node);
+            RaiseChanged(new TreeTableModelEventArgs(Sentinel, -1, node));
+        }
+
+        public void RemoveRootNode(int nIndex)
+        {
+            RemoveRootNode(rootNodes[nIndex]);
         }
 
         public void Sort(ITreeTableNode node, bool bRecursive, IComparer comparer)
@@ -89,6 +98,8 @@ namespace _3S.ElreVia.Controls.Controls
             }
 
             public object GetValue(int nColumnIndex) => null;
+
+            public bool IsEditable(int nColumnIndex) => false;
 
             public void SetValue(int nColumnIndex, object value)
             {

@@ -6,6 +6,7 @@ namespace _3S.ElreVia.Controls.Controls
     {
         object GetValue(int nColumnIndex);
         void SetValue(int nColumnIndex, object value);
+        bool IsEditable(int nColumnIndex);
         int ChildCount { get; }
         ITreeTableNode GetChild(int nIndex);
         int GetIndex(ITreeTableNode node);

@@ -23,9 +23,14 @@ namespace _3S.ElreVia.Controls.Controls
             return comboBox;
         }
 
-        public virtual object AcceptEdit(TreeTableViewNode node, int nColumnIndex, Control control)
+        public virtual object AcceptEdit(TreeTableViewNode node, Control control)
         {
             return ((control as ComboBox)?.SelectedItem as IconComboBoxItem)?.Tag;
+        }
+
+        public bool OneClickEdit(TreeTableViewNode node, int nColumnIndex)
+        {
+            return false;
         }
 
         public virtual int GetIndexToSelect(object value)

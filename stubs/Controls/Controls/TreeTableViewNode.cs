@@ -21,6 +21,14 @@ namespace _3S.ElreVia.Controls.Controls
             return View == null ? System.Drawing.Rectangle.Empty : View.GetCellBounds(this, nColumnIndex);
         }
 
+        public System.Drawing.Rectangle Bounds => View == null ? System.Drawing.Rectangle.Empty : View.GetRowBounds(this);
+
+        /// <summary>Ends the edit of this row's cell, if it is the one being edited; bAccept hands the value on.</summary>
+        public void EndEdit(int nColumnIndex, bool bAccept)
+        {
+            View?.EndEdit(this, nColumnIndex, bAccept);
+        }
+
         public TreeTableView View { get; internal set; }
 
         private TreeTableViewNodeCollection nodes;
@@ -69,6 +77,11 @@ namespace _3S.ElreVia.Controls.Controls
         public object GetValue(int nColumnIndex)
         {
             return CellValues[nColumnIndex];
+        }
+
+        public bool IsEditable(int nColumnIndex)
+        {
+            return View != null && !View.ReadOnly;
         }
 
         public void SetValue(int nColumnIndex, object value)

@@ -6,5 +6,6 @@ namespace _3S.ElreVia.Core.LanguageModel
     {
         void GetReal(string stText, out object value, out TypeClass typeClass);
         void GetInteger(string stText, out object value, out TypeClass typeClass);
+        bool GetBoolean(string stText);
     }
 }

@@ -5,5 +5,7 @@ namespace _3S.ElreVia.Core.LanguageModel
     public interface IConverterToIEC
     {
         string GetReal(object value, TypeClass typeClass);
+        string GetInteger(object value, TypeClass typeClass);
+        string GetBoolean(bool value);
     }
 }

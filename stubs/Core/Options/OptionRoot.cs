@@ -8,6 +8,7 @@ namespace _3S.ElreVia.Core.Options
         Project,
         Machine,
         Empty,
+        Object,
         USER = User,
         USER_PROJECT_OPTIONS,
         COMPILE_OPTIONS,

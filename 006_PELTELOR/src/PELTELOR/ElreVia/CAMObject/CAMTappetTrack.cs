@@ -73,6 +73,11 @@ namespace _3S.ElreVia.CAMObject
 			return true;
 		}
 
+		public bool ModifyTappet(int n, ICAMTappet tappetNew)
+		{
+			return n >= 0 && n < _Tappets.Count && ModifyTappet((ICAMTappet)_Tappets[n], tappetNew);
+		}
+
 		public bool DeleteTappet(int n)
 		{
 			if (n < 0 || n >= _Tappets.Count)

@@ -1,6 +1,6 @@
 namespace _3S.ElreVia.CAMObject
 {
-	public interface ICAMArea
+	public interface ICAMArea : System.ICloneable
 	{
 		double dMasterStart { get; set; }
 		double dMasterEnd { get; set; }

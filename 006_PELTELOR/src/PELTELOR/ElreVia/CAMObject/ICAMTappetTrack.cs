@@ -10,6 +10,7 @@ namespace _3S.ElreVia.CAMObject
 		int GetIndexOfTappet(ICAMTappet tappet);
 		int InsertTappet(double x);
 		bool ModifyTappet(ICAMTappet tappetOrig, ICAMTappet tappetNew);
+		bool ModifyTappet(int n, ICAMTappet tappetNew);
 		bool DeleteTappet(int n);
 		bool DeleteTappet(ICAMTappet tappet);
 	}
