@@ -383,15 +383,14 @@ namespace _3S.ElreVia.SoftMotion
 
         /// <summary>
         /// Walks up to the nearest device ancestor of the stub, or to the stub itself if it is a
-        /// device.
+        /// device; null when there is none.
         /// </summary>
         static IMetaObjectStub ParentDevice(IMetaObjectStub mos)
         {
             IMetaObjectStub gdDefaults = mos;
             while (gdDefaults != null && !typeof(IDeviceObject).IsAssignableFrom(gdDefaults.ObjectType))
             {
-                if (gdDefaults.ParentObjectGuid != Guid.Empty)
-                    gdDefaults = OH.GetStub(gdDefaults.ProjectHandle, gdDefaults.ParentObjectGuid);
+                gdDefaults = gdDefaults.ParentObjectGuid != Guid.Empty ? OH.GetStub(gdDefaults.ProjectHandle, gdDefaults.ParentObjectGuid) : null;
             }
             return gdDefaults;
         }

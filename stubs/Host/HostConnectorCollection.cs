@@ -16,6 +16,16 @@ namespace _3S.ElreVia.Host
 
         public IConnector this[int nIndex] => connectors[nIndex];
 
+        internal void Add(IConnector connector)
+        {
+            connectors.Add(connector);
+        }
+
+        internal void Remove(int nConnectorId)
+        {
+            connectors.RemoveAll(c => c.ConnectorId == nConnectorId);
+        }
+
         public IEnumerator<IConnector> GetEnumerator()
         {
             return connectors.GetEnumerator();

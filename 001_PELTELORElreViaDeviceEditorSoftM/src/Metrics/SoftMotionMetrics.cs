@@ -10,7 +10,7 @@ using _3S.ElreVia.SoftMotion;
 namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
 {
     /// <summary>
-    /// Counts what an application runs of SoftMotion: the axes of the drives below its PLC (real,
+    /// Counts what an application runs of SoftMotion: the axes of the drives below its PLC device (real,
     /// or virtual by their VIRTUAL parameter), its axis groups (SoftMotion objects, by instance
     /// name) and its CNC programs, each run by one interpolator.
     /// </summary>
@@ -26,8 +26,10 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion.Metrics
             if (nProj >= 0)
             {
                 IObjectManager objMgr = APEnvironment.ObjectMgr;
-                IMetaObjectStub mosApp = objMgr.GetMetaObjectStub(nProj, gdApp);
-                Guid gdPlc = mosApp.ParentObjectGuid;
+                IMetaObjectStub mosPlc = objMgr.GetMetaObjectStub(nProj, gdApp);
+                while (mosPlc.ParentObjectGuid != Guid.Empty && !typeof(IDeviceObject).IsAssignableFrom(mosPlc.ObjectType))
+                    mosPlc = objMgr.GetMetaObjectStub(nProj, mosPlc.ParentObjectGuid);
+                Guid gdPlc = mosPlc.ObjectGuid;
                 foreach (IMetaObjectStub mos in objMgr.GetAllMetaObjectStubs<IDeviceObject>(nProj, gdPlc))
                 {
                     var device = (IDeviceObject)objMgr.GetObjectToRead(nProj, mos.ObjectGuid).Object;
