@@ -81,6 +81,7 @@ namespace GMProgrammer.Tests
                 IObject application = Read<IObject>(project, project.ActiveApplication);
 
                 // The GM controller is a motion controller: its application takes the group.
+                // The controller can add the SoftMotion connector, so SoftMotion is not disabled there.
                 Assert.True(factory.AcceptsParentObject(application));
                 Assert.False(factory.AcceptsParentObject(null));
                 Assert.Equal(new[] { -1, 1 }, new[] { group.CheckRelationships(null, new IObject[0]), group.CheckRelationships(application, new[] { application }) });

@@ -61,6 +61,7 @@ namespace GMProgrammer.Tests
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 MainWindowTests.AddDevice(project, 4102, "16A9 0007");
+                Assert.Equal(ESoftMotionPLCStatus.Disabled, SoftMotionPLCSettings.GetStatus(new HostDeviceObject(new HostDeviceIdentification(1, "0000 0000", "1.0.0.0"))));
                 new EnableSoftMotionCommand().ExecuteBatch(new string[0]);
                 new DisableSoftMotionCommand().ExecuteBatch(new[] { "Device" });
                 new EnableSoftMotionCommand().ExecuteBatch(new[] { "NoSuchDevice" });
