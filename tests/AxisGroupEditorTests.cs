@@ -157,9 +157,6 @@ namespace GMProgrammer.Tests
                 Guid device = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, project.ActiveApplication).ParentObjectGuid;
                 device = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, device).ParentObjectGuid;
                 Guid group = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), factory.Create(), "Gantry", -1);
-                // The controller can switch SoftMotion on, so only a place that is no application refuses the group.
-                Guid logic = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, project.ActiveApplication).ParentObjectGuid;
-                Guid group = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), factory.Create(), "Gantry", -1);
                 IEditorView editor = ((IEditorViewFactory)ComponentManager.Singleton.CreateInstance<object>(EditorFactoryGuid)).Create();
 
                 Assert.Throws<ArgumentException>(() => editor.SetObject(project.Handle, group));

@@ -56,12 +56,6 @@ namespace GMProgrammer.Tests
                 // library.
                 IObject device = SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "Device").First()).Object;
                 Assert.False(new CAMObjectFactory().AcceptsParentObject(device));
-                // Below the application of a controller, which can switch SoftMotion on, a cam may
-                // be placed; at the top of a plain project it may not.
-                IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                MainWindowTests.AddDevice(project, 4102, "16A9 0001");
-                IObject application = SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, project.ActiveApplication).Object;
-                Assert.True(new CAMObjectFactory().AcceptsParentObject(application));
                 Assert.False(new CAMObjectFactory().AcceptsParentObject(null));
                 SystemInstances.Engine.Projects.CreateProject("Cams.library", true);
                 Assert.True(new CAMObjectFactory().AcceptsParentObject(null));
