@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Device;
 using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.SoftMotion;
+using Lorvolin.GMProgrammer.GMCommon;
 using Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor;
 using Xunit;
 
@@ -15,6 +17,24 @@ namespace GMProgrammer.Tests
     public class SoftMotionTests
     {
         private static Guid ApplicationOf(IProject project) => project.ActiveApplication;
+
+        /// <summary>A controller whose target settings do not make it a motion controller: SoftMotion is only possible on it.</summary>
+        private class PlcWithoutMotion : HostDeviceObject, IDeviceObject5
+        {
+            public PlcWithoutMotion() : base(new HostDeviceIdentification(4102, "16A9 0001", "1.0.0.0"))
+            {
+            }
+
+            public new IDeviceIdentification DeviceIdentificationNoSimulation { get; } = new HostDeviceIdentification(4102, "0000 0000", "1.0.0.0");
+        }
+
+        private static IDeviceObject AddPlc(IProject project)
+        {
+            Guid device = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new PlcWithoutMotion(), "Device", -1);
+            Guid logic = SystemInstances.ObjectMgr.AddObject(project.Handle, device, Guid.NewGuid(), new HostPlcLogicObjectFactory().Create(), "Plc Logic", -1);
+            project.ActiveApplication = SystemInstances.ObjectMgr.AddObject(project.Handle, logic, Guid.NewGuid(), ComponentManager.Singleton.CreateInstance<IObject>(GMProgrammerGuidDefine.GUIDAPPLICATIONOBJECT), "Application", -1);
+            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object;
+        }
 
         private static void Select(IProject project, IObject obj)
         {
@@ -29,7 +49,7 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                IDeviceObject plc = MainWindowTests.AddDevice(project, 4102, "16A9 0007");
+                IDeviceObject plc = AddPlc(project);
                 Select(project, plc);
                 var loader = (HostLibraryLoader)ComponentManager.Singleton.InstanceFactory.GetSystemInstance<HostLibraryLoader>();
                 var enable = (EnableSoftMotionCommand)SystemInstances.Engine.CommandManager.GetCommand(TypeGuidAttribute.FromType(typeof(EnableSoftMotionCommand)).Guid);
@@ -60,7 +80,7 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                MainWindowTests.AddDevice(project, 4102, "16A9 0007");
+                Assert.Equal(ESoftMotionPLCStatus.MotionPLC, SoftMotionPLCSettings.GetStatus((IDeviceObject5)MainWindowTests.AddDevice(project, 4102, "16A9 0007")));
                 Assert.Equal(ESoftMotionPLCStatus.Disabled, SoftMotionPLCSettings.GetStatus(new HostDeviceObject(new HostDeviceIdentification(1, "0000 0000", "1.0.0.0"))));
                 new EnableSoftMotionCommand().ExecuteBatch(new string[0]);
                 new DisableSoftMotionCommand().ExecuteBatch(new[] { "Device" });
@@ -76,9 +96,10 @@ namespace GMProgrammer.Tests
             using (MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                IDeviceObject axis = MainWindowTests.AddDevice(project, 1027, "16A9 0009");
-                IMetaObjectStub plc = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, axis.MetaObject.ParentObjectGuid);
-                Assert.Equal(ESoftMotionPLCStatus.Enabled, SoftMotionPLCSettings.GetStatus((IDeviceObject5)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, plc.ObjectGuid).Object));
+                IDeviceObject plc = AddPlc(project);
+                Assert.Equal(ESoftMotionPLCStatus.Possible, SoftMotionPLCSettings.GetStatus(Read(plc)));
+                SystemInstances.ObjectMgr.AddObject(project.Handle, plc.MetaObject.ObjectGuid, Guid.NewGuid(), new HostDeviceObject(new HostDeviceIdentification(1027, "16A9 0009", "1.0.0.0")), "Axis", -1);
+                Assert.Equal(ESoftMotionPLCStatus.Enabled, SoftMotionPLCSettings.GetStatus(Read(plc)));
             }
         }
     }
