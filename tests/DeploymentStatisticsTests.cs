@@ -65,7 +65,8 @@ namespace GMProgrammer.Tests
             await service.StartAsync(CancellationToken.None);
             service.AddDownload("setup", "main", "GM", "2.1", "GM Programmer");
             ((HistoricalScheduler)environment.Scheduler).AdvanceBy(TimeSpan.FromMinutes(30));
-            for (int i = 0; i < 50 && !(Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0); i++)
+            // The periodic write is not awaited by the scheduler: wait until its object holds its line.
+            for (int i = 0; i < 50 && !(Directory.Exists(folder) && Directory.GetFiles(folder).Any(f => new FileInfo(f).Length > 0)); i++)
                 await Task.Delay(100);
 
             string file = Assert.Single(Directory.GetFiles(folder));

@@ -23,7 +23,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
     public class GMMainForm : Form, IFrame18
     {
         // The menus wrap to a further row when they do not fit the window's width.
-        private readonly MenuStrip menuStrip = new MenuStrip();
+        private readonly MenuStrip menuStrip = new MenuStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
         private readonly TreeView projectTree = new TreeView { Dock = DockStyle.Fill };
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
         // Tool views docked at the right (tool box, properties) sit beside the documents, so the
