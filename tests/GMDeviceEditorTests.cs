@@ -43,15 +43,17 @@ namespace GMProgrammer.Tests
             return ComponentManager.Singleton.CreateInstance<IAppearancePageFactory2>(guid);
         }
 
-        private static TestConnector AddDevice(IProject project, Guid parent, IDeviceIdentification identification)
+        /// <summary>The first connector of a new device, as the device editor hands it to the appearance factories.</summary>
+        private static IConnector AddDevice(IProject project, Guid parent, IDeviceIdentification identification)
         {
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, parent, identification, "Device", out Guid device));
-            return new TestConnector { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object };
+            return ((IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, device).Object).Connectors.First();
         }
 
-        private static bool Shows(IAppearancePageFactory2 factory, TestConnector connector, Page page)
+        private static bool Shows(IAppearancePageFactory2 factory, IConnector connector, Page page)
         {
-            Assert.Equal(200, factory.ShowEditor(connector.Device.MetaObject.ProjectHandle, connector.Device.MetaObject.ObjectGuid, connector, page, out bool show));
+            IMetaObject device = connector.GetDeviceObject().MetaObject;
+            Assert.Equal(200, factory.ShowEditor(device.ProjectHandle, device.ObjectGuid, connector, page, out bool show));
             return show;
         }
 
@@ -62,8 +64,8 @@ namespace GMProgrammer.Tests
             {
                 IAppearancePageFactory2 factory = Factory();
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
-                TestConnector oldCpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.0.0"));
+                IConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
+                IConnector oldCpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.0.0"));
 
                 Assert.False(Shows(factory, cpu, new Page("PLCShellPage")));
                 Assert.False(Shows(factory, cpu, new Page("ParameterEditor")));
@@ -78,8 +80,8 @@ namespace GMProgrammer.Tests
             using (StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
-                TestConnector unit = AddDevice(project, cpu.Device.MetaObject.ObjectGuid, new HostModuleIdentification(GMProgrammerDefine.UNITDEVICETYPE, GMProgrammerDefine.AGM1AD8ID, "1.0.0.0", "Analog_8IN"));
+                IConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0007", "1.3.1.0"));
+                IConnector unit = AddDevice(project, cpu.GetDeviceObject().MetaObject.ObjectGuid, new HostModuleIdentification(GMProgrammerDefine.UNITDEVICETYPE, GMProgrammerDefine.AGM1AD8ID, "1.0.0.0", "Analog_8IN"));
 
                 Assert.False(Shows(Factory(), unit, new Page("ParameterEditor")));
                 Assert.True(Shows(Factory(), unit, new Page("LoggerPage")));
@@ -93,7 +95,7 @@ namespace GMProgrammer.Tests
             using (var form = new Form())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                TestConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0002", "1.3.1.0"));
+                IConnector cpu = AddDevice(project, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, "16A9 0002", "1.3.1.0"));
                 var control = new UserControl();
                 control.Controls.Add(new LinkLabel { Name = "_lbLearnMore" });
                 for (int i = 1; i < 6; i++)

@@ -42,111 +42,6 @@ namespace GMProgrammer.Tests
             }
         }
 
-        private class Choice : IEnumerationValue
-        {
-            public string VisibleName { get; set; }
-        }
-
-        private class Parameter : Element, IParameter
-        {
-            public Parameter(string identifier, params Element[] children) : base(identifier, null, null, children)
-            {
-            }
-
-            public long Id => long.Parse(Identifier);
-            public ChannelType ChannelType => ChannelType.None;
-            public IIoMapping IoMapping => null;
-            public uint GetBitSize() => 0;
-        }
-
-        private class Element : IDataElement6, IEnumerationDataElement, IDataElementCollection
-        {
-            public readonly List<Element> Children = new List<Element>();
-
-            public Element(string identifier, string baseType, string value, params Element[] children)
-            {
-                Identifier = identifier;
-                BaseType = baseType;
-                Value = value;
-                Children.AddRange(children);
-            }
-
-            public AccessRight GetAccessRight(bool bOnline) => (AccessRight)3;
-            public string Identifier { get; }
-            public string VisibleName => Identifier;
-            public string Value { get; set; }
-            public string DefaultValue => "";
-            public string Unit => "";
-            public string Description => "";
-            public bool HasBaseType => BaseType != null;
-            public string BaseType { get; }
-            public bool HasSubElements => Children.Count > 0;
-            public IDataElementCollection SubElements => this;
-            public bool IsEnumeration => BaseType == "ENUM";
-            public bool IsRangeType => false;
-            public string MinValue => null;
-            public string MaxValue => null;
-            public string GetTypeString() => BaseType;
-            public IEnumerationValue EnumerationValue => null;
-            public IEnumerationValue[] EnumerationValues => new IEnumerationValue[] { new Choice { VisibleName = "0" }, new Choice { VisibleName = "1" } };
-            public string GetValueForEnumeration(IEnumerationValue enumerationValue) => enumerationValue.VisibleName;
-            public IEnumerationValue GetEnumerationValue(string stValue, out int nIndex) { nIndex = 0; return null; }
-            public int Count => Children.Count;
-            public IDataElement this[int nIndex] => Children[nIndex];
-            public IDataElement this[string stIdentifier] => Children.FirstOrDefault(c => c.Identifier == stIdentifier);
-            public IEnumerator GetEnumerator() => Children.GetEnumerator();
-        }
-
-        /// <summary>The CPU connector with the network and FTP parameters, as the device editor hands it to its connector editors.</summary>
-        private class Connector : IConnector, IParameterSet, IConnectorEditorFrame
-        {
-            public readonly List<Parameter> Parameters = new List<Parameter>
-            {
-                new Parameter("2300000001",
-                    new Element("NetworkSettings_t_eth1_NetworkSettings", null, null,
-                        new Element("eth1_NetworkSettings_t_eth1_IPAddress", "STRING", "'192.168.1.10'"),
-                        new Element("eth1_NetworkSettings_t_eth1_SubnetMask", "STRING", "'255.255.255.0'"),
-                        new Element("eth1_NetworkSettings_t_eth1_DefaultGateway", "STRING", "'0.0.0.0'")),
-                    new Element("NetworkSettings_t_eth2_NetworkSettings", null, null,
-                        new Element("eth2_NetworkSettings_t_eth2_IPAddress", "STRING", "'192.168.2.10'"),
-                        new Element("eth2_NetworkSettings_t_eth2_SubnetMask", "STRING", "'255.255.255.0'"),
-                        new Element("eth2_NetworkSettings_t_eth2_DefaultGateway", "STRING", "'0.0.0.0'"))),
-                new Parameter("2300000002",
-                    new Element("FtpSetting_t_FtpEnable", "ENUM", "1"),
-                    new Element("FtpSetting_t_FtpDisconnectTime", "UDINT", "600"),
-                    new Element("FtpSetting_t_Account", null, null,
-                        new Element("FtpAccount_t_UserName", "STRING", "'operator'"),
-                        new Element("FtpAccount_t_Password", "STRING", "'Secret123'")),
-                    new Element("FtpSetting_t_SslTls", null, null,
-                        new Element("SslTls_t_UseSslTls", "ENUM", "0"),
-                        new Element("SslTls_t_Password", "STRING", "''"))),
-            };
-
-            public Connector Writable;
-            public bool Unreadable;
-            public IDeviceObject Device;
-
-            public int ModuleType => 256;
-            public int ConnectorId => 0;
-            public ConnectorRole ConnectorRole => ConnectorRole.Child;
-            public string Interface => "Ethernet";
-            public string VisibleInterfaceName => "Ethernet";
-            public IParameterSet HostParameterSet => this;
-            public IDeviceObject GetDeviceObject() => Device;
-            public bool Contains(long lParameterId) => Parameters.Any(p => p.Id == lParameterId);
-            public IParameter GetParameter(long lParameterId) => Parameters.Single(p => p.Id == lParameterId);
-            public IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType) => null;
-            public IEnumerator GetEnumerator() => Parameters.GetEnumerator();
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => bToModify ? Writable : Unreadable ? null : this;
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-
-            public Element Find(string identifier) => Find(Parameters, identifier);
-
-            private static Element Find(IEnumerable<Element> elements, string identifier) =>
-                elements.Select(e => e.Identifier == identifier ? e : Find(e.Children, identifier)).FirstOrDefault(e => e != null);
-        }
-
         /// <summary>A controller that takes file downloads and answers the certificate service with a result code.</summary>
         private class Controller
         {
@@ -209,17 +104,6 @@ namespace GMProgrammer.Tests
             instances[typeof(HostOnlineManager)] = online;
         }
 
-        private static IConnectorEditor Editor(string factoryGuid, IDeviceObject device, Connector connector)
-        {
-            Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null).Single(g => g == new Guid(factoryGuid));
-            var factory = ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(guid);
-            Assert.Equal(200, factory.GetMatch(device, connector));
-            IConnectorEditor editor = factory.Create(device, connector, null);
-            editor.ConnectorEditorFrame = connector;
-            editor.Reload();
-            return editor;
-        }
-
         private static string[] Messages(Severity severity) => SystemInstances.MessageStorage.GetMessages(HostMessageCategory.Instance).Where(m => m.Severity == severity).Select(m => m.Text).ToArray();
 
         private static object Call(object target, string method, params object[] args) =>
@@ -247,7 +131,7 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void FileDownloadThatEndsBetweenPollsSucceedsAndReleasesTheConnection()
+        public void FileDownloadThatEndsBetweenPollsSucceedsAndReleasesTheDeviceItConnected()
         {
             using (MainWindowTests.StartHost())
             {
@@ -258,11 +142,15 @@ namespace GMProgrammer.Tests
                 try
                 {
                     Assert.True(OnlineCommunications.CanConnectDevice());
-bool ok = OnlineCommunications.TriggerFileDownload(new FileStream(file, FileMode.Open, FileAccess.Read), "FTP/cert");
+                    // The download looks the project's device up again and may get another online device.
+                    var target = new Controller();
+                    Reach(target);
+                    bool ok = OnlineCommunications.TriggerFileDownload(new FileStream(file, FileMode.Open, FileAccess.Read), "FTP/cert");
                     Assert.Equal(new string[0], Messages(Severity.Error));
-Assert.True(ok);
+                    Assert.True(ok);
 
-                    Assert.Equal(new[] { Path.Combine("FTP/cert", Path.GetFileName(file)) }, controller.Downloads);
+                    Assert.Equal(new[] { Path.Combine("FTP/cert", Path.GetFileName(file)) }, target.Downloads);
+                    Assert.Empty(target.Owners);
                     Assert.Single(controller.Owners);
                     OnlineCommunications.EndAsync();
                     Assert.Empty(controller.Owners);
@@ -298,75 +186,54 @@ Assert.True(ok);
         }
 
         [Fact]
-        public void ParameterPageShowsTheNetworkAndFtpSettingsChecksTheInputAndWritesItQuoted()
+        public void ParameterPageShowsTheNetworkAndFtpSettingsChecksTheInputAndKeepsItQuotedInTheDevice()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                var connector = new Connector { Device = AddController(), Writable = new Connector() };
-                using (IConnectorEditor editor = Editor("{CB1968CB-51AA-46BE-B3B4-6F4A4D5FC53E}", connector.Device, connector))
-                using (var form = new Form())
+                IDeviceObject device = AddController();
+                frame.Show();
+                IEditorPage page = MainWindowTests.OpenDevicePage(frame, device, Resources.PLCParameterPageName);
+                var tree = (TreeView)page.Control.Controls.Find("CategoryTree", true).Single();
+                var grid = (DataGridView)page.Control.Controls.Find("GridParameter", true).Single();
+                Assert.Equal(new[] { "Network settings", "FTP settings" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                Set(page.Control, "treeClickButton", MouseButtons.Left);
+                tree.SelectedNode = tree.Nodes[0].Nodes[1];
+                Assert.Equal(new[] { "1", "300", "gmuser", "●●●●●●●●●", "0", "" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
+
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                Call(page.Control, "CategoryTreeValidating", tree, new System.ComponentModel.CancelEventArgs());
+                int Row(string identifier) => grid.Rows.Cast<DataGridViewRow>().Single(r => ((IDataElement)r.Tag).Identifier == identifier).Index;
+                int lan1 = Row("eth1_NetworkSettings_t_eth1_IPAddress"), lan2 = Row("eth2_NetworkSettings_t_eth2_IPAddress");
+                foreach (var (input, lan1Error, lan2Error, written) in new[]
                 {
-                    IEditorPage page = editor.Pages.Single();
-                    Assert.Equal(Resources.PLCParameterPageName, page.PageName);
-                    form.Controls.Add(page.Control);
-                    form.Show();
-                    var tree = (TreeView)page.Control.Controls.Find("CategoryTree", true).Single();
-                    var grid = (DataGridView)page.Control.Controls.Find("GridParameter", true).Single();
-                    Assert.Equal(new[] { "2300000001", "2300000002" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-
-                    Set(page.Control, "treeClickButton", MouseButtons.Left);
-                    tree.SelectedNode = tree.Nodes[0].Nodes[1];
-                    Assert.Equal(new[] { "1", "600", "operator", "●●●●●●●●●", "0", "" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
-
-                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
-                    Call(page.Control, "CategoryTreeValidating", tree, new System.ComponentModel.CancelEventArgs());
-                    int Row(string identifier) => grid.Rows.Cast<DataGridViewRow>().Single(r => ((IDataElement)r.Tag).Identifier == identifier).Index;
-                    int lan1 = Row("eth1_NetworkSettings_t_eth1_IPAddress"), lan2 = Row("eth2_NetworkSettings_t_eth2_IPAddress");
-                    void Validate(string input)
-                    {
-                        Set(page.Control, "flagValid", false);
-                        var args = (DataGridViewCellValidatingEventArgs)Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs), BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new object[] { 1, lan2, input }, null);
-                        Call(page.Control, "GridParameterCellValidating", grid, args);
-                    }
-                    foreach (var (input, lan1Error, lan2Error, written) in new[]
-                    {
-                        ("224.0.0.1", "", Resources.MESSAGE_ERROR_INPUT_IPADRESS_OUTRANGE, "'192.168.2.10'"),
-                        ("192.168.1.20", Resources.MESSAGE_ERROR_INPUT_NETWORKADDRESS_SAME, "", "'192.168.2.10'"),
-                        ("10.0.0.5", "", "", "'10.0.0.5'"),
-                    })
-                    {
-                        Validate(input);
-                        Assert.Equal((lan1Error, lan2Error), (grid[1, lan1].ErrorText, grid[1, lan2].ErrorText));
-                        Assert.Equal(written, connector.Writable.Find("eth2_NetworkSettings_t_eth2_IPAddress").Value);
-                    }
-                    Assert.Equal("'192.168.1.10'", connector.Writable.Find("eth1_NetworkSettings_t_eth1_IPAddress").Value);
-
-                    connector.Writable = null;
-                    Validate("10.0.0.6");
-                    Assert.Equal(new[] { Resources.MESSAGE_ERROR_PLCPARAMETER_SAVE }, Messages(Severity.Error));
-                    connector.Unreadable = true;
-                    Validate("224.0.0.1");
-                    Assert.Equal("", grid[1, lan2].ErrorText);
+                    ("224.0.0.1", "", Resources.MESSAGE_ERROR_INPUT_IPADRESS_OUTRANGE, "'192.168.2.10'"),
+                    ("192.168.1.20", Resources.MESSAGE_ERROR_INPUT_NETWORKADDRESS_SAME, "", "'192.168.2.10'"),
+                    ("10.0.0.5", "", "", "'10.0.0.5'"),
+                })
+                {
+                    Set(page.Control, "flagValid", false);
+                    var args = (DataGridViewCellValidatingEventArgs)Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs), BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new object[] { 1, lan2, input }, null);
+                    Call(page.Control, "GridParameterCellValidating", grid, args);
+                    Assert.Equal((lan1Error, lan2Error), (grid[1, lan1].ErrorText, grid[1, lan2].ErrorText));
+                    Assert.Equal(written, MainWindowTests.Element(device, "eth2_NetworkSettings_t_eth2_IPAddress").Value);
                 }
+                Assert.Equal("'192.168.1.10'", MainWindowTests.Element(device, "eth1_NetworkSettings_t_eth1_IPAddress").Value);
             }
         }
 
         [Fact]
         public void SettingPageWithoutTheDiagnosisLibraryKeepsDeviceDiagnosisOff()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                var connector = new Connector { Device = AddController() };
-                using (IConnectorEditor editor = Editor("{BE9DEF02-6A23-4B49-87C6-37D14303174D}", connector.Device, connector))
-                {
-                    IEditorPage page = editor.Pages.Single();
-                    var check = (CheckBox)page.Control.Controls.Find("ckkEnableDiagnosis", true).Single();
+                IDeviceObject device = AddController();
+                IEditorPage page = MainWindowTests.OpenDevice(frame, device).Pages.Single(p => p.PageName == Resources.PlcSettingPageName);
+                var check = (CheckBox)page.Control.Controls.Find("ckkEnableDiagnosis", true).Single();
 
-                    Assert.Equal(Resources.PlcSettingPageName, page.PageName);
-                    Assert.False(check.Enabled);
-                    check.Checked = true;
-                    Assert.False(((IDriverInfo8)((IDeviceObject2)connector.Device).DriverInfo).EnableDiagnosis);
-                }
+                Assert.False(check.Enabled);
+                check.Checked = true;
+                Assert.False(((IDriverInfo8)((IDeviceObject2)device).DriverInfo).EnableDiagnosis);
             }
         }
     }

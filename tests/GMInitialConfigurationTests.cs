@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
-using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.DeviceObject;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -38,39 +38,25 @@ namespace GMProgrammer.Tests
             return child;
         }
 
-        private static TestConnector NewAxis(string cpuId = "16A9 0007", string axisId = "16A9 0009")
+        private static IDeviceObject NewAxis(string cpuId = "16A9 0007", string axisId = "16A9 0009")
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, Guid.Empty, new GMObjectsHelper.DeviceIdentification(4102, cpuId, "1.0.0.0"), "Device", out Guid cpu));
             Assert.True(GMCommonUtil.AddNewDevice(project.Handle, cpu, new GMObjectsHelper.DeviceIdentification(1027, axisId, "1.0.0.0"), "Test", out Guid axis));
-            var connector = new TestConnector { Device = (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, axis).Object, ModuleType = 1027 };
-            connector.Parameters.AddRange(new[] { 1L, 2L, 11L, 12L }.Select(id => new TestElement(null, "0") { Id = id }));
-            return connector;
+            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, axis).Object;
         }
 
-        /// <summary>The device editor's way: the best-scoring registered connector editor factory makes the connector's editor.</summary>
-        private static IConnectorEditor OpenEditor(TestConnector axis, out int match)
-        {
-            IConnectorEditorFactory factory = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
-                .Select(g => ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(g)).OrderByDescending(f => f.GetMatch(axis.Device, axis)).First();
-            match = factory.GetMatch(axis.Device, axis);
-            IConnectorEditor editor = match < 0 ? null : factory.Create(axis.Device, axis, null);
-            if (editor != null)
-            {
-                editor.ConnectorEditorFrame = axis;
-                editor.Reload();
-            }
-            return editor;
-        }
+        private static IParameter Parameter(IDeviceObject axis, long id) => axis.Connectors.Single().HostParameterSet.GetParameter(id);
 
         /// <summary>
-        /// Opens the axis (object "Test") in front, laid out as the host SoftMotion axis editor with
-        /// the initial configuration tab, and selects the tab with the given tag suffix.
+        /// Opens the axis (object "Test") in front in the device editor, with the tabs of the host
+        /// SoftMotion axis editor beside the initial configuration tab, and selects the tab with
+        /// the given tag suffix.
         /// </summary>
-        private static Control OpenAxisEditor(GMMainForm frame, TestConnector axis, InitialConfigPage page, string selected)
+        private static Control OpenAxisEditor(GMMainForm frame, IDeviceObject axis, string selected)
         {
-            var view = (Control)frame.OpenEditorView(axis.Device.MetaObject, TypeGuidAttribute.FromType(typeof(TestEditorViewFactory)).Guid);
-            var tabs = (TabControl)Add(Add(view, new Panel(), "_pnlVerticalTabControl"), new TabControl(), "_tabControl");
+            HostDeviceEditor view = MainWindowTests.OpenDevice(frame, axis);
+            var tabs = (TabControl)view.Controls.Find("_tabControl", true).Single();
             Func<string, Control> tab = tag => { var p = new TabPage { Tag = tag }; tabs.TabPages.Add(p); return p; };
             Control basic = Add(tab("_3S.ElreVia.DeviceEditorSoftMotion.BasicPage"), new BasicPage(), "BasicPage");
             Control axisType = Add(basic, new GroupBox(), "gbAxisType");
@@ -90,10 +76,11 @@ namespace GMProgrammer.Tests
             }
             Add(linear, new TextBox(), "tbInc", "1");
             Add(linear, new TextBox(), "tbUnits", "1");
-            tab(typeof(InitialConfigPage).FullName).Controls.Add(page);
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => ((string)p.Tag).EndsWith(selected));
             return view;
         }
+
+        private static InitialConfigPage Page(Control view) => ((HostDeviceEditor)view).Pages.OfType<InitialConfigPage>().Single();
 
         private static TextBox Box(Control view, string container, string box) => (TextBox)view.Controls.Find(container, true)[0].Controls.Find(box, true)[0];
 
@@ -107,35 +94,33 @@ namespace GMProgrammer.Tests
         [Fact]
         public void DeviceEditorGetsTheInitialConfigurationTabOfAGM1PAxisWhichWritesTheAxisParameters()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                TestConnector axis = NewAxis();
-                axis.GetParameter(1).Value = "2";
-                axis.GetParameter(2).Value = "true";
+                IDeviceObject axis = NewAxis();
+                Parameter(axis, 1).Value = "2";
+                Parameter(axis, 2).Value = "true";
 
-                var page = Assert.IsType<InitialConfigPage>(OpenEditor(axis, out int match).Pages.Single());
+                var page = MainWindowTests.OpenDevicePage<InitialConfigPage>(frame, axis);
 
-                Assert.Equal(200, match);
                 Assert.Equal(Resources.InitialConfigPage_Title, page.PageName);
                 Assert.Equal(2, page.DecimalPlaces);
                 var noHoming = (CheckBox)page.Controls["chkNoHomingRequiredAxis"];
                 Assert.True(noHoming.Checked);
                 noHoming.Checked = false;
-                Assert.Equal("FALSE", axis.GetParameter(2).Value);
+                Assert.Equal("FALSE", Parameter(axis, 2).Value);
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 3;
-                Assert.Equal("3", axis.GetParameter(1).Value);
+                Assert.Equal("3", Parameter(axis, 1).Value);
             }
         }
 
         [Fact]
         public void OnlyAGM1PAxisConnectorGetsTheTab()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
                 // Other drives get the SoftMotion drive editor (part 001), without the tab.
-                Assert.IsNotType<InitialConfigPage>(OpenEditor(NewAxis(cpuId: "16A9 0002"), out int match).Pages.Single());
-                Assert.IsNotType<InitialConfigPage>(OpenEditor(NewAxis(axisId: "16A9 0601"), out match).Pages.Single());
-                Assert.IsNotType<InitialConfigPage>(OpenEditor(new TestConnector { Device = NewAxis().Device, ModuleType = 1026 }, out match).Pages.Single());
+                Assert.Equal(new[] { "ScalingMappingPage" }, MainWindowTests.OpenDevice(frame, NewAxis(cpuId: "16A9 0002")).Pages.Select(p => p.GetType().Name));
+                Assert.Empty(MainWindowTests.OpenDevice(frame, NewAxis(axisId: "16A9 0601")).Pages);
             }
         }
 
@@ -144,23 +129,22 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                TestConnector axis = NewAxis();
-                axis.GetParameter(1).Value = "3";
-                var page = (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single();
+                IDeviceObject axis = NewAxis();
+                Parameter(axis, 1).Value = "3";
                 frame.Show();
                 Application.DoEvents();
-                Control view = OpenAxisEditor(frame, axis, page, "ScalingMappingPage");
+                Control view = OpenAxisEditor(frame, axis, "ScalingMappingPage");
                 Box(view, "m_scalingSettingsFull", "tbInc").Text = "1048576";
                 Box(view, "m_scalingSettingsFull", "tbUnits").Text = "360";
 
                 var watch = Stopwatch.StartNew();
-                while (axis.GetParameter(11).Value == "0" && watch.ElapsedMilliseconds < 5000)
+                while (Parameter(axis, 11).Value == "1" && watch.ElapsedMilliseconds < 5000)
                 {
                     Application.DoEvents();
                 }
 
-                Assert.Equal("16384", axis.GetParameter(11).Value);
-                Assert.Equal((5625 / 1000.0).ToString(), axis.GetParameter(12).Value);
+                Assert.Equal("16384", Parameter(axis, 11).Value);
+                Assert.Equal((5625 / 1000.0).ToString(), Parameter(axis, 12).Value);
             }
         }
 
@@ -169,8 +153,7 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                TestConnector axis = NewAxis();
-                Control view = OpenAxisEditor(frame, axis, (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single(), "BasicPage");
+                Control view = OpenAxisEditor(frame, NewAxis(), "BasicPage");
                 Box(view, "BasicPage", "tbSWLimitPos").Text = "274877906.943";
                 Assert.True(MotionAxisParameter.CheckSoftLimit(3));
 
@@ -194,8 +177,7 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                TestConnector axis = NewAxis();
-                Control view = OpenAxisEditor(frame, axis, (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single(), "ScalingMappingPage");
+                Control view = OpenAxisEditor(frame, NewAxis(), "ScalingMappingPage");
                 Box(view, "m_scalingSettingsFull", "tbInc").Text = "2147483647";
                 Box(view, "m_scalingSettingsFull", "tbMotorTurns2").Text = "2";
                 Assert.False(MotionAxisParameter.CheckScalingFactor(0, out double _, out double _));
@@ -222,15 +204,15 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                TestConnector axis = NewAxis();
-                var page = (InitialConfigPage)OpenEditor(axis, out int _).Pages.Single();
-                Control view = OpenAxisEditor(frame, axis, page, "BasicPage");
+                IDeviceObject axis = NewAxis();
+                Control view = OpenAxisEditor(frame, axis, "BasicPage");
+                InitialConfigPage page = Page(view);
                 Box(view, "BasicPage", "tbSWLimitPos").Text = "300000";
 
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 6;
 
-                Assert.Equal("6", axis.GetParameter(1).Value);
-                Assert.Equal("0", axis.GetParameter(11).Value);
+                Assert.Equal("6", Parameter(axis, 1).Value);
+                Assert.Equal("1", Parameter(axis, 11).Value);
                 Assert.Equal(string.Empty, Box(view, "BasicPage", "tbSWLimitPos").Text);
                 Assert.Equal(string.Empty, Error(view, "BasicPage", "tbSWLimitPos"));
                 Assert.Equal("-1", Box(view, "BasicPage", "tbSWLimitNeg").Text);

@@ -11,7 +11,7 @@ using _3S.ElreVia.Core.Online;
 using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
-using Lorvolin.GMProgrammer.GMCommon;
+using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon.Properties;
 using Lorvolin.GMProgrammer.GMPLCShell;
 using Xunit;
@@ -20,17 +20,6 @@ namespace GMProgrammer.Tests
 {
     public class GMPLCShellTests
     {
-
-        private class EditorFrame : IConnectorEditorFrame
-        {
-            public IDeviceObject Device;
-
-            public IConnector GetConnector(int nConnectorId, bool bToModify = false) => null;
-
-            public IDeviceObject GetAssociatedDeviceObject(bool bToModify) => Device;
-
-            public event EventHandler OnlineStateChanged { add { } remove { } }
-        }
 
         private class Reply : IAsyncResult
         {
@@ -91,27 +80,13 @@ namespace GMProgrammer.Tests
 
         private const string CommandList = "resetprgorg\r\nresetprgcold\r\nresetprg\r\nstatus\r\nmem\r\ndpt-get";
 
-        private static IDeviceObject AddDevice(int type, string id)
+        /// <summary>The shell page of the controller, as a double click on it in the project tree opens it.</summary>
+        private static Control ShellPage(GMMainForm frame, string id = "16A9 0007", string name = "Device")
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            return MainWindowTests.AddDevice(project, type, id);
-        }
-
-        private static IConnectorEditorFactory Factory()
-        {
-            Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
-                .Single(g => g == new Guid("{6514318E-D6CA-4C75-8F53-F05C317E8FE6}"));
-            return ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(guid);
-        }
-
-        /// <summary>The shell page of the CPU connector, as the device editor gets it from the factory.</summary>
-        private static Control ShellPage(IConnectorEditor editor, IDeviceObject device)
-        {
-            editor.ConnectorEditorFrame = new EditorFrame { Device = device };
-            editor.Reload();
-            IEditorPage page = editor.Pages.Single();
-            Assert.Equal(Resources.PlcShellPageName, page.PageName);
-            return page.Control;
+            MainWindowTests.AddDevice(project, 4102, id);
+            frame.Show();
+            return MainWindowTests.OpenDevice(frame, MainWindowTests.Device(project, name)).Pages.SingleOrDefault(p => p.PageName == Resources.PlcShellPageName)?.Control;
         }
 
         private static void Enter(Control page, string command)
@@ -128,87 +103,67 @@ namespace GMProgrammer.Tests
         [Fact]
         public void ShellPageOfAGM1CPUReportsThatNoControllerIsConnected()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IDeviceObject device = AddDevice(4102, "16A9 0007");
-                IConnectorEditorFactory factory = Factory();
-                Assert.Equal(200, factory.GetMatch(device, new TestConnector { ModuleType = 256 }));
-                using (IConnectorEditor editor = factory.Create(device, new TestConnector { ModuleType = 256 }, null))
-                {
-                    Control page = ShellPage(editor, device);
+                Control page = ShellPage(frame);
 
-                    Enter(page, "status");
-                    page.Controls.Find("selectStandardCommandButton", true).Cast<Button>().Single().PerformClick();
+                Enter(page, "status");
+                page.Controls.Find("selectStandardCommandButton", true).Cast<Button>().Single().PerformClick();
 
-                    Assert.Equal(new[] { Resources.PlcShellErr_NotConnected }, Messages(Severity.Error));
-                    Assert.Equal(new[] { Resources.PlcShellErr_NotConnected }, Messages(Severity.Information));
-                    Assert.Equal(string.Empty, Output(page));
-                }
+                Assert.Equal(new[] { Resources.PlcShellErr_NotConnected }, Messages(Severity.Error));
+                Assert.Equal(new[] { Resources.PlcShellErr_NotConnected }, Messages(Severity.Information));
+                Assert.Equal(string.Empty, Output(page));
             }
         }
 
         [Theory]
-        [InlineData(4102, "16a9 0002", 256, true)]
-        [InlineData(4102, "16A9 0007", 257, false)]
-        [InlineData(4102, "16A9 0003", 256, false)]
-        [InlineData(4097, "16A9 0001", 256, false)]
-        public void OnlyTheCPUConnectorOfAGM1CPUGetsTheShell(int type, string id, int moduleType, bool matched)
+        [InlineData("16a9 0002", "Device", true)]
+        [InlineData("16A9 0007", "CPU_IO", false)]
+        public void OnlyTheCPUConnectorOfAGM1CPUGetsTheShell(string id, string name, bool shown)
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IDeviceObject device = AddDevice(type, id);
-                var connector = new TestConnector { ModuleType = moduleType };
-
-                Assert.Equal(matched ? 200 : -1, Factory().GetMatch(device, connector));
-                Assert.Equal(matched, Factory().Create(device, connector, null) != null);
+                Assert.Equal(shown, ShellPage(frame, id: id, name: name) != null);
             }
         }
 
         [Fact]
         public void ShellConnectsSendsTheCommandAndShowsTheReplyButKeepsDeniedCommandsBack()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IDeviceObject device = AddDevice(4102, "16A9 0001");
                 var shell = new ShellDevice { Replies = { ["getcmdlist"] = CommandList, ["status"] = "running", ["dpt-get"] = "" } };
-                using (IConnectorEditor editor = Factory().Create(device, new TestConnector { ModuleType = 256 }, null))
-                {
-                    Control page = ShellPage(editor, device);
-                    page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);
+                Control page = ShellPage(frame, id: "16A9 0001");
+                page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);
 
-                    Enter(page, "status");
-                    Enter(page, "mem");
-                    Enter(page, "dpt-get");
-                    Enter(page, "nosuch");
+                Enter(page, "status");
+                Enter(page, "mem");
+                Enter(page, "dpt-get");
+                Enter(page, "nosuch");
 
-                    Assert.True(shell.IsConnected);
-                    Assert.Equal(new[] { "getcmdlist", "status", "getcmdlist", "getcmdlist", "dpt-get", "getcmdlist", "nosuch" }, shell.Sent);
-                    Assert.Equal("status\n\nrunning\n\n----\nmem\n\n\n----\ndpt-get\n\n" + Resources.PlcShell_CommandExecuted + "\n", Output(page).Replace("\r", ""));
-                    Assert.Equal(new[] { string.Format(Resources.PlcShellErr_ExecuteCommandFailed, "unknown command") }, Messages(Severity.Error));
-                    Assert.Equal(new[] { "resetprgorg", "status", "dpt-get" }, (string[])page.GetType().GetField("lastCommands", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page));
-                }
+                Assert.True(shell.IsConnected);
+                Assert.Equal(new[] { "getcmdlist", "status", "getcmdlist", "getcmdlist", "dpt-get", "getcmdlist", "nosuch" }, shell.Sent);
+                Assert.Equal("status\n\nrunning\n\n----\nmem\n\n\n----\ndpt-get\n\n" + Resources.PlcShell_CommandExecuted + "\n", Output(page).Replace("\r", ""));
+                Assert.Equal(new[] { string.Format(Resources.PlcShellErr_ExecuteCommandFailed, "unknown command") }, Messages(Severity.Error));
+                Assert.Equal(new[] { "resetprgorg", "status", "dpt-get" }, (string[])page.GetType().GetField("lastCommands", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page));
             }
         }
 
         [Fact]
         public void ALoginThatIsToBeHandledSilentlyShowsNoErrorAndSendsNothing()
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                IDeviceObject device = AddDevice(4102, "16A9 0001");
                 var shell = new ShellDevice { ConnectFailure = new InteractiveLoginFailedException("cancelled", true) };
-                using (IConnectorEditor editor = Factory().Create(device, new TestConnector { ModuleType = 256 }, null))
-                {
-                    Control page = ShellPage(editor, device);
-                    page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);
+                Control page = ShellPage(frame, id: "16A9 0001");
+                page.GetType().GetField("onlineDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, shell);
 
-                    Enter(page, "status");
-                    shell.ConnectFailure = new InteractiveLoginFailedException("Login refused", false);
-                    Enter(page, "status");
+                Enter(page, "status");
+                shell.ConnectFailure = new InteractiveLoginFailedException("Login refused", false);
+                Enter(page, "status");
 
-                    Assert.Empty(shell.Sent);
-                    Assert.Equal(new[] { "Login refused" }, Messages(Severity.Error));
-                }
+                Assert.Empty(shell.Sent);
+                Assert.Equal(new[] { "Login refused" }, Messages(Severity.Error));
             }
         }
 

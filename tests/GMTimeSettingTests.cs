@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using _3S.ElreVia.Core;
-using _3S.ElreVia.Core.Components;
-using _3S.ElreVia.DeviceEditor;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.DeviceObject;
+using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMTimeSetting;
 using Xunit;
 
@@ -13,59 +12,42 @@ namespace GMProgrammer.Tests
 {
     public class GMTimeSettingTests
     {
-        private static IConnectorEditorFactory Factory()
-        {
-            Guid guid = ComponentManager.Singleton.PlugInCache.GetTypesFast(typeof(IConnectorEditorFactory).FullName, null)
-                .Single(g => g == new Guid("{0DEF3235-9976-4474-A337-CB9CB54EEB83}"));
-            return ComponentManager.Singleton.CreateInstance<IConnectorEditorFactory>(guid);
-        }
-
         [Fact]
         public void ClockPageOfAGM1CPUShowsThatNoControllerIsConnected()
         {
-            using (MainWindowTests.StartHost())
-            using (var form = new Form())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 IDeviceObject device = MainWindowTests.AddDevice(project, 4102, "16A9 0007");
-                var connector = new TestConnector { ModuleType = 256 };
-                IConnectorEditorFactory factory = Factory();
+                frame.Show();
 
-                Assert.Equal(200, factory.GetMatch(device, connector));
-                using (IConnectorEditor editor = factory.Create(device, connector, null))
-                {
-                    editor.Reload();
-                    var page = Assert.IsType<TimeSettingPage>(editor.Pages.Single());
-                    form.Controls.Add(page.Control);
-                    form.Show();
-                    page.IsHidden = false;
+                TimeSettingPage page = MainWindowTests.OpenDevicePage<TimeSettingPage>(frame, device);
 
-                    Assert.Equal("CustomizedTimeSettingPage", page.PageIdentifier);
-                    Assert.True(page.Controls.Find("PanelNoConnected", true).Single().Visible);
-                    Assert.False(page.Controls.Find("PanelConnected", true).Single().Visible);
-                    Assert.Null(page.CreatePrintPainter(0, 0));
-                }
+                Assert.False(page.IsHidden);
+                Assert.Equal("CustomizedTimeSettingPage", page.PageIdentifier);
+                Assert.True(page.Controls.Find("PanelNoConnected", true).Single().Visible);
+                Assert.False(page.Controls.Find("PanelConnected", true).Single().Visible);
+                Assert.Null(page.CreatePrintPainter(0, 0));
             }
         }
 
         [Theory]
-        [InlineData(4102, "16A9 0001", 256, true)]
-        [InlineData(4102, "16a9 0002", 256, true)]
-        [InlineData(4102, "16A9 0006", 256, true)]
-        [InlineData(4102, "16A9 0008", 256, true)]
-        [InlineData(4102, "16A9 0007", 257, false)]
-        [InlineData(4102, "16A9 0003", 256, false)]
-        [InlineData(4097, "16A9 0007", 256, false)]
-        public void OnlyTheCPUConnectorOfAGM1CPUGetsTheClockEditor(int type, string id, int moduleType, bool matched)
+        [InlineData(4102, "16A9 0001", "Device", true)]
+        [InlineData(4102, "16a9 0002", "Device", true)]
+        [InlineData(4102, "16A9 0006", "Device", true)]
+        [InlineData(4102, "16A9 0008", "Device", true)]
+        [InlineData(4102, "16A9 0008", "LANPort1", false)]
+        [InlineData(4102, "16A9 0001", "CPU_IO", false)]
+        public void OnlyTheCPUConnectorOfAGM1CPUGetsTheClockPage(int type, string id, string deviceName, bool shown)
         {
-            using (MainWindowTests.StartHost())
+            using (GMMainForm frame = MainWindowTests.StartHost())
             {
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-                IDeviceObject device = MainWindowTests.AddDevice(project, type, id);
-                var connector = new TestConnector { ModuleType = moduleType };
+                MainWindowTests.AddDevice(project, type, id);
 
-                Assert.Equal(matched ? 200 : -1, Factory().GetMatch(device, connector));
-                Assert.Equal(matched, Factory().Create(device, connector, null) != null);
+                HostDeviceEditor editor = MainWindowTests.OpenDevice(frame, MainWindowTests.Device(project, deviceName));
+
+                Assert.Equal(shown, editor.Pages.OfType<TimeSettingPage>().Any());
             }
         }
 

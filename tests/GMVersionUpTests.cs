@@ -256,6 +256,11 @@ namespace GMProgrammer.Tests
                     return Result(0);
                 };
                 Assert.False(OnlineCommunications.UpdateModeChangeCommand().Result);
+                Assert.False(OnlineCommunications.RebootCommand(null).Result);
+
+                controller.Answer = r => Result(0);
+                Assert.True(OnlineCommunications.RebootCommand(null).Result);
+                Assert.Equal(2, BitConverter.ToInt32(controller.Requests.Last().Tags[1], 0));
             });
         }
     }

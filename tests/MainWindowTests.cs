@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -6,6 +8,7 @@ using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Views;
+using _3S.ElreVia.DeviceEditor;
 using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.PlcLogicObject;
@@ -58,6 +61,46 @@ namespace GMProgrammer.Tests
         }
 
         /// <summary>Answers the next dialog of type T that shows, as a user would: the answer fills it in and closes it.</summary>
+        /// <summary>The device of the project with the given name.</summary>
+        internal static IDeviceObject Device(IProject project, string name)
+        {
+            return (IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, SystemInstances.ObjectMgr.GetAllObjects(project.Handle, name).Single()).Object;
+        }
+
+        /// <summary>Opens the device in its editor as a double click in the project tree does.</summary>
+        internal static HostDeviceEditor OpenDevice(GMMainForm frame, IDeviceObject device)
+        {
+            frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(device.MetaObject.ProjectHandle, device.MetaObject.ObjectGuid));
+            return Assert.IsType<HostDeviceEditor>(frame.EditorViewInFront);
+        }
+
+        /// <summary>Opens the device in its editor and brings the editor's page of the given type to front.</summary>
+        internal static T OpenDevicePage<T>(GMMainForm frame, IDeviceObject device)
+        {
+            return (T)OpenDevicePage(frame, device, p => p is T);
+        }
+
+        /// <summary>Opens the device in its editor and brings the editor's page with the given name to front.</summary>
+        internal static IEditorPage OpenDevicePage(GMMainForm frame, IDeviceObject device, string pageName)
+        {
+            return OpenDevicePage(frame, device, p => p.PageName == pageName);
+        }
+
+        private static IEditorPage OpenDevicePage(GMMainForm frame, IDeviceObject device, Func<IEditorPage, bool> isPage)
+        {
+            HostDeviceEditor editor = OpenDevice(frame, device);
+            IEditorPage page = editor.Pages.Single(isPage);
+            ((TabControl)editor.Controls.Find("_tabControl", true).Single()).SelectedIndex = Array.IndexOf(editor.Pages, page);
+            return page;
+        }
+
+        /// <summary>The element of the device's host parameters with the given identifier.</summary>
+        internal static IDataElement Element(IDeviceObject device, string identifier)
+        {
+            IEnumerable<IDataElement> Flatten(IEnumerable elements) => elements.Cast<IDataElement>().SelectMany(e => new[] { e }.Concat(Flatten(e.SubElements)));
+            return device.Connectors.SelectMany(c => Flatten(c.HostParameterSet)).Single(e => e.Identifier == identifier);
+        }
+
         internal static void WhenShown<T>(Action<T> answer) where T : Form
         {
             var timer = new Timer { Interval = 50 };

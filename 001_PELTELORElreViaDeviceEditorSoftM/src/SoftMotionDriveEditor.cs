@@ -45,6 +45,18 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion
             m_page.ReadParams();
         }
 
+        /// <summary>
+        /// The page writes each edit into the drive at once; once the device is stored it shows
+        /// what the drive now holds.
+        /// </summary>
+        public void Save(bool bCommit)
+        {
+            if (bCommit)
+            {
+                m_page?.ReadParams();
+            }
+        }
+
         public void Dispose()
         {
             m_page?.Control.Dispose();

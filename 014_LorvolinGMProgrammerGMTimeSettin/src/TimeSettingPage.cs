@@ -492,10 +492,11 @@ namespace Lorvolin.GMProgrammer.GMTimeSetting {
                             return deviceDateList;
                         }, token);
 
-                        // Null means not connected or a failed service. An empty list means a
-                        // non-OK result or an unexpected reply header. Both end polling and show
-                        // the not-connected panel.
-                        if (deviceTask == null || deviceTask.Count < 7) {
+                        // Null means not connected or a failed service. A list short of the ten
+                        // date, time and zone values means a non-OK result, an unexpected reply
+                        // header or a reply without the zone. Each ends polling and shows the
+                        // not-connected panel.
+                        if (deviceTask == null || deviceTask.Count < 10) {
                             TerminateProcess(ProcessCode.Get);
                             break;
                         }
@@ -590,7 +591,7 @@ namespace Lorvolin.GMProgrammer.GMTimeSetting {
                             };
                         }, token);
 
-                        if (localTask.deviceDateList == null || localTask.deviceDateList.Count < 7) {
+                        if (localTask.deviceDateList == null || localTask.deviceDateList.Count < 10) {
                             TerminateProcess(ProcessCode.Get);
                             break;
                         }

@@ -722,12 +722,13 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
 
         /// <summary>
         /// This uses the same mode command as UpdateModeChangeCommand, but with the value 2, which
-        /// requests the reboot. The deviceInfos argument is not read.
+        /// requests the reboot. Result is false if the device is disconnected or the reply header
+        /// does not match. The deviceInfos argument is not read.
         /// </summary>
         internal static ExcuteCommandResult RebootCommand(List<DeviceInfo> deviceInfos)
         {
             ExcuteCommandResult result = new ExcuteCommandResult();
-            result.Result = true;
+            result.Result = false;
             result.Message = Resources.VersionUp_ModeSwitchMessage;
             if (onlineDevice3.IsConnected)
             {

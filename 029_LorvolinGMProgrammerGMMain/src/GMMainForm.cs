@@ -63,6 +63,15 @@ namespace Lorvolin.GMProgrammer.GM.Main
             projectTree.NodeMouseDoubleClick += (s, e) => OpenObject(e.Node.Tag as IMetaObjectStub);
             projectTree.AfterSelect += (s, e) => SelectNode(e.Node.Tag as IMetaObjectStub);
             documents.SelectedIndexChanged += (s, e) => ActiveViewChanged?.Invoke(this, EventArgs.Empty);
+            // A middle click on a document's tab closes the document.
+            documents.MouseUp += (s, e) =>
+            {
+                TabPage page = documents.TabPages.Cast<TabPage>().FirstOrDefault(p => documents.GetTabRect(documents.TabPages.IndexOf(p)).Contains(e.Location));
+                if (e.Button == MouseButtons.Middle && page != null)
+                {
+                    CloseView((IView)page.Tag);
+                }
+            };
             SystemInstances.MessageStorage.MessageAdded += OnMessageAdded;
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => RefreshProjectTree();
             SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => RefreshProjectTree();

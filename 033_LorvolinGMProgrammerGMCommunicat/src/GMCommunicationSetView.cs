@@ -312,7 +312,7 @@ namespace Lorvolin.GMProgrammer.GMCommunicationSetting
             // ShowTimeOut and ShowUSBPortView must be set before the form loads. If only the port
             // panel shows, the size is 282x221 and the "(U)" or "(&U)" access key marker is
             // removed from the title.
-            if (!this.panelTimeOut.Visible)
+            if (!this.showTimeOut)
             {
                 this.Size = new System.Drawing.Size(282, 221);
                 this.Text = GMCommon.Properties.Resources.CmdName.Replace("(U)", string.Empty);
@@ -320,7 +320,7 @@ namespace Lorvolin.GMProgrammer.GMCommunicationSetting
             }
             // If only the timeout panel shows, this size and title apply. If both panels are
             // hidden, this block runs last and its values win.
-            if (!this.panelPortSelect.Visible)
+            if (!this.showUSBPortView)
             {
                 this.Size = new System.Drawing.Size(282, 191);
                 this.Text = this.communicationSetTimeoutGroupBox.Text;

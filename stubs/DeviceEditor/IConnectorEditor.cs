@@ -14,5 +14,7 @@ namespace _3S.ElreVia.DeviceEditor
         HideParameterDelegate GetParameterFilter();
 
         void Reload();
+
+        void Save(bool bCommit);
     }
 }

@@ -20,7 +20,7 @@ namespace _3S.ElreVia.Host
             ConnectorRole = (ConnectorRole)Enum.Parse(typeof(ConnectorRole), (string)description.Attribute("role"));
             Interface = (string)description.Attribute("interface");
             AllowOnlyDevices = description.Elements("AllowOnly").Select(a => (IDeviceIdentification)new DeviceIdentification((int)a.Attribute("type"), (string)a.Attribute("id"), string.Empty)).ToArray();
-            HostParameterSet = new HostParameterSet(description.Elements("Parameter").Select(p => new HostDataElement(p)));
+            HostParameterSet = new HostParameterSet(description.Elements("Parameter").Select(p => new HostParameter(p)));
         }
 
         public int ConnectorId { get; }

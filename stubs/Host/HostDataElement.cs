@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a host parameter of a connector, or one element of it, as its device description gives it: identifier, names, type, value, range, enumeration values and sub-elements.
+// Stand-in for the host IDE platform: an element of a host parameter of a connector (the parameter itself is a HostParameter), as its device description gives it: identifier, names, type, value, range, enumeration values and sub-elements.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using _3S.ElreVia.DeviceObject;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostDataElement : IParameter, IDataElement6, IEnumerationDataElement, IDataElementCollection
+    public class HostDataElement : IDataElement6, IEnumerationDataElement, IDataElementCollection
     {
         private readonly List<HostDataElement> subElements;
 

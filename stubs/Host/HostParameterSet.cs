@@ -8,9 +8,9 @@ namespace _3S.ElreVia.Host
 {
     public class HostParameterSet : IParameterSet, IDataElementCollection
     {
-        private readonly List<HostDataElement> parameters;
+        private readonly List<HostParameter> parameters;
 
-        public HostParameterSet(IEnumerable<HostDataElement> parameters)
+        public HostParameterSet(IEnumerable<HostParameter> parameters)
         {
             this.parameters = parameters.ToList();
         }
@@ -33,7 +33,7 @@ namespace _3S.ElreVia.Host
 
         public IParameter AddParameter(long lParameterId, string stName, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string stType)
         {
-            var parameter = new HostDataElement(lParameterId, stName, onlineAccess, offlineAccess, stType);
+            var parameter = new HostParameter(lParameterId, stName, onlineAccess, offlineAccess, stType);
             parameters.Add(parameter);
             return parameter;
         }

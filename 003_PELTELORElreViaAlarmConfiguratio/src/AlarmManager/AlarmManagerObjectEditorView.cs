@@ -207,21 +207,14 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager
             get { return this; }
         }
 
-        /// <summary>Edit > Undo and Redo go through the project's undo history, which holds this editor's actions.</summary>
         public bool CanExecuteStandardCommand(Guid commandGuid)
         {
-            IUndoManager undoManager = APEnvironment.ObjectMgr.GetUndoManager(ProjectHandle);
-            return undoManager != null && ((commandGuid == Guids.EditUndo && undoManager.CanUndo) || (commandGuid == Guids.EditRedo && undoManager.CanRedo));
+            return false;
         }
 
         public void ExecuteStandardCommand(Guid commandGuid)
         {
-            IUndoManager undoManager = APEnvironment.ObjectMgr.GetUndoManager(ProjectHandle);
-            if (commandGuid == Guids.EditUndo)
-                undoManager.Undo();
-            else
-                undoManager.Redo();
-            Reload();
+            throw new NotSupportedException();
         }
         #endregion
     }

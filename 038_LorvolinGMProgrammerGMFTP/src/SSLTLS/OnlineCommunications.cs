@@ -185,11 +185,11 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
 				}
 				finally
 				{
-					// Runs on success and on failure: disconnects, closes the caller's stream,
-					// then ends the asynchronous download.
-					if (onlineDevice != null && onlineDevice.IsConnected)
+					// Runs on success and on failure: disconnects the device connected above,
+					// closes the caller's stream, then ends the asynchronous download.
+					if (device != null && device.IsConnected)
 					{
-						onlineDevice.SharedDisconnect(connectObject);
+						device.SharedDisconnect(connectObject);
 					}
 
 					if(file != null)
