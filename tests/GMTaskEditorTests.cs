@@ -5,7 +5,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.TaskConfig;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -54,6 +56,28 @@ namespace GMProgrammer.Tests
 
                 Assert.True(committed);
                 Assert.Equal("12", Stored(project, task).Priority);
+            }
+        }
+
+        [Fact]
+        public void TheWizardsMotionTaskOpensWithoutAnErrorAndEveryKindOfTaskShowsItsKind()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+                IMetaObject motionTask = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.MotionTask);
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, motionTask.ObjectGuid));
+                Assert.IsType<GMTaskEditor>(frame.EditorViewInFront);
+                Assert.DoesNotContain(SystemInstances.MessageStorage.GetMessages(HostMessageCategory.Instance), m => m.Severity == Severity.Error);
+
+                Guid user = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UserFolder).ObjectGuid;
+                foreach (KindOfTask kind in new[] { KindOfTask.Status, KindOfTask.Freewheeling })
+                {
+                    Assert.True(GMCommonUtil.CreateTask(project.Handle, user, 7, kind, string.Empty, string.Empty, string.Empty, new string[0], kind + "Task", out Guid task));
+                    frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, task));
+                    Assert.Equal(kind == KindOfTask.Status ? 2 : 3, ((GMTaskEditor)frame.EditorViewInFront).cmbType.SelectedIndex);
+                }
             }
         }
 

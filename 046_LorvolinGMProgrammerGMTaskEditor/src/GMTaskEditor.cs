@@ -1267,11 +1267,12 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
 							caption = GMCommon.Properties.Resources.GMECATTaskEditorInterval_Error;
 						}
 
-						if (cmbCyclicUnit.Text.Equals("ms"))
+						if (cmbCyclicUnit.Text.Equals("ms") && this.standardInterval != 0)
 						{
 							// standardInterval is held in µs and converted with integer division
 							// when the unit is ms, with a floor of 1. For example 2000 µs gives 2
-							// ms, and 500 µs gives 0, which is raised to 1 ms.
+							// ms, and 500 µs gives 0, which is raised to 1 ms. A device type
+							// without a limit keeps 0.
 							this.standardInterval = this.standardInterval / 1000 == 0 ? 1 : this.standardInterval / 1000;
 						}
 

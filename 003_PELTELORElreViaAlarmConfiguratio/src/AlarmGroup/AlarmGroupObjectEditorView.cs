@@ -39,7 +39,7 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup
             _alarms.Columns.Add(Strings.AlarmGroupView_Expression, 200);
             _alarms.Columns.Add(Strings.AlarmGroupView_AlarmClass, 120);
             _alarms.Columns.Add(Strings.AlarmGroupView_Message, 260);
-            _observationType.Items.AddRange(Enum.GetNames(typeof(ObservationType)).Distinct().ToArray());
+            _observationType.Items.AddRange(Enum.GetNames(typeof(ObservationType)).Where(n => n != nameof(ObservationType.EventChange)).ToArray());
             var add = new Button { Text = Strings.AlarmGroupView_AddAlarm, AutoSize = true };
             var remove = new Button { Text = Strings.AlarmGroupView_RemoveAlarm, AutoSize = true };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
@@ -141,7 +141,7 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup
             _bShowing = true;
             try
             {
-                _observationType.SelectedItem = alarm.Observation.Type.ToString();
+                _observationType.SelectedItem = alarm.Observation.Type == ObservationType.Event ? nameof(ObservationType.Event) : alarm.Observation.Type.ToString();
                 _alarmClass.SelectedItem = alarm.FullAlarmClassName;
                 _message.Text = _alarms.Items[SelectedIndex].SubItems[4].Text;
                 _areaDetailView.ObservationType = alarm.Observation.Type;

@@ -207,14 +207,21 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager
             get { return this; }
         }
 
+        /// <summary>Edit > Undo and Redo go through the project's undo history, which holds this editor's actions.</summary>
         public bool CanExecuteStandardCommand(Guid commandGuid)
         {
-            return false;
+            IUndoManager undoManager = APEnvironment.ObjectMgr.GetUndoManager(ProjectHandle);
+            return undoManager != null && ((commandGuid == Guids.EditUndo && undoManager.CanUndo) || (commandGuid == Guids.EditRedo && undoManager.CanRedo));
         }
 
         public void ExecuteStandardCommand(Guid commandGuid)
         {
-            throw new NotSupportedException();
+            IUndoManager undoManager = APEnvironment.ObjectMgr.GetUndoManager(ProjectHandle);
+            if (commandGuid == Guids.EditUndo)
+                undoManager.Undo();
+            else
+                undoManager.Redo();
+            Reload();
         }
         #endregion
     }
