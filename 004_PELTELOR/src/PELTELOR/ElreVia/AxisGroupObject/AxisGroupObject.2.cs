@@ -39,15 +39,15 @@ namespace _3S.ElreVia.AxisGroupObject
 					// The object header position has no editable text, so an empty string is
 					// returned instead of null.
 					return "";
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.KinConfig:
 					return GetKinContentString(ag.MainKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.Tool:
+				case AxisGroupPositionPart.ToolConfig:
 					return GetKinContentString(ag.ToolKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.MainMapping:
+				case AxisGroupPositionPart.KinAxis:
 					return GetKinAxisContentString(ag.MainKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.ToolMapping:
+				case AxisGroupPositionPart.ToolAxis:
 					return GetKinAxisContentString(ag.ToolKinematics, agp, ref nPosition, ref nLength, bWord);
-				case AxisGroupPositionPart.Tasks:
+				case AxisGroupPositionPart.PlanningTask:
 					// The cast assumes the object also implements IAxisGroupObject2; an object
 					// that implements only IAxisGroupObject throws here.
 					return GetTextContentString(((IAxisGroupObject2)ag).Tasks.PlanningTaskName, agp, ref nPosition, ref nLength);
@@ -115,15 +115,15 @@ namespace _3S.ElreVia.AxisGroupObject
 			{
 				case AxisGroupPositionPart.Root:
 					return string.Format("{0} {1}", Strings.ObjectName, ag.MetaObject.Name);
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.KinConfig:
 					return GetKinPosText(ag.MainKinematics, agp);
-				case AxisGroupPositionPart.Tool:
+				case AxisGroupPositionPart.ToolConfig:
 					return GetKinPosText(ag.ToolKinematics, agp);
-				case AxisGroupPositionPart.MainMapping:
+				case AxisGroupPositionPart.KinAxis:
 					return GetKinAxisPosText(ag.MainKinematics, agp);
-				case AxisGroupPositionPart.ToolMapping:
+				case AxisGroupPositionPart.ToolAxis:
 					return GetKinAxisPosText(ag.ToolKinematics, agp);
-				case AxisGroupPositionPart.Tasks:
+				case AxisGroupPositionPart.PlanningTask:
 					return GetTaskPosText(agp);
 				default:
 					break;

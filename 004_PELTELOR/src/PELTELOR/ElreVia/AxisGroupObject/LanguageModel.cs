@@ -25,7 +25,7 @@ namespace _3S.ElreVia.AxisGroupObject
 
             if (ag.MainKinematics == null)
             {
-                msgs.Add(new Msg(Msg.ESeverity.ERROR, Strings.Err_KinematicsNotConfigured, gdAxisGroup, APLM(AxisGroupPositionPart.Main)));
+                msgs.Add(new Msg(Msg.ESeverity.ERROR, Strings.Err_KinematicsNotConfigured, gdAxisGroup, APLM(AxisGroupPositionPart.MainKin)));
             }
             else
             if (bPrecompileInfoComplete)
@@ -38,12 +38,12 @@ namespace _3S.ElreVia.AxisGroupObject
                 // non-null FBs.
                 if (ikfbMain == null)
                 {
-                    msgs.Add(new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_KinematicFBNotFound_1, ag.MainKinematics.FBName), gdAxisGroup, APLM(AxisGroupPositionPart.Main)));
+                    msgs.Add(new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_KinematicFBNotFound_1, ag.MainKinematics.FBName), gdAxisGroup, APLM(AxisGroupPositionPart.MainKin)));
                 }
                 else
                 if (ag.ToolKinematics != null && ikfbTool == null)
                 {
-                    msgs.Add(new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_KinematicFBNotFound_1, ag.ToolKinematics.FBName), gdAxisGroup, APLM(AxisGroupPositionPart.Tool)));
+                    msgs.Add(new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_KinematicFBNotFound_1, ag.ToolKinematics.FBName), gdAxisGroup, APLM(AxisGroupPositionPart.ToolKin)));
                 }
                 else
                 {
@@ -138,8 +138,8 @@ namespace _3S.ElreVia.AxisGroupObject
             Guid gdApp = ag.MetaObject.ParentObjectGuid;
             int nProj = ag.MetaObject.ProjectHandle;
 
-            CheckParameters(AxisGroupPositionPart.Main, nProj, gdApp, gdObj, ag.MainKinematics, ikfbMain, msgs);
-            CheckParameters(AxisGroupPositionPart.Tool, nProj, gdApp, gdObj, ag.ToolKinematics, ikfbTool, msgs);
+            CheckParameters(AxisGroupPositionPart.MainKin, nProj, gdApp, gdObj, ag.MainKinematics, ikfbMain, msgs);
+            CheckParameters(AxisGroupPositionPart.ToolKin, nProj, gdApp, gdObj, ag.ToolKinematics, ikfbTool, msgs);
         }
 
         private static void CheckParameters(AxisGroupPositionPart part, int nProj, Guid gdApp, Guid gdObj, IKinematicsConfig kin, IKinematicFB ikfb, List<Msg> msgs)
@@ -316,8 +316,8 @@ namespace _3S.ElreVia.AxisGroupObject
 
         private static void CheckAxisMapping(IAxisGroupObject ag, IKinematicFB ikfbMain, IKinematicFB ikfbTool, List<Msg> msgs)
         {
-            IEnumerable<Pair<string, IAxisGroupPosition>> mainAxes = GetAxes(AxisGroupPositionPart.MainMapping, ag.MainKinematics);
-            IEnumerable<Pair<string, IAxisGroupPosition>> toolAxes = GetAxes(AxisGroupPositionPart.ToolMapping, ag.ToolKinematics);
+            IEnumerable<Pair<string, IAxisGroupPosition>> mainAxes = GetAxes(AxisGroupPositionPart.MainKinAxis, ag.MainKinematics);
+            IEnumerable<Pair<string, IAxisGroupPosition>> toolAxes = GetAxes(AxisGroupPositionPart.ToolKinAxis, ag.ToolKinematics);
             Int32 nNumAxesMainKin = ikfbMain.AxisNames.Count;
             Int32 nNumAxesToolKin = ikfbTool == null ? 0 : ikfbTool.AxisNames.Count;
 
@@ -326,12 +326,12 @@ namespace _3S.ElreVia.AxisGroupObject
             if (Fun.Count(mainAxes) != nNumAxesMainKin)
             {
                 string stMsg = String.Format(Strings.Err_WrongNumAxes_3, Fun.Count(mainAxes), nNumAxesMainKin, SeqToStr(ikfbMain.AxisNames));
-                msgs.Add(new Msg(Msg.ESeverity.ERROR, stMsg, ag.MetaObject.ObjectGuid, APLM(AxisGroupPositionPart.MainMapping)));
+                msgs.Add(new Msg(Msg.ESeverity.ERROR, stMsg, ag.MetaObject.ObjectGuid, APLM(AxisGroupPositionPart.MainKinAxis)));
             }
             if (ikfbTool != null && Fun.Count(toolAxes) != nNumAxesToolKin)
             {
                 string stMsg = String.Format(Strings.Err_WrongNumAxes_3, Fun.Count(toolAxes), nNumAxesToolKin, SeqToStr(ikfbTool.AxisNames));
-                msgs.Add(new Msg(Msg.ESeverity.ERROR, stMsg, ag.MetaObject.ObjectGuid, APLM(AxisGroupPositionPart.ToolMapping)));
+                msgs.Add(new Msg(Msg.ESeverity.ERROR, stMsg, ag.MetaObject.ObjectGuid, APLM(AxisGroupPositionPart.ToolKinAxis)));
             }
 
             Dictionary<string, IAxisGroupPosition> dictAxes = new Dictionary<string, IAxisGroupPosition>();
@@ -538,7 +538,7 @@ namespace _3S.ElreVia.AxisGroupObject
             IAxisGroupTasks axisGroupTasks = ((IAxisGroupObject2)ag).Tasks;
             if (String.IsNullOrEmpty(axisGroupTasks.PlanningTaskName))
             {
-                AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.Tasks, 0, 0);
+                AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.PlanTask, 0, 0);
                 long lPosLM = agPos.PositionLM;
                 Msg msg = new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_PlanningTaskNotSet_1, GetInstanceName(ag)), ag.MetaObject.ObjectGuid, lPosLM);
                 msgs.Add(msg);
@@ -557,7 +557,7 @@ namespace _3S.ElreVia.AxisGroupObject
 
             if (gdTask == Guid.Empty)
             {
-                AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.Tasks, 0, 0);
+                AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.PlanTask, 0, 0);
                 long lPosLM = agPos.PositionLM;
                 Msg msg = new Msg(Msg.ESeverity.ERROR, String.Format(Strings.Err_PlanningTaskNotFound_2, GetInstanceName(ag), axisGroupTasks.PlanningTaskName), ag.MetaObject.ObjectGuid, lPosLM);
                 msgs.Add(msg);
@@ -584,7 +584,7 @@ namespace _3S.ElreVia.AxisGroupObject
                 taskBus = null;
             }
 
-            AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.Tasks, 0, 0);
+            AxisGroupPosition agPos = new AxisGroupPosition(AxisGroupPositionPart.PlanTask, 0, 0);
             long lPosLM = agPos.PositionLM;
 
             // This equality also holds when the bus task is undetermined and the planning task is
@@ -840,8 +840,8 @@ scheduler(pAxisgroups := ADR(aGroups), nAxisGroups := {1}) ;
 
         private static IEnumerable<Pair<string, IAxisGroupPosition>> GetAxes(IAxisGroupObject ag)
         {
-            return Fun.Join(GetAxes(AxisGroupPositionPart.MainMapping, ag.MainKinematics),
-                            GetAxes(AxisGroupPositionPart.ToolMapping, ag.ToolKinematics));
+            return Fun.Join(GetAxes(AxisGroupPositionPart.MainKinAxis, ag.MainKinematics),
+                            GetAxes(AxisGroupPositionPart.ToolKinAxis, ag.ToolKinematics));
         }
 
         private static IEnumerable<Pair<string, IAxisGroupPosition>> GetAxes(AxisGroupPositionPart part, IKinematicsConfig kin)
@@ -914,12 +914,12 @@ SetKinTransform(trafo) ;";
             if (ag.ToolKinematics == null)
             {
                 stDecl = String.Format(INTERFACE_TEMPLATE_FB_5,
-                    stFBName, Pragma.MessageGuid(gdObj), ag.MainKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.Main, ag.MainKinematics));
+                    stFBName, Pragma.MessageGuid(gdObj), ag.MainKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.MainKin, ag.MainKinematics));
             }
             else
             {
                 stDecl = String.Format(INTERFACE_COUPLED_TEMPLATE_FB_9,
-                    stFBName, Pragma.MessageGuid(gdObj), libNamespaceToFind + "Kin_Coupled", ag.MainKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.Main, ag.MainKinematics), ag.ToolKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.Tool, ag.ToolKinematics));
+                    stFBName, Pragma.MessageGuid(gdObj), libNamespaceToFind + "Kin_Coupled", ag.MainKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.MainKin, ag.MainKinematics), ag.ToolKinematics.FBName, Pragma.FullPos(gdObj, lPosLM), ParamInitCode(AxisGroupPositionPart.ToolKin, ag.ToolKinematics));
             }
 
             Guid gdObjInit = gdObj;

@@ -20,8 +20,8 @@ namespace _3S.ElreVia.AxisGroupObject
 			// Parameters come first, then mappings, then the task; the sort below sets the final
 			// order by decoded position.
 			IEnumerable<SearchableTextBlock> en = Fun.Join<SearchableTextBlock>(
-				GetParamBlocks(AxisGroupPositionPart.Main, ag.MainKinematics),
-				GetParamBlocks(AxisGroupPositionPart.Tool, ag.ToolKinematics),
+				GetParamBlocks(AxisGroupPositionPart.MainParam, ag.MainKinematics),
+				GetParamBlocks(AxisGroupPositionPart.ToolParam, ag.ToolKinematics),
 				GetMappingBlocks(AxisGroupPositionPart.MainMapping, ag.MainKinematics),
 				GetMappingBlocks(AxisGroupPositionPart.ToolMapping, ag.ToolKinematics),
 				GetTaskBlock(ag.Tasks)
@@ -43,15 +43,15 @@ namespace _3S.ElreVia.AxisGroupObject
 			SearchableTextBlock? stb;
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.Root:
+				case AxisGroupPositionPart.None:
 					stb = null;
 					break;
 
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.MainParam:
 					stb = GetSelectedParamBlock(ag.MainKinematics, agp, nLength);
 					break;
 
-				case AxisGroupPositionPart.Tool:
+				case AxisGroupPositionPart.ToolParam:
 					stb = GetSelectedParamBlock(ag.ToolKinematics, agp, nLength);
 					break;
 
@@ -63,7 +63,7 @@ namespace _3S.ElreVia.AxisGroupObject
 					stb = GetSelectedMappingBlock(ag.ToolKinematics, agp, nLength);
 					break;
 
-				case AxisGroupPositionPart.Tasks:
+				case AxisGroupPositionPart.Task:
 					stb = GetSelectedTaskBlock(ag.Tasks, agp, nLength);
 					break;
 
@@ -160,7 +160,7 @@ namespace _3S.ElreVia.AxisGroupObject
 
 		private static IEnumerable<SearchableTextBlock> GetTaskBlock(IAxisGroupTasks tasks)
 		{
-			AxisGroupPosition agp = new AxisGroupPosition(AxisGroupPositionPart.Tasks, 0, 0);
+			AxisGroupPosition agp = new AxisGroupPosition(AxisGroupPositionPart.Task, 0, 0);
 			yield return STB(agp.PositionRegular, tasks.PlanningTaskName);
 		}
 
@@ -181,11 +181,11 @@ namespace _3S.ElreVia.AxisGroupObject
 
 			switch (agp.Part)
 			{
-				case AxisGroupPositionPart.Main:
+				case AxisGroupPositionPart.MainParam:
 					ReplaceInParam(ag.MainKinematics, agp, nLength, stReplacement);
 					break;
 
-				case AxisGroupPositionPart.Tool:
+				case AxisGroupPositionPart.ToolParam:
 					ReplaceInParam(ag.ToolKinematics, agp, nLength, stReplacement);
 					break;
 
@@ -197,7 +197,7 @@ namespace _3S.ElreVia.AxisGroupObject
 					ReplaceInAxisMapping(ag.ToolKinematics, agp, nLength, stReplacement);
 					break;
 
-				case AxisGroupPositionPart.Tasks:
+				case AxisGroupPositionPart.Task:
 					ReplaceInTasks(ag, agp, nLength, stReplacement);
 					break;
 			}
