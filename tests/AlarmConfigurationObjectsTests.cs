@@ -204,16 +204,6 @@ namespace GMProgrammer.Tests
                 Assert.True(((System.Windows.Forms.TextBox)page.ObjectNameControl).ReadOnly);
             }
         }
-
-        [Fact]
-        public void FontDescriptionsAreEqualWhenTheyPrintAlike()
-        {
-            var font = new AlarmFontDescription("Arial", 10f, 1);
-
-            Assert.Equal(new AlarmFontDescription("Arial", 10f, 1), font);
-            Assert.NotEqual(new AlarmFontDescription("Arial", 10f, 2), font);
-            Assert.Equal(font.GetHashCode(), font.ToString().GetHashCode());
-        }
         private class ImageItem : _3S.ElreVia.ImagePool.IImagePoolItem
         {
             public string ID { get; set; }

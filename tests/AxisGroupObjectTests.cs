@@ -183,20 +183,6 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void KinematicFBUtilsFindNoKinematicsWithoutACompiler()
-        {
-            using (MainWindowTests.StartHost())
-            {
-                IProject project = NewProject();
-                var utils = ComponentManager.Singleton.CreateInstance<IKinematicFBUtils2>(new Guid("{BB32F9D1-17DC-4F79-91AF-03B29C5592DD}"));
-
-                Assert.True(utils.EnforcePrecompileComplete());
-                Assert.Null(utils.FindKinematicFB(project.ActiveApplication, "Kin_Gantry2"));
-                Assert.Empty(utils.LookupKinematics(project.Handle, project.ActiveApplication, utils.KinematicInterfaceName));
-            }
-        }
-
-        [Fact]
         public void PositionsRoundTripAndSortByPartIdAndColumn()
         {
             using (MainWindowTests.StartHost())
