@@ -27,21 +27,7 @@ namespace _3S.ElreVia.CAMEditor
 			foreach (string stColumn in CAMTableEntryNode.COLUMNS)
 				_grid.Columns.Add(stColumn, stColumn);
 			_grid.Columns.Add(new DataGridViewComboBoxColumn { Name = "Segment", HeaderText = Strings.Column_Segment, FlatStyle = FlatStyle.Flat });
-			_grid.CurrentCellDirtyStateChanged += (s, e) =>
-			{
-				if (_grid.CurrentCell is DataGridViewComboBoxCell)
-					_grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
-			};
-			// A chosen entry of a drop-down list is taken at once, also where the list gives no
-			// dirty notice.
-			_grid.EditingControlShowing += (s, e) =>
-			{
-				if (e.Control is ComboBox combo)
-				{
-					combo.SelectionChangeCommitted -= OnListEntryChosen;
-					combo.SelectionChangeCommitted += OnListEntryChosen;
-				}
-			};
+			Common.TakeListEntriesAtOnce(_grid);
 			_grid.CellValueChanged += OnCellValueChanged;
 			// A click on a row selects its point in the editor.
 			_grid.CellClick += (s, e) =>
@@ -82,11 +68,6 @@ namespace _3S.ElreVia.CAMEditor
 			if (current.Y >= 0 && current.Y < _grid.Rows.Count && current.X >= 0)
 				_grid.CurrentCell = _grid[current.X, current.Y];
 			_bUpdating = false;
-		}
-
-		private void OnListEntryChosen(object sender, EventArgs e)
-		{
-			_grid.EndEdit();
 		}
 
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)

@@ -32,21 +32,7 @@ namespace _3S.ElreVia.CAMEditor
 			_grid.Columns.Add("X", "X");
 			_grid.Columns.Add(new DataGridViewComboBoxColumn { Name = "Positive", HeaderText = Strings.Tappet_PositivePass, DataSource = _actionNames, FlatStyle = FlatStyle.Flat });
 			_grid.Columns.Add(new DataGridViewComboBoxColumn { Name = "Negative", HeaderText = Strings.Tappet_NegativePass, DataSource = _actionNames, FlatStyle = FlatStyle.Flat });
-			_grid.CurrentCellDirtyStateChanged += (s, e) =>
-			{
-				if (_grid.CurrentCell is DataGridViewComboBoxCell)
-					_grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
-			};
-			// A chosen entry of a drop-down list is taken at once, also where the list gives no
-			// dirty notice.
-			_grid.EditingControlShowing += (s, e) =>
-			{
-				if (e.Control is ComboBox combo)
-				{
-					combo.SelectionChangeCommitted -= OnListEntryChosen;
-					combo.SelectionChangeCommitted += OnListEntryChosen;
-				}
-			};
+			Common.TakeListEntriesAtOnce(_grid);
 			_grid.CellValueChanged += OnCellValueChanged;
 			Controls.Add(_grid);
 		}
@@ -76,11 +62,6 @@ namespace _3S.ElreVia.CAMEditor
 		public void AdjustColumns()
 		{
 			_grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
-		}
-
-		private void OnListEntryChosen(object sender, EventArgs e)
-		{
-			_grid.EndEdit();
 		}
 
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
