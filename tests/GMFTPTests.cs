@@ -199,7 +199,7 @@ namespace GMProgrammer.Tests
 
                 Set(page.Control, "treeClickButton", MouseButtons.Left);
                 tree.SelectedNode = tree.Nodes[0].Nodes[1];
-                Assert.Equal(new[] { "1", "300", "gmuser", "●●●●●●●●●", "0", "" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
+                Assert.Equal(new[] { "1", "300", "", "", "0", "" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
 
                 tree.SelectedNode = tree.Nodes[0].Nodes[0];
                 Call(page.Control, "CategoryTreeValidating", tree, new System.ComponentModel.CancelEventArgs());
