@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using _3S.ElreVia.Controls.Controls;
 using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Security;
@@ -178,7 +179,8 @@ namespace GMProgrammer.Tests
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 IObjectManager objects = SystemInstances.ObjectMgr;
                 Guid manager = objects.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new TestVisualManager(), "Visualization Manager", -1);
-                IObject folder = ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDFOLDEROBJECTFACTORY).Create();
+                var folder = (HostFolderObject)ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDFOLDEROBJECTFACTORY).Create();
+                folder.StructuredViewGuid = GMProgrammerGuidDefine.GUIDPOUSNAVIGATORFACTORY;
                 Guid motion = objects.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), folder, "1_Motion", -1);
 
                 INavigatorControlExtension extension = ComponentManager.Singleton.CreateInstances<INavigatorControlExtension>().OfType<NavigatorExtension>().Single();
@@ -210,6 +212,86 @@ namespace GMProgrammer.Tests
 
                 var keys = new HashSet<DeviceIdAndType> { new DeviceIdAndType("16A9 5000", 8000) };
                 Assert.Contains(new DeviceIdAndType("16a9 5000", 8000), keys);
+            }
+        }
+
+        private static void Run(Guid commandGuid, params string[] arguments) => ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(commandGuid, arguments);
+
+        private static Guid Find(IProject project, string stName) => SystemInstances.ObjectMgr.GetAllObjects(project.Handle, stName).Single();
+
+        /// <summary>Selects the object in the Devices navigator that 041 opened for the new project, as a click does.</summary>
+        private static void Select(GMMainForm frame, Guid objectGuid)
+        {
+            var tree = (TreeView)((HostNavigatorView)frame.OpenView(GMProgrammerGuidDefine.GUIDDEVICENAVIGATORFACTORY, null)).Controls[0];
+            IEnumerable<TreeNode> All(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+            tree.SelectedNode = All(tree.Nodes).Single(n => objectGuid.Equals(n.Tag));
+        }
+
+        [Fact]
+        public void EditCommandsOfTheDevicesNavigatorRunThroughGMsRules()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine");
+                Assert.Single(frame.GetViews(GMProgrammerGuidDefine.GUIDDEVICENAVIGATORFACTORY));
+                ICommand delete = SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDEDITDELETECOMMAND);
+
+                Select(frame, Find(project, "MC_PRG"));
+                Assert.True(delete.IsVisible(false));
+                Run(GMProgrammerGuidDefine.GUIDEDITCOPYCOMMAND);
+                Select(frame, project.ActiveApplication);
+                Run(GMProgrammerGuidDefine.GUIDEDITPASTECOMMAND);
+                Assert.Equal(project.ActiveApplication, SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, Find(project, "MC_PRG_1")).ParentObjectGuid);
+
+                // GM hides Delete on its task folders, and refuses to remove the motion task.
+                Select(frame, Find(project, "3_System"));
+                Assert.False(delete.IsVisible(false));
+                Select(frame, Find(project, "MotionTask"));
+                Assert.Equal(Res.MSG_CAN_NOT_REMOVE, Assert.Throws<InvalidOperationException>(() => Run(GMProgrammerGuidDefine.GUIDEDITDELETECOMMAND)).Message);
+                Select(frame, Find(project, "MC_PRG_1"));
+                Run(GMProgrammerGuidDefine.GUIDEDITDELETECOMMAND);
+                Assert.Empty(SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "MC_PRG_1"));
+            }
+        }
+
+        [Fact]
+        public void StructureRulesRefuseAForbiddenFolderAndRenameAndPutANewTaskInTheSystemFolder()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine");
+                Guid configuration = Find(project, "Task Configuration");
+
+                Assert.Equal(Res.MSG_CAN_NOT_APPEND, Assert.Throws<InvalidOperationException>(() => Run(GMProgrammerGuidDefine.GUIDADDFOLDERCOMMAND, configuration.ToString(), "Extra")).Message);
+                Run(GMProgrammerGuidDefine.GUIDADDFOLDERCOMMAND, project.ActiveApplication.ToString(), "Extra");
+                Assert.Single(SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "Extra"));
+                Assert.Equal(Res.MSG_CAN_NOT_RENAME, Assert.Throws<InvalidOperationException>(() => Run(GMProgrammerGuidDefine.GUIDREFACTORRENAMECOMMAND, project.ActiveApplication.ToString(), "Main")).Message);
+
+                Guid task = SystemInstances.ObjectMgr.AddObject(project.Handle, configuration, Guid.NewGuid(), new HostTaskObject(), "Task2", -1);
+                Assert.Equal("3_System", SystemInstances.ObjectMgr.GetStructuredView(project.Handle, Guid.Empty).GetNode(task).Parent.Name);
+            }
+        }
+
+        [Fact]
+        public void SaveAsWritesTheProjectAndOpenProjectBringsItBackWithItsRules()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+                string stPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".project");
+                Run(GMProgrammerGuidDefine.GUIDFILESAVEASCOMMAND, stPath, ComponentManager.Singleton.ActiveProfileName);
+                Assert.Equal(stPath, project.Path);
+
+                Run(GMProgrammerGuidDefine.GUIDFILEOPENCOMMAND, stPath, Guid.Empty.ToString(), "False");
+                IProject opened = SystemInstances.Engine.Projects.PrimaryProject;
+                Assert.NotSame(project, opened);
+                Assert.Equal(new[] { opened }, SystemInstances.Engine.Projects.Projects);
+                Assert.Equal("16A9 0007", ((IDeviceObject)GMObjectsHelper.GetMetaObject(opened.Handle, SpecifiedObject.Device).Object).DeviceIdentification.Id);
+                var task = (ITaskObject)GMObjectsHelper.GetMetaObject(SpecifiedObject.MotionTask).Object;
+                Assert.Equal(new object[] { "t#1ms", "MC_PRG" }, new object[] { task.Interval, task.POUs.Single().Name });
+                Assert.Throws<InvalidOperationException>(() => Run(GMProgrammerGuidDefine.GUIDADDFOLDERCOMMAND, Find(opened, "Task Configuration").ToString(), "Extra"));
+                System.IO.File.Delete(stPath);
             }
         }
     }

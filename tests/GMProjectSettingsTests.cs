@@ -55,6 +55,21 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void OptionsWithoutAProjectShowTheSecurityPageDisabledAndCapsLockIsRead()
+        {
+            using (MainWindowTests.StartHost())
+            using (Form dialog = HostOptionsCommand.CreateDialog())
+            {
+                dialog.Show();
+                Control page = OpenPage(dialog, Resources.SecurityOptionEditorName);
+                Assert.False(page.Enabled);
+                ClickOk(dialog);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.False(PasswordEncryptionControl.CapsLockStatus);
+            }
+        }
+
+        [Fact]
         public void PasswordChangeNeedsTheCurrentPasswordAndAConfirmedNewOneAndUntickingDecrypts()
         {
             using (MainWindowTests.StartHost())

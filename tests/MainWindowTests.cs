@@ -180,7 +180,9 @@ namespace GMProgrammer.Tests
                 IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
                 Guid deviceGuid = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new TestObject(), "Device", -1);
                 SystemInstances.ObjectMgr.AddObject(project.Handle, deviceGuid, Guid.NewGuid(), new TestObject(), "Application", -1);
-                IObject folder = ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDFOLDEROBJECTFACTORY).Create();
+                // A folder of the POUs navigator, which GM's structure rules allow anywhere.
+                var folder = (HostFolderObject)ComponentManager.Singleton.CreateInstance<IObjectFactory>(GMProgrammerGuidDefine.GUIDFOLDEROBJECTFACTORY).Create();
+                folder.StructuredViewGuid = GMProgrammerGuidDefine.GUIDPOUSNAVIGATORFACTORY;
                 Guid folderGuid = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), folder, "Tasks", -1);
                 SystemInstances.ObjectMgr.AddObject(project.Handle, folderGuid, Guid.NewGuid(), new TestObject(), "MotionTask", -1);
 

@@ -1,4 +1,5 @@
 using System;
+using Lorvolin.GMProgrammer.GMCommon;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Objects;
@@ -24,6 +25,12 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
 
         private void StructuredView_NodeAdded(object sender, SVNodeEventArgs e)
         {
+            // A node added inside a folder is shown at once: its folder is expanded in the
+            // Devices navigator, as after a task is moved into its folder.
+            if (SystemInstances.Engine.Frame != null && e.Node?.Parent != null && e.Node.Parent.IsFolder)
+            {
+                GMCommonUtil.ExpandFolder(e.Node.Parent.ObjectGuid);
+            }
         }
     }
 }

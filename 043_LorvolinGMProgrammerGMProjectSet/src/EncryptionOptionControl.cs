@@ -46,6 +46,11 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings
         /// </summary>
         public bool Save(ref string stMessage, ref Control failedControl)
         {
+            // Without an open project there is no encryption to change.
+            if (SystemInstances.Engine.Projects.PrimaryProject == null)
+            {
+                return true;
+            }
             if (passwordCheckBox1.Checked)
             {
                 // Tag Set Password
@@ -67,6 +72,12 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            // Without an open project there is no encryption to show: the page stays disabled.
+            if (SystemInstances.Engine.Projects.PrimaryProject == null)
+            {
+                Enabled = false;
+                return;
+            }
             // Setting the checkbox below fires CheckedChanged. This flag makes that call a no-op,
             // so the panel is built once by the explicit call afterwards.
             bLoading = true;

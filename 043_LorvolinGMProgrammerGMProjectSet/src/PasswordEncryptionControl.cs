@@ -47,16 +47,14 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings
         private IContainer components = null;
 
         /// <summary>
-        /// Reads the whole keyboard state. The Caps Lock toggle is kept in the VK_CAPITAL entry
-        /// (0x14).
+        /// Whether Caps Lock is toggled on, read through Windows Forms, which also answers where
+        /// user32's keyboard state is not there.
         /// </summary>
         internal static bool CapsLockStatus
         {
             get
             {
-                var keys = new byte[256];
-                GetKeyboardState(keys);
-                return (keys[0x14] == 1);
+                return Control.IsKeyLocked(Keys.CapsLock);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: Project > Add Object: lists the registered object factories that accept the selected node's object as parent, asks for the new object's name on the factory's wizard page and adds the object to the primary project below the selected node.
+// Stand-in for the host IDE platform: Project > Add Object: lists the registered object factories that accept the selected node's object as parent (and, run from a navigator, that its add-object filters let through), asks for the new object's name on the factory's wizard page and adds the object to the primary project below the selected node.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -106,7 +106,9 @@ namespace _3S.ElreVia.Host
                 return new IObjectFactory[0];
             }
             IObject parent = ParentObject(project.Handle, SelectedNode(project)?.ObjectGuid ?? Guid.Empty);
-            return ComponentManager.Singleton.CreateInstances<IObjectFactory>().Where(f => f.AcceptsParentObject(parent)).OrderBy(f => f.Name).ToArray();
+            // Run from a navigator, its add-object filters take part too.
+            var navigator = SystemInstances.Engine.Frame?.ActiveView as HostNavigatorView;
+            return ComponentManager.Singleton.CreateInstances<IObjectFactory>().Where(f => f.AcceptsParentObject(parent) && (navigator == null || navigator.AcceptsFactory(f))).OrderBy(f => f.Name).ToArray();
         }
 
         private static ISVNode SelectedNode(IProject project)

@@ -15,14 +15,26 @@ namespace _3S.ElreVia.Host
 
         public ICommand GetCommand(Guid commandGuid)
         {
-            var customized = ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().FirstOrDefault(c => c.OriginalCommandGuid == commandGuid);
+            ICustomizedCommand customized = GetCustomizedCommand(commandGuid);
             ICommand command = ComponentManager.Singleton.TryCreateInstance<ICommand>(commandGuid);
-            return customized != null && command is IStandardCommand original ? new HostCustomizedCommand(customized, original) : command;
+            if (customized is ICustomizedStandardCommand customizedStandard && command is IStandardCommand original)
+            {
+                return new HostCustomizedCommand(customizedStandard, original);
+            }
+            if (customized is ICustomizedListCommand3 customizedList && command is IListCommand originalList)
+            {
+                return new HostCustomizedListCommand(customizedList, originalList);
+            }
+            return customized is ICustomizedToggleCommand customizedToggle && command is IToggleCommand originalToggle
+                ? new HostCustomizedToggleCommand(customizedToggle, originalToggle)
+                : command;
         }
 
+        // A standard, list or toggle command's customisation, by the Guid of the command it customises.
         public ICustomizedCommand GetCustomizedCommand(Guid commandGuid)
         {
-            return ComponentManager.Singleton.CreateInstances<ICustomizedStandardCommand>().FirstOrDefault(c => c.OriginalCommandGuid == commandGuid);
+            return ComponentManager.Singleton.CreateInstances<ICustomizedCommand>().FirstOrDefault(c =>
+                ((c as ICustomizedStandardCommand)?.OriginalCommandGuid ?? (c as ICustomizedListCommand3)?.OriginalCommandGuid ?? (c as ICustomizedToggleCommand)?.OriginalCommandGuid) == commandGuid);
         }
 
         public ICommandCategory GetCategory(Guid categoryGuid)

@@ -3,7 +3,7 @@ using _3S.ElreVia.Core.Components;
 
 namespace _3S.ElreVia.Host
 {
-    [TypeGuid("{7B1B0C5E-3F0A-4C56-9E0B-1D2A3C4B5E03}")]
+    [TypeGuid("{81CF712F-3974-4433-9A54-167DFF2C94BB}")]
     public class HostEditDeleteCommand : HostEditCommand
     {
         public override string Name => "Delete";

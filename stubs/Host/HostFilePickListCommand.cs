@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: File > Recent Projects: opens the project at an index of the pick list as a new primary project held in memory.
+// Stand-in for the host IDE platform: File > Recent Projects: opens the project at an index of the pick list: the project saved in that file, or else a new primary project of that path held in memory.
 using System;
 using System.Drawing;
 using System.Globalization;
@@ -48,7 +48,15 @@ namespace _3S.ElreVia.Host
                 throw new ArgumentException("file recent takes the index in the pick list.");
             }
             var pickList = ComponentManager.Singleton.InstanceFactory.GetSystemInstance<IPickListService>();
-            SystemInstances.Engine.Projects.CreateProject(pickList.GetPath(int.Parse(arguments[0], CultureInfo.InvariantCulture)), true);
+            string stPath = pickList.GetPath(int.Parse(arguments[0], CultureInfo.InvariantCulture));
+            if (System.IO.File.Exists(stPath))
+            {
+                ((HostProjectManager)SystemInstances.Engine.Projects).OpenProject(stPath);
+            }
+            else
+            {
+                SystemInstances.Engine.Projects.CreateProject(stPath, true);
+            }
         }
 
         public bool IsVisible(bool bContextMenu)

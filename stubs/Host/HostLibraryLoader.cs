@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: loads the libraries of a project; the stand-in has no library repository, so it opens no library and never reports a finished load or a changed library set; the system placeholder libraries asked for each application are kept as a list of placeholders and their resolutions.
+// Stand-in for the host IDE platform: loads the libraries of a project; the stand-in has no library repository, so it opens no library, reports the libraries of a project loaded as soon as the project is, and never reports a changed library set; the system placeholder libraries asked for each application are kept as a list of placeholders and their resolutions.
 using System;
 using System.Collections.Generic;
 using _3S.ElreVia.Core.Components;
@@ -14,6 +14,12 @@ namespace _3S.ElreVia.Host
         public event EventHandler<LoadLibrariesEventArgs> AfterLoadingAllLibraries;
 
         public event EventHandler<LibrarySetChangedEventArgs> LibrarySetChanged;
+
+        // The stand-in opens no library, so the libraries of a project are all loaded once it is.
+        internal void RaiseAfterLoadingAllLibraries(int nProjectHandle)
+        {
+            AfterLoadingAllLibraries?.Invoke(this, new LoadLibrariesEventArgs(nProjectHandle));
+        }
 
         public Guid DefaultPlaceholderResolverTypeGuid { get; } = new Guid("{6D1F0C8A-3B27-4E59-A0C4-8E2B7F15D903}");
 

@@ -1,16 +1,21 @@
-// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events and their project structure; a folder is a navigator node only, so the objects in it keep the folder's parent object as theirs.
+// Stand-in for the host IDE platform: the objects of the open projects, held in memory, with their events and their project structure; a folder is a navigator node only, so the objects in it keep the folder's parent object as theirs. Its structured view asks before a node is added and tells when it is; copy, paste and drag-and-drop in a navigator ask its interception events which nodes go.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
+using System.Windows.Forms;
 
 namespace _3S.ElreVia.Host
 {
     [TypeGuid("{085444DE-9343-4A69-B5CC-46F2C126FA22}"), SystemInterface("_3S.ElreVia.Core.Objects.IObjectManager")]
-    public class HostObjectManager : IObjectManager8
+    public class HostObjectManager : IObjectManager8, ISVInterceptionProvider4
     {
+        private readonly Dictionary<int, HostStructuredView> structuredViews = new Dictionary<int, HostStructuredView>();
+        // The copied nodes (each with its sub-nodes), pasted as often as asked.
+        private List<HostPastedObject> clipboard = new List<HostPastedObject>();
+
         private readonly Dictionary<int, Dictionary<Guid, HostMetaObject>> projects = new Dictionary<int, Dictionary<Guid, HostMetaObject>>();
         private readonly Dictionary<int, string> encryptionPasswords = new Dictionary<int, string>();
         private readonly Dictionary<int, HostProjectStructure> projectStructures = new Dictionary<int, HostProjectStructure>();
@@ -36,6 +41,14 @@ namespace _3S.ElreVia.Host
         public event EventHandler<ProjectClosingEventArgs> ProjectClosing;
 
         public event EventHandler<ProjectLoadFinishedEventArgs> ProjectLoadFinished;
+
+        public event EventHandler<SVNodesCopyingEventArgs> SVNodesCopyingInterception;
+
+        public event EventHandler<SVNodesPastingEventArgs> SVNodesPastingInterception;
+
+        public event EventHandler<SVNodesDragDropEventArgs> SVNodesDragDropInterception;
+
+        internal bool CanPaste => clipboard.Count > 0;
 
         // A project is created in memory at once, so its load has finished as soon as it exists.
         public bool IsLoadProjectFinished(int nProjectHandle, out int nLoadResult)
@@ -81,6 +94,7 @@ namespace _3S.ElreVia.Host
                 throw renaming.CancelException;
             }
             metaObject.Name = stNewName;
+            ObjectModified?.Invoke(this, new ObjectModifiedEventArgs(nProjectHandle, objectGuid, null));
         }
 
         public List<IObject> GetAllObjectsOfApplication(int nProjectHandle, Type objectType, Guid applicationGuid, bool bOnlyDirectChildren)
@@ -195,6 +209,49 @@ namespace _3S.ElreVia.Host
             obj.MetaObject = objects[objectGuid];
         }
 
+        /// <summary>
+        /// An object read from a project file: it is placed as it was, without events (the load
+        /// of the project is told as a whole); one that every project has already is replaced.
+        /// </summary>
+        internal void LoadObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName)
+        {
+            if (!projects.TryGetValue(nProjectHandle, out var objects))
+            {
+                projects[nProjectHandle] = objects = new Dictionary<Guid, HostMetaObject>();
+            }
+            objects[objectGuid] = new HostMetaObject(nProjectHandle, objectGuid, ObjectParent(nProjectHandle, parentObjectGuid), stName, obj) { NodeParentGuid = parentObjectGuid };
+            if (parentObjectGuid != Guid.Empty)
+            {
+                Find(nProjectHandle, parentObjectGuid).subObjects.Add(objectGuid);
+            }
+            if (obj != null)
+            {
+                obj.MetaObject = objects[objectGuid];
+            }
+        }
+
+        internal void RaiseProjectLoading(string stPath)
+        {
+            ProjectLoading?.Invoke(this, new ProjectLoadingEventArgs(stPath));
+        }
+
+        // Loaded, and its load finished: the stand-in reads a project at once.
+        internal void RaiseProjectLoaded(int nProjectHandle)
+        {
+            ProjectLoaded?.Invoke(this, new ProjectLoadedEventArgs(nProjectHandle));
+            ProjectLoadFinished?.Invoke(this, new ProjectLoadFinishedEventArgs(nProjectHandle));
+        }
+
+        internal void RaiseProjectSaved(int nProjectHandle, string stPath)
+        {
+            ProjectSaved?.Invoke(this, new ProjectSavedEventArgs(nProjectHandle, stPath));
+        }
+
+        internal void RaiseProjectClosing(int nProjectHandle)
+        {
+            ProjectClosing?.Invoke(this, new ProjectClosingEventArgs(nProjectHandle));
+        }
+
         public Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex)
         {
             if (!projects.TryGetValue(nProjectHandle, out var objects))
@@ -205,6 +262,13 @@ namespace _3S.ElreVia.Host
             if (objects.ContainsKey(objectGuid))
             {
                 throw new ArgumentException("The object exists already: " + objectGuid);
+            }
+            HostStructuredView view = projects.ContainsKey(nProjectHandle) ? (HostStructuredView)GetStructuredView(nProjectHandle, Guid.Empty) : null;
+            var nodeAdding = new SVNodeAddingEventArgs(nProjectHandle, parentObjectGuid, obj, stName);
+            view?.RaiseNodeAdding(nodeAdding);
+            if (nodeAdding.CancelException != null)
+            {
+                throw nodeAdding.CancelException;
             }
             var adding = new ObjectAddingEventArgs(nProjectHandle, parentObjectGuid, objectGuid, obj, stName);
             ObjectAdding?.Invoke(this, adding);
@@ -225,6 +289,8 @@ namespace _3S.ElreVia.Host
             }
             ObjectAdded?.Invoke(this, new ObjectEventArgs(nProjectHandle, objectGuid));
             ((HostProjectStructure)GetProjectStructure(nProjectHandle)).RaiseChange(PSChangeAction.AddNode, GetNode(nProjectHandle, objectGuid));
+            view = view ?? (HostStructuredView)GetStructuredView(nProjectHandle, Guid.Empty);
+            view.RaiseNodeAdded(view.GetNode(objectGuid));
             return objectGuid;
         }
 
@@ -269,7 +335,63 @@ namespace _3S.ElreVia.Host
 
         public IStructuredView GetStructuredView(int nProjectHandle, Guid structuredViewGuid)
         {
-            return projects.ContainsKey(nProjectHandle) ? new HostStructuredView(this, nProjectHandle) : null;
+            if (!projects.ContainsKey(nProjectHandle))
+            {
+                return null;
+            }
+            if (!structuredViews.TryGetValue(nProjectHandle, out HostStructuredView view))
+            {
+                structuredViews[nProjectHandle] = view = new HostStructuredView(this, nProjectHandle);
+            }
+            return view;
+        }
+
+        /// <summary>Copies the nodes that the copying interception leaves, with their sub-nodes, as they are now.</summary>
+        internal void CopyNodes(int nProjectHandle, IEnumerable<Guid> objectGuids)
+        {
+            var copying = new SVNodesCopyingEventArgs(objectGuids);
+            SVNodesCopyingInterception?.Invoke(this, copying);
+            clipboard = copying.ObjectsToCopy.Select(g => Snapshot(nProjectHandle, g)).ToList();
+        }
+
+        private HostPastedObject Snapshot(int nProjectHandle, Guid objectGuid)
+        {
+            HostMetaObject metaObject = Find(nProjectHandle, objectGuid);
+            return new HostPastedObject(objectGuid, Guid.Empty, metaObject.Name, metaObject.Object, metaObject.SubObjectGuids.Select(g => Snapshot(nProjectHandle, g)));
+        }
+
+        /// <summary>Adds the copied nodes that the pasting interception leaves below the selected node, each under a new Guid and a name free among its new siblings.</summary>
+        internal void PasteNodes(int nProjectHandle, Guid selectedNodeGuid)
+        {
+            var pasting = new SVNodesPastingEventArgs(selectedNodeGuid, clipboard.Select(c => c.Fresh(selectedNodeGuid)));
+            SVNodesPastingInterception?.Invoke(this, pasting);
+            foreach (HostPastedObject pasted in pasting.ObjectsToPaste)
+            {
+                AddPasted(nProjectHandle, pasted);
+            }
+        }
+
+        private void AddPasted(int nProjectHandle, HostPastedObject pasted)
+        {
+            string stName = pasted.Name;
+            Guid[] siblings = pasted.ParentSVNodeGuid == Guid.Empty ? new Guid[0] : Find(nProjectHandle, pasted.ParentSVNodeGuid).SubObjectGuids;
+            for (int i = 1; siblings.Any(g => string.Equals(Find(nProjectHandle, g).Name, stName, StringComparison.OrdinalIgnoreCase)); i++)
+            {
+                stName = pasted.Name + "_" + i;
+            }
+            AddObject(nProjectHandle, pasted.ParentSVNodeGuid, pasted.ObjectGuid, pasted.Object, stName, -1);
+            foreach (HostPastedObject child in pasted.Children)
+            {
+                AddPasted(nProjectHandle, child);
+            }
+        }
+
+        /// <summary>The effects the drag-and-drop interception allows for dropping the data on a node.</summary>
+        internal DragDropEffects DragOver(Guid destinationGuid, IDataObject dataObject, DragDropEffects effects)
+        {
+            var dragDrop = new SVNodesDragDropEventArgs(destinationGuid, dataObject, effects);
+            SVNodesDragDropInterception?.Invoke(this, dragDrop);
+            return dragDrop.Effects;
         }
 
         public string GetEncryptionPassword(int nProjectHandle)

@@ -53,6 +53,13 @@ namespace _3S.ElreVia.Host
             Version++;
         }
 
+        /// <summary>Removes every entry that is not pinned.</summary>
+        internal void Clear()
+        {
+            paths.RemoveAll(p => !pinnedPaths.Contains(p));
+            Version++;
+        }
+
         public void Remove(int nIndex)
         {
             pinnedPaths.Remove(paths[nIndex]);

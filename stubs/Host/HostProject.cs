@@ -16,7 +16,7 @@ namespace _3S.ElreVia.Host
 
         public int Handle { get; }
 
-        public string Path { get; }
+        public string Path { get; internal set; }
 
         public string ProjectName => System.IO.Path.GetFileNameWithoutExtension(Path);
 

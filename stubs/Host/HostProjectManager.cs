@@ -1,8 +1,9 @@
-// Stand-in for the host IDE platform: the open projects; one of them is primary; each is created with its hidden workspace and project information objects.
+// Stand-in for the host IDE platform: the open projects; one of them is primary; each is created with its hidden workspace and project information objects. A project is created, or read from its plain file (which Save As writes), as a whole: its load and the load of its libraries are told once it is there.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using _3S.ElreVia.Core;
+using _3S.ElreVia.Core.Components;
 
 namespace _3S.ElreVia.Host
 {
@@ -31,20 +32,59 @@ namespace _3S.ElreVia.Host
 
         public IProject CreateProject(string stPath, bool bPrimary)
         {
-            IProject oldPrimary = PrimaryProject;
-            if (bPrimary)
+            return CreateProject(stPath, bPrimary, null);
+        }
+
+        /// <summary>Opens the project saved in the file as the primary project, in place of the one open.</summary>
+        public IProject OpenProject(string stPath)
+        {
+            PrimaryProject?.Close();
+            return CreateProject(stPath, true, project => HostProjectFile.Load((HostObjectManager)SystemInstances.ObjectMgr, project.Handle, stPath));
+        }
+
+        /// <summary>Writes the project to the file, which is its path from then on.</summary>
+        public void SaveProject(IProject project, string stPath)
+        {
+            var objectManager = (HostObjectManager)SystemInstances.ObjectMgr;
+            HostProjectFile.Save(objectManager, project.Handle, stPath);
+            ((HostProject)project).Path = stPath;
+            objectManager.RaiseProjectSaved(project.Handle, stPath);
+            if (project.Primary)
             {
-                projects.ForEach(p => p.Primary = false);
+                AfterPrimaryProjectSwitched?.Invoke(project, project);
             }
-            var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, bPrimary);
-            project.Closing = p => { projects.Remove(p); if (p.Primary) SwitchPrimary(p, PrimaryProject); };
+        }
+
+        private IProject CreateProject(string stPath, bool bPrimary, Action<HostProject> load)
+        {
+            var objectManager = (HostObjectManager)SystemInstances.ObjectMgr;
+            objectManager.RaiseProjectLoading(stPath);
+            IProject oldPrimary = PrimaryProject;
+            var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, false);
+            project.Closing = p =>
+            {
+                objectManager.RaiseProjectClosing(p.Handle);
+                projects.Remove(p);
+                if (p.Primary)
+                {
+                    p.Primary = false;
+                    SwitchPrimary(p, PrimaryProject);
+                }
+            };
             projects.Add(project);
-            ((HostObjectManager)SystemInstances.ObjectMgr).AddProjectObject(project.Handle, HostWorkspaceObject.WorkspaceObjectGuid, new HostWorkspaceObject(), "Workspace");
-            ((HostObjectManager)SystemInstances.ObjectMgr).AddProjectObject(project.Handle, Guid.NewGuid(), new HostProjectInfoObject(), "Project Information");
+            objectManager.AddProjectObject(project.Handle, HostWorkspaceObject.WorkspaceObjectGuid, new HostWorkspaceObject(), "Workspace");
+            if (load == null)
+            {
+                objectManager.AddProjectObject(project.Handle, Guid.NewGuid(), new HostProjectInfoObject(), "Project Information");
+            }
+            load?.Invoke(project);
             if (bPrimary)
             {
+                projects.ForEach(p => p.Primary = p == project);
                 SwitchPrimary(oldPrimary, project);
             }
+            objectManager.RaiseProjectLoaded(project.Handle);
+            ComponentManager.Singleton.InstanceFactory.GetSystemInstance<HostLibraryLoader>()?.RaiseAfterLoadingAllLibraries(project.Handle);
             return project;
         }
 
