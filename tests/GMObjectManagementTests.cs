@@ -274,6 +274,21 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void SimulationTogglesTheActiveApplicationsDeviceThroughGMsCommand()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine");
+                var simulation = Assert.IsType<HostCustomizedToggleCommand>(SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDSWITCHSIMULATIONMODEACTIVEAPPLICATION));
+                Assert.False(simulation.Checked);
+
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteStandardCommand(GMProgrammerGuidDefine.GUIDSWITCHSIMULATIONMODEACTIVEAPPLICATION, false);
+                Assert.True(simulation.Checked);
+                Assert.True(((IDeviceObject4)GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.Device).Object).SimulationMode);
+            }
+        }
+
+        [Fact]
         public void SaveAsWritesTheProjectAndOpenProjectBringsItBackWithItsRules()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())

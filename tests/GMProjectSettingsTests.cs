@@ -159,7 +159,9 @@ namespace GMProgrammer.Tests
                 {
                     dialog.Show();
                     var versions = Find<ComboBox>(OpenPage(dialog, Resources.SoftMotionSettingsName), "versionComboBox");
-                    Assert.Equal(new[] { Resources.VersionNotSet, "3.5.1.0 (" + Resources.InfoVersionNotAvailable + ")" }, versions.Items.Cast<object>().Select(i => i.ToString()));
+                    // The installed SoftMotion profile is offered; the stored version no profile has is kept as not available.
+                    Assert.Equal(new[] { Resources.VersionNotSet, "4.18.0.0", "3.5.1.0 (" + Resources.InfoVersionNotAvailable + ")" }, versions.Items.Cast<object>().Select(i => i.ToString()));
+                    Assert.Equal(2, versions.SelectedIndex);
                     versions.SelectedIndex = 0;
                     ClickOk(dialog);
                 }

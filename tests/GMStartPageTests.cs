@@ -87,14 +87,11 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void NewProjectLinkCreatesAProjectAndALinkWithoutItsCommandReportsAnError()
+        public void NewProjectLinkCreatesAProject()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
                 StartPageView view = OpenStartPage(frame);
-
-                ClickLink(Find<LinkLabel>(view, "openProjectLinkLabel"));
-                Assert.Contains(Errors(), e => e.Contains(GMProgrammerGuidDefine.GUIDFILEOPENCOMMAND.ToString()));
 
                 MainWindowTests.AnswerTheNewProjectDialogs("Machine");
                 ClickLink(Find<LinkLabel>(view, "newProjectLinkLabel"));
@@ -107,13 +104,13 @@ namespace GMProgrammer.Tests
         public void RecentProjectRowsOpenPinAndRemoveTheirProjectAndDropAMissingFile()
         {
             string existing = Path.Combine(Path.GetTempPath(), "StartPage" + Guid.NewGuid().ToString("N") + ".project");
-            File.WriteAllText(existing, string.Empty);
             try
             {
                 using (GMMainForm frame = MainWindowTests.StartHost())
                 {
                     OptionsHelper.CloseStartPageAfterProjectLoad = false;
-                    SystemInstances.Engine.Projects.CreateProject(existing, true);
+                    IProject saved = SystemInstances.Engine.Projects.CreateProject(existing, true);
+                    ((HostProjectManager)SystemInstances.Engine.Projects).SaveProject(saved, existing);
                     SystemInstances.Engine.Projects.CreateProject(Path.Combine(Path.GetTempPath(), "Missing" + Guid.NewGuid().ToString("N") + ".project"), true);
                     StartPageView view = OpenStartPage(frame);
                     Assert.Equal(2, Rows(view).Length);

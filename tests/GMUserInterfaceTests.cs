@@ -76,6 +76,12 @@ namespace GMProgrammer.Tests
                 Assert.Equal(false, provider.GetValue("PlcLogicObject", "AutomaticallyCreateApplicationObject"));
                 Assert.False(provider.HasValue("Security", "Other"));
                 Assert.Null(provider.GetValue("Security", "Other"));
+
+                // The host's OEM settings are the provider's.
+                IOEMCustomization oem = ((IEngine3)SystemInstances.Engine).OEMCustomization;
+                Assert.Equal(Resources.COMMON_PRODUCT_PATH_COMPONENT, oem.ProductPathComponent);
+                Assert.Equal("GMP.chm", oem.GetStringValue("OnlineHelp", "ChmName"));
+                Assert.False(oem.HasValue("Security", "Other"));
             }
         }
 

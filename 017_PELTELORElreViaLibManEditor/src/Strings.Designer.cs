@@ -42,6 +42,12 @@ namespace _3S.ElreVia.LibManEditor {
             }
         }
         
+        internal static string FeatureGroupProvider_Name {
+            get {
+                return ResourceManager.GetString("FeatureGroupProvider_Name", resourceCulture);
+            }
+        }
+        
         internal static string HideSystemLibrariesFeatureSettingsProvider_Name {
             get {
                 return ResourceManager.GetString("HideSystemLibrariesFeatureSettingsProvider_Name", resourceCulture);

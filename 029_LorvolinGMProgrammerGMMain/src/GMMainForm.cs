@@ -317,6 +317,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 {
                     menuItem.Visible = item.IsVisible(false);
                     menuItem.Enabled = item.Enabled;
+                    menuItem.Checked = (item as IToggleCommand)?.Checked ?? false;
                     if (item is IListCommand listCommand && menuItem.Enabled)
                     {
                         menuItem.DropDownItems.Clear();

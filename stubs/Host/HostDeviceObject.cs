@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a device object: the identification it was created with and the connectors of its device description (none for a device that no installed description knows); a PLC's generic interface adds and removes connectors; never in simulation.
+// Stand-in for the host IDE platform: a device object: the identification it was created with and the connectors of its device description (none for a device that no installed description knows); a PLC's generic interface adds and removes connectors; in simulation while Online > Simulation says so.
 using System;
 using System.Linq;
 using System.Xml;
@@ -52,7 +52,7 @@ namespace _3S.ElreVia.Host
 
         public IDriverInfo DriverInfo { get; } = new HostDriverInfo();
 
-        public bool SimulationMode => false;
+        public bool SimulationMode { get; internal set; }
 
         /// <summary>
         /// A PLC (a device with a Plc Logic) adds and removes connectors.

@@ -1,6 +1,11 @@
 namespace Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
     using System.Windows.Forms;
+    using _3S.ElreVia.Core.Components;
+    using Lorvolin.GMProgrammer.GMCommon;
     using Lorvolin.GMProgrammer.GMCommon.Properties;
 
     internal class SoftMotionSetting : UserControl
@@ -18,13 +23,17 @@ namespace Lorvolin.GMProgrammer.GMProjectSettings.SoftMotionOptionEditor
             Controls.Add(versionLabel);
             Controls.Add(versionComboBox);
 
-            // No SoftMotion profile is installed with the tool, so a stored version can only be
-            // kept as it is (not available) or cleared.
+            // The versions offered are those of the installed SoftMotion profiles, which the
+            // profile manager (registered under the option editor's Guid) knows; a stored version
+            // that none has is kept as it is (not available) or cleared.
             var vCurrent = SoftMotionVersion.GetVersion();
+            object profileManager = ComponentManager.Singleton.TryCreateInstance<object>(GMProgrammerGuidDefine.GUIDSOFTMOTIONOPTIONEDITOR);
+            var versions = (profileManager?.GetType().GetProperty("AvailableVersions")?.GetValue(profileManager) as IEnumerable<Version> ?? new Version[0]).ToList();
             versionComboBox.Items.Add(new VersionItem(null, true));
-            if (vCurrent != null)
+            versions.ForEach(v => versionComboBox.Items.Add(new VersionItem(v, true)));
+            if (vCurrent != null && !versions.Contains(vCurrent))
                 versionComboBox.Items.Add(new VersionItem(vCurrent, false));
-            versionComboBox.SelectedIndex = versionComboBox.Items.Count - 1;
+            versionComboBox.SelectedIndex = vCurrent == null ? 0 : versionComboBox.Items.Cast<VersionItem>().ToList().FindIndex(i => vCurrent.Equals(i.Version));
         }
 
         public bool Validate(ref string stMessage, ref Control failedControl)
