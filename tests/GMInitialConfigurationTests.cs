@@ -18,16 +18,10 @@ namespace GMProgrammer.Tests
 {
     public class GMInitialConfigurationTests
     {
-        // The host SoftMotion axis editor's pages keep their error providers in private fields.
+        // The basic page of the SoftMotion axis editor (not in this repository) keeps its error providers in private fields.
         private class BasicPage : UserControl
         {
             private ErrorProvider epSWLimitNeg = new ErrorProvider(), epSWLimitPos = new ErrorProvider(), epPositionPeriod = new ErrorProvider();
-        }
-
-        private class ScalingSettings : UserControl
-        {
-            private ErrorProvider epInc = new ErrorProvider(), epMotorTurns1 = new ErrorProvider(), epMotorTurns2 = new ErrorProvider(),
-                epGearOutput1 = new ErrorProvider(), epGearOutput2 = new ErrorProvider(), epUnits = new ErrorProvider();
         }
 
         private static Control Add(Control parent, Control child, string name, string text = null)
@@ -49,9 +43,9 @@ namespace GMProgrammer.Tests
         private static IParameter Parameter(IDeviceObject axis, long id) => axis.Connectors.Single().HostParameterSet.GetParameter(id);
 
         /// <summary>
-        /// Opens the axis (object "Test") in front in the device editor, with the tabs of the host
-        /// SoftMotion axis editor beside the initial configuration tab, and selects the tab with
-        /// the given tag suffix.
+        /// Opens the axis (object "Test") in front in the device editor, where the SoftMotion drive
+        /// editor's scaling and mapping tab (part 001) stands beside the initial configuration tab,
+        /// adds the SoftMotion basic tab, and selects the tab with the given tag suffix.
         /// </summary>
         private static Control OpenAxisEditor(GMMainForm frame, IDeviceObject axis, string selected)
         {
@@ -65,17 +59,6 @@ namespace GMProgrammer.Tests
             Add(Add(axisType, new GroupBox(), "gbLinearSettings"), new TextBox(), "tbSWLimitNeg", "-1");
             Add(axisType.Controls["gbLinearSettings"], new TextBox(), "tbSWLimitPos", "1");
             Add(Add(axisType, new GroupBox(), "gbRotarySettings"), new TextBox(), "tbPositionPeriod", "360");
-            Control scaling = Add(Add(Add(tab("_3S.ElreVia.DeviceEditorSoftMotion.ScalingMappingPage"), new UserControl(), "ScalingMappingPage"), new Panel(), "layoutRows"), new Panel(), "tlScaling");
-            Add(Add(scaling, new GroupBox(), "gbMotorType"), new RadioButton { Checked = true }, "rbRotary");
-            Add(scaling.Controls["gbMotorType"], new RadioButton(), "rbLinear");
-            Control full = Add(Add(scaling, new GroupBox(), "gbScaling"), new ScalingSettings(), "m_scalingSettingsFull");
-            Control linear = Add(scaling.Controls["gbScaling"], new ScalingSettings(), "m_scalingSettingsLinear");
-            foreach (string box in new[] { "tbInc", "tbMotorTurns1", "tbMotorTurns2", "tbGearOutput1", "tbGearOutput2", "tbUnits" })
-            {
-                Add(full, new TextBox(), box, "1");
-            }
-            Add(linear, new TextBox(), "tbInc", "1");
-            Add(linear, new TextBox(), "tbUnits", "1");
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => ((string)p.Tag).EndsWith(selected));
             return view;
         }
@@ -193,6 +176,7 @@ namespace GMProgrammer.Tests
                 Assert.Equal(Resources.MSG_SCALING_DENOMINATOR_OVERLIMIT, Error(view, "m_scalingSettingsFull", "tbMotorTurns1"));
 
                 ((RadioButton)view.Controls.Find("gbMotorType", true)[0].Controls["rbLinear"]).Checked = true;
+                Box(view, "m_scalingSettingsLinear", "tbInc").Text = "1";
                 Box(view, "m_scalingSettingsLinear", "tbUnits").Text = "100000";
                 Assert.False(MotionAxisParameter.CheckScalingFactor(0, out double _, out double _));
                 Assert.Equal(Resources.MSG_SCALING_LINEAR_RATIO_OVERLIMIT1, Error(view, "m_scalingSettingsLinear", "tbInc"));

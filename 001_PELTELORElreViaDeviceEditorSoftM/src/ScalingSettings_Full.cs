@@ -19,8 +19,11 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion
         private readonly TextBox tbGearOutput2;
         private readonly TextBox tbUnits;
         private readonly ErrorProvider epInc = new ErrorProvider();
+        private readonly ErrorProvider epMotorTurns1 = new ErrorProvider();
+        private readonly ErrorProvider epMotorTurns2 = new ErrorProvider();
+        private readonly ErrorProvider epGearOutput1 = new ErrorProvider();
+        private readonly ErrorProvider epGearOutput2 = new ErrorProvider();
         private readonly ErrorProvider epUnits = new ErrorProvider();
-        private readonly ErrorProvider epTurns = new ErrorProvider();
 
         public ScalingSettings_Full()
         {
@@ -38,10 +41,10 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion
         private void WriteParams()
         {
             bool bValid = CheckPositive(epInc, tbInc, out long lIncs)
-                & CheckPositive(epTurns, tbMotorTurns1, out long lTurns1)
-                & CheckPositive(epTurns, tbMotorTurns2, out long lTurns2)
-                & CheckPositive(epTurns, tbGearOutput1, out long lGear1)
-                & CheckPositive(epTurns, tbGearOutput2, out long lGear2)
+                & CheckPositive(epMotorTurns1, tbMotorTurns1, out long lTurns1)
+                & CheckPositive(epMotorTurns2, tbMotorTurns2, out long lTurns2)
+                & CheckPositive(epGearOutput1, tbGearOutput1, out long lGear1)
+                & CheckPositive(epGearOutput2, tbGearOutput2, out long lGear2)
                 & CheckPositive(epUnits, tbUnits, out long lUnits);
             IConnector con = bValid ? m_getConnector?.Invoke(true) : null;
             if (con == null)

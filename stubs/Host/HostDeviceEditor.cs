@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the device editor. For each connector of the device it takes the registered connector editor factories that match it best (the highest GetMatch above 0) and shows their editors' pages as tabs, chosen and ordered by the registered appearance factories; it is the editors' frame, handing them the device's connectors to read or to modify, and it stores the device when it is left or closed. The IDE's generic parameter and I/O mapping pages are not rebuilt.
+// Stand-in for the host IDE platform: the device editor. For each connector of the device it takes the registered connector editor factories that match it (GetMatch above 0, the best first) and shows their editors' pages as tabs, chosen and ordered by the registered appearance factories; it is the editors' frame, handing them the device's connectors to read or to modify, and it stores the device when it is left or closed. The IDE's generic parameter and I/O mapping pages are not rebuilt.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -94,9 +94,10 @@ namespace _3S.ElreVia.Host
                 List<IConnectorEditorFactory> factories = ComponentManager.Singleton.CreateInstances<IConnectorEditorFactory>().ToList();
                 foreach (IConnector connector in device.Connectors)
                 {
-                    var matches = factories.Select(f => Tuple.Create(f, f.GetMatch(device, connector))).Where(m => m.Item2 > 0).ToList();
-                    int best = matches.Select(m => m.Item2).DefaultIfEmpty().Max();
-                    foreach (IConnectorEditorFactory factory in matches.Where(m => m.Item2 == best).Select(m => m.Item1))
+                    // Every factory that matches the connector adds its editor (a GM page and the SoftMotion
+                    // drive pages stand side by side; 036's appearance factories hide what GM leaves out),
+                    // the best match first.
+                    foreach (IConnectorEditorFactory factory in factories.Select(f => Tuple.Create(f, f.GetMatch(device, connector))).Where(m => m.Item2 > 0).OrderByDescending(m => m.Item2).Select(m => m.Item1))
                     {
                         IConnectorEditor editor = factory.Create(device, connector, null);
                         if (editor != null)
