@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: checks the data of an HTML5 control definition: an identifier as name, a company, a four-part version, an image file, a category and script or style files listed once.
+// Checks the data of an HTML5 control definition: an identifier as name, a company, a four-part version, an image file, a category and script or style files listed once.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the data of an HTML5 control definition.
+// The data of an HTML5 control definition.
 using System.Collections.Generic;
 
 namespace _3S.ElreVia.VisualElemRepository.Html5Controls

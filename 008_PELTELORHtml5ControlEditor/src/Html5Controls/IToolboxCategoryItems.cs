@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the toolbox categories an HTML5 control can be put in.
+// The toolbox categories an HTML5 control can be put in.
 
 namespace _3S.ElreVia.VisualElemRepository.Html5Controls
 {

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the data of an HTML5 control definition, with the localization table of its own texts.
+// The data of an HTML5 control definition, with the localization table of its own texts.
 using System.Collections.Generic;
 
 namespace _3S.ElreVia.VisualElemRepository.Html5Controls

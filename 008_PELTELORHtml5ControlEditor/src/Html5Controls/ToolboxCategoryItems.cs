@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the toolbox categories of the visualization editor; a category that is not one of them is the control's own (custom) one.
+// The toolbox categories of the visualization editor; a category that is not one of them is the control's own (custom) one.
 using System;
 using System.Linq;
 

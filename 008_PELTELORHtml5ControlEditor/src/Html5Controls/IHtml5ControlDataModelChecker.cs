@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: checks the data of an HTML5 control definition.
+// Checks the data of an HTML5 control definition.
 
 namespace _3S.ElreVia.VisualElemRepository.Html5Controls
 {
