@@ -9,6 +9,7 @@ using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core.Objects;
+using _3S.ElreVia.Host;
 using _3S.ElreVia.SoftMotion;
 using Lorvolin.GMProgrammer.GM.Main;
 using Lorvolin.GMProgrammer.GMCommon;
@@ -155,6 +156,22 @@ namespace GMProgrammer.Tests
                 IMessage[] messages = SystemInstances.MessageStorage.GetMessages(CAMMessageCategory.Instance);
                 Assert.Equal(2, messages.Length);
                 Assert.All(messages, m => Assert.Contains("jerk", m.Text));
+            }
+        }
+
+        [Fact]
+        public void GenerateCodeAsksTheCamForItsCodeAndReportsItsJumps()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMObject cam = AddCam(frame, out _);
+                // Two lines meeting at a moved point leave the velocity nothing to smooth.
+                cam.ModifySegment(0, new CAMSegLine(cam.GetPoint(0), cam.GetPoint(1)));
+                cam.ModifySegment(1, new CAMSegLine(cam.GetPoint(1), cam.GetPoint(2)));
+                cam.ModifyPoint(1, new CAMPoint(120, 200, 1, 0, 0));
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(TypeGuidAttribute.FromType(typeof(HostGenerateCodeCommand)).Guid, new string[0]);
+                Assert.Equal("The cam is not continuous in velocity at X = 120, Y = 200.", SystemInstances.MessageStorage.GetMessages(CAMMessageCategory.Instance).Single().Text);
+                Assert.Equal("Generate code of Application: 1 object(s), 1 error(s)", SystemInstances.MessageStorage.GetMessages(HostBuildMessageCategory.Instance).Last().Text);
             }
         }
 

@@ -73,6 +73,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 }
             };
             SystemInstances.MessageStorage.MessageAdded += OnMessageAdded;
+            ((IMessageStorage2)SystemInstances.MessageStorage).MessagesCleared += OnMessagesCleared;
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => RefreshProjectTree();
             SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => RefreshProjectTree();
             SystemInstances.ObjectMgr.ObjectModified += (s, e) =>
@@ -401,7 +402,21 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 BeginInvoke(new MessageAddedEventHandler(OnMessageAdded), category, message);
                 return;
             }
-            messageList.Items.Add(new ListViewItem(new[] { category.Text, message.Severity.ToString(), message.Text }));
+            messageList.Items.Add(new ListViewItem(new[] { category.Text, message.Severity.ToString(), message.Text }) { Tag = category });
+        }
+
+        // A category's messages leave the message area when the storage clears them.
+        private void OnMessagesCleared(IMessageCategory category)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new MessagesClearedEventHandler(OnMessagesCleared), category);
+                return;
+            }
+            foreach (ListViewItem item in messageList.Items.Cast<ListViewItem>().Where(i => i.Tag == category).ToList())
+            {
+                messageList.Items.Remove(item);
+            }
         }
     }
 }

@@ -1,6 +1,10 @@
-// Stand-in for the host IDE platform: the language model: an IEC scanner; no compiler and no libraries, so the precompile information is always empty, no signature has a base or an interface, nothing is excluded from the build.
+// Stand-in for the host IDE platform: the language model: an IEC scanner; no compiler and no libraries, so the precompile information is always empty, no signature has a base or an interface, nothing is excluded from the build. Its compile (Build > Generate Code) only asks the providers for their code and reads back the message pragmas in it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Text.RegularExpressions;
+using _3S.ElreVia.Core.Messages;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.LanguageModel;
@@ -59,6 +63,37 @@ namespace _3S.ElreVia.Host
         public void PutLanguageModel(ILanguageModelProvider provider, bool bIgnoreErrors)
         {
             providers.Add(provider);
+        }
+
+        // A message pragma of generated code, after the {messageguid '...'}{p n} of its place.
+        private static readonly Regex MessagePragma = new Regex(@"(?:\{messageguid '([^']*)'\}\{p (-?\d+)\}\s*)?\{(error|warning|info) '((?:\$.|[^'$])*)'");
+
+        /// <summary>
+        /// Compiles an application as far as the stand-in can: raises BeforeCompile, puts the given
+        /// providers and asks every provider put since then for its code. No compiler reads the
+        /// code; the messages its pragmas carry are returned.
+        /// </summary>
+        internal List<IMessage> Compile(Guid applicationGuid, IEnumerable<ILanguageModelProvider> objectProviders)
+        {
+            int nFirst = providers.Count;
+            BeforeCompile?.Invoke(this, new CompileEventArgs(applicationGuid));
+            foreach (ILanguageModelProvider provider in objectProviders)
+            {
+                PutLanguageModel(provider, false);
+            }
+            var messages = new List<IMessage>();
+            foreach (ILanguageModelProvider provider in providers.GetRange(nFirst, providers.Count - nFirst))
+            {
+                foreach (Match match in MessagePragma.Matches(provider.GetLanguageModel() ?? string.Empty))
+                {
+                    Severity severity = match.Groups[3].Value == "error" ? Severity.Error : match.Groups[3].Value == "warning" ? Severity.Warning : Severity.Information;
+                    string stText = WebUtility.HtmlDecode(Regex.Replace(match.Groups[4].Value, @"\$(.)", "$1"));
+                    messages.Add(match.Groups[1].Success
+                        ? new HostMessage(severity, stText, new Guid(match.Groups[1].Value), long.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture), 0)
+                        : new HostMessage(severity, stText));
+                }
+            }
+            return messages;
         }
 
         public void RemoveLanguageModelOfObject(int nProjectHandle, Guid objectGuid)

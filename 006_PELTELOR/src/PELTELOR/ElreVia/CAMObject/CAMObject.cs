@@ -27,7 +27,7 @@ namespace _3S.ElreVia.CAMObject
 	/// </summary>
 	[TypeGuid("{FEA841A8-CB28-421c-8D22-C7226C528B66}")]
 	[StorageVersion("3.3.0.0")]
-	public class CAMObject : GenericObject2, ICAMObject3, ICAMSerializable
+	public class CAMObject : GenericObject2, ICAMObject3, ICAMSerializable, ILanguageModelProvider
 	{
 		private static readonly Guid GUID_POUNAMESPACE = new Guid("{E5B60C93-5445-4e40-ADA9-CD9C005549B4}");
 		// Nachkommastellen bei CheckContinuity
