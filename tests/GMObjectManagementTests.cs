@@ -228,6 +228,45 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void DeviceManagementAddsADriveBelowTheRtexMasterAndUnitManagementAUnitBelowTheUnitConfiguration()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0001");
+                ICommand devices = SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.COMMANDGMDEVICEMANAGEMENT);
+                ICommand units = SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.COMMANDGMUNITMANAGEMENT);
+                string[] AddFirst(Guid selected, ICommand command)
+                {
+                    Select(frame, selected);
+                    Assert.Equal(new[] { command == devices, command == units }, new[] { devices.IsVisible(false), units.IsVisible(false) });
+                    string[] listed = null;
+                    MainWindowTests.WhenShown<Lorvolin.GMProgrammer.GMCommand.GMDeviceManageForm>(manage =>
+                    {
+                        MainWindowTests.WhenShown<GMAppendDeviceForm>(dialog =>
+                        {
+                            ListView catalogue = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<ListView>().Single();
+                            listed = catalogue.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                            catalogue.Items[0].Selected = true;
+                            ((Button)dialog.Controls.Find("addDeviceButton", true).Single()).PerformClick();
+                            dialog.Close();
+                        });
+                        manage.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.None).PerformClick();
+                        manage.Close();
+                    });
+                    Run(command == devices ? GMProgrammerGuidDefine.COMMANDGMDEVICEMANAGEMENT : GMProgrammerGuidDefine.COMMANDGMUNITMANAGEMENT);
+                    return listed;
+                }
+
+                Guid master = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.RtexMaster).ObjectGuid;
+                Assert.Equal(new[] { "RTEX_A5N", "RTEX_A6N" }, AddFirst(master, devices));
+                Assert.Equal("16A9 5020", ((IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, Find(project, "RTEX_A5N")).Object).DeviceIdentification.Id);
+                Assert.Equal("AGM1X64D2", AddFirst(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid, units)[0]);
+                Assert.Equal(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid, SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, Find(project, "AGM1X64D2")).ParentObjectGuid);
+            }
+        }
+
+        [Fact]
         public void EditCommandsOfTheDevicesNavigatorRunThroughGMsRules()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())

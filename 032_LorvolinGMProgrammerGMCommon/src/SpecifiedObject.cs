@@ -123,7 +123,6 @@ namespace Lorvolin.GMProgrammer.GMCommon
         RobotControllerUnit,
         SAFETY_PROJECT_CONFIGURATION,
         SYSTEM_SETTING,
-        Servo,
         SoftMotionMachineSettingObject,
         UNIT,
         UnitConfigurationParam,
@@ -134,6 +133,8 @@ namespace Lorvolin.GMProgrammer.GMCommon
         ECATMASTER = EcatMaster,
         EtherCATMasterIdentifier = EcatMaster,
         UNIT_CONFIGURATION = UnitConfig,
+        // The servo network master, whose drives Device Management adds.
+        Servo = RtexMaster,
         Device_Object = Device,
         DeviceObject = Device,
         CONFIGURATION = Device,

@@ -8,12 +8,16 @@ using Lorvolin.GMProgrammer.GMObjectManagement;
 namespace Lorvolin.GMProgrammer.GMCommand
 {
     /// <summary>
-    /// Lists the child devices of the device selected in the navigator, with their names and models.
+    /// Lists the child devices of the device selected in the navigator, with their names and models,
+    /// and adds a device chosen in the device catalogue: a drive below the RTEX master, a unit below
+    /// the unit configuration.
     /// </summary>
     public class GMDeviceManageForm : Form
     {
         private readonly ListView deviceList = new ListView();
+        private readonly Button addButton = new Button();
         private readonly Button closeButton = new Button();
+        private readonly IMetaObject target;
 
         public GMDeviceManageForm()
         {
@@ -30,15 +34,28 @@ namespace Lorvolin.GMProgrammer.GMCommand
             deviceList.Columns.Add(string.Empty, 200);
             deviceList.Columns.Add(string.Empty, 200);
 
+            addButton.Text = GMCommon.Properties.Resources.APPEND_DEVICE_FUNCTION_NAME_ADD + "...";
+            addButton.Dock = DockStyle.Bottom;
+            addButton.Click += (s, e) => AddDevice();
+
             closeButton.Text = "OK";
             closeButton.Dock = DockStyle.Bottom;
             closeButton.DialogResult = DialogResult.OK;
             AcceptButton = closeButton;
 
             Controls.Add(deviceList);
+            Controls.Add(addButton);
             Controls.Add(closeButton);
 
-            ISVNode node = GMStructuredViewHelper.GetSelectedNode();
+            target = GMStructuredViewHelper.GetSelectedNode()?.GetObjectToRead();
+            addButton.Enabled = target != null;
+            FillList();
+        }
+
+        private void FillList()
+        {
+            deviceList.Items.Clear();
+            ISVNode node = target == null ? null : GMStructuredViewHelper.GetNode(target.ProjectHandle, target.ObjectGuid);
             if (node != null)
             {
                 foreach (ISVNode child in node.Children)
@@ -55,6 +72,24 @@ namespace Lorvolin.GMProgrammer.GMCommand
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The RTEX master takes the drive chosen in the catalogue's select mode, which only decides
+        /// the description and name; the unit configuration takes a unit through the catalogue's
+        /// append mode, which adds it itself.
+        /// </summary>
+        private void AddDevice()
+        {
+            bool bRtexMaster = GMObjectsHelper.CheckDeviceIdentification(target, SpecifiedObject.RtexMaster);
+            using (GMAppendDeviceForm form = new GMAppendDeviceForm(target, bRtexMaster ? FunctionMode.Select : FunctionMode.Append))
+            {
+                if (form.ShowDialog(this) == DialogResult.OK && bRtexMaster && form.DecideDeviceDescription != null)
+                {
+                    GMCommonUtil.AddNewDevice(target.ProjectHandle, target.ObjectGuid, form.DecideDeviceDescription.DeviceIdentification, form.DecideDeviceName, out Guid _);
+                }
+            }
+            FillList();
         }
     }
 }
