@@ -85,12 +85,6 @@ namespace GMProgrammer.Tests
             public string GetAttributeValue(string stAttribute) => null;
         }
 
-        private class PrintContext : IPrintContext
-        {
-            public Graphics Graphics { get; set; }
-            public Rectangle ThisPageRect => new Rectangle(0, 0, 400, 2000);
-        }
-
         private static Guid AddGroup(IProject project, out Guid gdApp)
         {
             Guid device = SystemInstances.ObjectMgr.AddObject(project.Handle, Guid.Empty, Guid.NewGuid(), new MotionPlc(), "Device", -1);
@@ -234,7 +228,7 @@ namespace GMProgrammer.Tests
                 using (var bitmap = new Bitmap(400, 400))
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
-                    Assert.False(painter.PrintPage(new PrintContext { Graphics = graphics }, out int nHeight));
+                    Assert.False(painter.PrintPage(new HostPrintContext(graphics, new Rectangle(0, 0, 400, 2000)), out int nHeight));
                     Assert.True(nHeight > 0);
                 }
             }

@@ -51,11 +51,32 @@ namespace GMProgrammer.Tests
                 Assert.Equal("0", MainWindowTests.Element(unit, "ExUnitCfg_t_Select_Ch0_Out00").Value);
 
                 Assert.Equal(3 + 13, page.GetPrintParamSet().Count);
-                using (var bitmap = new Bitmap(600, 2000))
+            }
+        }
+
+        [Fact]
+        public void FilePrintShowsTheSelectedPagesPrintoutInThePreview()
+        {
+            IDeviceObject unit = NewUnit(out GMMainForm frame, "CPU_IO");
+            using (frame)
+            {
+                MainWindowTests.OpenDevicePage<CPUIOPage>(frame, unit);
+                var file = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == "File");
+                file.ShowDropDown();
+                ToolStripItem print = file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Print...");
+                Assert.True(print.Enabled);
+                Bitmap[] pages = null;
+                MainWindowTests.WhenShown<HostPrintPreviewDialog>(dialog =>
                 {
-                    Assert.False(page.CreatePrintPainter(0, 0).PrintPage(new PrintContext(bitmap, 2000), out int height));
-                    Assert.True(height > 0);
-                }
+                    pages = dialog.Pages.Select(p => (Bitmap)p.Clone()).ToArray();
+                    dialog.Close();
+                });
+
+                print.PerformClick();
+
+                // The parameter lines are drawn in black from the top margin on.
+                Bitmap first = Assert.Single(pages);
+                Assert.Contains(Enumerable.Range(100, 100), y => Enumerable.Range(100, 600).Any(x => first.GetPixel(x, y).ToArgb() != Color.White.ToArgb()));
             }
         }
 
@@ -111,19 +132,6 @@ namespace GMProgrammer.Tests
             {
                 Assert.Equal(pageType, MainWindowTests.OpenDevice(frame, unit).Pages.SingleOrDefault()?.GetType().Name);
             }
-        }
-
-        private class PrintContext : IPrintContext
-        {
-            public PrintContext(Bitmap bitmap, int height)
-            {
-                Graphics = Graphics.FromImage(bitmap);
-                ThisPageRect = new Rectangle(0, 0, bitmap.Width, height);
-            }
-
-            public Graphics Graphics { get; }
-
-            public Rectangle ThisPageRect { get; }
         }
     }
 }

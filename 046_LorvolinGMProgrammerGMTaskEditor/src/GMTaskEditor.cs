@@ -27,7 +27,7 @@ using Lorvolin.GMProgrammer.GMCommon;
 namespace Lorvolin.GMProgrammer.GMTaskEditor
 {
     [TypeGuid("{0CFB36E8-8603-42FB-A377-6E0C9E64AA43}")]
-    public partial class GMTaskEditor : UserControl, IEditorView, IEditor
+    public partial class GMTaskEditor : UserControl, IEditorView, IEditor, IPrintable
     {
         #region Member variables
       

@@ -49,6 +49,9 @@ namespace _3S.ElreVia.Host
         /// <summary>The pages shown, in their tabs' order.</summary>
         public IEditorPage[] Pages => shownPages.ToArray();
 
+        /// <summary>The page of the selected tab, or null.</summary>
+        public IEditorPage SelectedPage => tabs.SelectedIndex >= 0 ? shownPages[tabs.SelectedIndex] : null;
+
         public IEditor Editor => this;
 
         public Control Control => this;
