@@ -18,7 +18,7 @@ namespace GMProgrammer.Tests
     public class GMCAMContractTests
     {
         [Fact]
-        public void DeviceNavigatorKeepsGMCamObjectsOutOfItsAddMenuWithoutALocalDevice()
+        public void DeviceNavigatorOffersGMCamsAndAxisGroupsBelowAGMController()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
@@ -29,7 +29,7 @@ namespace GMProgrammer.Tests
                 INavigatorControl7 navigator = frame.GetViews().OfType<INavigatorControl7>().First(v => ((INavigatorControl)v).StructuredViewGuid == GMProgrammerGuidDefine.GUIDDEVICENAVIGATORFACTORY);
                 var filter = (AddObjectFilterCallback)navigator.GetType().GetField(nameof(INavigatorControl7.AddObjectFilterCallback), BindingFlags.Instance | BindingFlags.NonPublic).GetValue(navigator);
 
-                Assert.Equal(new[] { false, true }, new[] { typeof(IGMCAMObject), typeof(IObject) }.Select(type => filter((INavigatorControl)navigator, new TestFactory(type), null)));
+                Assert.Equal(new[] { true, true, true }, new[] { typeof(IGMCAMObject), typeof(_3S.ElreVia.AxisGroupObject.IAxisGroupObject), typeof(IObject) }.Select(type => filter((INavigatorControl)navigator, new TestFactory(type), null)));
             }
         }
 
