@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Threading;
+using System.Windows.Forms;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Licensing;
@@ -139,6 +142,33 @@ namespace GMProgrammer.Tests
             var plugIn = new PlugInInformation { Title = "Motion", LicenseProtectionData = new[] { "CodeMeter", "1001", "7", "fk", "s5c" } };
 
             Assert.False(new SkipUnlicensedPluginsLicensingInitializationReporter().ReportMissingLicenses(new[] { plugIn }));
+        }
+
+        [Fact]
+        public void ExitInTheMissingLicenceDialogEndsTheStartAndTheUnlicensedPlugInStaysOut()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Licence" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // A plug-in that declares licence protection, as a protected part of the program would.
+                var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Protected"), AssemblyBuilderAccess.Save, folder);
+                assembly.SetCustomAttribute(new CustomAttributeBuilder(typeof(LicenseProtectionAttribute).GetConstructors()[0], new object[] { new[] { "CodeMeter", "1001", "7", "fk", "s5c" } }));
+                TypeBuilder type = assembly.DefineDynamicModule("Protected", "Protected.dll").DefineType("Protected.PlugIn", TypeAttributes.Public);
+                type.SetCustomAttribute(new CustomAttributeBuilder(typeof(TypeGuidAttribute).GetConstructor(new[] { typeof(string) }), new object[] { "{0A4E3C61-5D2B-4C8E-9F17-2B6D8E0C4A11}" }));
+                type.CreateType();
+                assembly.Save("Protected.dll");
+                var cache = new PlugInCache();
+                using var frame = MainWindowTests.StartHost();
+                MainWindowTests.WhenShown<MissingLicenseDialog>(dialog => dialog.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Exit").PerformClick());
+
+                Assert.False(cache.Initialize(folder, new LicensingInitializationReporter()));
+                Assert.Null(cache.GetType(new Guid("{0A4E3C61-5D2B-4C8E-9F17-2B6D8E0C4A11}")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         private static string ListWindows()

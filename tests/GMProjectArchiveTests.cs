@@ -25,7 +25,7 @@ namespace GMProgrammer.Tests
             string stPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".projectarchive");
             using (ZipArchive archive = ZipFile.Open(stPath, ZipArchiveMode.Create))
             {
-                foreach (string stEntry in new[] { "Machine.project", "Libraries/Lorvolin_MC.library", "Notes.txt" })
+                foreach (string stEntry in new[] { "Machine.project", "Libraries/Lorvolin_MC.library", "Devices/Drive.devdesc.xml", "Notes.txt" })
                     using (var writer = new StreamWriter(archive.CreateEntry(stEntry).Open()))
                         writer.Write(stEntry);
             }
@@ -35,16 +35,24 @@ namespace GMProgrammer.Tests
         private static void Run(params string[] arguments) => ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(ExtractArchive, arguments);
 
         [Fact]
-        public void FileMenusExtractArchiveRunsTheGMCommandAndKeepsTheProjectWhenNothingIsSelected()
+        public void FileMenusExtractArchiveOffersOnlyTheArchivesLibrariesAndKeepsTheProjectOnCancel()
         {
             using (GMMainForm frame = StartAndOpenProject(out IProject project))
             {
                 var file = frame.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == "File");
                 Assert.Contains(file.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Extract Archive...");
 
+                // GM's command offers only the archive's libraries, not its device descriptions.
+                string[] offered = null;
+                MainWindowTests.WhenShown<ExtractProjectArchiveAdvancedDialog>(dialog =>
+                {
+                    offered = dialog.Controls.OfType<CheckedListBox>().Single().Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    dialog.CancelButton.PerformClick();
+                });
                 string stArchive = NewArchive();
                 Run(stArchive);
 
+                Assert.Equal(new[] { "Referenced libraries: Lorvolin_MC.library" }, offered);
                 Assert.Empty(Errors());
                 Assert.Same(project, SystemInstances.Engine.Projects.PrimaryProject);
                 File.Delete(stArchive);

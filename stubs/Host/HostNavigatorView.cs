@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a navigator view: the objects of the primary project (not the hidden ones) as a plain tree, each node shown and labelled as the registered navigator extensions say; the node selected in it is the project's selection. It carries out Edit > Cut, Copy, Paste and Delete on that node, moves a node dragged onto another as the drag-and-drop interception allows, shows the commands of a context menu on a right click and asks its add-object filters which object factories Project > Add Object offers.
+// Stand-in for the host IDE platform: a navigator view: the objects of the primary project (none once it is closed) (not the hidden ones) as a plain tree, each node shown and labelled as the registered navigator extensions say; the node selected in it is the project's selection. It carries out Edit > Cut, Copy, Paste and Delete on that node, moves a node dragged onto another as the drag-and-drop interception allows, shows the commands of a context menu on a right click and asks its add-object filters which object factories Project > Add Object offers.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -37,6 +37,7 @@ namespace _3S.ElreVia.Host
             SystemInstances.ObjectMgr.ObjectAdded += (s, e) => Fill();
             SystemInstances.ObjectMgr.ObjectRemoved += (s, e) => Fill();
             SystemInstances.ObjectMgr.ObjectModified += (s, e) => Fill();
+            SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) => Fill();
             Fill();
         }
 

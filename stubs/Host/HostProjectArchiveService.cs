@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: reads and extracts project archives (zip files: the .project file, libraries under Libraries/, other files); it shows no selection dialog, so the selection is refused.
+// Stand-in for the host IDE platform: reads and extracts project archives (zip files: the .project file, libraries under Libraries/, device descriptions under Devices/, other files); the user checks the items to extract in its dialog, and the project goes beside the archive.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -15,7 +15,11 @@ namespace _3S.ElreVia.Host
     {
         private const string LIBRARYFOLDER = "Libraries/";
 
+        private const string DEVICEFOLDER = "Devices/";
+
         private readonly ProjectArchiveCategory libraryCategory = new ProjectArchiveCategory();
+
+        private readonly HostDeviceArchiveCategory deviceCategory = new HostDeviceArchiveCategory();
 
         public void LoadArchiveFile(Stream stream, out string stVersion, out IEnumerable<IProjectArchiveItem> items, out IEnumerable<string> cpItems, out string stPlatformId)
         {
@@ -24,25 +28,33 @@ namespace _3S.ElreVia.Host
                 var names = archive.Entries.Where(e => e.Name.Length > 0).Select(e => e.FullName).ToList();
                 string stProject = names.FirstOrDefault(n => n.EndsWith(".project", System.StringComparison.OrdinalIgnoreCase));
                 stVersion = stProject;
-                items = names.Where(n => n.StartsWith(LIBRARYFOLDER)).Select(n => (IProjectArchiveItem)new ProjectArchiveItem(libraryCategory, n)).ToList();
-                cpItems = names.Where(n => n != stProject && !n.StartsWith(LIBRARYFOLDER)).ToList();
+                items = names.Where(n => n.StartsWith(LIBRARYFOLDER)).Select(n => (IProjectArchiveItem)new ProjectArchiveItem(libraryCategory, n))
+                    .Concat(names.Where(n => n.StartsWith(DEVICEFOLDER)).Select(n => new ProjectArchiveItem(deviceCategory, n))).ToList();
+                cpItems = names.Where(n => n != stProject && !n.StartsWith(LIBRARYFOLDER) && !n.StartsWith(DEVICEFOLDER)).ToList();
                 stPlatformId = null;
             }
         }
 
         public DialogResult SelectArchiveContentsToExtract(IWin32Window owner, string stVersion, IEnumerable<IProjectArchiveItem> items, IEnumerable<string> cpItems, string stPlatformId, out string stDestinationFolder, out IEnumerable<IProjectArchiveItem> selectedItems, out IDictionary<string, string> resolveTable)
         {
-            stDestinationFolder = null;
-            selectedItems = null;
-            resolveTable = null;
-            return DialogResult.Cancel;
+            DialogResult result = SelectArchiveContentsToExtract(owner, null, stVersion, items, cpItems, stPlatformId, out string stProjectPath, out string _, out string _, out selectedItems, out resolveTable);
+            stDestinationFolder = Path.GetDirectoryName(stProjectPath);
+            return result;
         }
 
         public DialogResult SelectArchiveContentsToExtract(IWin32Window owner, string stArchivePath, string stProjectPathRelative, IEnumerable<IProjectArchiveItem> items, IEnumerable<string> cpItems, string stPlatformId, out string stDestinationProjectPath, out string stDestinationLibraryPath, out string stDestinationDevicePath, out IEnumerable<IProjectArchiveItem> selectedItems, out IDictionary<string, string> resolveTable)
         {
+            string stFolder = Path.GetDirectoryName(Path.GetFullPath(stArchivePath ?? "."));
+            stDestinationProjectPath = stProjectPathRelative == null ? stFolder : Path.Combine(stFolder, stProjectPathRelative);
             stDestinationLibraryPath = null;
             stDestinationDevicePath = null;
-            return SelectArchiveContentsToExtract(owner, stProjectPathRelative, items, cpItems, stPlatformId, out stDestinationProjectPath, out selectedItems, out resolveTable);
+            resolveTable = new Dictionary<string, string>();
+            using (var dialog = new ExtractProjectArchiveAdvancedDialog(stDestinationProjectPath, items))
+            {
+                DialogResult result = dialog.ShowDialog(owner);
+                selectedItems = result == DialogResult.OK ? dialog.SelectedItems : null;
+                return result;
+            }
         }
 
         public bool ExtractArchiveFile(Stream stream, string stDestinationFolder, IEnumerable<IProjectArchiveItem> selectedItems, IDictionary<string, string> resolveTable, IExtractProjectArchiveNotifyHandler3 notifyHandler)

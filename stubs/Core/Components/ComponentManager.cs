@@ -64,8 +64,11 @@ namespace _3S.ElreVia.Core.Components
 
         public void InitializePlugInCache(string folder, ILicensingInitializationReporter reporter, out bool cachedPlugInsUpdated)
         {
-            PlugInCache.Initialize(folder ?? RootFolder, reporter);
             cachedPlugInsUpdated = false;
+            if (!PlugInCache.Initialize(folder ?? RootFolder, reporter))
+            {
+                Environment.Exit(1);
+            }
         }
 
         public void CreateSystemInstances(CreateSystemInstancesCallback callback)

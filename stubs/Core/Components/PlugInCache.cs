@@ -1,10 +1,11 @@
-// Stand-in for the host IDE platform: loads every assembly of the program folder and indexes each class by its [TypeGuid].
+// Stand-in for the host IDE platform: loads every assembly of the program folder and indexes each class by its [TypeGuid]; a plug-in whose licence is not found stays out, and the start ends when the licensing reporter says so.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using _3S.ElreVia.Core.Licensing;
+using _3S.ElreVia.Utilities;
 
 namespace _3S.ElreVia.Core.Components
 {
@@ -17,7 +18,10 @@ namespace _3S.ElreVia.Core.Components
 
         public IEnumerable<Type> Types => types.Values;
 
-        public void Initialize(string folder, ILicensingInitializationReporter reporter)
+        /// <summary>Loads the plug-ins of the folder; an unlicensed one is never loaded. False when the reporter, told of the
+        /// missing licences, answers that the start is to end (the answer of a start that skips unlicensed plug-ins
+        /// is that they stay out).</summary>
+        public bool Initialize(string folder, ILicensingInitializationReporter reporter)
         {
             var files = Directory.GetFiles(folder, "*.dll").Concat(Directory.GetFiles(folder, "*.exe")).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToList();
             var unlicensed = new List<PlugInInformation>();
@@ -42,9 +46,10 @@ namespace _3S.ElreVia.Core.Components
                 }
                 loaded.Add(new KeyValuePair<PlugInInformation, Assembly>(info, assembly));
             }
-            if (unlicensed.Count != 0)
+            if (unlicensed.Count != 0 && reporter != null && !reporter.ReportMissingLicenses(unlicensed)
+                && !new CommandLine().ContainsSwitch("skipunlicensedplugins"))
             {
-                reporter?.ReportMissingLicenses(unlicensed);
+                return false;
             }
             foreach (var pair in loaded)
             {
@@ -58,6 +63,7 @@ namespace _3S.ElreVia.Core.Components
                     }
                 }
             }
+            return true;
         }
 
         public PlugInInformation GetPlugInInformation(PlugInName name)
