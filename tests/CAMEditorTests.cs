@@ -44,7 +44,7 @@ namespace GMProgrammer.Tests
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                CAMEditor editor = OpenEditor(frame, out _);
+                CAMEditor editor = OpenEditor(frame, out CAMObject cam);
                 Assert.Equal(4, editor.Controls.OfType<TabControl>().Single().TabCount);
                 var toolBox = (HostToolBoxView)frame.GetViews(Guids.ToolBoxViewFactory).Single();
                 Assert.Equal(new[] { CAMEditor.s_pointerToolBoxItem, CAMEditor.s_pointToolBoxItem }, editor.ToolBoxItems);
@@ -52,6 +52,12 @@ namespace GMProgrammer.Tests
                 Assert.Single(frame.GetViews(Guids.PropertyViewFactory));
                 // The tool views sit beside the editor, which stays the active view.
                 Assert.Same(editor, frame.ActiveView);
+                // Closed and opened again, the graph window lays its plots out over its full width.
+                frame.CloseView(editor);
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(cam.MetaObject.ProjectHandle, cam.MetaObject.ObjectGuid));
+                Application.DoEvents();
+                var graph = (UserControl)typeof(CAMEditor).GetField("_graphWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frame.ActiveView);
+                Assert.Equal(graph.ClientSize.Width, ((Panel)typeof(CAMGraphWindow).GetField("panel1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graph)).Width);
             }
         }
 

@@ -249,6 +249,8 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 documentArea.Panel2Collapsed = false;
                 documentArea.SplitterDistance = Math.Max(documentArea.Panel1MinSize, documentArea.Width - 280);
             }
+            // Shown before it is announced, so a view that listens from its handle hears its own opening.
+            TabsOf(view).SelectedTab = page;
             ViewOpened?.Invoke(this, new ViewEventArgs(view));
         }
 
