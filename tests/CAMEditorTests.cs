@@ -174,17 +174,35 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void DiffViewerTakesCamsAndListsTheirContent()
+        public void ProjectCompareShowsTheCamChangedSinceTheProjectFile()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
-                CAMObject cam = CAMObjectTests.AddCam(frame, out IProject project);
-                var factory = new CamDiffViewFactory();
-                Assert.True(factory.AcceptsObjectType(typeof(CAMObject), null));
-                Assert.False(factory.AcceptsObjectType(typeof(CAMObject), new[] { typeof(IObject) }));
-                var viewer = (HostGenericDiffView)factory.Create(project.Handle, cam.MetaObject.ObjectGuid, project.Handle, cam.MetaObject.ObjectGuid, false, false, false, "left", "right");
-                Assert.Equal("Poly5 (0, 0, 0, 0) .. (120, 120, 1, 0)", viewer.LeftTree.Children[1].Text);
-                Assert.Equal(4, viewer.RightTree.Children.Count);
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine");
+                Run(Lorvolin.GMProgrammer.GMCommon.GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND, TypeGuidAttribute.FromType(typeof(CAMObjectFactory)).Guid.ToString(), project.ActiveApplication.ToString(), "Cam1");
+                Guid camGuid = SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "Cam1").Single();
+                string stPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".project");
+                try
+                {
+                    Run(Lorvolin.GMProgrammer.GMCommon.GMProgrammerGuidDefine.GUIDFILESAVEASCOMMAND, stPath, ComponentManager.Singleton.ActiveProfileName);
+                    var cam = (CAMObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, camGuid).Object;
+                    cam.ModifyPoint(1, new CAMPoint(120, 100, 1, 0, 0));
+                    string[][] marked = null;
+                    MainWindowTests.WhenShown<HostCompareWindow>(window =>
+                    {
+                        marked = new[] { "leftTree", "rightTree" }.Select(name => ((TreeView)window.Controls.Find(name, true).Single()).Nodes[0].Nodes.Cast<TreeNode>()
+                            .Where(n => n.ForeColor == System.Drawing.Color.Red).Select(n => n.Text).ToArray()).ToArray();
+                        window.Close();
+                    });
+                    Run(TypeGuidAttribute.FromType(typeof(HostProjectCompareCommand)).Guid, stPath, camGuid.ToString());
+                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 100, 1, 0)", "Poly5 (120, 100, 1, 0) .. (240, 240, 1, 0)" }, marked[0]);
+                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 120, 1, 0)", "Poly5 (120, 120, 1, 0) .. (240, 240, 1, 0)" }, marked[1]);
+                    Assert.False(new CamDiffViewFactory().AcceptsObjectType(typeof(CAMObject), new[] { typeof(IObject) }));
+                }
+                finally
+                {
+                    File.Delete(stPath);
+                }
             }
         }
     }

@@ -13,9 +13,15 @@ namespace _3S.ElreVia.Host
 
         public IDiffGenericNode RightTree { get; private set; }
 
+        public string LeftLabel { get; private set; }
+
+        public string RightLabel { get; private set; }
+
         public void Initialize(IDiffGenericContentProvider provider, bool bIgnoreWhitespace, bool bIgnoreComments, bool bIgnoreProperties, string stLeftLabel, string stRightLabel)
         {
             provider.ParentViewer = this;
+            LeftLabel = stLeftLabel;
+            RightLabel = stRightLabel;
             LeftTree = provider.GetLeftTree();
             RightTree = provider.GetRightTree();
         }

@@ -198,6 +198,11 @@ namespace _3S.ElreVia.Host
             {
                 value = Activator.CreateInstance(type);
             }
+            else if (!type.IsValueType && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                // Made by its own constructor, as the host makes a stored object, so that what the type sets up beside its fields is there too.
+                value = Activator.CreateInstance(type, true);
+            }
             else
             {
                 value = FormatterServices.GetUninitializedObject(type);

@@ -42,6 +42,12 @@ namespace _3S.ElreVia.Host
             return CreateProject(stPath, true, project => HostProjectFile.Load((HostObjectManager)SystemInstances.ObjectMgr, project.Handle, stPath));
         }
 
+        /// <summary>Reads the project saved in the file beside the open ones, not primary: the reference of Project > Compare.</summary>
+        public IProject OpenReferenceProject(string stPath)
+        {
+            return CreateProject(stPath, false, project => HostProjectFile.Load((HostObjectManager)SystemInstances.ObjectMgr, project.Handle, stPath));
+        }
+
         /// <summary>Writes the project to the file, which is its path from then on.</summary>
         public void SaveProject(IProject project, string stPath)
         {
