@@ -123,9 +123,9 @@ namespace GMProgrammer.Tests
                 string[] listed = null;
                 MainWindowTests.WhenShown<GMAppendDeviceForm>(dialog =>
                 {
-                    ListView devices = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<ListView>().Single();
-                    listed = devices.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    devices.Items[0].Selected = true;
+                    TreeView devices = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<TreeView>().Single();
+                    listed = devices.Nodes.Cast<TreeNode>().Select(n => (string)((TreeTableViewNode)n.Tag).CellValues[0]).ToArray();
+                    devices.SelectedNode = devices.Nodes[0];
                     ((Button)dialog.Controls.Find("addDeviceButton", true).Single()).PerformClick();
                     dialog.Close();
                 });
@@ -245,9 +245,10 @@ namespace GMProgrammer.Tests
                     {
                         MainWindowTests.WhenShown<GMAppendDeviceForm>(dialog =>
                         {
-                            ListView catalogue = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<ListView>().Single();
-                            listed = catalogue.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                            catalogue.Items[0].Selected = true;
+                            TreeView catalogue = dialog.Controls.Find("_devicesView", true).Single().Controls.OfType<TreeView>().Single();
+                            TreeNode category = catalogue.Nodes.Cast<TreeNode>().Single();
+                            listed = new[] { category.Text }.Concat(category.Nodes.Cast<TreeNode>().Select(n => (string)((TreeTableViewNode)n.Tag).CellValues[0])).ToArray();
+                            catalogue.SelectedNode = category.Nodes[0];
                             ((Button)dialog.Controls.Find("addDeviceButton", true).Single()).PerformClick();
                             dialog.Close();
                         });
@@ -259,9 +260,9 @@ namespace GMProgrammer.Tests
                 }
 
                 Guid master = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.RtexMaster).ObjectGuid;
-                Assert.Equal(new[] { "RTEX_A5N", "RTEX_A6N" }, AddFirst(master, devices));
+                Assert.Equal(new[] { Res.DEVICE_CATEGORY_RTEXSERIES, "RTEX_A5N", "RTEX_A6N" }, AddFirst(master, devices));
                 Assert.Equal("16A9 5020", ((IDeviceObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, Find(project, "RTEX_A5N")).Object).DeviceIdentification.Id);
-                Assert.Equal("AGM1X64D2", AddFirst(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid, units)[0]);
+                Assert.Equal(new[] { Res.DEVICE_CATEGORY_IOUNITS, "AGM1X64D2" }, AddFirst(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid, units).Take(2));
                 Assert.Equal(GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UnitConfig).ObjectGuid, SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, Find(project, "AGM1X64D2")).ParentObjectGuid);
             }
         }
