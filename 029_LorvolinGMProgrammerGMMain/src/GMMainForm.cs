@@ -172,6 +172,8 @@ namespace Lorvolin.GMProgrammer.GM.Main
             {
                 return;
             }
+            // Another tab is selected first: Mono's tab control keeps the index of a removed selected tab and fails on it.
+            tabs.SelectedIndex = tabs.SelectedTab == page && tabs.TabCount > 1 ? (tabs.SelectedIndex == 0 ? 1 : tabs.SelectedIndex - 1) : tabs.SelectedIndex;
             tabs.TabPages.Remove(page);
             documentArea.Panel2Collapsed = toolViews.TabCount == 0;
             viewFactories.Remove(view);
