@@ -87,6 +87,14 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 }
             };
             SystemInstances.Engine.Projects.PrimaryProjectSwitched += (oldProject, newProject) => RefreshProjectTree();
+            SystemInstances.ObjectMgr.ProjectClosing += (s, e) =>
+            {
+                // The editors of a closed project's objects close with it.
+                foreach (IEditorView view in editedObjects.Where(v => v.Value.Item1 == e.ProjectHandle).Select(v => v.Key).ToList())
+                {
+                    CloseView(view);
+                }
+            };
             BuildMenu();
             BuildStatusBar();
         }
