@@ -1,45 +1,12 @@
 // Stand-in for the host IDE platform: a standard command as its customisation shows and runs it.
-using System;
-using System.Drawing;
 using _3S.ElreVia.Core.Commands;
 
 namespace _3S.ElreVia.Host
 {
-    public class HostCustomizedCommand : IStandardCommand2
+    public class HostCustomizedCommand : HostCustomizedCommandBase<ICustomizedStandardCommand, IStandardCommand>, IStandardCommand2
     {
-        private readonly ICustomizedStandardCommand customized;
-        private readonly IStandardCommand original;
-
-        public HostCustomizedCommand(ICustomizedStandardCommand customized, IStandardCommand original)
+        public HostCustomizedCommand(ICustomizedStandardCommand customized, IStandardCommand original) : base(customized, original)
         {
-            this.customized = customized;
-            this.original = original;
-        }
-
-        public Guid Category => customized.GetCategory(original);
-
-        public string Name => customized.GetName(original);
-
-        public string Description => customized.GetDescription(original);
-
-        public string ToolTipText => customized.GetToolTipText(original);
-
-        public Icon SmallIcon => customized.GetSmallIcon(original);
-
-        public Icon LargeIcon => customized.GetLargeIcon(original);
-
-        public bool Enabled => customized.GetEnabled(original);
-
-        public string[] BatchCommand => customized.GetBatchCommand(original);
-
-        public void AddedToUI()
-        {
-            customized.AddedToUI(original);
-        }
-
-        public void RemovedFromUI()
-        {
-            customized.RemovedFromUI(original);
         }
 
         public string[] CreateBatchArguments()
@@ -50,16 +17,6 @@ namespace _3S.ElreVia.Host
         public string[] CreateBatchArguments(bool bInvokedByContextMenu)
         {
             return customized.CreateBatchArguments(bInvokedByContextMenu, original);
-        }
-
-        public void ExecuteBatch(string[] arguments)
-        {
-            customized.ExecuteBatch(arguments, original);
-        }
-
-        public bool IsVisible(bool bContextMenu)
-        {
-            return customized.IsVisible(bContextMenu, original);
         }
     }
 }
