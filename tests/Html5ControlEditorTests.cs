@@ -56,7 +56,6 @@ namespace GMProgrammer.Tests
 
                     Field<TextBox>(page, "_version").Text = "1.2";
                     Assert.Equal("1.2", open.Model.VersionString);
-                    Assert.True(open.Model.Modified);
                     Assert.Equal("The version must have four numbers, as in 1.0.0.0.", Field<ErrorProvider>(page, "_errorProvider").GetError(Field<TextBox>(page, "_version")));
                     menus[1].DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Undo").PerformClick();
                     Assert.Equal("1.0.0.0", open.Model.VersionString);
@@ -64,6 +63,18 @@ namespace GMProgrammer.Tests
                     Assert.Equal(string.Empty, Field<ErrorProvider>(page, "_errorProvider").GetError(Field<TextBox>(page, "_version")));
                 }
             }
+        }
+
+        [Fact]
+        public void CompanyAndVersionEditedOnTheGeneralPageAreWrittenToTheFile()
+        {
+            string file = Path.Combine(NewFolder(), "Gauge.html5control.xml");
+            var page = Html5ControlAndModel.CreateNew(file).Control;
+            Field<TextBox>(page, "_company").Text = "Acme";
+            Field<TextBox>(page, "_version").Text = "2.1.0.0";
+            XElement written = XDocument.Load(file).Root;
+            Assert.Equal("Acme", written.Element("Company").Value);
+            Assert.Equal("2.1.0.0", written.Element("Version").Value);
         }
 
         [Fact]

@@ -11,7 +11,8 @@ namespace _3S.ElreVia.Html5ControlEditor
 {
     /// <summary>
     /// An HTML5 control definition open in the editor: its file, its model and the general page's
-    /// controller, which records each edit in the undo history.
+    /// controller, which records each edit in the undo history. Each change the model reports is
+    /// written to the file.
     /// </summary>
     public class Html5ControlAndModel : IControlAndModel
     {
@@ -25,6 +26,7 @@ namespace _3S.ElreVia.Html5ControlEditor
             Model = model;
             _generalController = new Html5ControlGeneralController(UndoManager, new Html5ControlDataModelChecker());
             _generalController.SetModel(model);
+            model.Changed += (sender, e) => Save();
         }
 
         public string Path { get; }

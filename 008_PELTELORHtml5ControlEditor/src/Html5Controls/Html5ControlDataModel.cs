@@ -1,4 +1,5 @@
 // The data of an HTML5 control definition, with the localization table of its own texts.
+using System;
 using System.Collections.Generic;
 
 namespace _3S.ElreVia.VisualElemRepository.Html5Controls
@@ -28,9 +29,18 @@ namespace _3S.ElreVia.VisualElemRepository.Html5Controls
         /// </summary>
         public Dictionary<string, string> LocalizationTable { get; } = new Dictionary<string, string>();
 
+        /// <summary>
+        /// Raised when the model is marked modified.
+        /// </summary>
+        public event EventHandler Changed;
+
         public void SetModified(bool bModified)
         {
             Modified = bModified;
+            if (bModified)
+            {
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         public void UpdateLocalizationTableKey(string stOldKey, string stNewKey)
