@@ -91,6 +91,7 @@ namespace GMProgrammer.Tests
                 Assert.True(noHoming.Checked);
                 noHoming.Checked = false;
                 Assert.Equal("FALSE", Parameter(axis, 2).Value);
+                Assert.Equal(("No homing required", "BOOL"), (Parameter(axis, 2).VisibleName, Parameter(axis, 2).BaseType));
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 3;
                 Assert.Equal("3", Parameter(axis, 1).Value);
             }

@@ -103,6 +103,28 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void HSCPageMarksAValueOutsideTheElementsRangeAndDoesNotStoreIt()
+        {
+            IDeviceObject unit = NewUnit(out GMMainForm frame, "CPU_HSC");
+            using (frame)
+            {
+                var page = (UserControl)MainWindowTests.OpenDevicePage<IPrintableEx>(frame, unit);
+                var tree = (TreeView)page.Controls.Find("CategoryTree", true).Single();
+                var grid = (DataGridView)page.Controls.Find("GridParameter", true).Single();
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                DataGridViewCell cell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CounterUpLimit").Cells[1];
+
+                cell.Value = "99999999999";
+                Assert.Equal("2147483647", MainWindowTests.Element(unit, "Ch0_CounterUpLimit").Value);
+                Assert.NotEmpty(cell.ErrorText);
+
+                cell.Value = "100000";
+                Assert.Equal("100000", MainWindowTests.Element(unit, "Ch0_CounterUpLimit").Value);
+                Assert.Empty(cell.ErrorText);
+            }
+        }
+
+        [Fact]
         public void LongValuesPrintTheirFurtherPiecesInTheirOwnColumn()
         {
             IDeviceObject unit = NewUnit(out GMMainForm frame, "CPU_HSC");

@@ -172,7 +172,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
                 IDataElement element = (IDataElement)e.Node.Tag;
                 if (!element.HasSubElements)
                 {
-                    this.GridParameter.Rows.Add(element.VisibleName, element.Value, element.Identifier, e.Node.Name, element.DefaultValue);
+                    this.GridParameter.Rows.Add(element.VisibleName, element.Value, element.Identifier, e.Node.Name, element.DefaultValue, element.MinValue, element.MaxValue);
                     return;
                 }
 
@@ -180,7 +180,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
                 {
                     if (!subElement.HasSubElements)
                     {
-                        this.GridParameter.Rows.Add(subElement.VisibleName, subElement.Value, subElement.Identifier, e.Node.Name + "/" + subElement.Identifier, subElement.DefaultValue);
+                        this.GridParameter.Rows.Add(subElement.VisibleName, subElement.Value, subElement.Identifier, e.Node.Name + "/" + subElement.Identifier, subElement.DefaultValue, subElement.MinValue, subElement.MaxValue);
                     }
                 }
             }
@@ -201,6 +201,17 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
             }
 
             DataGridViewRow row = this.GridParameter.Rows[e.RowIndex];
+            DataGridViewCell cell = row.Cells[HSCConstants.GridColumnValueIndex];
+            string min = (string)row.Cells[HSCConstants.GridColumnMinValueIndex].Value, max = (string)row.Cells[HSCConstants.GridColumnMaxValueIndex].Value;
+            long value;
+            if (min != null && (!long.TryParse(Convert.ToString(cell.Value), out value) || value < long.Parse(min) || value > long.Parse(max)))
+            {
+                // 範囲外の値はエラーを表示し、書き込まない
+                cell.ErrorText = string.Format(Resources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, min, max);
+                return;
+            }
+
+            cell.ErrorText = string.Empty;
             IConnector connector = this.editor.ConnectorEditorFrame.GetConnector(this.editor.ConnectorId, true);
             IDataElement element = connector == null ? null : FindElement(connector.HostParameterSet, (string)row.Cells[HSCConstants.GridColumnTreePathIndex].Value);
             if (element == null)
@@ -325,12 +336,16 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
             this.GridParameter.Columns.Add(HSCConstants.COLUMNNAMEPARAMETERKEY, HSCConstants.COLUMNNAMEPARAMETERKEY);
             this.GridParameter.Columns.Add(HSCConstants.COLUMNNAMETREEKEY, HSCConstants.COLUMNNAMETREEKEY);
             this.GridParameter.Columns.Add(HSCConstants.COLUMNNAMEDEFAULTVALUE, Resources.Print_Parameter_DefaultValueTab);
+            this.GridParameter.Columns.Add(HSCConstants.COLUMNNAMEMINVALUE, HSCConstants.COLUMNNAMEMINVALUE);
+            this.GridParameter.Columns.Add(HSCConstants.COLUMNNAMEMAXVALUE, HSCConstants.COLUMNNAMEMAXVALUE);
             this.GridParameter.Columns[HSCConstants.GridColumnNameIndex].ReadOnly = true;
             this.GridParameter.Columns[HSCConstants.GridColumnNameIndex].Width = 150;
             this.GridParameter.Columns[HSCConstants.GridColumnValueIndex].Width = 120;
             this.GridParameter.Columns[HSCConstants.GridColumnParameterKeyIndex].Visible = false;
             this.GridParameter.Columns[HSCConstants.GridColumnTreePathIndex].Visible = false;
             this.GridParameter.Columns[HSCConstants.GridColumnDefaultValueIndex].ReadOnly = true;
+            this.GridParameter.Columns[HSCConstants.GridColumnMinValueIndex].Visible = false;
+            this.GridParameter.Columns[HSCConstants.GridColumnMaxValueIndex].Visible = false;
             this.GridParameter.Location = new System.Drawing.Point(218, 43);
             this.GridParameter.MultiSelect = false;
             this.GridParameter.Name = "GridParameter";
