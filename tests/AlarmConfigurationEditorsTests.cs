@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using _3S.ElreVia.AlarmConfigurationEditors;
@@ -21,6 +22,7 @@ using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.ProjectCompare;
 using _3S.ElreVia.TextList;
+using _3S.ElreVia.TextList.SyncDownload;
 using Lorvolin.GMProgrammer.GM.Main;
 using Xunit;
 
@@ -224,7 +226,7 @@ namespace GMProgrammer.Tests
             Assert.Equal(1, ((ITextListObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, guid).Object).Count);
         }
         [Fact]
-        public void AlarmGroupEditorAddsAlarmsAndKeepsTheirMessagesInTheGroupsTextList()
+        public void AlarmGroupEditorAddsAlarmsAndKeepsTheirMessagesInTheGroupsTextListForTheBootApplication()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
@@ -246,6 +248,12 @@ namespace GMProgrammer.Tests
                 var texts = (ITextListObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "MotorsMessages").Single()).Object;
                 Assert.Equal("Motor overheated", texts.GetTextListRowAt(0).Default);
                 Assert.Equal("1", alarm.GetMessageID(1));
+
+                var files = new List<TextListDownloadBase.MemoryDataFile>();
+                new TextListDownloadFilesCollector(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, project.ActiveApplication)).CollectTextListDownloadFiles(new List<string>(), files);
+                files.Single().Stream.Position = 0;
+                Assert.Equal("MotorsMessages.txt", files.Single().FileName);
+                Assert.Equal("1;Motor overheated" + Environment.NewLine, new StreamReader(files.Single().Stream).ReadToEnd());
             }
         }
         [Fact]

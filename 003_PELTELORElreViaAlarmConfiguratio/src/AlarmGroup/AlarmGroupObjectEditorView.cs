@@ -170,7 +170,8 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup
 
         /// <summary>
         /// Sets the first message of the selected alarm; its text-list ID is the alarm's ID. A group
-        /// without a text list gets one in its application, named after the group.
+        /// without a text list gets one in its application, named after the group and made as the
+        /// text-list factory makes one, so it is downloaded with its application.
         /// </summary>
         internal void SetMessage(string stText)
         {
@@ -181,7 +182,8 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmGroup
             if (TextList(group) == null)
             {
                 string stTextList = group.MetaObject.Name + "Messages";
-                APEnvironment.ObjectMgr.AddObject(ProjectHandle, AlarmManager.Model.InstanceAlarmModel.FindApplicationGuid(ProjectHandle, ObjectGuid), Guid.NewGuid(), new TextListObject(), stTextList);
+                var factory = new TextListObjectFactory();
+                factory.ObjectCreated(ProjectHandle, APEnvironment.ObjectMgr.AddObject(ProjectHandle, AlarmManager.Model.InstanceAlarmModel.FindApplicationGuid(ProjectHandle, ObjectGuid), Guid.NewGuid(), factory.Create(), stTextList));
                 Modify(g => g.TextListName = stTextList);
             }
             if (alarm.CountMessages == 0)
