@@ -54,18 +54,19 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void NetworkScanFindsNoDeviceAndLeavesTheCommunicationSettingsAsTheyAre()
+        public void NetworkScanSaysNoControllerIsConnectedAndLeavesTheCommunicationSettingsAsTheyAre()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
+                const string NoController = "No controller is connected: no device can be selected.";
                 SystemInstances.Engine.Projects.CreateProject("Empty.project", true);
                 OnlineMenuItem(frame, Resources.NETWORKSCAN_CMD).PerformClick();
-                Assert.Empty(Messages());
+                Assert.Equal(new[] { NoController }, Messages().Select(m => m.Text));
 
                 IDeviceObject device = NewProject(frame);
                 OnlineMenuItem(frame, Resources.NETWORKSCAN_CMD).PerformClick();
 
-                Assert.Empty(Messages());
+                Assert.Equal(new[] { NoController, NoController }, Messages().Select(m => m.Text));
                 Assert.Null(GMCommunicationSetting.GatewayName);
                 Assert.True(device.CommunicationSettings.PromptAtLogin);
                 Assert.Null(device.CommunicationSettings.Address);

@@ -20,12 +20,12 @@ namespace GMProgrammer.Tests
 
         private static string[] Errors() => SystemInstances.MessageStorage.GetMessages(HostMessageCategory.Instance).Where(m => m.Severity == _3S.ElreVia.Core.Messages.Severity.Error).Select(m => m.Text).ToArray();
 
-        private static string NewArchive()
+        private static string NewArchive(string stFolder = null, params string[] entries)
         {
-            string stPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".projectarchive");
+            string stPath = Path.Combine(stFolder ?? Path.GetTempPath(), Guid.NewGuid() + ".projectarchive");
             using (ZipArchive archive = ZipFile.Open(stPath, ZipArchiveMode.Create))
             {
-                foreach (string stEntry in new[] { "Machine.project", "Libraries/Lorvolin_MC.library", "Devices/Drive.devdesc.xml", "Notes.txt" })
+                foreach (string stEntry in entries.Length > 0 ? entries : new[] { "Machine.project", "Libraries/Lorvolin_MC.library", "Devices/Drive.devdesc.xml", "Notes.txt" })
                     using (var writer = new StreamWriter(archive.CreateEntry(stEntry).Open()))
                         writer.Write(stEntry);
             }
@@ -57,6 +57,26 @@ namespace GMProgrammer.Tests
                 Assert.Same(project, SystemInstances.Engine.Projects.PrimaryProject);
                 File.Delete(stArchive);
             }
+        }
+
+        [Fact]
+        public void AnArchiveWithOnlyALibraryExtractsItBesideTheArchiveAndOpensNoProject()
+        {
+            string stFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            using (StartAndOpenProject(out IProject _))
+            {
+                MainWindowTests.WhenShown<ExtractProjectArchiveAdvancedDialog>(dialog =>
+                {
+                    dialog.Controls.OfType<CheckedListBox>().Single().SetItemChecked(0, true);
+                    dialog.AcceptButton.PerformClick();
+                });
+                Run(NewArchive(stFolder, "Libraries/Lorvolin_MC.library"));
+
+                Assert.Equal("Libraries/Lorvolin_MC.library", File.ReadAllText(Path.Combine(stFolder, "Libraries", "Lorvolin_MC.library")));
+                Assert.Empty(Errors());
+                Assert.Null(SystemInstances.Engine.Projects.PrimaryProject);
+            }
+            Directory.Delete(stFolder, true);
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace GMProgrammer.Tests
         private static string[] Errors() => SystemInstances.MessageStorage.GetMessages(HostMessageCategory.Instance).Where(m => m.Severity == _3S.ElreVia.Core.Messages.Severity.Error).Select(m => m.Text).ToArray();
 
         [Fact]
-        public void VersionUpFromTheMenuEndsWithoutADialogWhenNoControllerIsFound()
+        public void VersionUpFromTheMenuSaysNoControllerIsConnectedAndShowsNoDialog()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
@@ -163,7 +163,7 @@ namespace GMProgrammer.Tests
 
                 versionUp.PerformClick();
 
-                Assert.Empty(Errors());
+                Assert.Equal(2, Errors().Count(e => e.StartsWith("No controller is connected")));
                 Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is VersionUpMainDialog);
             }
         }

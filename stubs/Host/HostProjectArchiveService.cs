@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: reads and extracts project archives (zip files: the .project file, libraries under Libraries/, device descriptions under Devices/, other files); the user checks the items to extract in its dialog, and the project goes beside the archive.
+// Stand-in for the host IDE platform: reads and extracts project archives (zip files: the .project file, libraries under Libraries/, device descriptions under Devices/, other files); the user checks the items to extract in its dialog, and they go beside the archive with the project, if the archive holds one.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -37,16 +37,14 @@ namespace _3S.ElreVia.Host
 
         public DialogResult SelectArchiveContentsToExtract(IWin32Window owner, string stVersion, IEnumerable<IProjectArchiveItem> items, IEnumerable<string> cpItems, string stPlatformId, out string stDestinationFolder, out IEnumerable<IProjectArchiveItem> selectedItems, out IDictionary<string, string> resolveTable)
         {
-            DialogResult result = SelectArchiveContentsToExtract(owner, null, stVersion, items, cpItems, stPlatformId, out string stProjectPath, out string _, out string _, out selectedItems, out resolveTable);
-            stDestinationFolder = Path.GetDirectoryName(stProjectPath);
-            return result;
+            return SelectArchiveContentsToExtract(owner, null, stVersion, items, cpItems, stPlatformId, out string _, out stDestinationFolder, out string _, out selectedItems, out resolveTable);
         }
 
         public DialogResult SelectArchiveContentsToExtract(IWin32Window owner, string stArchivePath, string stProjectPathRelative, IEnumerable<IProjectArchiveItem> items, IEnumerable<string> cpItems, string stPlatformId, out string stDestinationProjectPath, out string stDestinationLibraryPath, out string stDestinationDevicePath, out IEnumerable<IProjectArchiveItem> selectedItems, out IDictionary<string, string> resolveTable)
         {
             string stFolder = Path.GetDirectoryName(Path.GetFullPath(stArchivePath ?? "."));
-            stDestinationProjectPath = stProjectPathRelative == null ? stFolder : Path.Combine(stFolder, stProjectPathRelative);
-            stDestinationLibraryPath = null;
+            stDestinationProjectPath = stProjectPathRelative == null ? null : Path.Combine(stFolder, stProjectPathRelative);
+            stDestinationLibraryPath = stFolder;
             stDestinationDevicePath = null;
             resolveTable = new Dictionary<string, string>();
             using (var dialog = new ExtractProjectArchiveAdvancedDialog(stDestinationProjectPath, items))
@@ -74,7 +72,7 @@ namespace _3S.ElreVia.Host
 
         public bool ExtractArchiveFile(Stream stream, string stDestinationProjectPath, string stDestinationLibraryPath, string stDestinationDevicePath, IEnumerable<IProjectArchiveItem> selectedItems, IDictionary<string, string> resolveTable, IExtractProjectArchiveNotifyHandler3 notifyHandler)
         {
-            return ExtractArchiveFile(stream, Path.GetDirectoryName(stDestinationProjectPath), selectedItems, resolveTable, notifyHandler);
+            return ExtractArchiveFile(stream, stDestinationLibraryPath, selectedItems, resolveTable, notifyHandler);
         }
     }
 }
