@@ -82,6 +82,36 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void AStatusOrEventTasksVariableAndTheMotionTasksIntervalAreShownAgainOnReopen()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+                GMTaskEditor Reopen(Guid task)
+                {
+                    IMetaObjectStub stub = SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, task);
+                    Array.ForEach(frame.GetEditorViews(stub), frame.CloseView);
+                    frame.OpenObject(stub);
+                    return (GMTaskEditor)frame.EditorViewInFront;
+                }
+
+                Guid user = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.UserFolder).ObjectGuid;
+                Assert.True(GMCommonUtil.CreateTask(project.Handle, user, 7, KindOfTask.Cyclic, "4000", "µs", string.Empty, new string[0], "UserTaskA", out Guid userTask));
+                foreach (string field in new[] { "txtStatus", "txtEvent" })
+                {
+                    GMTaskEditor editor = Reopen(userTask);
+                    editor.cmbType.SelectedIndex = field == "txtStatus" ? 2 : 1;
+                    Find<TextBox>(editor, field).Text = "GVL.bTrig";
+                    Assert.Equal("GVL.bTrig", Find<TextBox>(Reopen(userTask), field).Text);
+                }
+
+                Guid motionTask = GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.MotionTask).ObjectGuid;
+                Assert.Equal("1ms", Find<ComboBox>(Reopen(motionTask), "cmbCyclic").Text);
+            }
+        }
+
+        [Fact]
         public void TheFolderFixesPriorityKindAndCallTools()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())

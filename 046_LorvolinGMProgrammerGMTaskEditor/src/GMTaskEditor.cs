@@ -1676,6 +1676,10 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
         /// <param name="data">task data</param>
         private void SetTaskDataType(ITaskObject data)
         {
+            // Panels first, then each value before the type: the change handlers write the
+            // event or status field of every visible panel into the task.
+            this.SetTypeVisible(data.KindOf);
+
             switch (data.KindOf)
             {
                 case KindOfTask.Cyclic:
@@ -1684,14 +1688,9 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                     GMCommonUtil.IECTimeToTimeUnit(data.Interval, out strVal, out strUnit);
                     strUnit = data.IntervalUnit;
 
-					// For these device types a motion task (TaskTask) picks its cycle from the
-					// fixed list in cmbCyclic. Every other combination edits a free number with a
-					// unit.
-					if (((GMObjectsHelper.DeviceType == SpecifiedDeviceType.NP1PL
-							|| GMObjectsHelper.DeviceType == SpecifiedDeviceType.FP7NPxx
-							|| GMObjectsHelper.DeviceType == SpecifiedDeviceType.FPNET
-							|| GMObjectsHelper.DeviceType == SpecifiedDeviceType.NJ)
-						&& this.TaskType == GMProgrammerDefine.TaskDefault.TaskTask))
+					// A motion task (TaskTask) picks its cycle from the fixed list in cmbCyclic,
+					// which Refill and SetTypeVisible show. Every other task edits a free number.
+					if (this.TaskType == GMProgrammerDefine.TaskDefault.TaskTask)
 					{
 						bool exists = false;
 						if (this.cmbCyclic.Items.Contains(strVal + strUnit))
@@ -1737,19 +1736,17 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                     }
                     break;
                 case KindOfTask.Event:
-                    this.cmbType.SelectedIndex = (int)CmbTypeIndex.Event;
                     this.txtEvent.Text = data.Event;
+                    this.cmbType.SelectedIndex = (int)CmbTypeIndex.Event;
                     break;
                 case KindOfTask.Status:
-                    this.cmbType.SelectedIndex = (int)CmbTypeIndex.Status;
                     this.txtStatus.Text = data.Event;
+                    this.cmbType.SelectedIndex = (int)CmbTypeIndex.Status;
                     break;
                 case KindOfTask.Freewheeling:
                     this.cmbType.SelectedIndex = (int)CmbTypeIndex.Freewheeling;
                     break;
             }
-
-            this.SetTypeVisible(data.KindOf);
         }
 
         /// <summary>
