@@ -184,8 +184,10 @@ namespace GMProgrammer.Tests
                 string stPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".project");
                 try
                 {
-                    Run(Lorvolin.GMProgrammer.GMCommon.GMProgrammerGuidDefine.GUIDFILESAVEASCOMMAND, stPath, ComponentManager.Singleton.ActiveProfileName);
+                    // A point of all 17 digits is read back from the project file as it was.
                     var cam = (CAMObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, camGuid).Object;
+                    cam.ModifyPoint(2, new CAMPoint(240, 18.812584755129524, 1, 0, 0));
+                    Run(Lorvolin.GMProgrammer.GMCommon.GMProgrammerGuidDefine.GUIDFILESAVEASCOMMAND, stPath, ComponentManager.Singleton.ActiveProfileName);
                     cam.ModifyPoint(1, new CAMPoint(120, 100, 1, 0, 0));
                     string[][] marked = null;
                     MainWindowTests.WhenShown<HostCompareWindow>(window =>
@@ -195,8 +197,8 @@ namespace GMProgrammer.Tests
                         window.Close();
                     });
                     Run(TypeGuidAttribute.FromType(typeof(HostProjectCompareCommand)).Guid, stPath, camGuid.ToString());
-                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 100, 1, 0)", "Poly5 (120, 100, 1, 0) .. (240, 240, 1, 0)" }, marked[0]);
-                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 120, 1, 0)", "Poly5 (120, 120, 1, 0) .. (240, 240, 1, 0)" }, marked[1]);
+                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 100, 1, 0)", "Poly5 (120, 100, 1, 0) .. (240, 18.812584755129524, 1, 0)" }, marked[0]);
+                    Assert.Equal(new[] { "Poly5 (0, 0, 0, 0) .. (120, 120, 1, 0)", "Poly5 (120, 120, 1, 0) .. (240, 18.812584755129524, 1, 0)" }, marked[1]);
                     Assert.False(new CamDiffViewFactory().AcceptsObjectType(typeof(CAMObject), new[] { typeof(IObject) }));
                 }
                 finally

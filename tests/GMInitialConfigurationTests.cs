@@ -63,6 +63,9 @@ namespace GMProgrammer.Tests
             return view;
         }
 
+        // Answers the next message box as a user would, with the button of that text.
+        private static void Answer(string button) => MainWindowTests.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick(), f => f.GetType().Name == "MessageBoxForm");
+
         private static InitialConfigPage Page(Control view) => ((HostDeviceEditor)view).Pages.OfType<InitialConfigPage>().Single();
 
         private static TextBox Box(Control view, string container, string box) => (TextBox)view.Controls.Find(container, true)[0].Controls.Find(box, true)[0];
@@ -184,7 +187,7 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void ConfirmedDecimalPlacesClearTheSoftLimitThatNoLongerFits()
+        public void DecimalPlacesConfirmedWithYesClearTheSoftLimitThatNoLongerFitsAndNoKeepsThem()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())
             {
@@ -192,7 +195,9 @@ namespace GMProgrammer.Tests
                 Control view = OpenAxisEditor(frame, axis, "BasicPage");
                 InitialConfigPage page = Page(view);
                 Box(view, "BasicPage", "tbSWLimitPos").Text = "300000";
+                ((ISilencableMessageService)SystemInstances.Engine.MessageService).Silent = false;
 
+                Answer("Yes");
                 ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 6;
 
                 Assert.Equal("6", Parameter(axis, 1).Value);
@@ -200,6 +205,13 @@ namespace GMProgrammer.Tests
                 Assert.Equal(string.Empty, Box(view, "BasicPage", "tbSWLimitPos").Text);
                 Assert.Equal(string.Empty, Error(view, "BasicPage", "tbSWLimitPos"));
                 Assert.Equal("-1", Box(view, "BasicPage", "tbSWLimitNeg").Text);
+
+                Box(view, "BasicPage", "tbSWLimitPos").Text = "3000000";
+                Answer("No");
+                ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex = 5;
+                Assert.Equal("6", Parameter(axis, 1).Value);
+                Assert.Equal(6, ((ComboBox)page.Controls["cobDecimalPlaces"]).SelectedIndex);
+                Assert.Equal("3000000", Box(view, "BasicPage", "tbSWLimitPos").Text);
             }
         }
     }

@@ -71,8 +71,9 @@ namespace GMProgrammer.Tests
                 var task = (ITaskObject)motion.Children.Single().GetObjectToRead().Object;
                 Assert.Equal(new object[] { KindOfTask.Cyclic, "t#1ms", "MC_PRG" }, new object[] { task.KindOf, task.Interval, task.POUs.Single().Name });
 
+                // A new project takes the place of the one open.
                 MainWindowTests.NewProjectFromTheMenu(frame, "Conveyor");
-                Assert.Equal(new[] { "Machine", "Conveyor" }, SystemInstances.Engine.Projects.Projects.Select(p => p.ProjectName));
+                Assert.Equal(new[] { "Conveyor" }, SystemInstances.Engine.Projects.Projects.Select(p => p.ProjectName));
                 Assert.Equal(KindOfTask.Interrupt, ((ITaskObject)GMObjectsHelper.GetMetaObject(SpecifiedObject.MotionTask).Object).KindOf);
             }
         }
@@ -337,11 +338,16 @@ namespace GMProgrammer.Tests
                 string stPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".project");
                 Run(GMProgrammerGuidDefine.GUIDFILESAVEASCOMMAND, stPath, ComponentManager.Singleton.ActiveProfileName);
                 Assert.Equal(stPath, project.Path);
+                Run(TypeGuidAttribute.FromType(typeof(HostFileCloseCommand)).Guid);
+                MainWindowTests.NewProjectFromTheMenu(frame, "Machine2");
 
+                // Only the opened project is left, with its active application; nothing of the closed ones.
                 Run(GMProgrammerGuidDefine.GUIDFILEOPENCOMMAND, stPath, Guid.Empty.ToString(), "False");
                 IProject opened = SystemInstances.Engine.Projects.PrimaryProject;
-                Assert.NotSame(project, opened);
                 Assert.Equal(new[] { opened }, SystemInstances.Engine.Projects.Projects);
+                Assert.Equal(new[] { "Device" }, frame.ProjectTree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Single(SystemInstances.ObjectMgr.GetAllObjects(opened.Handle, "Device"));
+                Assert.Equal(project.ActiveApplication, opened.ActiveApplication);
                 Assert.Equal("16A9 0007", ((IDeviceObject)GMObjectsHelper.GetMetaObject(opened.Handle, SpecifiedObject.Device).Object).DeviceIdentification.Id);
                 var task = (ITaskObject)GMObjectsHelper.GetMetaObject(SpecifiedObject.MotionTask).Object;
                 Assert.Equal(new object[] { "t#1ms", "MC_PRG" }, new object[] { task.Interval, task.POUs.Single().Name });

@@ -123,8 +123,7 @@ namespace GMProgrammer.Tests
                     Assert.Equal(Path.GetFileNameWithoutExtension(existing), Rows(view).Single().Controls[3].Text);
 
                     Raise(Rows(view)[0].Controls[3], "OnClick", EventArgs.Empty);
-                    Assert.Equal(existing, SystemInstances.Engine.Projects.PrimaryProject.Path);
-                    Assert.Equal(2, SystemInstances.Engine.Projects.Projects.Count(p => p.Path == existing));
+                    Assert.Equal(new[] { existing }, SystemInstances.Engine.Projects.Projects.Select(p => p.Path));
 
                     Raise(Rows(view)[0].Controls[0], "OnClick", EventArgs.Empty);
                     Assert.Empty(Rows(view));

@@ -101,12 +101,12 @@ namespace GMProgrammer.Tests
             return device.Connectors.SelectMany(c => Flatten(c.HostParameterSet)).Single(e => e.Identifier == identifier);
         }
 
-        internal static void WhenShown<T>(Action<T> answer) where T : Form
+        internal static void WhenShown<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form != null)
                 {
                     timer.Dispose();

@@ -24,7 +24,7 @@ namespace _3S.ElreVia.Host
             {
                 return defaultResult;
             }
-            var buttons = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), choice.ToString());
+            var buttons = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), choice.ToString(), true);
             DialogResult result = MessageBox.Show(SystemInstances.FrameForm, stMessage, DisplayMessage.Caption, buttons, MessageBoxIcon.Question);
             return (PromptResult)Enum.Parse(typeof(PromptResult), result.ToString());
         }

@@ -252,6 +252,16 @@ namespace _3S.ElreVia.Host
             ProjectClosing?.Invoke(this, new ProjectClosingEventArgs(nProjectHandle));
         }
 
+        /// <summary>The objects of a closed project go with it.</summary>
+        internal void RemoveProject(int nProjectHandle)
+        {
+            projects.Remove(nProjectHandle);
+            structuredViews.Remove(nProjectHandle);
+            projectStructures.Remove(nProjectHandle);
+            undoManagers.Remove(nProjectHandle);
+            encryptionPasswords.Remove(nProjectHandle);
+        }
+
         public Guid AddObject(int nProjectHandle, Guid parentObjectGuid, Guid objectGuid, IObject obj, string stName, int nIndex)
         {
             if (!projects.TryGetValue(nProjectHandle, out var objects))

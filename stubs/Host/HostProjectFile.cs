@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: a project in a plain file: one XML element per object (its type, Guid, name and parent node, in tree order) holding the object's fields as plain values; nested objects, lists and dictionaries are written out the same way, an object met twice is written once and referred to. Fields that hold the host's own services, views or delegates, and the back reference to the meta object, are left out; the object manager sets the meta object again when it adds the object.
+// Stand-in for the host IDE platform: a project in a plain file: its active application, and one XML element per object (its type, Guid, name and parent node, in tree order) holding the object's fields as plain values; nested objects, lists and dictionaries are written out the same way, an object met twice is written once and referred to. Fields that hold the host's own services, views or delegates, and the back reference to the meta object, are left out; the object manager sets the meta object again when it adds the object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Components;
 using _3S.ElreVia.Core.Objects;
 
@@ -20,7 +21,7 @@ namespace _3S.ElreVia.Host
         public static void Save(HostObjectManager objectManager, int nProjectHandle, string stPath)
         {
             var written = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
-            var root = new XElement("Project");
+            var root = new XElement("Project", new XAttribute("ActiveApplication", SystemInstances.Engine.Projects.GetProjectByHandle(nProjectHandle).ActiveApplication));
             Guid[] all = objectManager.GetAllObjects(nProjectHandle);
             var subObjects = new HashSet<Guid>(all.SelectMany(g => objectManager.GetMetaObjectStub(nProjectHandle, g).SubObjectGuids));
             foreach (Guid objectGuid in all.Where(g => !subObjects.Contains(g)))
@@ -47,7 +48,9 @@ namespace _3S.ElreVia.Host
         public static void Load(HostObjectManager objectManager, int nProjectHandle, string stPath)
         {
             var read = new Dictionary<int, object>();
-            foreach (XElement element in XElement.Load(stPath).Elements("Object"))
+            XElement root = XElement.Load(stPath);
+            SystemInstances.Engine.Projects.GetProjectByHandle(nProjectHandle).ActiveApplication = (Guid?)root.Attribute("ActiveApplication") ?? Guid.Empty;
+            foreach (XElement element in root.Elements("Object"))
             {
                 var obj = (IObject)ReadValue(element, read);
                 objectManager.LoadObject(nProjectHandle, new Guid((string)element.Attribute("Parent")), new Guid((string)element.Attribute("Guid")), obj, (string)element.Attribute("Name"));
@@ -88,7 +91,10 @@ namespace _3S.ElreVia.Host
             }
             if (IsPlain(type))
             {
-                element.Value = type == typeof(Version) ? value.ToString() : Convert.ToString(value, CultureInfo.InvariantCulture);
+                // Doubles and floats are written with the digits that read them back equal ("R" misses some doubles on Mono).
+                element.Value = type == typeof(Version) ? value.ToString()
+                    : value is double || value is float ? ((IFormattable)value).ToString(value is double ? "G17" : "G9", CultureInfo.InvariantCulture)
+                    : Convert.ToString(value, CultureInfo.InvariantCulture);
                 return;
             }
             if (value is XNode node)

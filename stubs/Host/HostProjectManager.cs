@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the open projects; one of them is primary; each is created with its hidden workspace and project information objects. A project is created, or read from its plain file (which Save As writes), as a whole: its load and the load of its libraries are told once it is there.
+// Stand-in for the host IDE platform: the open projects; one of them is primary; each is created with its hidden workspace and project information objects, under a handle no other project has had. A project is created, or read from its plain file (which Save As writes), as a whole: its load and the load of its libraries are told once it is there. A primary project created or opened replaces the primary one open, as the frame does; a closed project's objects go with it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,7 @@ namespace _3S.ElreVia.Host
     public class HostProjectManager : IProjects
     {
         private readonly List<HostProject> projects = new List<HostProject>();
+        private int nLastHandle;
 
         public event PrimaryProjectSwitchedHandler PrimaryProjectSwitched;
 
@@ -38,7 +39,6 @@ namespace _3S.ElreVia.Host
         /// <summary>Opens the project saved in the file as the primary project, in place of the one open.</summary>
         public IProject OpenProject(string stPath)
         {
-            PrimaryProject?.Close();
             return CreateProject(stPath, true, project => HostProjectFile.Load((HostObjectManager)SystemInstances.ObjectMgr, project.Handle, stPath));
         }
 
@@ -63,10 +63,14 @@ namespace _3S.ElreVia.Host
 
         private IProject CreateProject(string stPath, bool bPrimary, Action<HostProject> load)
         {
+            if (bPrimary)
+            {
+                PrimaryProject?.Close();
+            }
             var objectManager = (HostObjectManager)SystemInstances.ObjectMgr;
             objectManager.RaiseProjectLoading(stPath);
             IProject oldPrimary = PrimaryProject;
-            var project = new HostProject(projects.Count == 0 ? 1 : projects.Max(p => p.Handle) + 1, stPath, false);
+            var project = new HostProject(++nLastHandle, stPath, false);
             project.Closing = p =>
             {
                 objectManager.RaiseProjectClosing(p.Handle);
@@ -76,6 +80,7 @@ namespace _3S.ElreVia.Host
                     p.Primary = false;
                     SwitchPrimary(p, PrimaryProject);
                 }
+                objectManager.RemoveProject(p.Handle);
             };
             projects.Add(project);
             objectManager.AddProjectObject(project.Handle, HostWorkspaceObject.WorkspaceObjectGuid, new HostWorkspaceObject(), "Workspace");

@@ -24,7 +24,7 @@ namespace _3S.ElreVia.Controls.MessageBoxes
             var choice = (PromptChoice)Enum.Parse(typeof(PromptChoice), buttons.ToString());
             PromptResult defaultResult = choice == PromptChoice.YesNo || choice == PromptChoice.YesNoCancel ? PromptResult.Yes : PromptResult.OK;
             PromptResult result = SystemInstances.Engine.MessageService.Prompt(message, choice, defaultResult);
-            return (DialogResult)Enum.Parse(typeof(DialogResult), result.ToString());
+            return (DialogResult)Enum.Parse(typeof(DialogResult), result.ToString(), true);
         }
     }
 }
