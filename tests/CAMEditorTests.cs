@@ -87,6 +87,57 @@ namespace GMProgrammer.Tests
             }
         }
 
+        private static DataGridView TableOf(CAMEditor editor)
+        {
+            TabControl tabs = editor.Controls.OfType<TabControl>().Single();
+            tabs.SelectedIndex = 1;
+            Application.DoEvents();
+            return tabs.SelectedTab.Controls.OfType<CAMGraphTableWindow>().Single().Controls.OfType<DataGridView>().Single();
+        }
+
+        [Fact]
+        public void YTypedIntoTheTableChangesTheCamAndIsUndone()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMEditor editor = OpenEditor(frame, out CAMObject cam);
+                DataGridView grid = TableOf(editor);
+                // A click on the current cell begins its edit before the grid reports the click.
+                grid.CurrentCell = grid[1, 1];
+                grid.BeginEdit(true);
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
+                grid.EditingControl.Text = "100";
+                grid.EndEdit();
+                Application.DoEvents();
+                Assert.Equal(100, cam.GetPoint(1).Y);
+
+                Run(Guids.EditUndo);
+                Assert.Equal(120, cam.GetPoint(1).Y);
+            }
+        }
+
+        [Fact]
+        public void UndoneSegmentTypeChangeKeepsTheBorderValuesItHadBefore()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                CAMEditor editor = OpenEditor(frame, out CAMObject cam);
+                DataGridView grid = TableOf(editor);
+                grid[2, 2].Value = "0.5";
+                Application.DoEvents();
+                // The line between points 1 and 2 has slope 1, which its creation gives both ends.
+                grid[CAMTableEntryNode.SEGMENT, 1].Value = "Line";
+                Application.DoEvents();
+                Assert.Equal("Line", cam.GetSegment(1).SegmentType);
+
+                Run(Guids.EditUndo);
+                Assert.Equal("Poly5", cam.GetSegment(1).SegmentType);
+                Assert.Equal(0.5, cam.GetSegment(1).EndPoint.V);
+                cam.GetLanguageModel();
+                Assert.Empty(SystemInstances.MessageStorage.GetMessages(CAMMessageCategory.Instance));
+            }
+        }
+
         [Fact]
         public void TappetToolPlacesATappetOnANewTrack()
         {

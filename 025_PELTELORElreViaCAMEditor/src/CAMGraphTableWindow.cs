@@ -29,10 +29,11 @@ namespace _3S.ElreVia.CAMEditor
 			_grid.Columns.Add(new DataGridViewComboBoxColumn { Name = "Segment", HeaderText = Strings.Column_Segment, FlatStyle = FlatStyle.Flat });
 			Common.TakeListEntriesAtOnce(_grid);
 			_grid.CellValueChanged += OnCellValueChanged;
-			// A click on a row selects its point in the editor.
+			// A click on a row selects its point in the editor. A click on the current cell has
+			// begun its edit, which the rows rebuilt for a selection would take away.
 			_grid.CellClick += (s, e) =>
 			{
-				if (e.RowIndex >= 0)
+				if (e.RowIndex >= 0 && !_grid.IsCurrentCellInEditMode)
 					_editor.Selection = ((CAMTableEntryNode)_grid.Rows[e.RowIndex].Tag).Point;
 			};
 			Controls.Add(_grid);

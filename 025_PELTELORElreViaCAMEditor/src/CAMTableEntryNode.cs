@@ -57,10 +57,12 @@ namespace _3S.ElreVia.CAMEditor
 			if (nColumnIndex == SEGMENT)
 			{
 				ICAMSegment segment = cam.GetSegment(_index);
+				// Taken first: the new segment corrects the border points it is given, the cam's own.
+				ICAMDataContent before = cam.GetCAMDataContent();
 				ICAMSegment newSegment = cam.CAMSegmentManager.CreateSegment((string)value, segment.StartPoint, segment.EndPoint);
 				if (newSegment == null)
 					return;
-				_editor.SaveCAMForUndo(cam);
+				_editor.SaveCAMDataForUndo(before);
 				cam.ModifySegment(_index, newSegment);
 			}
 			else
