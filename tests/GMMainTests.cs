@@ -49,6 +49,19 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void ExecuteCommandRunsTheCommandItsBatchWordsNameAndAnUnknownOneEndsWithExitCode1()
+        {
+            // 049's "softmotion enable" gets the rest as its argument and reports that no project is open.
+            var found = ProgramRunner.Run("--noUI --profile=\"" + GMProfile + "\" --executecommand=\"softmotion enable Device\"");
+            var unknown = ProgramRunner.Run("--noUI --profile=\"" + GMProfile + "\" --executecommand=\"softmotion frobnicate Device\"");
+
+            Assert.Equal(0, found.ExitCode);
+            Assert.Contains("Enabling SoftMotion takes the name of the root device as its only argument, and needs an open project.", found.Error);
+            Assert.Equal(1, unknown.ExitCode);
+            Assert.Contains("No command is registered for \"softmotion frobnicate Device\".", unknown.Error);
+        }
+
+        [Fact]
         public void WindowedStartOpensTheMainWindowWithTheProfilesProductName()
         {
             using (Process process = ProgramRunner.Start("--profile=\"" + WelvarexProfile + "\""))

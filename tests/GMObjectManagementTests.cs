@@ -14,6 +14,7 @@ using _3S.ElreVia.DeviceObject;
 using _3S.ElreVia.Host;
 using _3S.ElreVia.NavigatorControl;
 using _3S.ElreVia.PlcLogicObject;
+using _3S.ElreVia.Refactoring;
 using _3S.ElreVia.TaskConfig;
 using _3S.ElreVia.VisualObject;
 using Lorvolin.GMProgrammer.GM.Main;
@@ -325,6 +326,33 @@ namespace GMProgrammer.Tests
                 ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteStandardCommand(GMProgrammerGuidDefine.GUIDSWITCHSIMULATIONMODEACTIVEAPPLICATION, false);
                 Assert.True(simulation.Checked);
                 Assert.True(((IDeviceObject4)GMObjectsHelper.GetMetaObject(project.Handle, SpecifiedObject.Device).Object).SimulationMode);
+            }
+        }
+
+        [Fact]
+        public void PropertiesOfTheApplicationOpenGMsDialogWithAutomaticRenameRefactoringOffWhileItIsShown()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine");
+                ((HostProject)project).SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(project.Handle, Guid.Empty).GetNode(project.ActiveApplication) };
+                IRefactoringConfiguration configuration = ComponentManager.Singleton.CreateInstance<IRefactoringService>(GMProgrammerGuidDefine.GUIDREFACTORINGSERVICE).Configuration;
+                IAutomaticRefactoringOperationContext context = configuration.ContextByGuid(GMProgrammerGuidDefine.GUIDNAVIGATOR);
+                IAutomaticRefactoringOperationInfo operation = configuration.OperationByGuid(GMProgrammerGuidDefine.GUIDONRENAMINGOBJECTS);
+                Guid shown = Guid.Empty;
+                bool bEnabledWhileShown = true;
+                MainWindowTests.WhenShown<PropertiesDialog>(dialog =>
+                {
+                    shown = dialog.ObjectGuid;
+                    bEnabledWhileShown = configuration.IsEnabled(context, operation);
+                    ((Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+                });
+
+                ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteStandardCommand(GMProgrammerGuidDefine.GUIDPROPERTIESCOMMAND, false);
+
+                Assert.Equal(project.ActiveApplication, shown);
+                Assert.False(bEnabledWhileShown);
+                Assert.True(configuration.IsEnabled(context, operation));
             }
         }
 

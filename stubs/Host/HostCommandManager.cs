@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: finds commands by Guid; a customised command takes the place of the one it replaces.
+// Stand-in for the host IDE platform: finds commands by Guid (or by their batch command words); a customised command takes the place of the one it replaces.
 using System;
 using System.Linq;
 using _3S.ElreVia.Core;
@@ -35,6 +35,20 @@ namespace _3S.ElreVia.Host
         {
             return ComponentManager.Singleton.CreateInstances<ICustomizedCommand>().FirstOrDefault(c =>
                 ((c as ICustomizedStandardCommand)?.OriginalCommandGuid ?? (c as ICustomizedListCommand3)?.OriginalCommandGuid ?? (c as ICustomizedToggleCommand)?.OriginalCommandGuid) == commandGuid);
+        }
+
+        /// <summary>The registered command whose batch command words (those of the command, not of its customisation) lead the words given (the longest such) and the number of its words; Guid.Empty if there is none.</summary>
+        public Guid FindBatchCommand(string[] words, out int nWords)
+        {
+            PlugInCache cache = ComponentManager.Singleton.PlugInCache;
+            var found = cache.GetTypesFast(typeof(ICommand).FullName, null)
+                .Where(g => !typeof(ICustomizedCommand).IsAssignableFrom(cache.GetType(g)))
+                .Select(g => new { Guid = g, Words = ComponentManager.Singleton.TryCreateInstance<ICommand>(g)?.BatchCommand })
+                .Where(c => c.Words != null && c.Words.Length > 0 && c.Words.SequenceEqual(words.Take(c.Words.Length), StringComparer.OrdinalIgnoreCase))
+                .OrderByDescending(c => c.Words.Length)
+                .FirstOrDefault();
+            nWords = found?.Words.Length ?? 0;
+            return found?.Guid ?? Guid.Empty;
         }
 
         public ICommandCategory GetCategory(Guid categoryGuid)

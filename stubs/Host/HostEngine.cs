@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: the engine: holds the frame, projects, messages, resources and commands, and runs work on the primary thread.
+// Stand-in for the host IDE platform: the engine: holds the frame, projects, messages, resources and commands, and runs work on the primary thread; once the frame (or the console) is ready it opens the project, runs the script and the command that the command line gives.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,7 @@ namespace _3S.ElreVia.Host
         private readonly HostCommandLineManager commandLineManager = new HostCommandLineManager(new CommandLine());
         private IFrame frame;
         private bool shutDown;
+        private bool commandFailed;
 
         public event EngineStateHandler UIReady;
 
@@ -101,7 +102,51 @@ namespace _3S.ElreVia.Host
         {
             SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Information,
                 "Console ready: profile " + ComponentManager.Singleton.ActiveProfileName + ", " + ComponentManager.Singleton.PlugInCache.Types.Count() + " plug-in types"));
+            RunCommandLine();
+        }
+
+        /// <summary>
+        /// Opens the project given with --project (as File > Open Project does), then runs the script given with
+        /// --runscript and the command given with --executecommand: the registered command whose batch command words
+        /// lead the value, the rest being its arguments. A command that is not found or that fails (opening the project
+        /// too: then nothing else runs) is reported as a message, and the program ends with exit code 1.
+        /// </summary>
+        private void RunCommandLine()
+        {
+            string stProject = commandLineManager.GetOption("project");
+            if (stProject != null && !ExecuteCommand("Open Project " + stProject, TypeGuidAttribute.FromType(typeof(HostFileOpenCommand)).Guid, new[] { stProject }))
+            {
+                return;
+            }
             RunScript();
+            string stCommand = commandLineManager.GetOption("executecommand");
+            if (stCommand != null)
+            {
+                string[] words = stCommand.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                Guid commandGuid = ((HostCommandManager)CommandManager).FindBatchCommand(words, out int nWords);
+                if (commandGuid == Guid.Empty)
+                {
+                    commandFailed = true;
+                    SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Error, "No command is registered for \"" + stCommand + "\"."));
+                    return;
+                }
+                ExecuteCommand(stCommand, commandGuid, words.Skip(nWords).ToArray());
+            }
+        }
+
+        private bool ExecuteCommand(string stCommand, Guid commandGuid, string[] arguments)
+        {
+            try
+            {
+                ((ICommandManager2)CommandManager).ExecuteCommand(commandGuid, arguments);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                commandFailed = true;
+                SystemInstances.MessageStorage.AddMessage(HostMessageCategory.Instance, new HostMessage(_3S.ElreVia.Core.Messages.Severity.Error, "\"" + stCommand + "\" failed: " + exception.Message));
+                return false;
+            }
         }
 
         /// <summary>
@@ -132,6 +177,10 @@ namespace _3S.ElreVia.Host
             }
             shutDown = true;
             Exiting?.Invoke();
+            if (commandFailed)
+            {
+                Environment.Exit(1);
+            }
         }
 
         private void OnFrameShown(object sender, EventArgs e)
@@ -144,7 +193,7 @@ namespace _3S.ElreVia.Host
             }
             actions.ForEach(a => a());
             UIReady?.Invoke();
-            RunScript();
+            RunCommandLine();
         }
     }
 }
