@@ -66,15 +66,23 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
-        public void CompanyAndVersionEditedOnTheGeneralPageAreWrittenToTheFile()
+        public void CompanyAndVersionEditedOnTheGeneralPageAreWrittenToTheFileAndSoAreTheirUndoAndRedo()
         {
             string file = Path.Combine(NewFolder(), "Gauge.html5control.xml");
-            var page = Html5ControlAndModel.CreateNew(file).Control;
-            Field<TextBox>(page, "_company").Text = "Acme";
-            Field<TextBox>(page, "_version").Text = "2.1.0.0";
+            var open = Html5ControlAndModel.CreateNew(file);
+            Field<TextBox>(open.Control, "_company").Text = "Acme";
+            Field<TextBox>(open.Control, "_version").Text = "2.1.0.0";
             XElement written = XDocument.Load(file).Root;
             Assert.Equal("Acme", written.Element("Company").Value);
             Assert.Equal("2.1.0.0", written.Element("Version").Value);
+
+            open.UndoManager.Undo();
+            open.UndoManager.Undo();
+            written = XDocument.Load(file).Root;
+            Assert.Equal(string.Empty, written.Element("Company").Value);
+            Assert.Equal("1.0.0.0", written.Element("Version").Value);
+            open.UndoManager.Redo();
+            Assert.Equal("Acme", XDocument.Load(file).Root.Element("Company").Value);
         }
 
         [Fact]

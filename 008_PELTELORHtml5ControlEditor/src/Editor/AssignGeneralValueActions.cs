@@ -136,12 +136,14 @@ namespace PELTELOR.Html5ControlEditor.Editor
 
         /// <summary>
         /// The model is set before the refresh, so the view shows the value just assigned together
-        /// with its checker error.
+        /// with its checker error. The model is marked modified, as after an edit, so an undone or
+        /// redone step reaches its file too.
         /// </summary>
         private void DoAssign(T value)
         {
             System.Diagnostics.Debug.Assert(DataModel != null, "DataModel != null");
             Assign(DataModel, value);
+            DataModel.SetModified(true);
             RefreshControl();
         }
 
