@@ -42,12 +42,15 @@ namespace GMProgrammer.Tests
 
         private static GMCAMObject AddGMCam(GMMainForm frame)
         {
-            IProject project = SystemInstances.Engine.Projects.CreateProject("Cams.library", true);
+            // GM's add-object filter offers a GM cam below the application of a controller of firmware 1.4.1.0 or later.
+            IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
+            MainWindowTests.AddDevice(project, 4102, "16A9 0001", "1.4.1.0");
             frame.Show();
+            frame.ProjectTree.SelectedNode = frame.ProjectTree.Nodes.Find(project.ActiveApplication.ToString(), true).Single();
             var addObject = (IListCommand)SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND);
             Assert.Contains("GM Cam", addObject.Subcommands);
             ((ICommandManager2)SystemInstances.Engine.CommandManager).ExecuteCommand(GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND,
-                new[] { TypeGuidAttribute.FromType(typeof(GMCAMObjectFactory)).Guid.ToString(), Guid.Empty.ToString(), "GMCam1" });
+                new[] { TypeGuidAttribute.FromType(typeof(GMCAMObjectFactory)).Guid.ToString(), project.ActiveApplication.ToString(), "GMCam1" });
             Guid cam = SystemInstances.ObjectMgr.GetAllObjects(project.Handle, "GMCam1").Single();
             return (GMCAMObject)SystemInstances.ObjectMgr.GetObjectToRead(project.Handle, cam).Object;
         }

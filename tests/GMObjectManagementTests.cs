@@ -200,6 +200,22 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void AddObjectKeepsTheNavigatorsFilterWithAnEditorActive()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                frame.Show();
+                IProject project = MainWindowTests.NewProjectFromTheMenu(frame, "Machine", "16A9 0007");
+                frame.OpenObject(SystemInstances.ObjectMgr.GetMetaObjectStub(project.Handle, Find(project, "MC_PRG")));
+                frame.ProjectTree.SelectedNode = frame.ProjectTree.Nodes.Find(project.ActiveApplication.ToString(), true).Single();
+
+                Assert.NotNull(frame.EditorViewInFront);
+                string[] offered = ((IListCommand)SystemInstances.Engine.CommandManager.GetCommand(GMProgrammerGuidDefine.GUIDADDOBJECTLISTCOMMAND)).Subcommands;
+                Assert.Equal(new[] { true, false, false }, new[] { "POU", "Cam", "GM Cam" }.Select(offered.Contains));
+            }
+        }
+
+        [Fact]
         public void DisabledDeviceTableMatchesDeviceIdsWhateverTheirCase()
         {
             using (MainWindowTests.StartHost())

@@ -52,7 +52,8 @@ namespace GMProgrammer.Tests
         private static IProject NewProject(GMMainForm frame)
         {
             IProject project = SystemInstances.Engine.Projects.CreateProject("Machine.project", true);
-            MainWindowTests.AddDevice(project, 4102, "16A9 0001");
+            // GM's add-object filter offers a text list on a controller of firmware 1.4.1.0 or later.
+            MainWindowTests.AddDevice(project, 4102, "16A9 0001", "1.4.1.0");
             frame.Show();
             return project;
         }
@@ -89,7 +90,7 @@ namespace GMProgrammer.Tests
                 Add(frame, project, app, "Direct");
                 Add(frame, project, app, "NotForDownload", false);
                 Add(frame, project, Guid.Empty, "Global");
-                MainWindowTests.AddDevice(project, 4102, "16A9 0002");
+                MainWindowTests.AddDevice(project, 4102, "16A9 0002", "1.4.1.0");
                 Add(frame, project, project.ActiveApplication, "OtherApplication");
 
                 var files = new List<TextListDownloadBase.MemoryDataFile>();

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE platform: Project > Add Object: lists the registered object factories that accept the selected node's object as parent (and, run from a navigator, that its add-object filters let through), asks for the new object's name on the factory's wizard page and adds the object to the primary project below the selected node.
+// Stand-in for the host IDE platform: Project > Add Object: lists the registered object factories that accept the selected node's object as parent (and that the add-object filters of the open navigators let through, whichever view is active), asks for the new object's name on the factory's wizard page and adds the object to the primary project below the selected node.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -106,9 +106,9 @@ namespace _3S.ElreVia.Host
                 return new IObjectFactory[0];
             }
             IObject parent = ParentObject(project.Handle, SelectedNode(project)?.ObjectGuid ?? Guid.Empty);
-            // Run from a navigator, its add-object filters take part too.
-            var navigator = SystemInstances.Engine.Frame?.ActiveView as HostNavigatorView;
-            return ComponentManager.Singleton.CreateInstances<IObjectFactory>().Where(f => f.AcceptsParentObject(parent) && (navigator == null || navigator.AcceptsFactory(f))).OrderBy(f => f.Name).ToArray();
+            // The add-object filters of the open navigators take part too, whichever view is active.
+            HostNavigatorView[] navigators = SystemInstances.Engine.Frame?.GetViews().OfType<HostNavigatorView>().ToArray() ?? new HostNavigatorView[0];
+            return ComponentManager.Singleton.CreateInstances<IObjectFactory>().Where(f => f.AcceptsParentObject(parent) && navigators.All(n => n.AcceptsFactory(f))).OrderBy(f => f.Name).ToArray();
         }
 
         private static ISVNode SelectedNode(IProject project)
