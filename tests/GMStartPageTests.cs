@@ -87,6 +87,33 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void StartupChoiceAndRecentProjectsAreKeptWhenTheProgramEndsForTheNextStart()
+        {
+            string project = Path.Combine(Path.GetTempPath(), "Kept.project");
+            try
+            {
+                using (GMMainForm frame = MainWindowTests.StartHost())
+                {
+                    Find<CheckBox>(OpenStartPage(frame), "showPageOnStartupCheckBox").Checked = false;
+                    SystemInstances.Engine.Projects.CreateProject(project, true);
+                    SystemInstances.Engine.Shutdown();
+                }
+                using (GMMainForm frame = MainWindowTests.StartHost())
+                {
+                    frame.Show();
+                    Application.DoEvents();
+
+                    Assert.Empty(frame.GetViews(StartPageViewFactory.Guid));
+                    Assert.Equal(project, StartPageView.PickListServiceInstance.GetPath(0));
+                }
+            }
+            finally
+            {
+                Directory.Delete(MainWindowTests.AppData, true);
+            }
+        }
+
+        [Fact]
         public void NewProjectLinkCreatesAProject()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using _3S.ElreVia.Core;
@@ -28,8 +30,15 @@ namespace GMProgrammer.Tests
     /// </summary>
     public class MainWindowTests
     {
+        /// <summary>
+        /// The application-data folder of this test process's starts (the host keeps its options there when the
+        /// program ends), so that they begin with the defaults and leave the user's own alone.
+        /// </summary>
+        internal static readonly string AppData = Path.Combine(Path.GetTempPath(), "GMProgrammer.Tests." + Process.GetCurrentProcess().Id);
+
         internal static GMMainForm StartHost()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", AppData);
             // A program start begins with the controller model of no project yet.
             GMObjectsHelper.DeviceType = SpecifiedDeviceType.RTEX;
             new ComponentManager5();

@@ -20,6 +20,8 @@ namespace GMProgrammer.Tests
                 RedirectStandardError = true,
                 RedirectStandardInput = redirectInput,
             };
+            // Each start keeps its options in an application-data folder of its own: it begins with the defaults.
+            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Path.GetTempPath(), "GMProgrammer.Tests." + Guid.NewGuid().ToString("N"));
             return Process.Start(info);
         }
 
@@ -38,6 +40,11 @@ namespace GMProgrammer.Tests
                 {
                     process.Kill();
                     throw new TimeoutException("GM.exe " + arguments + " did not end.");
+                }
+                string appData = process.StartInfo.EnvironmentVariables["XDG_CONFIG_HOME"];
+                if (Directory.Exists(appData))
+                {
+                    Directory.Delete(appData, true);
                 }
                 return (process.ExitCode, output.Result, error.Result);
             }

@@ -1,6 +1,7 @@
-// Stand-in for the host IDE platform: a key of the option tree, held in memory.
+// Stand-in for the host IDE platform: a key of the option tree, held in memory, and written to and read from XML (its values in the plain form of a project file).
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
 using _3S.ElreVia.Core.Options;
 
 namespace _3S.ElreVia.Host
@@ -57,15 +58,33 @@ namespace _3S.ElreVia.Host
             values.Remove(stValueName);
         }
 
-        internal void Write(System.IO.TextWriter writer, string stPath)
+        /// <summary>The key as an element of the given name: its values, then its sub-keys.</summary>
+        internal XElement ToXml(string stName)
         {
+            var element = new XElement("Key", new XAttribute("Name", stName));
             foreach (var value in values)
             {
-                writer.WriteLine("{0}\t{1}\t{2}\t{3}", stPath, value.Key, value.Value?.GetType().FullName, value.Value);
+                var valueElement = new XElement("Value", new XAttribute("Name", value.Key));
+                HostProjectFile.WriteValue(valueElement, value.Value);
+                element.Add(valueElement);
             }
             foreach (var subKey in subKeys)
             {
-                subKey.Value.Write(writer, stPath + "\\" + subKey.Key);
+                element.Add(subKey.Value.ToXml(subKey.Key));
+            }
+            return element;
+        }
+
+        /// <summary>Adds the values and sub-keys that <see cref="ToXml"/> wrote into the element.</summary>
+        internal void Read(XElement element)
+        {
+            foreach (XElement valueElement in element.Elements("Value"))
+            {
+                values[(string)valueElement.Attribute("Name")] = HostProjectFile.ReadValue(valueElement);
+            }
+            foreach (XElement subKeyElement in element.Elements("Key"))
+            {
+                ((HostOptionKey)CreateSubKey((string)subKeyElement.Attribute("Name"))).Read(subKeyElement);
             }
         }
     }

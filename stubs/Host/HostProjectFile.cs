@@ -61,7 +61,19 @@ namespace _3S.ElreVia.Host
         public static object DeepCopy(object value)
         {
             var element = new XElement("Copy");
+            WriteValue(element, value);
+            return ReadValue(element);
+        }
+
+        /// <summary>Writes the value into the element in its plain form, as a project file holds a field.</summary>
+        internal static void WriteValue(XElement element, object value)
+        {
             WriteValue(element, value, typeof(object), new Dictionary<object, int>(ReferenceEqualityComparer.Instance));
+        }
+
+        /// <summary>Reads back the value that <see cref="WriteValue(XElement, object)"/> wrote into the element.</summary>
+        internal static object ReadValue(XElement element)
+        {
             return ReadValue(element, new Dictionary<int, object>());
         }
 
