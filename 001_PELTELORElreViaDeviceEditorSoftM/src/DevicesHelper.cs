@@ -275,13 +275,13 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion
                 
                 try
                 {
+                    elt = null;
                     elt = param.SubElements[xIn ? SMConstants.sIII_INCHANNELWIDTH : SMConstants.sIII_OUTCHANNELWIDTH];
                 }
                 catch
                 {
                 }
-                // After an exception in the lookup, elt still holds the IDN element, and its value
-                // is parsed as the width.
+                // After an exception in the lookup, elt is null and the group is skipped.
                 if (elt == null || UInt32.Parse(elt.Value) == 0) continue;
                 
                 try
