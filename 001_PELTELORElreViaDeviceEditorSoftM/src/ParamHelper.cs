@@ -115,9 +115,11 @@ namespace _3S.ElreVia.DeviceEditorSoftMotion
 		public static bool SetConfigParameter( IConnectorEditorFrame editor , IIoModuleEditorHelper editorhelper, int nConnectorId, long lParamNumber, string sValue, string sName, AccessRight arOnline, AccessRight arOffline, string sType )
 		{
 			// The first lookup is read-only, so write access is taken only when the value must be
-			// added or changed. If no connector is found here, GetParameter is called on null and
-			// throws.
-			IParameter p = GetConnector( editor , editorhelper , nConnectorId, false ).HostParameterSet.GetParameter( lParamNumber );
+			// added or changed. If no connector is found here, the method returns false.
+			IConnector readConn = GetConnector( editor , editorhelper , nConnectorId, false );
+			if( readConn == null )
+				return false;
+			IParameter p = readConn.HostParameterSet.GetParameter( lParamNumber );
 			IConnector conn = null;
 			if( p == null )
 			{
