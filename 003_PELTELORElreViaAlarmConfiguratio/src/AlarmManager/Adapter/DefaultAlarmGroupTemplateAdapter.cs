@@ -79,9 +79,8 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter
             {
                 ReloadAlarmGroupTemplateIfNecessary();
 
-                // Reads MetaObject without a null check, so the template returned by the reload is
-                // expected to be non-null.
-                return _alarmGroupTemplate.MetaObject != null;
+                // A null template returned by the reload is reported as unavailable.
+                return _alarmGroupTemplate != null && _alarmGroupTemplate.MetaObject != null;
             }
         }
 
