@@ -106,6 +106,10 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Renderer
                 }
                 DrawCellProblemIndicating(node, nModelColumnIndex, g);
             }
+            else
+            {
+                DrawCellProblemIndicating(node, nModelColumnIndex, g);
+            }
         }
 
         protected override string ConvertToString(object value)
