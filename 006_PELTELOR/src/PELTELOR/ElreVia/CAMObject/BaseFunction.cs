@@ -74,6 +74,12 @@ namespace _3S.ElreVia.CAMObject
                 epsF0 = epsF1;
             }
 
+            // The last point is the right end of the domain and is never a left point above.
+            if (Math.Abs(y0) < epsF0 && (values.Count == 0 || values[values.Count - 1] != x0))
+            {
+                values.Add(x0);
+            }
+
             return values.ToArray();
         }
 
