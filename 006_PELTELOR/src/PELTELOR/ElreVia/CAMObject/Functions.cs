@@ -127,7 +127,7 @@ namespace _3S.ElreVia.CAMObject
             List<double> seriesInRange = new List<double>();
             // Starting k is the smallest with x + k*step >= x0. For example, x0=1, x=0, step=0.3
             // gives k=4 and then 1.2, 1.5, 1.8 up to x1=2.
-            int multiplier = (int) (Math.Ceiling((x0 - x)/step) + 0.5);
+            int multiplier = (int) Math.Ceiling((x0 - x)/step);
 
             double next;
             // Each value is computed from x directly, not by adding steps, so rounding does not
