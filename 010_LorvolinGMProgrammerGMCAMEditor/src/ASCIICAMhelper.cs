@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -544,14 +545,14 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 ", ref bw);
             // An empty Distance is written as 20, and empty slave max/min settings as 360 and 0,
             // so these rows always carry a parseable number.
-            WriteStringUTF8(tagNames[@"MasterPosGS"] + @"," + gmCamObject.IsAutoSet + @"," + ((string.IsNullOrEmpty(gmCamObject.Distance))?"20": gmCamObject.Distance) + @"
+            WriteStringUTF8(tagNames[@"MasterPosGS"] + @"," + gmCamObject.IsAutoSet + @"," + ReplaceString(((string.IsNullOrEmpty(gmCamObject.Distance))?"20": gmCamObject.Distance), ".") + @"
 ", ref bw);
             WriteStringUTF8(tagNames[@"Comment"] + @",Automatic setting,Scale Max,Scale Min
 ", ref bw);
             WriteStringUTF8(tagNames[@"Data Type"] + @"," + GetStringByType(gmCamObject.IsSlaveAreaAutoSet.GetType()) +
                 @"," + GetStringByType(typeof(double)) + @"," + GetStringByType(typeof(double)) + @"
 ", ref bw);
-            WriteStringUTF8($@"{tagNames[@"SlavePosGS"]},{gmCamObject.IsSlaveAreaAutoSet},{((string.IsNullOrEmpty(gmCamObject.EditorSlaveMaxSetting)) ? "360" : gmCamObject.EditorSlaveMaxSetting)},{((string.IsNullOrEmpty(gmCamObject.EditorSlaveMinSetting)) ? "0" : gmCamObject.EditorSlaveMinSetting)}
+            WriteStringUTF8($@"{tagNames[@"SlavePosGS"]},{gmCamObject.IsSlaveAreaAutoSet},{ReplaceString(((string.IsNullOrEmpty(gmCamObject.EditorSlaveMaxSetting)) ? "360" : gmCamObject.EditorSlaveMaxSetting), ".")},{ReplaceString(((string.IsNullOrEmpty(gmCamObject.EditorSlaveMinSetting)) ? "0" : gmCamObject.EditorSlaveMinSetting), ".")}
 ", ref bw);
             WriteStringUTF8(tagNames[@"End"] + @"," + tagNames[@"GraphSettings"] + @"
 
@@ -636,8 +637,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                             TypeClass typeClass;
 
                             // A value without '.' is parsed as a whole number, and anything else
-                            // through the IEC real converter. If parsing throws, the value keeps
-                            // its 0.0 default and the line is still added.
+                            // through the IEC real converter. If parsing throws, the line is
+                            // skipped.
                             if (temp1.IndexOf('.') == -1)
                             {
                                 X = long.Parse(temp1);
@@ -658,7 +659,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                                 Y = (double)result;
                             }
                         }
-                        catch { }
+                        catch { continue; }
                         if (xs.Count > 0 && (double)xs[xs.Count - 1] > X) return false;
 
                         xs.Add(X);
@@ -782,7 +783,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 
             try
             {
-                var sw = new StreamWriter(str);
+                using (var sw = new StreamWriter(str))
+                {
 
                 // Working on a clone leaves co's own range unchanged. A cam with a single point is
                 // sampled only at X = 0.
@@ -812,7 +814,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     sw.WriteLine(converter.GetReal(co3.CalcSlaveValue(dx), TypeClass.LReal));
                     sw.Flush();
                 }
-                sw.Close();
+                }
             }
             catch
             {
@@ -1760,8 +1762,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                             }
                             icamObject.IsAutoSet = bool.Parse(camFileData[iLine][1].Trim());
                             // Stored as the parsed and clamped number, so "2000000" becomes
-                            // "999999".
-                            icamObject.Distance = Parse(camFileData[iLine][2].Trim()).ToString();
+                            // "999999", with '.' as the editor keeps it in any culture.
+                            icamObject.Distance = ReplaceString(Parse(camFileData[iLine][2].Trim()).ToString(), ".");
                             ModifyReadResult(ref readResult, tagNames[@"MasterPosGS"], true, true);
                         }
                         if (camFileData[iLine][0].Equals(tagNames[@"SlavePosGS"], StringComparison.CurrentCultureIgnoreCase))
@@ -1774,8 +1776,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                                 return -1;
                             }
                             icamObject.IsSlaveAreaAutoSet = bool.Parse(camFileData[iLine][1].Trim());
-                            icamObject.EditorSlaveMaxSetting = Parse(camFileData[iLine][2].Trim()).ToString();
-                            icamObject.EditorSlaveMinSetting = Parse(camFileData[iLine][3].Trim()).ToString();
+                            icamObject.EditorSlaveMaxSetting = ReplaceString(Parse(camFileData[iLine][2].Trim()).ToString(), ".");
+                            icamObject.EditorSlaveMinSetting = ReplaceString(Parse(camFileData[iLine][3].Trim()).ToString(), ".");
                             ModifyReadResult(ref readResult, tagNames[@"SlavePosGS"], true, true);
                         }
                     }
@@ -2090,10 +2092,16 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             return result;
         }
         /// <summary>
-        /// Replaces every character other than a digit or '-' with t.
+        /// Text in exponent notation is first rewritten as plain decimal text. Then replaces every
+        /// character other than a digit or '-' with t.
         /// </summary>
         private string ReplaceString(string s, string t)
         {
+            double d;
+            if (s.IndexOfAny(new[] { 'E', 'e' }) >= 0 && double.TryParse(s, out d) && Math.Abs(d) < (double)decimal.MaxValue)
+            {
+                s = ((decimal)d).ToString(CultureInfo.InvariantCulture);
+            }
             return Regex.Replace(s, "[^0-9-]", t);
         }
         /// <summary>
