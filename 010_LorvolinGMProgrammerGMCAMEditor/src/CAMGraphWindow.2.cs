@@ -404,7 +404,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
               ArrayList alist = (ArrayList)_editor.Selection;
               foreach (object value1 in alist)
               {
-                if (((ICAMSegment)value1).Equals((IGMCAMSegment)camObject.GetSegment(num)))
+                if (value1 is ICAMSegment && ((ICAMSegment)value1).Equals((IGMCAMSegment)camObject.GetSegment(num)))
                 {
                   xs[q][seg] = camObject.GetSegment(num).EndPoint.X;
                   ys[q][seg] = camObject.GetSegment(num).EndPoint.Y;
@@ -430,7 +430,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
               ArrayList alist = (ArrayList)_editor.Selection;
               foreach (object value1 in alist)
               {
-                if (((ICAMSegment)value1).Equals((IGMCAMSegment)camObject.GetSegment(num)))
+                if (value1 is ICAMSegment && ((ICAMSegment)value1).Equals((IGMCAMSegment)camObject.GetSegment(num)))
                 {
                   xs[q][seg] = dDelta;
                   ys[q][seg] = camObject.CalcSlaveValue(dDelta);
