@@ -298,6 +298,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 
         private object ObjectWithPosition(Point p, ICAMObject co) //In the coordinate of CAMEditor's graph
         {
+            if (co == null)
+                return null;
             PointF virCAMPoint = _plPosition.GetGraph(0).GetAxisSystem().RealToVirtual(p, _plPosition);
             // In order to know operating point or segment.
             ICAMPoint2 camPoint2 = co.GetClosestPoint(virCAMPoint.X) as ICAMPoint2;
