@@ -64,15 +64,15 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
         /// </summary>
         private void UpdateData(string name)
         {
-            // This is raised before any cell is written, so the writes below do not fire
-            // OnValueChanged and start a save.
-            isUpdating = true;
             IGMCAMObject camObj = _editor.GetCAMObject(false) as IGMCAMObject;
             if (camObj == null || camObj.CAMSegmentManager == null)
                 return;
             rotary = ProfileSegmentManager.CreaProfileSegment(name, camObj.GetProfilesdata(RotaryknifeName.Text));
             if (rotary == null)
                 return;
+            // This is raised before any cell is written, so the writes below do not fire
+            // OnValueChanged and start a save.
+            isUpdating = true;
 
             // Row i was created by InitData for item i, so the rows and the items must stay in the
             // same order and count.
@@ -296,7 +296,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             double newdata = 0;
             double olddata = 0;
             // Cancelling keeps the editor open, so an empty cell can never be committed.
-            if (e.FormattedValue.Equals(string.Empty))
+            if (e.ColumnIndex == columnofvalue && e.FormattedValue.Equals(string.Empty))
             {
                 e.Cancel = true;
                 return;
