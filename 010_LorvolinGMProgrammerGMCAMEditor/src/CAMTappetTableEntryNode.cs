@@ -235,7 +235,10 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                             // Clamped to 1..100, so 0 becomes 1 and 250 becomes 100. The rename
                             // happens only if no track has the new ID. Otherwise the input is
                             // dropped and no undo state is saved.
-                            int iNewID = Math.Max(1, Math.Min(int.Parse(value.ToString()), 100));
+                            int iParsedID;
+                            if (!int.TryParse(value.ToString(), out iParsedID))
+                                break;
+                            int iNewID = Math.Max(1, Math.Min(iParsedID, 100));
                             if (cam.GetTappetTrackByID(iNewID) == null)
                             {
                                 _editor.SaveCAMForUndo(cam);
