@@ -185,7 +185,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 			// For non-empty column 0 text, the area shrinks to the preferred width (capped at the
 			// cell width), is centred, moved 2 px right and inset 2 px top and bottom. Example:
 			// width 100, preferred 40 gives X + 32 and width 40.
-			if (nModelColumnIndex == 0 && !node.CellValues[nModelColumnIndex].Equals(string.Empty))
+			if (nModelColumnIndex == 0 && node.CellValues[nModelColumnIndex] != null && !node.CellValues[nModelColumnIndex].Equals(string.Empty))
 			{
 				rectText.X += (rectText.Width - Math.Min(GetPreferredWidth(node, nModelColumnIndex, g), rectText.Width)) / 2 + 2;
 				rectText.Width = Math.Min(GetPreferredWidth(node, nModelColumnIndex, g), rectText.Width);
