@@ -321,6 +321,7 @@ namespace Lorvolin.GMProgrammer.GMStartPage
                     control.Click -= OnPickListItemClick;
                 }
                 rcentProjectsPanel.Controls.Remove(panel);
+                panel.Dispose();
             }
             pickListPanels.Clear();
 
