@@ -65,21 +65,23 @@ namespace _3S.ElreVia.AxisGroupEditor
 			// The device event comes after its logout, so the check keeps the application existing
 			// and looks for the device among its ancestors; only the first of either logout path
 			// raises BeforeLogout.
-			if (m_bOnline && BeforeLogout != null
+			if (m_bOnline
 				&& APEnvironment.ObjectMgr.ExistsObject(m_nProj, m_gdApp)
 				&& Fun.Exists<IMetaObjectStub>(OH.EnumAncestors(OH.GetStub(m_nProj, m_gdApp)), mos_ => mos_.ObjectGuid == e.GuidObject))
 			{
 				m_bOnline = false;
-				BeforeLogout(this, EventArgs.Empty);
+				if (BeforeLogout != null)
+					BeforeLogout(this, EventArgs.Empty);
 			} //if
 		} //OnDeviceLogout
 
 		void OnLogout(object sender, OnlineCancelEventArgs e)
 		{
-			if (m_bOnline && e.ObjectGuid == m_gdApp && BeforeLogout != null)
+			if (m_bOnline && e.ObjectGuid == m_gdApp)
 			{
 				m_bOnline = false;
-				BeforeLogout(this, EventArgs.Empty);
+				if (BeforeLogout != null)
+					BeforeLogout(this, EventArgs.Empty);
 			} //if
 		} //OnLogout
 
