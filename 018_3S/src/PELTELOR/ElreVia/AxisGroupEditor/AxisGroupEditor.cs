@@ -531,9 +531,10 @@ namespace _3S.ElreVia.AxisGroupEditor
                 {
                     if (factory.Matches(libName, libVendor, m_kfbMain.Signature, false))
                     {
-                        KinConfigMain = factory.Create(this, libName, libVendor, m_kfbMain.Signature, false);
-                        if (KinConfigMain != null)
+                        var mainEditor = factory.Create(this, libName, libVendor, m_kfbMain.Signature, false);
+                        if (mainEditor != null)
                         {
+                            KinConfigMain = mainEditor;
                             break;
                         }
                     }
@@ -599,21 +600,25 @@ namespace _3S.ElreVia.AxisGroupEditor
                             libName = LibH.GetLibTitle(toolLib);
                             libVendor = LibH.GetLibCompany(toolLib);
 
-                            // bFactoryFound records that a factory matched even if its Create
-                            // returned null.
+                            // bFactoryFound records that a matching factory returned an
+                            // editor.
                             bool bFactoryFound = false;
                             foreach (var factory in KinematicsConfigurationEditorFactoryHelper.Instance.Factories)
                             {
                                 if (factory.Matches(libName, libVendor, m_kfbTool.Signature , true))
                                 {
-                                    KinConfigTool = factory.Create(this, libName, libVendor, m_kfbTool.Signature, true);
-                                    bFactoryFound = true;
-                                    if (KinConfigTool != null)
+                                    var toolEditor = factory.Create(this, libName, libVendor, m_kfbTool.Signature, true);
+                                    if (toolEditor != null)
                                     {
+                                        KinConfigTool = toolEditor;
+                                        bFactoryFound = true;
                                         break;
                                     }
                                 }
                             }
+                            m_gpToolMapping.Visible = true;
+                            m_gpToolMapping.Text = m_kfbTool.GetQualifiedName(nProject, gdAppObj);
+                            m_mappingTool.Init(obj.MetaObject.ProjectHandle, obj.MetaObject.ParentObjectGuid, GetToolKinematics, m_kfbTool.AxisNames);
 
                             if(bFactoryFound)
                             {
