@@ -153,12 +153,20 @@ namespace _3S.ElreVia.AxisGroupEditor
             // Re-resolves the cached FBs by name on each call, because the language model may have
             // changed since the last selection. If precompile fails, the previous cached value
             // stays in place.
-            if ((agObj.MainKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.MainKinematics == null)
+            {
+                m_kfbMain = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbMain = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.MainKinematics.FBName, kinematicFBUtils);
             }
 
-            if ((agObj.ToolKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.ToolKinematics == null)
+            {
+                m_kfbTool = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbTool = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.ToolKinematics.FBName, kinematicFBUtils);
             }
@@ -193,12 +201,20 @@ namespace _3S.ElreVia.AxisGroupEditor
             IKinematicFBUtils2 kinematicFBUtils = APEnvironment.CreateKinematicFBUtils();
 
 
-            if ((agObj.MainKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.MainKinematics == null)
+            {
+                m_kfbMain = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbMain = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.MainKinematics.FBName, kinematicFBUtils);
             }
 
-            if ((agObj.ToolKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.ToolKinematics == null)
+            {
+                m_kfbTool = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbTool = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.ToolKinematics.FBName, kinematicFBUtils);
             }
@@ -225,12 +241,20 @@ namespace _3S.ElreVia.AxisGroupEditor
             Guid parentObjectGuid = agObj.MetaObject.ParentObjectGuid;
             IKinematicFBUtils2 kinematicFBUtils = APEnvironment.CreateKinematicFBUtils();
 
-            if ((agObj.MainKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.MainKinematics == null)
+            {
+                m_kfbMain = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbMain = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.MainKinematics.FBName, kinematicFBUtils);
             }
 
-            if ((agObj.ToolKinematics != null) && (kinematicFBUtils.EnforcePrecompileComplete()))
+            if (agObj.ToolKinematics == null)
+            {
+                m_kfbTool = null;
+            }
+            else if (kinematicFBUtils.EnforcePrecompileComplete())
             {
                 m_kfbTool = ScanLanguageModel.FindKinematicFB(agObj.MetaObject.ParentObjectGuid, agObj.ToolKinematics.FBName, kinematicFBUtils);
             }
