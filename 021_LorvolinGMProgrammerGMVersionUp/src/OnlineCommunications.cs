@@ -836,8 +836,11 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
                                 int devi = BitConverter.ToInt32(device, 0);
                                 if (deviceUpdateStatus.Count != 0 && deviceUpdateStatus.Last().DeviceStatus.Item1.Equals(devi))
                                 {
+                                    UpdateStatus polledStatus = updateStatus;
                                     updateStatus = deviceUpdateStatus.Last();
                                     deviceUpdateStatus.Remove(updateStatus);
+                                    updateStatus.CommandReply = polledStatus.CommandReply;
+                                    updateStatus.ErrorCode = polledStatus.ErrorCode;
                                     updateStatus.DeviceStatus = Tuple.Create(devi, code);
                                 }
                                 else
@@ -867,8 +870,8 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
 
         /// <summary>
         /// Ownership of file passes to this method: it is closed in every path once the null checks
-        /// pass. The return value is true only if a poll saw Finished before the wait handle was
-        /// signalled.
+        /// pass. The return value is true only if a poll saw Finished, including the poll made
+        /// once the wait handle was signalled.
         /// </summary>
         internal static bool TriggerFileDownload(FileStream file, string filePath)
         {
@@ -911,6 +914,12 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
                                 break;
                         }
                         System.Windows.Forms.Application.DoEvents();
+                    }
+                    DownloadProgress finalProgress;
+                    download.GetProgress(async, out finalProgress, out num, out sizeOfJob);
+                    if (finalProgress == DownloadProgress.Finished)
+                    {
+                        downloadResult = true;
                     }
                 }
                 catch (Exception ex)
