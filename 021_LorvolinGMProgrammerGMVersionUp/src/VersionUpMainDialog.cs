@@ -202,6 +202,13 @@ namespace Lorvolin.GMProgrammer.GMVersionUp
                                 }
                             });
                             task.Start();
+                            task.ContinueWith(
+                                t =>
+                                {
+                                    SystemInstances.Engine.MessageService.Error(GMCommon.Properties.Resources.VersionUp_DownloadFailed + Environment.NewLine + t.Exception.GetBaseException().Message);
+                                    this.BeginInvoke(new MethodInvoker(this.Closesplash));
+                                },
+                                TaskContinuationOptions.OnlyOnFaulted);
 
                             // ShowDialog is modal, so this line blocks until the background task
                             // closes the splash through BeginInvoke(closeSplash). Everything below
