@@ -114,7 +114,7 @@ namespace _3S.ElreVia.CAMEditor
 								object value;
 								TypeClass type;
 								// Values without a dot are parsed as integers; a parse failure
-								// leaves that coordinate at 0.
+								// skips the line.
 								if (str1.IndexOf('.') == -1) 
 								{
 									dX = long.Parse(str1);
@@ -137,7 +137,7 @@ namespace _3S.ElreVia.CAMEditor
 							}
 							catch
 							{
-
+								continue;
 							}
 
 							if (masterPoints.Count > 0)
@@ -352,7 +352,7 @@ namespace _3S.ElreVia.CAMEditor
 			try
 			{
 				using (
-					AuthFileStream fileStream = AuthFile.OpenWrite(str))
+					AuthFileStream fileStream = new AuthFileStream(str, FileMode.Create))
 				using (StreamWriter sw = new StreamWriter(fileStream))
 				{
 					for (int i = 0; i < iNumberOfPoints; i++)
