@@ -880,7 +880,12 @@ namespace _3S.ElreVia.CAMEditor
 		{
 			// The content snapshot is taken before any change, so the undo entry holds the state
 			// from before this edit.
-			ICAMObject co = (ICAMObject)GetObjectToModify().Object;
+			ICAMObject co = GetCAMObject(true);
+            if(co == null)
+            {
+                UpdatePropertyView();
+                return;
+            }
             ICAMDataContent data = co.GetCAMDataContent();
 
             if(Selection == null)
@@ -1243,6 +1248,12 @@ namespace _3S.ElreVia.CAMEditor
 				pv.UpdateModel();
 			}
 
+			if(_toolBoxView != null)
+			{
+				_toolBoxView.SelectedItemChanged -= new EventHandler(_toolBoxView_SelectedItemChanged);
+				_toolBoxView = null;
+			}
+
             APEnvironment.Engine.Frame.ViewOpened -= new ViewEventHandler(OnFrameViewOpened);
             APEnvironment.Engine.Frame.ViewClosed -= new ViewEventHandler(OnFrameViewClosed);
 		}
@@ -1252,6 +1263,10 @@ namespace _3S.ElreVia.CAMEditor
 			base.OnLoad(e);
 
 			// Get views
+			if(_toolBoxView != null)
+			{
+				_toolBoxView.SelectedItemChanged -= new EventHandler(_toolBoxView_SelectedItemChanged);
+			}
 			_toolBoxView = APEnvironment.Engine.Frame.OpenView(Common.GUID_TOOLBOXVIEWFACTORY, null) as IToolBoxView;
 
 			if(_toolBoxView != null)
