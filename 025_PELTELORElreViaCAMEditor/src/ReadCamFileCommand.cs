@@ -84,7 +84,7 @@ namespace _3S.ElreVia.CAMEditor
 			}
 			catch
 			{
-
+				DisplayMessage.Error(Strings.ImportNotSuccessful);
 			}
 			finally
 			{
