@@ -81,9 +81,9 @@ namespace _3S.ElreVia.CAMEditor
 					DisplayMessage.Error(Strings.ImportNotSuccessful);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-
+				DisplayMessage.Error(ex.Message);
 			}
 			finally
 			{
