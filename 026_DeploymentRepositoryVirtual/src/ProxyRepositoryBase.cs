@@ -316,8 +316,9 @@ public abstract class ProxyRepositoryBase<TKey, TVersion, TArtifactBrowseData> :
     try
     {
       // The entity tag is read from the stored "etag" object and not from storage metadata. When
-      // no prefix is found, the path becomes just "etag".
+      // no prefix is found, there is no such artifact.
       var eTagPath = await _mapping.FindGetETagPathAsync(key, version);
+      if (eTagPath is null || downloadPath is null) throw new RepositoryNoSuchArtifactException($"{Name}: {key} {version} not found.");
       var actualETag = await GetStringOrThrowAsync(_proxyStorage, eTagPath, ctx.CancellationToken);
 
       if (etag is not null && etag == actualETag)

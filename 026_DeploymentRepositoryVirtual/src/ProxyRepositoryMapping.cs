@@ -161,18 +161,21 @@ internal class ProxyRepositoryMapping<TKey, TVersion>
 
   public async Task<string> FindGetETagPathAsync(TKey key, TVersion version)
   {
-    // A null prefix concatenates to the bare "etag", "metadata" or "content", which is a
-    // root-level path rather than null.
-    return await FindPrefixAsync(key, version) + "etag";
+    // A null prefix yields a null path rather than a bare root-level "etag", "metadata" or
+    // "content".
+    var prefix = await FindPrefixAsync(key, version);
+    return prefix is null ? null : prefix + "etag";
   }
 
   public async Task<string> FindMetadataPathAsync(TKey key, TVersion version)
   {
-    return await FindPrefixAsync(key, version) + "metadata";
+    var prefix = await FindPrefixAsync(key, version);
+    return prefix is null ? null : prefix + "metadata";
   }
 
   public async Task<string> FindContentPathAsync(TKey key, TVersion version)
   {
-    return await FindPrefixAsync(key, version) + "content";
+    var prefix = await FindPrefixAsync(key, version);
+    return prefix is null ? null : prefix + "content";
   }
 }
