@@ -134,6 +134,11 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 			// Default axis pen: black, width 1, solid.
 			PPen = new Pen(Color.Black, 1);
 
+			TcConverterX=new PlotLibTypeConverter();
+			TcConverterY=new PlotLibTypeConverter();
+			oFrontiersX=new object[2];
+			oFrontiersY=new object[2];
+
 			// Same defaults as in the parameterless constructor; oFrontiersX and oFrontiersY keep
 			// the arrays passed in, without a copy.
 			NForceFrontiers=8;
@@ -150,6 +155,9 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 		{
 			oFrontiersX=pX;
 			oFrontiersY=pY;
+
+			TcConverterX=new PlotLibTypeConverter();
+			TcConverterY=new PlotLibTypeConverter();
 
 			NPaintArrow=1;
 			NArrowSize=3;
@@ -363,9 +371,9 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 					+" "+nIDAxis.ToString(), PDirection.X);
 			
 			// Hashtable.Add throws on a duplicate key, so this method can be called only once per
-			// nIDPlotLib/nIDAxis pair on a given table. TcConverterX and TcConverterY are set only
-			// by the Hashtable constructor or from outside; after the other constructors they stay
-			// null, and oFrontiersX stays null after the parameterless one.
+			// nIDPlotLib/nIDAxis pair on a given table. TcConverterX and TcConverterY are set by
+			// every constructor or from outside; the parameterless one leaves two empty frontier
+			// entries per axis.
 			hash.Add("Axis VirutalFrontier Left "+nIDPlotLib.ToString()
 				+" "+nIDAxis.ToString(), TcConverterX.ConvertToNumber(oFrontiersX[0]));
 			
