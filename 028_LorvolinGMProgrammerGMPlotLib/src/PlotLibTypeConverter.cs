@@ -72,9 +72,10 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
                 tc = TypeDescriptor.GetConverter(lastType);
                 if (!tc.CanConvertTo(typeof(float)))
                 {
-                    // If the new type cannot become a float, lastType goes back to the configured
-                    // type, but tc keeps the rejected converter until the next type change.
+                    // If the new type cannot become a float, lastType and tc go back to the
+                    // configured type.
                     lastType = type;
+                    tc = TypeDescriptor.GetConverter(type);
                     return 0;
                 }
             }
