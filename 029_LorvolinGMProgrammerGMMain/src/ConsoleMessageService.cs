@@ -295,7 +295,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
             // numDigits is the width of the largest index plus one, which caps how many digits may
             // be typed. For example, 5 items give Ceiling(Log10(5)) = 1, so one digit covers
             // indexes 0 to 4; 100 items give 2, which covers 0 to 99.
-            double numDigits = Math.Ceiling(Math.Log10(Math.Max(selection.Length, 1)));
+            double numDigits = Math.Max(1.0, Math.Ceiling(Math.Log10(Math.Max(selection.Length, 1))));
             while (true)
             {
                 Console.WriteLine(stMessage);
