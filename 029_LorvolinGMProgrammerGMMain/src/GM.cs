@@ -90,7 +90,13 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 pleaseWaitForm.Show();
                 // InitializeComponentManager may restart the process and call Environment.Exit
                 // from this worker thread if the plug-in cache changed.
-                var cmThread = new System.Threading.Thread(() => InitializeComponentManager(cmdLine))
+                bool cmDone = false;
+                var cmThread = new System.Threading.Thread(() =>
+                {
+                    InitializeComponentManager(cmdLine);
+                    // Post a message so the UI thread wakes up from WaitMessage once this thread ends.
+                    pleaseWaitForm.BeginInvoke(new Action(() => cmDone = true));
+                })
                 {
                     Name = "Initialize Component Manager",
                 };
@@ -100,7 +106,7 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 // The component manager is initialized on a worker thread, so this loop keeps
                 // pumping the UI thread's messages until that thread ends. WaitMessage blocks
                 // until a message arrives, so the loop does not spin while it waits.
-                while (cmThread.IsAlive)
+                while (cmThread.IsAlive && !cmDone)
                 {
                     // The code below is required to let the
                     // pleaseWaitForm be repainted (when moved e.g.)
