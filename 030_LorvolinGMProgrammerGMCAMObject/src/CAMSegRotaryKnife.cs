@@ -31,9 +31,9 @@ namespace Lorvolin.GMProgrammer.GMCAMObject
 
         public CAMSegRotaryKnife(CAMSegRotaryKnife c) : base (c)
         {
-            // Copies the list reference, not its items, so the copy and the source share one
-            // profile list until either one replaces it.
-            this.profiles = c.profiles;
+            // Copies the list items into a new list, so the copy and the source do not share one
+            // profile list.
+            this.profiles = c.profiles == null ? null : new List<double>(c.profiles);
 
             this.segmentType = c.segmentType;
         }
