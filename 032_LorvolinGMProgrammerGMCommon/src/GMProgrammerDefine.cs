@@ -640,10 +640,9 @@ namespace Lorvolin.GMProgrammer.GMCommon
 
 		public const string PROJECTINFOSMALLIICONPATH         = "_3S.CoDeSys.ProjectInfoEditor.Resources.ProjectInfoSmall.ico";
 		/// <summary>
-		/// This string ends in an invisible U+200E mark. Resource lookup by this name only matches
-		/// a resource whose name also carries that character.
+		/// Resource lookup by this name matches the embedded resource of exactly the same name.
 		/// </summary>
-		public const string TASKEDITORLARGEICONPATH           = "_3S.CoDeSys.TaskEditor.Resources.TaskEditorLargeIcon.ico\u200E";
+		public const string TASKEDITORLARGEICONPATH           = "_3S.CoDeSys.TaskEditor.Resources.TaskEditorLargeIcon.ico";
 		
 		public const string TASKOBJECTTASKEMPTYPATH = "_3S.CoDeSys.TaskEditor.Resources.TaskEmpty.ico";
 		public const string TASKOBJECTTASKFREEPATH = "_3S.CoDeSys.TaskEditor.Resources.TaskFree.ico";
