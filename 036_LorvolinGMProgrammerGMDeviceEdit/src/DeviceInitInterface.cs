@@ -72,12 +72,15 @@ namespace Lorvolin.GMProgrammer.GMDeviceEditor
                     return;
                 }
 
+                applicationObject = ObjectMgr.GetObjectToModify(nProjectHandle, applicationStub.ObjectGuid);
+                driverInfo = (IDriverInfo12)((IDeviceObject2)applicationObject.Object).DriverInfo;
                 // Set the PlcAlwaysMapping to true
                 driverInfo.PlcAlwaysMapping = true;
                 // I/O variables are updated in every bus cycle, whether or not they are used.
                 driverInfo.PlcAlwaysMappingMode = AlwaysMappingMode.AlwaysInBusCycle;
                 // Sets device compile warnings allow the update in GM PLC
                 driverInfo.PlcCreateWarningsAsErros = false;
+                ObjectMgr.SetObject(applicationObject, true, null);
             }
         }
     }
