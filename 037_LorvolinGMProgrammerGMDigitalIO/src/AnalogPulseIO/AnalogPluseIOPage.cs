@@ -1971,8 +1971,8 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
         /// <param name="e"></param>
         private void CategoryTreeNodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            // The button is kept for CategoryTreeAfterSelect, which rebuilds the grid only after a
-            // left click.
+            // The button is kept for CategoryTreeAfterSelect, which rebuilds the grid after a left
+            // click or a selection made by keyboard or by code.
             this.treeClickButton = e.Button;
             if (this.treeClickButton == MouseButtons.Right)
             {
@@ -1981,6 +1981,8 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
 
                 if (e.Node.ContextMenuStrip != null)
                 {
+                    this.CategoryTree.SelectedNode = e.Node;
+
                     // top layer does not copy data
                     if (this.GridParameter.Rows.Count > 0)
                     {
@@ -2010,10 +2012,9 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
             // gets pwm parameters
             IParameter parameter = connector.HostParameterSet.GetParameter(PARAMETERID);
 
-            // Only a left click rebuilds the grid. With any other recorded button (None before the
-            // first click, Right after a right click), the selection changes but the grid keeps
-            // its rows.
-            if (this.treeClickButton == MouseButtons.Left)
+            // A left click rebuilds the grid, and so does a selection made by keyboard or by code.
+            // A selection by mouse with any other recorded button keeps the grid's rows.
+            if (this.treeClickButton == MouseButtons.Left || e.Action != TreeViewAction.ByMouse)
             {
                 this.parameterLoad = true;
                 this.WarningPanal.Visible = false;
@@ -2922,11 +2923,11 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
         {
             // 入力欄のColumns取得
             var valueCell = this.GridParameter[1, rowIndex];
-            // Overlong text is rejected before Convert.ToInt64 runs, because 19 digits can exceed
+            // Overlong text is rejected before the text is parsed, because 19 digits can exceed
             // the range of long. 18 digits, or '-' followed by 17 digits, always fit. A true
             // result means the value is out of range, and every caller stops checking that row
             // when it gets true.
-            if (checkDigit.Length > 18 || min > Convert.ToInt64(checkDigit) || max < Convert.ToInt64(checkDigit))
+            if (checkDigit.Length > 18 || !long.TryParse(checkDigit, out long checkDigitValue) || min > checkDigitValue || max < checkDigitValue)
             {
                 valueCell.ErrorText = string.Format(Resources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, min.ToString(), max.ToString());
                 return true;
@@ -3475,8 +3476,8 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
                                         this.CheckValueRange(upperLimitOnLevelString, minValue, maxValue, upperLimitOnLevelGrid);
                                         // スケーリング変換後出力値×51-入力上限ON値×50
                                         long conversionUpperLimitOnLevel = scaleConversionMaxValue * 51 - upperLimitOnLevel * 50;
-                                        // 算出値が32767より大きい場合は算出値を比較値とする
-                                        comparisonMaxValue = conversionUpperLimitOnLevel > 32767 ? conversionUpperLimitOnLevel : 32767;
+                                        // 比較値 < 算出値 のため、比較値が算出値よりも大きい場合は比較値を算出値に置き換える
+                                        comparisonMaxValue = conversionUpperLimitOnLevel < comparisonMaxValue ? conversionUpperLimitOnLevel : comparisonMaxValue;
                                     }
                                     if (long.TryParse(upperLimitOfFLevelString, out upperLimitOfFLevel))
                                     {
