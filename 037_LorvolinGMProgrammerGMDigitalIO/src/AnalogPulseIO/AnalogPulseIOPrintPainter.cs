@@ -35,7 +35,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
         /// <summary>
         /// プロバイダ工場
         /// </summary>
-        private IEnumerable<IDeviceParameterPrintFactory> factorys = new Lazy<DependencyBag>(() => new DependencyBag()).Value.ProviderFactoryParameterPrint.Create();
+        private IEnumerable<IDeviceParameterPrintFactory> factorys = new Lazy<DependencyBag>(() => new DependencyBag()).Value.ProviderFactoryParameterPrint?.Create();
         /// <summary>
         /// AnalogPulseIOPrintDocumentで使う、プロパティ(画像)
         /// </summary>
@@ -323,9 +323,9 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.AnalogPulseIO
                 showValue = contentData_In.Value;
                 showDefault = contentData_In.DefaultValue;
             }
-            // The type column starts from Description and is replaced by VisibleName when a print
-            // factory applies.
-            string showType = contentData_In.Description;
+            // The name column starts from the element's VisibleName and is replaced by the
+            // factory's VisibleName when a print factory applies.
+            string showType = contentData_In.VisibleName;
             string showUnit = contentData_In.Unit;
             string showDescription = contentData_In.Description;
             string showBaseType = null;
