@@ -222,9 +222,9 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
         /// <param name="selectTreeNode"></param>
         private void CreateGridRows(IDataElementCollection subElements, TreeNode selectTreeNode)
         {
-            // Rows are built for leaf elements. Nested groups recurse, and the recursion looks the
-            // selected node's identifier up again inside the nested collection.
-            IDataElement nowElement = subElements[((IDataElement)selectTreeNode.Tag).Identifier];
+            // Rows are built for leaf elements. The selected node's element is searched at any
+            // depth, and the leaves of nested groups beneath it are added as well.
+            IDataElement nowElement = FindElementForIdentifier(subElements, ((IDataElement)selectTreeNode.Tag).Identifier);
             if (nowElement != null)
             {
                 foreach (IDataElement element in nowElement.SubElements)
@@ -236,8 +236,23 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
                     }
                     else if (element.HasSubElements && element.SubElements.Count > 0)
                     {
-                        CreateGridRows(element.SubElements, selectTreeNode);
+                        CreateGridRowsForGroup(element, selectTreeNode);
                     }
+                }
+            }
+        }
+
+        private void CreateGridRowsForGroup(IDataElement group, TreeNode selectTreeNode)
+        {
+            foreach (IDataElement element in group.SubElements)
+            {
+                if (!element.HasSubElements)
+                {
+                    CreateGridRow(selectTreeNode, element);
+                }
+                else if (element.SubElements.Count > 0)
+                {
+                    CreateGridRowsForGroup(element, selectTreeNode);
                 }
             }
         }
@@ -723,7 +738,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
                     // Elements are looked up by identifier only beneath the element of the
                     // selected category node. A key that is not found there is skipped without
                     // error.
-                    IDataElement element = FindElementForIdentifier(parameter.SubElements[((IDataElement)selectTreeNode.Tag).Identifier].SubElements, dicData["ParameterKey"]);
+                    IDataElement element = FindElementForIdentifier(FindElementForIdentifier(parameter.SubElements, ((IDataElement)selectTreeNode.Tag).Identifier).SubElements, dicData["ParameterKey"]);
                     if (element != null)
                     {
                         string valChk = dicData["ClmValue"];
@@ -757,10 +772,10 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
         {
             IConnector connector = editor.ConnectorEditorFrame.GetConnector(editor.ConnectorId, false);
             IParameter parameterData = connector.HostParameterSet.GetParameter(PARAMETERID);
-            // The grid is rebuilt only when the last node mouse click was made with the left
-            // button. A selection made in code, such as on Load or in
-            // GridParameter_CellValueChanged, does not rebuild it.
-            if (treeClickButton == MouseButtons.Left)
+            // The grid is rebuilt when the selection was changed by the mouse, the keyboard or
+            // code (Mono reports a keyboard move as Unknown). Load and
+            // GridParameter_CellValueChanged select no other node, so they do not rebuild it.
+            if (e.Action == TreeViewAction.ByMouse || e.Action == TreeViewAction.ByKeyboard || e.Action == TreeViewAction.Unknown)
             {
                 parameterLoad = true;
                 WarningPanal.Visible = false;
