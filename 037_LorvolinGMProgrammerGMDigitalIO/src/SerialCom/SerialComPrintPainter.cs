@@ -38,7 +38,7 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
         /// <summary>
         /// ファクトリ
         /// </summary>
-        private IEnumerable<IDeviceParameterPrintFactory> factorys = (new Lazy<DependencyBag>(() => new DependencyBag())).Value.ProviderFactoryParameterPrint.Create();
+        private IEnumerable<IDeviceParameterPrintFactory> factorys = (new Lazy<DependencyBag>(() => new DependencyBag())).Value.ProviderFactoryParameterPrint?.Create();
 		/// <summary>
 		/// 印刷するコンテナイメージ
 		/// </summary>
@@ -194,8 +194,8 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
 
             description = contentData_In.Description;
             unit = contentData_In.Unit;
-			// The name column starts out as the description text; a factory may replace it.
-			visibleName = contentData_In.Description;
+			// The name column starts out as the element's name; a factory may replace it.
+			visibleName = contentData_In.VisibleName;
 
 			// Every factory that accepts this device and parameter set rewrites the values in
 			// turn, so with several accepting factories each one receives the previous one's
@@ -453,10 +453,10 @@ namespace Lorvolin.GMProgrammer.GMDigitalIO.SerialCom
                             Int32 heightPrint = ContainerPrint.Height;
                             Int32 widthPrint = ContainerPrint.Width;
 
-                            // Compares against the page height rather than the bottom edge. When
+                            // Compares against the bottom edge of the page. When
                             // it applies, the image shrinks to the remaining space with its aspect
                             // ratio kept; for example 400x200 with 100 left becomes 200x100.
-                            if (heightPrint + y > containerForString.Height)
+                            if (heightPrint + y > containerForString.Bottom)
                             {
                                 widthPrint = widthPrint * (containerForString.Bottom - y) / heightPrint;
                                 heightPrint = (containerForString.Bottom - y);
