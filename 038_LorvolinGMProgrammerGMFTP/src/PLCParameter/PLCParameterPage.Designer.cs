@@ -740,7 +740,8 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
                     {
                         Int64 min = 300;
                         Int64 max = 4294967295;
-                        if (!(timeValue.Length <= 18 && min <= Convert.ToInt64(timeValue)) || max < Convert.ToInt64(timeValue))
+                        Int64 parsedTime;
+                        if (!(timeValue.Length <= 18 && Int64.TryParse(timeValue, out parsedTime) && min <= parsedTime && max >= parsedTime))
                         {
                             timeCell.ErrorText = String.Format(ObjectsResources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, min.ToString(), max.ToString());
                         }
@@ -1536,7 +1537,8 @@ namespace Lorvolin.GMProgrammer.GMFTP.PLCParameter
         private bool CheckValueRange(string checkDigit, Int64 min, Int64 max, int rowIndex)
         {
             DataGridViewCell cell = GridParameter[1, rowIndex];
-            if (!(checkDigit.Length <= 18 && (min <= Convert.ToInt64(checkDigit)) && max >= Convert.ToInt64(checkDigit)))
+            Int64 parsedDigit;
+            if (!(checkDigit.Length <= 18 && Int64.TryParse(checkDigit, out parsedDigit) && (min <= parsedDigit) && max >= parsedDigit))
             {
                 cell.ErrorText = String.Format(ObjectsResources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, min.ToString(), max.ToString());
                 return true;
