@@ -207,6 +207,16 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
                             }
                         });
                         downloadCertFileTask.Start();
+                        // Closes the splash however the task ends, so the modal wait always returns.
+                        downloadCertFileTask.ContinueWith(t =>
+                        {
+                            if (t.Exception != null)
+                            {
+                                SystemInstances.Engine.MessageService.Error(Resources.MESSAGE_ERROR_CERT_CREATE);
+                            }
+
+                            this.BeginInvoke(new MethodInvoker(Closesplash));
+                        });
 
                         this.OK.Enabled = false;
                         // ShowDialog blocks here until the task closes the splash, so the result
@@ -232,6 +242,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
                 }
                 else if (this.DeleteRadioButton.Checked)
                 {
+                    bool replied = false;
                     try
                     {
                         ITaggedServiceWriter serviceWriter =
@@ -255,6 +266,7 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
                                     if (tagReader.TagId == TEMPTAGSETRESULT)
                                     {
                                         uint result = tagReader.ReadUInt();
+                                        replied = true;
 
                                         if (result == RESULTOK)
                                         {
@@ -275,6 +287,14 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
                     {
                         // no action
                     }
+                    finally
+                    {
+                        if (!replied)
+                        {
+                            SystemInstances.Engine.MessageService.Error(Resources.MESSAGE_ERROR_CERT_DELETE);
+                            this.OK.Enabled = true;
+                        }
+                    }
                 }
             }
         }
@@ -291,7 +311,10 @@ namespace Lorvolin.GMProgrammer.GMFTP.SSLTLS
         // Close splash.
         private void Closesplash()
         {
-            this.splash.Close();
+            if (this.splash.Visible)
+            {
+                this.splash.Close();
+            }
         }
 
         // Update the display of the splash control display character string. 
