@@ -94,7 +94,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             if (childObj != default)
             {
                 // Placeholder slots named "Empty" plus digits have no device to copy.
-                if (!Regex.IsMatch(((IObject)childObj.DeviceObject).MetaObject.Name, "Empty([0-9]+)"))
+                if (childObj.DeviceObject != null && !Regex.IsMatch(((IObject)childObj.DeviceObject).MetaObject.Name, "Empty([0-9]+)"))
                 {
                     ISVNode srcNode = GMStructuredViewHelper.GetNode(((IObject)childObj.DeviceObject).MetaObject.ObjectGuid);
 
@@ -120,8 +120,8 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
         private string GetBaseName() {
             // Identification of the existing device is the default; a chosen description overrides
             // it below.
-            var type = DeviceObject.DeviceIdentification.Type;
-            var id = DeviceObject.DeviceIdentification.Id.ToUpper();
+            var type = Data != null ? Data.DeviceIdentification.Type : DeviceObject.DeviceIdentification.Type;
+            var id = (Data != null ? Data.DeviceIdentification.Id : DeviceObject.DeviceIdentification.Id).ToUpper();
 
             if (Data != null)
             {
