@@ -430,10 +430,12 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
                         }
                     }
 
-                    // Re-enables the load-time version check that OnCommandExecuting suspended for
-                    // File New.
-                    versionNoUpdates = false;
             }
+
+            // Re-enables the load-time version check that OnCommandExecuting suspended for
+            // File New.
+            if (e.CommandGuid == GMProgrammerGuidDefine.GUIDFILENEWCOMMAND)
+                versionNoUpdates = false;
         }
 
         private void OnCommandExecuting(object sender, CommandExecutingEventArgs e)
@@ -449,7 +451,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
 
 
             // Suppresses the load-time version dialog for the project File New creates;
-            // OnCommandExecuted clears the flag once a primary project exists.
+            // OnCommandExecuted clears the flag once the command has run.
             if (e.CommandGuid == GMProgrammerGuidDefine.GUIDFILENEWCOMMAND)
                 versionNoUpdates = true;
 
