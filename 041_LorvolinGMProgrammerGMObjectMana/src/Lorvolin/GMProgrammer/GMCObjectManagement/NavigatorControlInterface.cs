@@ -261,7 +261,7 @@ namespace Lorvolin.GMProgrammer.GMCObjectManagement
         /// </summary>
         private bool CheckCanAddObject(IObjectFactory objectFactory)
         {
-            if (GMObjectsHelper.GetMetaObject(SpecifiedObject.LocalDevice).Object != null)
+            if (GMObjectsHelper.GetMetaObject(SpecifiedObject.LocalDevice)?.Object != null)
             {
                 if (GMObjectsHelper.GetMetaObject(SpecifiedObject.LocalDevice).Object is IDeviceObject5 tempObject)
                 {
