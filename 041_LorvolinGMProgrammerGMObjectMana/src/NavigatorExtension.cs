@@ -76,7 +76,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement {
                     curDeviceIdAndType = Tuple.Create(curDeviceObject.DeviceIdentification.Type, curDeviceObject.DeviceIdentification.Id.ToUpper());
                 }
                 // 親デバイスがあるかつ、設定したデバイスがPLCSettingsに無いものの場合のみ(ID,名称)
-                if (target.ParentObjectGuid != Guid.Empty)
+                if (target != null && target.ParentObjectGuid != Guid.Empty)
                 {
                     // For a device that is not in the slot dictionary, the rendered text is reset
                     // to the stored object name. For a non-device, curDeviceIdAndType stays null
