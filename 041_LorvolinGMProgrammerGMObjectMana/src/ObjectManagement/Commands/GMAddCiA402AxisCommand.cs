@@ -20,7 +20,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.ObjectManagement.Commands
     {
         /// <summary>
         /// Connector ids for added axes start at this value; the id of a new axis is this base plus
-        /// the number of matching parent connectors already present.
+        /// a number above every matching parent connector already present.
         /// </summary>
         private static readonly int CONNECTORSTARTID = 1000;
 
@@ -64,8 +64,9 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.ObjectManagement.Commands
                     {
                         // 最後の"CiA402 Axis(Integer)"のモジュールの連番を求める。
                         // 全Connectorから、Parentなものを抽出し、その中で、指定したModulTypeを満たすものの数を数える。
-                        var connectorCountWithModuleType = Fun.Count(Fun.Filter<IConnector>(IsGenericConnector,
-                                                            Fun.Cast<IConnector>(device.Connectors)));
+                        var genericConnectors = Fun.Cast<IConnector>(device.Connectors).Where(IsGenericConnector).ToList();
+                        var connectorCountWithModuleType = Math.Max(genericConnectors.Count,
+                                                            genericConnectors.Select(c => c.ConnectorId - CONNECTORSTARTID + 1).DefaultIfEmpty(0).Max());
 
                         // コネクタを追加する。
                         string stConnector = CreateConnector(device.DeviceIdentification.Type, connectorCountWithModuleType);
