@@ -1021,7 +1021,8 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.ProjectFileConversion
                     }
                 }
                 else if (this.softmotionDevice == null
-                    && !(Version.Parse(Regex.Match(this.cbxDeviceVersion.Text, @"\d+(\.\d+){3,}", RegexOptions.Singleline).Value)).CompareTo(new Version(2, 0, 1, 0)).Equals(-1))     //2.0.1.0未満バージョンのバージョンを2.0.1.0以降のバージョンに変換した場合
+                    && Version.TryParse(Regex.Match(this.cbxDeviceVersion.Text, @"\d+(\.\d+){3,}", RegexOptions.Singleline).Value, out Version targetVersion)
+                    && !targetVersion.CompareTo(new Version(2, 0, 1, 0)).Equals(-1))     //2.0.1.0未満バージョンのバージョンを2.0.1.0以降のバージョンに変換した場合
                 {
                     var profile = ComponentManager.Singleton.CreateInstance<ISoftMotionProfileMgr>(GMProgrammerGuidDefine.GUIDSOFTMOTIONOPTIONEDITOR);
                     profile.CurrentVersion = new Version("4.18.0.0");
