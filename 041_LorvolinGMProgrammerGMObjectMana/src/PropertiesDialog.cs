@@ -286,7 +286,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
 
             // Every page except the common one is removed first, so a reload does not add
             // duplicate tabs.
-            tabControl.TabPages.Cast<TabPage>().ToList().Where(p => p.Name != _commonTabPage.Name).ToList().ForEach(p => { this.tabControl.TabPages.Remove(p); });
+            tabControl.TabPages.Cast<TabPage>().ToList().Where(p => p.Name != _commonTabPage.Name).ToList().ForEach(p => { this.tabControl.TabPages.Remove(p); p.Dispose(); });
             editors.Clear();
 
             List<string> lstShowItems;
