@@ -38,8 +38,8 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             get
             {
                 DeviceDescriptionEntry devicedescription = deviceComboBox.SelectedItem as DeviceDescriptionEntry;
-                // This gives null unless both a model and a version are selected, while the OK
-                // button checks only the model and the language.
+                // This gives null unless both a model and a version are selected; the OK
+                // button checks the model, the version and the language.
                 if (devicedescription != null && versionCombox.SelectedItem!=null)
                 {
                     DeviceDescriptionEntry devicedescriptionversion = null;
@@ -240,11 +240,11 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
         }
 
         /// <summary>
-        /// Enables the OK button only when a device and a language are selected
+        /// Enables the OK button only when a device, a version and a language are selected
         /// </summary>
         private void UpdateControlStates()
         {
-            if (deviceComboBox.SelectedItem != null && languageComboBox.SelectedItem != null)
+            if (deviceComboBox.SelectedItem != null && versionCombox.SelectedItem != null && languageComboBox.SelectedItem != null)
             {
                 okButton.Enabled = true;
             }
@@ -261,7 +261,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
         /// <param name="e"></param>
         void DeviceComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // OK is updated before the version list is rebuilt, because its state does not depend
+            // OK is updated again after the version list is rebuilt, because its state depends
             // on the version.
             UpdateControlStates();
             versionCombox.Items.Clear();
@@ -280,6 +280,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement
             // The version list is sorted, so this picks the highest version in text order; an
             // empty list gives -1, which clears the selection.
             versionCombox.SelectedIndex = versionCombox.Items.Count - 1;
+            UpdateControlStates();
         }
 
         /// <summary>
