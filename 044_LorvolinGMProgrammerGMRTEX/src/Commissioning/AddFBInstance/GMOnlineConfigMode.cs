@@ -300,12 +300,12 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning.AddFBInstance{
                 {
                     IMetaObject metaObject = null;
                     // Errors are swallowed per device, so one failing device does not stop the
-                    // others. The opened parent is released in finally.
+                    // others. The opened device is released in finally.
                     try
                     {
                         IMetaObject objectToRead = SystemInstances.ObjectMgr.GetObjectToRead(nProjectHandle, guid);
-                        metaObject = SystemInstances.ObjectMgr.GetObjectToModify(nProjectHandle, objectToRead.ParentObjectGuid);
-                        foreach (IConnector10 item in ((IDeviceObject3)objectToRead.Object).Connectors)
+                        metaObject = SystemInstances.ObjectMgr.GetObjectToModify(nProjectHandle, guid);
+                        foreach (IConnector10 item in ((IDeviceObject3)metaObject.Object).Connectors)
                         {
                             // The library is added on every connector of a device whose
                             // simulation-independent identification type is 1029, using the
