@@ -69,7 +69,7 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
 				// The builder must implement ILanguageModelBuilder5, otherwise lmbuilder5 is null
 				// and the Create calls below fail.
 				ILanguageModelBuilder5 lmbuilder5 = lmbuilder as ILanguageModelBuilder5;
-				ILanguageModel languageModel = lmbuilder.CreateLanguageModel(gdApp, gdDev, Guid.Empty, string.Empty);
+				ILanguageModel languageModel = lmbuilder.CreateLanguageModel(gdApp, gdDev, gdId, string.Empty);
 				// With no readable devices the model is returned empty, without a global list or
 				// functions.
 				if (commObjects.All.Any())
