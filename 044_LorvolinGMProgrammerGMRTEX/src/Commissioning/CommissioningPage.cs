@@ -338,7 +338,7 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
             public static bool WriteValue(string var, Guid gdApp, string stDriveInstPath, object obj)
             {
                 IVarRef varRef;
-                IOnlineVarRef ovr;
+                IOnlineVarRef ovr = null;
                 IOnlineApplication oa;
                 IOnlineVarRef[] ovrs;
 
@@ -363,6 +363,13 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
                     // Any failure while resolving, creating or writing is reported once through
                     // the message service, and false is returned.
                     SystemInstances.Engine.MessageService.Error(CommonResources.CommissiongCommunicationErr);
+                }
+                finally
+                {
+                    if (ovr != null)
+                    {
+                        ovr.Release();
+                    }
                 }
                 return false;
             }
@@ -392,9 +399,10 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
             // Get Online Value.
             public static object GetOnlineVlue(Guid appGuid, string stDriveInstPath, string item)
             {
+                IOnlineVarRef onlineVarRef = null;
                 try
                 {
-                    IOnlineVarRef onlineVarRef = GetOnlineVar(appGuid, stDriveInstPath, item);
+                    onlineVarRef = GetOnlineVar(appGuid, stDriveInstPath, item);
 
                     // null means the value is not readable in an Ok state. Callers treat null as
                     // "not busy" or "not done".
@@ -411,6 +419,13 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
                 {
                     SystemInstances.Engine.MessageService.Error(CommonResources.CommissiongCommunicationErr);
                     return null;
+                }
+                finally
+                {
+                    if (onlineVarRef != null)
+                    {
+                        onlineVarRef.Release();
+                    }
                 }
             }
 
@@ -1908,6 +1923,11 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning
                 if (disposing && this.components != null)
                 {
                     this.components.Dispose();
+                }
+
+                if (disposing)
+                {
+                    this.ReleaseWatches();
                 }
 
                 if (disposing && this.appStateWatcher != null)
