@@ -103,16 +103,17 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning.Watch
         }
 
         /// <summary>
-        /// Compares the loggedIn flag of the stored state with the current one. GetApplication must
-        /// return an application here, since app is used without a null check.
+        /// Compares the loggedIn flag of the stored state with the current one. When GetApplication
+        /// returns no application, the current state counts as not logged in.
         /// </summary>
         void CheckOperatingState()
         {
             Guid appGuid = this.smc.GetAppGuid();
             IOnlineApplication app = OnlineMgr.GetApplication(appGuid);
+            OperatingState currentState = app != null ? app.OperatingState : default(OperatingState);
 
             bool oldLogin = (this.operatingState & OperatingState.loggedIn) != 0;
-            bool newLogin = (app.OperatingState & OperatingState.loggedIn) != 0;
+            bool newLogin = (currentState & OperatingState.loggedIn) != 0;
 
             if (!oldLogin && newLogin)
             {
@@ -122,7 +123,7 @@ namespace Lorvolin.GMProgrammer.GMRTEX.Commissioning.Watch
             {
                 RaiseAfterLogout();
             }
-            this.operatingState = app.OperatingState;
+            this.operatingState = currentState;
         }
 
     }
