@@ -66,8 +66,9 @@ namespace Lorvolin.GMProgrammer.GMSystemData
 		{
 			get
 			{
-				// The language is taken from the culture captured when the object was created, so
-				// a later culture change does not affect this getter.
+				// The culture is refreshed from the project side, so a later culture change is
+				// reflected by this getter.
+				this.cultureInfo = ComponentManager.Singleton.EffectiveCulture;
 				if (CultureUtil.GetLanguageName(this.cultureInfo).Equals("ja"))
 				{
 					// 日本語での設定
@@ -97,6 +98,8 @@ namespace Lorvolin.GMProgrammer.GMSystemData
 		{
 			get
 			{
+				// プロジェクト側からカルチャを取得する
+				this.cultureInfo = ComponentManager.Singleton.EffectiveCulture;
 				if (CultureUtil.GetLanguageName(this.cultureInfo).Equals("ja"))
 				{
 					// 日本語での設定
@@ -126,8 +129,7 @@ namespace Lorvolin.GMProgrammer.GMSystemData
 			{
 				// プロジェクト側からカルチャを取得する
 				this.cultureInfo = _3S.ElreVia.Core.Components.ComponentManager.Singleton.EffectiveCulture;
-				// Unlike ErrorName and Operation, this getter refreshes the culture first, and the
-				// refreshed value is also used by those getters afterwards.
+				// Like ErrorName and Operation, this getter refreshes the culture first.
 				if (CultureUtil.GetLanguageName(this.cultureInfo).Equals("ja"))
 				{
 					// 日本語での設定
