@@ -612,7 +612,7 @@ namespace Lorvolin.GMProgrammer.GMSystemData
 						}
 					}
 
-					if ( systemDataInfo.Explain.Length > 24 )
+					if ( !isAgreeErrCode && systemDataInfo.Explain.Length > 24 )
 					{
 						string burningErrorCode = systemDataInfo.Explain;
 						burningErrorCode = burningErrorCode.Insert(24, " ");
