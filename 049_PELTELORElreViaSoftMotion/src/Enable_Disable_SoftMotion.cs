@@ -229,7 +229,9 @@ namespace _3S.ElreVia.SoftMotion
 
 		internal static void AddExplicitAxisPoolConnector(IDeviceObject5 devPLC, IUndoManager um)
 		{
-			IUndoableAction ua = CreateUAAddConnector(devPLC);
+			IConnector conExplicit = FindGeneralAxisPoolExplicitConnector(devPLC);
+			int connectorId = conExplicit != null ? conExplicit.ConnectorId : GetFreeConnectorId(devPLC);
+			IUndoableAction ua = new UndoActionAddConnector(devPLC, CreateExplicitAxisPoolConnector(connectorId), connectorId);
 			um.AddAction(ua);
 			ua.Redo();
 		}
@@ -325,16 +327,11 @@ namespace _3S.ElreVia.SoftMotion
         {
             IProjectStructure6 ps6 = (IProjectStructure6)APEnvironment.ObjectMgr.GetProjectStructure(projectHandle);
             IPSNode psNode = ps6.FindNode(generalAxisPoolObjectGuid, true);
-            // Any failure while writing the file is swallowed, so the caller gets no signal that
-            // the save did not happen.
-            try
+            // Any failure while writing the file is passed on to the caller.
+            using (var strmFile = AuthFile.Create(fileName))
             {
-                using (var strmFile = AuthFile.Create(fileName))
-                {
-                    ps6.CopyToStream(psNode.GetNodes(), strmFile, GUID_BINARYARCHIVEWRITER, true, null);
-                }
+                ps6.CopyToStream(psNode.GetNodes(), strmFile, GUID_BINARYARCHIVEWRITER, true, null);
             }
-            catch { }
         }
 
         public static void RestoreGeneralAxisPool(string fileName, int projectHandle, Guid generalAxisPoolObjectGuid)
@@ -642,7 +639,7 @@ namespace _3S.ElreVia.SoftMotion
 			}
 			string stDeviceName = arguments[0];
             IDeviceObject dev = CH.FindRootDeviceByName(prj.Handle, stDeviceName);
-            if (dev == null || !CH.EnableSoftMotion(dev))
+            if (dev == null || !CH.SmStatusIsPossible((IDeviceObject5)dev) || !CH.EnableSoftMotion(dev))
             {
                 APEnvironment.MessageService.Error(Strings.Err_EnableSM_Failed,
                     "Err_EnableSM_Failed");
