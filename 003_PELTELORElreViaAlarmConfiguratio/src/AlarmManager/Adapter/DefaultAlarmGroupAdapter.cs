@@ -42,9 +42,8 @@ namespace _3S.ElreVia.AlarmConfigurationEditors.AlarmManager.Adapter
         {
             if (_alarmGroup.MetaObject == null)
             {
-                // Assumes the lookup returns an object, since callers read MetaObject on it right
-                // after.
-                _alarmGroup = _aii.GetAlarmGroupInstance(_iProjectHandle, _parentObjectGuid);
+                // A lookup that finds nothing keeps the stale group, so it still reads as not found.
+                _alarmGroup = _aii.GetAlarmGroupInstance(_iProjectHandle, _parentObjectGuid) ?? _alarmGroup;
             }
         }
         #endregion
