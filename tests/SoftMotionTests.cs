@@ -60,6 +60,8 @@ namespace GMProgrammer.Tests
 
                 enable.ExecuteBatch(enable.CreateBatchArguments());
                 Assert.Equal(ESoftMotionPLCStatus.Enabled, SoftMotionPLCSettings.GetStatus(Read(plc)));
+                // A second batch enable finds the status no longer Possible and adds no second axis pool.
+                enable.ExecuteBatch(new[] { "Device" });
                 Assert.Single(SystemInstances.ObjectMgr.GetAllObjects(project.Handle, new[] { "Device", CH.GeneralAxisPool_Name }));
                 Assert.Equal(new Version(4, 18, 0, 0), SoftMotionVersion.GetVersion());
                 Assert.Equal("SM3_Basic, 4.18.0.0 (ELREVIA)", loader.GetSystemPlaceholderLibraries(project.Handle, ApplicationOf(project)).Single(l => l.Key == "SM3_Basic").Value);
