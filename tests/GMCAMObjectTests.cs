@@ -161,6 +161,10 @@ namespace GMProgrammer.Tests
             var direct = new CAMSegRotaryKnifeA(P(0, 0), P(100, 360), 30, 100, 10, 2);
             direct.UpdateParams();
             Assert.Equal(2 * synchronous, direct.GetV(50), 9);
+            // A copy's profile edited in place leaves the source's profile as it was.
+            var copy = (CAMSegRotaryKnifeA)direct.Clone();
+            copy.Profiles[1] = 60;
+            Assert.Equal(30, direct.Profiles[1]);
         }
 
         [Fact]

@@ -117,6 +117,14 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void AValueThatCannotBeDrawnCountsAsZeroAndLeavesTheNextValues()
+        {
+            var tc = new PlotLibTypeConverter();
+            Assert.Equal(0f, tc.ConvertToNumber("n/a"));
+            Assert.Equal(2.5f, tc.ConvertToNumber(2.5f));
+        }
+
+        [Fact]
         public void SavedPlotIsRebuiltFromItsTable()
         {
             var hash = new Hashtable();
