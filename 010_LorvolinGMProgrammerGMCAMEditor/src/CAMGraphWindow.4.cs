@@ -29,6 +29,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
         /// <returns>A CAMObject on which we will operate or null, if the mouse isn't on a point or segment</returns>
         private object ObjectWithVelocity(Point p, ICAMObject co)
         {
+            if (co == null)
+                return null;
             // Get the CAM-Point from the Graph-Position
             PointF virCAMPoint = _plVelocity.GetGraph(0).GetAxisSystem().RealToVirtual(p, _plVelocity);
             ICAMPoint2 cp = ((IGMCAMObject)co).GetClosestPoint(virCAMPoint.X, "Velocity") as ICAMPoint2;	// !! Point cast !
@@ -397,6 +399,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
         /// <returns>A CAMObject on which we will operate or null, if the mouse isn't on a point or segment</returns>
         private object ObjectWithAcceleration(Point p, ICAMObject co)
         {
+            if (co == null)
+                return null;
             // Get the CAM-Point from the Graph-Position
             PointF virCAMPoint = _plAcceleration.GetGraph(0).GetAxisSystem().RealToVirtual((PointF)p, _plAcceleration);
             ICAMPoint2 cp = ((IGMCAMObject)co).GetClosestPoint(virCAMPoint.X, "Acceleration") as ICAMPoint2;	// !! Point cast !
@@ -673,6 +677,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
         /// <returns>A CAMObject on which we will operate or null, if the mouse isn't on a point or segment</returns>
         private object ObjectWithJerk(Point p, ICAMObject co)
         {
+            if (co == null)
+                return null;
             // Get the CAM-Point from the Graph-Position
             PointF virCAMPoint = _plJerk.GetGraph(0).GetAxisSystem().RealToVirtual((PointF)p, _plJerk);
             // Unlike the velocity and acceleration panes, no curve name is passed. The closest
