@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -172,6 +173,37 @@ namespace GMProgrammer.Tests
                 }
                 finally
                 {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
+        public void GMCamFileWrittenUnderADecimalCommaCultureReadsBack()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                GMCAMEditor editor = OpenEditor(frame, out GMCAMObject cam);
+                AppendSegment(editor, 360, 100);
+                cam.AppendTappetTrack(1);
+                cam.GetTappetTrackByID(1).InsertTappet(0.00001);
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".gmcam");
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                try
+                {
+                    // The graph settings hold "12,5" and the tappet's X prints as "1E-05".
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    cam.Distance = cam.EditorSlaveMaxSetting = 12.5.ToString();
+                    Assert.True(new ASCIICAMhelper().WriteCamFile(cam, file));
+                    cam.Distance = "20";
+                    Assert.True(new ASCIICAMhelper().ReadCamFile(cam, file, out string message), message);
+                    Assert.Equal("12.5", cam.Distance);
+                    Assert.Equal("12.5", cam.EditorSlaveMaxSetting);
+                    Assert.Equal(0.00001, cam.GetTappetTrackByID(1).GetTappet(0).X);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
                     File.Delete(file);
                 }
             }
