@@ -177,6 +177,16 @@ namespace GMProgrammer.Tests
                     Run(TypeGuidAttribute.FromType(typeof(ReadCamFileCommand)).Guid, camFile);
                     Assert.Equal(3, cam.NumberOfSegments);
 
+                    // A cam file that can't be written or read is reported, not passed over.
+                    string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Cam1.cam");
+                    foreach (Type command in new[] { typeof(WriteCamFileCommand), typeof(ReadCamFileCommand) })
+                    {
+                        bool reported = false;
+                        MainWindowTests.WhenShown<Form>(box => { reported = true; box.Controls.OfType<Button>().Single().PerformClick(); }, f => f.GetType().Name == "MessageBoxForm");
+                        Run(TypeGuidAttribute.FromType(command).Guid, missing);
+                        Assert.True(reported, command.Name);
+                    }
+
                     Guid writeTable = TypeGuidAttribute.FromType(typeof(WriteASCIICamCommand)).Guid;
                     File.WriteAllText(table, new string('x', 500));
                     Run(writeTable, table, "5");
