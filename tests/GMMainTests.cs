@@ -102,6 +102,12 @@ namespace GMProgrammer.Tests
 
                 Assert.Equal(PromptResult.No, result);
                 Assert.Contains(string.Format(Resources.PromptInvalidInput, "7", 1), output.ToString());
+
+                // The only item of a multi-select prompt is picked by its index 0.
+                Console.SetIn(new StringReader("0\n\n"));
+                new ConsoleMessageService(false).Prompt("Remove?", new object[] { "Axis1" }, PromptChoice.OKCancel, PromptResult.OK, out bool[] selection);
+
+                Assert.Equal(new[] { true }, selection);
             }
             finally
             {
