@@ -94,7 +94,8 @@ namespace GMProgrammer.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(ErrorTable));
             File.WriteAllLines(ErrorTable, new[] {
                 "# code,no,no2,ja name,ja op,ja text,name,operation,text,zh name,zh op,zh text",
-                "000000010000000000001FFF00000050,0101,1101,ja,ja,ja,Axis overload,Reduce the load,The axis was overloaded,zh,zh,zh" });
+                "000000010000000000001FFF00000050,0101,1101,ja,ja,ja,Axis overload,Reduce the load,The axis was overloaded,zh,zh,zh",
+                "000000010000000000002FFF00000051,0102,1102,ja,ja,ja,Encoder lost,Check the cable,The encoder signal was lost during motion,zh,zh,zh" });
         }
 
         private static IProject NewProject()
@@ -216,6 +217,19 @@ namespace GMProgrammer.Tests
                 Assert.Equal(Res.ResourceManager.GetString(name), info.ErrorName);
                 Assert.Equal(Res.ResourceManager.GetString(number) ?? number, info.ErrorNum);
                 Assert.Equal(string.Format("00000000 00000000 {0:X8} {1:X8}", third, fourth), info.Explain);
+            }
+        }
+
+        [Fact]
+        public void HistoryShowsALongExplanationFromTheTableAsWritten()
+        {
+            using (MainWindowTests.StartHost())
+            {
+                WriteErrorTable();
+                SystemDataInfo info = OnlineCommunications.AnalyseSystemDataCode(new CommandInfo { ErrorNum = 1, Bytes = Words(0, 1, 0, 0x00002ABC, 0x51, 0, 0, 0, 0) }).Single();
+
+                Assert.Equal("Encoder lost", info.ErrorName);
+                Assert.Equal("The encoder signal was lost during motion", info.Explain);
             }
         }
 

@@ -230,6 +230,22 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void ProgressPollsOfOneUnitKeepOneEntryWithTheLatestReplyAndErrorCode()
+        {
+            var controller = new Controller { Answer = r => new Dictionary<int, byte[]> { [1] = BitConverter.GetBytes(0), [2] = BitConverter.GetBytes(0), [3] = Words(1, 1) } };
+            Connected(controller, () =>
+            {
+                var statuses = OnlineCommunications.GetUpdateStatusCommand(new List<UpdateStatus>());
+                controller.Answer = r => new Dictionary<int, byte[]> { [1] = BitConverter.GetBytes(4), [2] = BitConverter.GetBytes(1), [3] = Words(1, 1) };
+
+                UpdateStatus status = OnlineCommunications.GetUpdateStatusCommand(statuses).Single();
+                Assert.Equal(4u, status.CommandReply);
+                Assert.Equal(1u, status.ErrorCode);
+                Assert.Equal(Tuple.Create(1, "01"), status.DeviceStatus);
+            });
+        }
+
+        [Fact]
         public void ModeCommandsGoAheadOnlyOnAConfirmedReply()
         {
             var controller = new Controller();
