@@ -101,8 +101,11 @@ namespace GMProgrammer.Tests
 
                 MethodInfo validating = typeof(AnalogPluseIOPage).GetMethod("GridParameterCellValidating", BindingFlags.NonPublic | BindingFlags.Instance);
                 Action<string> type = text => validating.Invoke(page, new object[] { grid, Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { 1, row, text }, null) });
-                type("5000");
-                Assert.Equal(string.Format(Resources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, -3000, 3000), grid[1, row].ErrorText);
+                foreach (string bad in new[] { "5000", "-" })
+                {
+                    type(bad);
+                    Assert.Equal(string.Format(Resources.MESSAGE_ERROR_INPUT_NUMBER_RANGE, -3000, 3000), grid[1, row].ErrorText);
+                }
                 Assert.Equal("0", MainWindowTests.Element(unit, "CH0").SubElements["ExUnitCfgPrm_t_OffsetValue"].Value);
 
                 type("-2500");
