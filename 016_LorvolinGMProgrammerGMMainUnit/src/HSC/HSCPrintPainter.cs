@@ -64,7 +64,7 @@ namespace Lorvolin.GMProgrammer.GMMainUnit.HSC
         internal Image ContainerPrint { get; set; }
 
         /// <summary>印刷拡張(DevePlugin)のファクトリ</summary>
-        private IEnumerable<IDeviceParameterPrintFactory> factorys = new Lazy<HSCPrintPainter.DependencyBag>(() => new HSCPrintPainter.DependencyBag()).Value.ProviderFactoryParameterPrint.Create();
+        private IEnumerable<IDeviceParameterPrintFactory> factorys = new Lazy<HSCPrintPainter.DependencyBag>(() => new HSCPrintPainter.DependencyBag()).Value.ProviderFactoryParameterPrint?.Create();
 
         /// <summary>
         /// コネクタのパラメータから印刷内容を作成する
