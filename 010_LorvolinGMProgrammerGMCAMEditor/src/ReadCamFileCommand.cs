@@ -93,7 +93,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 
 			ASCIICAMhelper asciiCAMHelper = new ASCIICAMhelper();
 			ICAMObject CAMObject = ASCIICAMhelper.GetCAMObject(true);
-			// An exception during import shows no message, but the finally block still runs.
+			// An exception during import shows the generic import message; the finally block still runs.
 			try
 			{
 				string szError;
@@ -113,6 +113,7 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
 			}
 			catch
 			{
+				DisplayMessage.Error(Resources.ImportNotSuccessful);
 			}
 			finally
 			{
