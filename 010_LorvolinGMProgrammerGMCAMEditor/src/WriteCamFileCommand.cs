@@ -116,13 +116,13 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                 {
                     return;
                 }
-                // This is shown only when WriteCamFile returns false. An exception shows no
+                // This is shown when WriteCamFile returns false. An exception shows its own
                 // message, and the finally block still runs.
                 DisplayMessage.Error(Properties.Resources.ExportNotSuccessful);
             }
             catch (Exception ex) 
             {
-                
+                DisplayMessage.Error(ex.Message);
             }
             finally
             {
