@@ -201,7 +201,6 @@ namespace Lorvolin.GMProgrammer.GM.Main
             try
             {
 
-                //[M] Issue #2170
                 string recoveryFilePath = @"C:\ProgramData\" + Resources.COMMON_PRODUCT_PATH_COMPONENT + @"\Temporary Files\Recovery Information\";
                 string fileNamePrefix = @"recovery_";
                 DirectoryInfo recoveryDir = new DirectoryInfo(recoveryFilePath);
@@ -230,7 +229,6 @@ namespace Lorvolin.GMProgrammer.GM.Main
                     }
                 }
                 
-                // [M] Issue #3116
                 SetupHighDpiAppCompat();
                 ComponentManager.Singleton.CreateSystemInstances(OnCreateSystemInstances);
 
@@ -274,7 +272,6 @@ namespace Lorvolin.GMProgrammer.GM.Main
                 // those calls tolerate a null frame.
                 if (frame != null)
                 {
-                    //[M]Issue #2170
                     if (profile.Contains(Resources.COMMON_PRODUCT_NAME_WELVAREX) && recoveryDir.Exists)
                     {
                         FileInfo[] recoveryFiles = recoveryDir.GetFiles();
@@ -309,7 +306,6 @@ namespace Lorvolin.GMProgrammer.GM.Main
             }
         }
 
-        // [M] Issue #3116
         // This method setup app compatibility to High DPI Application
         // Sometimes App may run in display size 100% with 4K Monitor Resolution. To enhance App visibility in 4K display
         // We force to restart App in Smaller Display Size is Found in that Situation.

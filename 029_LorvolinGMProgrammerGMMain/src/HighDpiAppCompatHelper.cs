@@ -5,7 +5,6 @@ using Microsoft.Win32;
 namespace Lorvolin.GMProgrammer.GM.Main
 {
     /// <summary>
-    /// [M] Issue #3116
     /// Keeps the compatibility layer of the executable in line with the active monitor: a 4K monitor
     /// at a display scale of 100% gets the system-scaled (DPI unaware) layer, any other gets none.
     /// </summary>
