@@ -139,8 +139,6 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 			oFrontiersX=new object[2];
 			oFrontiersY=new object[2];
 
-			// Same defaults as in the parameterless constructor; oFrontiersX and oFrontiersY keep
-			// the arrays passed in, without a copy.
 			NForceFrontiers=8;
 			PDirection=new Point(1, -1);
 			PPosition=new Point(-1, 1);
@@ -153,6 +151,8 @@ namespace Lorvolin.GMProgrammer.GMPlotLib
 		/// </summary>
 		public AxisSystemConfigClass(object[] pX, object[] pY)
 		{
+			// Same defaults as in the parameterless constructor; oFrontiersX and oFrontiersY keep
+			// the arrays passed in, without a copy.
 			oFrontiersX=pX;
 			oFrontiersY=pY;
 
