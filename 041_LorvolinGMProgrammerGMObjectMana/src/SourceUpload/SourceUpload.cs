@@ -229,7 +229,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.SourceUpload
                     switch (uploadProgress)
                     {
                         case UploadProgress.Init:
-                            progressCallback.TaskProgress(Resources.SourceProgressInitializing, (int)0);
+                            progressCallback.TaskProgress(Resources.SourceProgressInitializing, 0);
                             break;
 
                         case UploadProgress.Transferring:
@@ -250,7 +250,7 @@ namespace Lorvolin.GMProgrammer.GMObjectManagement.SourceUpload
                             break;
 
                         case UploadProgress.Finalizing:
-                            progressCallback.TaskProgress(Resources.SourceProgressFinishing, (int)0);
+                            progressCallback.TaskProgress(Resources.SourceProgressFinishing, 0);
                             break;
                     }
 
