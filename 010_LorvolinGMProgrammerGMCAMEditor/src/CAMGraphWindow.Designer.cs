@@ -1,541 +1,519 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace Lorvolin.GMProgrammer.GMCAMEditor
 {
-    public partial class CAMGraphWindow : UserControl
+    partial class CAMGraphWindow
     {
-        //处理表格选择项发生变化的事件
-        void OnSelectionChanged(object sender, EventArgs e)
+        private void InitializeComponent()
         {
-            if (deleteSegmentFlag)
-                return;
-            if (_table.SelectedNodes.Count < 1)
-            {
-                if (_editor.Selection is ArrayList)
-                {
-                    _editor.Selection = null;
-                    _editor.TableSelection = null;
-                }
-
-                _editor.TableSelection = null;
-                Insertdownbtn.Enabled = false;
-                Insertupbtn.Enabled = false;
-                Deletebtn.Enabled = false;
-                settingbtn.Enabled = false;
-            }
-
-            else
-            {
-                Deletebtn.Enabled = true; //删除按钮始终使能
-                _3S.ElreVia.CAMObject.ICAMObject segobject = _editor.GetCAMObject(true);
-                List<Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment> allSegments = new List<Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment>();
-                if (segobject == null)
-                {
-                    return;
-                }
-
-                (_table.GetModelNode(_table.SelectedNodes[0]) as CAMTableEntryNode).DisableMultiSelectEvent -= CAMGraphWindow_DisableMultiSelectEvent;
-                (_table.GetModelNode(_table.SelectedNodes[0]) as CAMTableEntryNode).DisableMultiSelectEvent += CAMGraphWindow_DisableMultiSelectEvent;
-                Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment cs = (_table.GetModelNode(_table.SelectedNodes[0]) as CAMTableEntryNode).ItemData as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment;
-                if (cs != null)
-                {
-                    _editor.TableSelection = _table.FocusedNode;
-                    int row = segobject.GetIndexOfSegment(cs);
-                    if (row < 0) return;
-
-                    if (row == 0)                            //如果被选择的是第一行
-                    {
-                        _3S.ElreVia.CAMObject.ICAMSegment nextrowSegment = segobject.GetSegment(row + 1);
-                        Insertdownbtn.Enabled = !((null != nextrowSegment && nextrowSegment.EndPoint.X - cs.EndPoint.X < 2 * _cEpsilon));  //两条轨迹线段的距离插值
-                        Insertupbtn.Enabled = !(cs.EndPoint.X - cs.StartPoint.X < 2 * _cEpsilon);
-                        settingbtn.Enabled = (segobject.GetSegment(row).SegmentType.Contains("Floating Trapezoid"));
-                    }
-                    else if (row == (segobject.NumberOfSegments - 1))        //如果被选择的是最后一行
-                    {
-                        _3S.ElreVia.CAMObject.ICAMSegment lastrowSegment = segobject.GetSegment(row - 1);
-                        Insertdownbtn.Enabled = true;
-                        Insertupbtn.Enabled = !((null != lastrowSegment && cs.EndPoint.X - segobject.GetSegment(row - 1).EndPoint.X < 2 * _cEpsilon));
-                        settingbtn.Enabled = (segobject.GetSegment(row).SegmentType.Contains("Floating Trapezoid"));
-                    }
-                    else                                     //如果被选择的是中间的轨迹
-                    {
-                        Insertdownbtn.Enabled = !(segobject.GetSegment(row + 1).EndPoint.X - cs.EndPoint.X < 2 * _cEpsilon);
-                        Insertupbtn.Enabled = !(cs.EndPoint.X - segobject.GetSegment(row - 1).EndPoint.X < 2 * _cEpsilon);
-                        settingbtn.Enabled = (segobject.GetSegment(row).SegmentType.Contains("Floating Trapezoid"));
-                    }
-                }
-                else
-                {
-                    _3S.ElreVia.CAMObject.ICAMSegment cs1 = segobject.GetSegment(0);
-                    Insertdownbtn.Enabled = Insertdownbtn.Enabled = (cs1 == null || !(cs1.EndPoint.X - cs1.StartPoint.X < 2 * _cEpsilon));
-                    Insertupbtn.Enabled = false;
-                    Deletebtn.Enabled = false;
-                    settingbtn.Enabled = false;
-                }
-
-                //选中多个直接设置所有按钮为不可用
-                if (_table.SelectedNodes != null && _table.SelectedNodes.Count > 1)
-                {
-                    Insertdownbtn.Enabled = false;
-                    Insertupbtn.Enabled = false;
-                    settingbtn.Enabled = false;
-                }
-
-                //不能删除完所有的线段
-                if (_table.SelectedNodes != null && _table.SelectedNodes.Count == segobject.NumberOfSegments)
-                    Deletebtn.Enabled = false;
-
-                //如果是中断AXIS不能增删改线段
-                Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMObject inobject = segobject as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMObject;
-                if (inobject != null && inobject.HasSegRotary())
-                {
-                    Insertdownbtn.Enabled = false;
-                    Insertupbtn.Enabled = false;
-                    settingbtn.Enabled = false;
-                }
-
-
-                int i = 0;
-                _editor.Selection = null; //selectionType为circlecsv 后面的选中才会生效
-                foreach (_3S.ElreVia.Controls.Controls.TreeTableViewNode node in _table.Nodes)
-                {
-                    if (_table.GetModelNode(node) is CAMTableEntryNode)
-                    {
-                        CAMTableEntryNode tnode = _table.GetModelNode(node) as CAMTableEntryNode;
-                        Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment nodeSegment = tnode.ItemData as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment;
-                        if (nodeSegment != null)
-                        {
-                            if (!nodeSegment.IsCompeleted)
-                            {
-                                allSegments.Add(nodeSegment);
-                            }
-                            if (((_table.GetModelNode(_table.SelectedNodes[i]) as CAMTableEntryNode).ItemData
-                                is Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment)
-                                 && (nodeSegment).Equals(
-                                (_table.GetModelNode(_table.SelectedNodes[i]) as CAMTableEntryNode).ItemData)
-                                
-                                )
-                            {
-                                if (nodeSegment.IsCompeleted)
-                                {
-                                    if (_editor.Selection is ArrayList)
-                                        _editor.ModifySelection(nodeSegment, false);
-                                    else
-                                        _editor.Selection = nodeSegment;
-                                }
-                                i = (i >= _table.SelectedNodes.Count - 1) ? _table.SelectedNodes.Count - 1 : i + 1;
-                            }
-                        }
-                    }
-                }
-
-                if (allSegments.Count > 0)
-                {
-                    Insertdownbtn.Enabled = false;
-                    Insertupbtn.Enabled = false;
-                    settingbtn.Enabled = false;
-                    Deletebtn.Enabled = false;
-
-                    Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment aa = (_table.GetModelNode(_table.SelectedNodes[0]) as CAMTableEntryNode).ItemData as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment;
-                    if ((aa != null) && (!aa.IsCompeleted))
-                    {
-                        if ((_table.SelectedNodes == null) || (_table.SelectedNodes.Count <= 1))
-                        {
-                            Deletebtn.Enabled = true;
-                        }
-                    }
-                }
-            }
-
-            UpdateObject(true,true,true,true);
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CAMGraphWindow));
+            this.splitContainer4 = new System.Windows.Forms.SplitContainer();
+            this.xJerkLabel = new System.Windows.Forms.Label();
+            this.pJerkLabel = new System.Windows.Forms.Label();
+            this._lJerkInfinite = new System.Windows.Forms.Label();
+            this._pbJerk = new System.Windows.Forms.PictureBox();
+            this.splitContainer5 = new System.Windows.Forms.SplitContainer();
+            this.panel1 = new System.Windows.Forms.Panel();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.xPositionLabel = new System.Windows.Forms.Label();
+            this._pbPosition = new System.Windows.Forms.PictureBox();
+            this.splitContainer2 = new System.Windows.Forms.SplitContainer();
+            this.xVelocityLabel = new System.Windows.Forms.Label();
+            this._lVelocityInfinite = new System.Windows.Forms.Label();
+            this._pbVelocity = new System.Windows.Forms.PictureBox();
+            this.splitContainer3 = new System.Windows.Forms.SplitContainer();
+            this.xAccelerationLabel = new System.Windows.Forms.Label();
+            this._lAccelerationInfinite = new System.Windows.Forms.Label();
+            this._pbAcceleration = new System.Windows.Forms.PictureBox();
+            this.panel4 = new System.Windows.Forms.Panel();
+            this.settingbtn = new System.Windows.Forms.Button();
+            this._table = new _3S.ElreVia.Controls.Controls.TreeTableView();
+            this.Insertdownbtn = new System.Windows.Forms.Button();
+            this.Insertupbtn = new System.Windows.Forms.Button();
+            this.Deletebtn = new System.Windows.Forms.Button();
+            this.graphSettingBtn = new System.Windows.Forms.Button();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.fittingSizeCkb = new System.Windows.Forms.CheckBox();
+            this.guiderbutton = new System.Windows.Forms.Button();
+            this.descriptionTooltip = new System.Windows.Forms.ToolTip(this.components);
+            this.toolTip2 = new System.Windows.Forms.ToolTip(this.components);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer4)).BeginInit();
+            this.splitContainer4.Panel1.SuspendLayout();
+            this.splitContainer4.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbJerk)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer5)).BeginInit();
+            this.splitContainer5.Panel1.SuspendLayout();
+            this.splitContainer5.Panel2.SuspendLayout();
+            this.splitContainer5.SuspendLayout();
+            this.panel1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbPosition)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer2)).BeginInit();
+            this.splitContainer2.Panel1.SuspendLayout();
+            this.splitContainer2.Panel2.SuspendLayout();
+            this.splitContainer2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbVelocity)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer3)).BeginInit();
+            this.splitContainer3.Panel1.SuspendLayout();
+            this.splitContainer3.Panel2.SuspendLayout();
+            this.splitContainer3.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbAcceleration)).BeginInit();
+            this.panel4.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitContainer4
+            // 
+            resources.ApplyResources(this.splitContainer4, "splitContainer4");
+            this.splitContainer4.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.splitContainer4.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainer4.Name = "splitContainer4";
+            // 
+            // splitContainer4.Panel1
+            // 
+            resources.ApplyResources(this.splitContainer4.Panel1, "splitContainer4.Panel1");
+            this.splitContainer4.Panel1.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer4.Panel1.Controls.Add(this.xJerkLabel);
+            this.splitContainer4.Panel1.Controls.Add(this.pJerkLabel);
+            this.splitContainer4.Panel1.Controls.Add(this._lJerkInfinite);
+            this.splitContainer4.Panel1.Controls.Add(this._pbJerk);
+            this.descriptionTooltip.SetToolTip(this.splitContainer4.Panel1, resources.GetString("splitContainer4.Panel1.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer4.Panel1, resources.GetString("splitContainer4.Panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer4.Panel1, resources.GetString("splitContainer4.Panel1.ToolTip2"));
+            // 
+            // splitContainer4.Panel2
+            // 
+            resources.ApplyResources(this.splitContainer4.Panel2, "splitContainer4.Panel2");
+            this.splitContainer4.Panel2.BackColor = System.Drawing.SystemColors.Control;
+            this.descriptionTooltip.SetToolTip(this.splitContainer4.Panel2, resources.GetString("splitContainer4.Panel2.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer4.Panel2, resources.GetString("splitContainer4.Panel2.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer4.Panel2, resources.GetString("splitContainer4.Panel2.ToolTip2"));
+            this.splitContainer4.TabStop = false;
+            this.toolTip2.SetToolTip(this.splitContainer4, resources.GetString("splitContainer4.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.splitContainer4, resources.GetString("splitContainer4.ToolTip1"));
+            this.toolTip1.SetToolTip(this.splitContainer4, resources.GetString("splitContainer4.ToolTip2"));
+            this.splitContainer4.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.SplitContainer4_MouseDoubleClick);
+            // 
+            // xJerkLabel
+            // 
+            resources.ApplyResources(this.xJerkLabel, "xJerkLabel");
+            this.xJerkLabel.Name = "xJerkLabel";
+            this.descriptionTooltip.SetToolTip(this.xJerkLabel, resources.GetString("xJerkLabel.ToolTip"));
+            this.toolTip2.SetToolTip(this.xJerkLabel, resources.GetString("xJerkLabel.ToolTip1"));
+            this.toolTip1.SetToolTip(this.xJerkLabel, resources.GetString("xJerkLabel.ToolTip2"));
+            // 
+            // pJerkLabel
+            // 
+            resources.ApplyResources(this.pJerkLabel, "pJerkLabel");
+            this.pJerkLabel.Name = "pJerkLabel";
+            this.descriptionTooltip.SetToolTip(this.pJerkLabel, resources.GetString("pJerkLabel.ToolTip"));
+            this.toolTip2.SetToolTip(this.pJerkLabel, resources.GetString("pJerkLabel.ToolTip1"));
+            this.toolTip1.SetToolTip(this.pJerkLabel, resources.GetString("pJerkLabel.ToolTip2"));
+            // 
+            // _lJerkInfinite
+            // 
+            resources.ApplyResources(this._lJerkInfinite, "_lJerkInfinite");
+            this._lJerkInfinite.BackColor = System.Drawing.SystemColors.Control;
+            this._lJerkInfinite.ForeColor = System.Drawing.Color.Red;
+            this._lJerkInfinite.Name = "_lJerkInfinite";
+            this.descriptionTooltip.SetToolTip(this._lJerkInfinite, resources.GetString("_lJerkInfinite.ToolTip"));
+            this.toolTip2.SetToolTip(this._lJerkInfinite, resources.GetString("_lJerkInfinite.ToolTip1"));
+            this.toolTip1.SetToolTip(this._lJerkInfinite, resources.GetString("_lJerkInfinite.ToolTip2"));
+            // 
+            // _pbJerk
+            // 
+            resources.ApplyResources(this._pbJerk, "_pbJerk");
+            this._pbJerk.BackColor = System.Drawing.SystemColors.Control;
+            this._pbJerk.Name = "_pbJerk";
+            this._pbJerk.TabStop = false;
+            this.descriptionTooltip.SetToolTip(this._pbJerk, resources.GetString("_pbJerk.ToolTip"));
+            this.toolTip2.SetToolTip(this._pbJerk, resources.GetString("_pbJerk.ToolTip1"));
+            this.toolTip1.SetToolTip(this._pbJerk, resources.GetString("_pbJerk.ToolTip2"));
+            this._pbJerk.Paint += new System.Windows.Forms.PaintEventHandler(this.Jerk_Paint);
+            // 
+            // splitContainer5
+            // 
+            resources.ApplyResources(this.splitContainer5, "splitContainer5");
+            this.splitContainer5.Name = "splitContainer5";
+            // 
+            // splitContainer5.Panel1
+            // 
+            resources.ApplyResources(this.splitContainer5.Panel1, "splitContainer5.Panel1");
+            this.splitContainer5.Panel1.Controls.Add(this.panel1);
+            this.descriptionTooltip.SetToolTip(this.splitContainer5.Panel1, resources.GetString("splitContainer5.Panel1.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer5.Panel1, resources.GetString("splitContainer5.Panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer5.Panel1, resources.GetString("splitContainer5.Panel1.ToolTip2"));
+            // 
+            // splitContainer5.Panel2
+            // 
+            resources.ApplyResources(this.splitContainer5.Panel2, "splitContainer5.Panel2");
+            this.splitContainer5.Panel2.Controls.Add(this.panel4);
+            this.descriptionTooltip.SetToolTip(this.splitContainer5.Panel2, resources.GetString("splitContainer5.Panel2.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer5.Panel2, resources.GetString("splitContainer5.Panel2.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer5.Panel2, resources.GetString("splitContainer5.Panel2.ToolTip2"));
+            this.toolTip2.SetToolTip(this.splitContainer5, resources.GetString("splitContainer5.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.splitContainer5, resources.GetString("splitContainer5.ToolTip1"));
+            this.toolTip1.SetToolTip(this.splitContainer5, resources.GetString("splitContainer5.ToolTip2"));
+            this.splitContainer5.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.SplitContainer5_SplitterMoved);
+            this.splitContainer5.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.SplitContainer5_MouseDoubleClick);
+            // 
+            // panel1
+            // 
+            resources.ApplyResources(this.panel1, "panel1");
+            this.panel1.BackColor = System.Drawing.SystemColors.Control;
+            this.panel1.Controls.Add(this.splitContainer1);
+            this.panel1.Name = "panel1";
+            this.toolTip1.SetToolTip(this.panel1, resources.GetString("panel1.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.panel1, resources.GetString("panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.panel1, resources.GetString("panel1.ToolTip2"));
+            // 
+            // splitContainer1
+            // 
+            resources.ApplyResources(this.splitContainer1, "splitContainer1");
+            this.splitContainer1.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.splitContainer1.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainer1.Name = "splitContainer1";
+            // 
+            // splitContainer1.Panel1
+            // 
+            resources.ApplyResources(this.splitContainer1.Panel1, "splitContainer1.Panel1");
+            this.splitContainer1.Panel1.Controls.Add(this.xPositionLabel);
+            this.splitContainer1.Panel1.Controls.Add(this._pbPosition);
+            this.descriptionTooltip.SetToolTip(this.splitContainer1.Panel1, resources.GetString("splitContainer1.Panel1.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer1.Panel1, resources.GetString("splitContainer1.Panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer1.Panel1, resources.GetString("splitContainer1.Panel1.ToolTip2"));
+            // 
+            // splitContainer1.Panel2
+            // 
+            resources.ApplyResources(this.splitContainer1.Panel2, "splitContainer1.Panel2");
+            this.splitContainer1.Panel2.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
+            this.descriptionTooltip.SetToolTip(this.splitContainer1.Panel2, resources.GetString("splitContainer1.Panel2.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer1.Panel2, resources.GetString("splitContainer1.Panel2.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer1.Panel2, resources.GetString("splitContainer1.Panel2.ToolTip2"));
+            this.splitContainer1.TabStop = false;
+            this.toolTip2.SetToolTip(this.splitContainer1, resources.GetString("splitContainer1.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.splitContainer1, resources.GetString("splitContainer1.ToolTip1"));
+            this.toolTip1.SetToolTip(this.splitContainer1, resources.GetString("splitContainer1.ToolTip2"));
+            this.splitContainer1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.SplitContainer1_MouseDoubleClick);
+            // 
+            // xPositionLabel
+            // 
+            resources.ApplyResources(this.xPositionLabel, "xPositionLabel");
+            this.xPositionLabel.Name = "xPositionLabel";
+            this.descriptionTooltip.SetToolTip(this.xPositionLabel, resources.GetString("xPositionLabel.ToolTip"));
+            this.toolTip2.SetToolTip(this.xPositionLabel, resources.GetString("xPositionLabel.ToolTip1"));
+            this.toolTip1.SetToolTip(this.xPositionLabel, resources.GetString("xPositionLabel.ToolTip2"));
+            // 
+            // _pbPosition
+            // 
+            resources.ApplyResources(this._pbPosition, "_pbPosition");
+            this._pbPosition.BackColor = System.Drawing.SystemColors.Control;
+            this._pbPosition.Name = "_pbPosition";
+            this._pbPosition.TabStop = false;
+            this.descriptionTooltip.SetToolTip(this._pbPosition, resources.GetString("_pbPosition.ToolTip"));
+            this.toolTip2.SetToolTip(this._pbPosition, resources.GetString("_pbPosition.ToolTip1"));
+            this.toolTip1.SetToolTip(this._pbPosition, resources.GetString("_pbPosition.ToolTip2"));
+            this._pbPosition.Paint += new System.Windows.Forms.PaintEventHandler(this.Position_Paint);
+            // 
+            // splitContainer2
+            // 
+            resources.ApplyResources(this.splitContainer2, "splitContainer2");
+            this.splitContainer2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.splitContainer2.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainer2.Name = "splitContainer2";
+            // 
+            // splitContainer2.Panel1
+            // 
+            resources.ApplyResources(this.splitContainer2.Panel1, "splitContainer2.Panel1");
+            this.splitContainer2.Panel1.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer2.Panel1.Controls.Add(this.xVelocityLabel);
+            this.splitContainer2.Panel1.Controls.Add(this._lVelocityInfinite);
+            this.splitContainer2.Panel1.Controls.Add(this._pbVelocity);
+            this.descriptionTooltip.SetToolTip(this.splitContainer2.Panel1, resources.GetString("splitContainer2.Panel1.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer2.Panel1, resources.GetString("splitContainer2.Panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer2.Panel1, resources.GetString("splitContainer2.Panel1.ToolTip2"));
+            // 
+            // splitContainer2.Panel2
+            // 
+            resources.ApplyResources(this.splitContainer2.Panel2, "splitContainer2.Panel2");
+            this.splitContainer2.Panel2.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer2.Panel2.Controls.Add(this.splitContainer3);
+            this.descriptionTooltip.SetToolTip(this.splitContainer2.Panel2, resources.GetString("splitContainer2.Panel2.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer2.Panel2, resources.GetString("splitContainer2.Panel2.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer2.Panel2, resources.GetString("splitContainer2.Panel2.ToolTip2"));
+            this.splitContainer2.TabStop = false;
+            this.toolTip2.SetToolTip(this.splitContainer2, resources.GetString("splitContainer2.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.splitContainer2, resources.GetString("splitContainer2.ToolTip1"));
+            this.toolTip1.SetToolTip(this.splitContainer2, resources.GetString("splitContainer2.ToolTip2"));
+            this.splitContainer2.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.SplitContainer2_MouseDoubleClick);
+            // 
+            // xVelocityLabel
+            // 
+            resources.ApplyResources(this.xVelocityLabel, "xVelocityLabel");
+            this.xVelocityLabel.Name = "xVelocityLabel";
+            this.descriptionTooltip.SetToolTip(this.xVelocityLabel, resources.GetString("xVelocityLabel.ToolTip"));
+            this.toolTip2.SetToolTip(this.xVelocityLabel, resources.GetString("xVelocityLabel.ToolTip1"));
+            this.toolTip1.SetToolTip(this.xVelocityLabel, resources.GetString("xVelocityLabel.ToolTip2"));
+            // 
+            // _lVelocityInfinite
+            // 
+            resources.ApplyResources(this._lVelocityInfinite, "_lVelocityInfinite");
+            this._lVelocityInfinite.BackColor = System.Drawing.SystemColors.Control;
+            this._lVelocityInfinite.ForeColor = System.Drawing.Color.Red;
+            this._lVelocityInfinite.Name = "_lVelocityInfinite";
+            this.descriptionTooltip.SetToolTip(this._lVelocityInfinite, resources.GetString("_lVelocityInfinite.ToolTip"));
+            this.toolTip2.SetToolTip(this._lVelocityInfinite, resources.GetString("_lVelocityInfinite.ToolTip1"));
+            this.toolTip1.SetToolTip(this._lVelocityInfinite, resources.GetString("_lVelocityInfinite.ToolTip2"));
+            // 
+            // _pbVelocity
+            // 
+            resources.ApplyResources(this._pbVelocity, "_pbVelocity");
+            this._pbVelocity.BackColor = System.Drawing.SystemColors.Control;
+            this._pbVelocity.Name = "_pbVelocity";
+            this._pbVelocity.TabStop = false;
+            this.descriptionTooltip.SetToolTip(this._pbVelocity, resources.GetString("_pbVelocity.ToolTip"));
+            this.toolTip2.SetToolTip(this._pbVelocity, resources.GetString("_pbVelocity.ToolTip1"));
+            this.toolTip1.SetToolTip(this._pbVelocity, resources.GetString("_pbVelocity.ToolTip2"));
+            this._pbVelocity.Paint += new System.Windows.Forms.PaintEventHandler(this.Velocity_Paint);
+            // 
+            // splitContainer3
+            // 
+            resources.ApplyResources(this.splitContainer3, "splitContainer3");
+            this.splitContainer3.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.splitContainer3.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainer3.Name = "splitContainer3";
+            // 
+            // splitContainer3.Panel1
+            // 
+            resources.ApplyResources(this.splitContainer3.Panel1, "splitContainer3.Panel1");
+            this.splitContainer3.Panel1.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer3.Panel1.Controls.Add(this.xAccelerationLabel);
+            this.splitContainer3.Panel1.Controls.Add(this._lAccelerationInfinite);
+            this.splitContainer3.Panel1.Controls.Add(this._pbAcceleration);
+            this.descriptionTooltip.SetToolTip(this.splitContainer3.Panel1, resources.GetString("splitContainer3.Panel1.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer3.Panel1, resources.GetString("splitContainer3.Panel1.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer3.Panel1, resources.GetString("splitContainer3.Panel1.ToolTip2"));
+            // 
+            // splitContainer3.Panel2
+            // 
+            resources.ApplyResources(this.splitContainer3.Panel2, "splitContainer3.Panel2");
+            this.splitContainer3.Panel2.BackColor = System.Drawing.SystemColors.Control;
+            this.splitContainer3.Panel2.Controls.Add(this.splitContainer4);
+            this.descriptionTooltip.SetToolTip(this.splitContainer3.Panel2, resources.GetString("splitContainer3.Panel2.ToolTip"));
+            this.toolTip1.SetToolTip(this.splitContainer3.Panel2, resources.GetString("splitContainer3.Panel2.ToolTip1"));
+            this.toolTip2.SetToolTip(this.splitContainer3.Panel2, resources.GetString("splitContainer3.Panel2.ToolTip2"));
+            this.splitContainer3.TabStop = false;
+            this.toolTip2.SetToolTip(this.splitContainer3, resources.GetString("splitContainer3.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.splitContainer3, resources.GetString("splitContainer3.ToolTip1"));
+            this.toolTip1.SetToolTip(this.splitContainer3, resources.GetString("splitContainer3.ToolTip2"));
+            this.splitContainer3.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.SplitContainer3_MouseDoubleClick);
+            // 
+            // xAccelerationLabel
+            // 
+            resources.ApplyResources(this.xAccelerationLabel, "xAccelerationLabel");
+            this.xAccelerationLabel.Name = "xAccelerationLabel";
+            this.descriptionTooltip.SetToolTip(this.xAccelerationLabel, resources.GetString("xAccelerationLabel.ToolTip"));
+            this.toolTip2.SetToolTip(this.xAccelerationLabel, resources.GetString("xAccelerationLabel.ToolTip1"));
+            this.toolTip1.SetToolTip(this.xAccelerationLabel, resources.GetString("xAccelerationLabel.ToolTip2"));
+            // 
+            // _lAccelerationInfinite
+            // 
+            resources.ApplyResources(this._lAccelerationInfinite, "_lAccelerationInfinite");
+            this._lAccelerationInfinite.BackColor = System.Drawing.SystemColors.Control;
+            this._lAccelerationInfinite.ForeColor = System.Drawing.Color.Red;
+            this._lAccelerationInfinite.Name = "_lAccelerationInfinite";
+            this.descriptionTooltip.SetToolTip(this._lAccelerationInfinite, resources.GetString("_lAccelerationInfinite.ToolTip"));
+            this.toolTip2.SetToolTip(this._lAccelerationInfinite, resources.GetString("_lAccelerationInfinite.ToolTip1"));
+            this.toolTip1.SetToolTip(this._lAccelerationInfinite, resources.GetString("_lAccelerationInfinite.ToolTip2"));
+            // 
+            // _pbAcceleration
+            // 
+            resources.ApplyResources(this._pbAcceleration, "_pbAcceleration");
+            this._pbAcceleration.BackColor = System.Drawing.SystemColors.Control;
+            this._pbAcceleration.Name = "_pbAcceleration";
+            this._pbAcceleration.TabStop = false;
+            this.descriptionTooltip.SetToolTip(this._pbAcceleration, resources.GetString("_pbAcceleration.ToolTip"));
+            this.toolTip2.SetToolTip(this._pbAcceleration, resources.GetString("_pbAcceleration.ToolTip1"));
+            this.toolTip1.SetToolTip(this._pbAcceleration, resources.GetString("_pbAcceleration.ToolTip2"));
+            this._pbAcceleration.Paint += new System.Windows.Forms.PaintEventHandler(this.Acceleration_Paint);
+            // 
+            // panel4
+            // 
+            resources.ApplyResources(this.panel4, "panel4");
+            this.panel4.BackColor = System.Drawing.SystemColors.Control;
+            this.panel4.Controls.Add(this.settingbtn);
+            this.panel4.Controls.Add(this._table);
+            this.panel4.Controls.Add(this.Insertdownbtn);
+            this.panel4.Controls.Add(this.Insertupbtn);
+            this.panel4.Controls.Add(this.Deletebtn);
+            this.panel4.ForeColor = System.Drawing.SystemColors.ControlText;
+            this.panel4.Name = "panel4";
+            this.toolTip1.SetToolTip(this.panel4, resources.GetString("panel4.ToolTip"));
+            this.descriptionTooltip.SetToolTip(this.panel4, resources.GetString("panel4.ToolTip1"));
+            this.toolTip2.SetToolTip(this.panel4, resources.GetString("panel4.ToolTip2"));
+            // 
+            // settingbtn
+            // 
+            resources.ApplyResources(this.settingbtn, "settingbtn");
+            this.settingbtn.FlatAppearance.BorderSize = 0;
+            this.settingbtn.Image = global::Lorvolin.GMProgrammer.GMCAMEditor.Properties.Resources.設定;
+            this.settingbtn.Name = "settingbtn";
+            this.descriptionTooltip.SetToolTip(this.settingbtn, resources.GetString("settingbtn.ToolTip"));
+            this.toolTip2.SetToolTip(this.settingbtn, resources.GetString("settingbtn.ToolTip1"));
+            this.toolTip1.SetToolTip(this.settingbtn, resources.GetString("settingbtn.ToolTip2"));
+            this.settingbtn.UseVisualStyleBackColor = true;
+            this.settingbtn.Click += new System.EventHandler(this.SettingBtn_Click);
+            // 
+            // _table
+            // 
+            resources.ApplyResources(this._table, "_table");
+            this._table.AllowColumnReorder = false;
+            this._table.AutoRestoreSelection = false;
+            this._table.BackColor = System.Drawing.SystemColors.Window;
+            this._table.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this._table.DoNotShrinkColumnsAutomatically = false;
+            this._table.ForceFocusOnClick = false;
+            this._table.GridLines = true;
+            this._table.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
+            this._table.HideSelection = false;
+            this._table.ImmediateEdit = false;
+            this._table.Indent = 20;
+            this._table.KeepColumnWidthsAdjusted = false;
+            this._table.Model = null;
+            this._table.MultiSelect = false;
+            this._table.Name = "_table";
+            this._table.NoSearchStrings = false;
+            this._table.OnlyWhenFocused = false;
+            this._table.OpenEditOnDblClk = true;
+            this._table.ReadOnly = false;
+            this._table.Scrollable = true;
+            this._table.ShowLines = true;
+            this._table.ShowPlusMinus = false;
+            this._table.ShowRootLines = false;
+            this._table.SmallImageList = null;
+            this._table.ToggleOnDblClk = false;
+            this.descriptionTooltip.SetToolTip(this._table, resources.GetString("_table.ToolTip"));
+            this.toolTip1.SetToolTip(this._table, resources.GetString("_table.ToolTip1"));
+            this.toolTip2.SetToolTip(this._table, resources.GetString("_table.ToolTip2"));
+            // 
+            // Insertdownbtn
+            // 
+            resources.ApplyResources(this.Insertdownbtn, "Insertdownbtn");
+            this.Insertdownbtn.FlatAppearance.BorderSize = 0;
+            this.Insertdownbtn.Image = global::Lorvolin.GMProgrammer.GMCAMEditor.Properties.Resources.InsertDown;
+            this.Insertdownbtn.Name = "Insertdownbtn";
+            this.descriptionTooltip.SetToolTip(this.Insertdownbtn, resources.GetString("Insertdownbtn.ToolTip"));
+            this.toolTip2.SetToolTip(this.Insertdownbtn, resources.GetString("Insertdownbtn.ToolTip1"));
+            this.toolTip1.SetToolTip(this.Insertdownbtn, resources.GetString("Insertdownbtn.ToolTip2"));
+            this.Insertdownbtn.UseVisualStyleBackColor = true;
+            this.Insertdownbtn.Click += new System.EventHandler(this.Insertdownbtn_Click);
+            // 
+            // Insertupbtn
+            // 
+            resources.ApplyResources(this.Insertupbtn, "Insertupbtn");
+            this.Insertupbtn.BackColor = System.Drawing.SystemColors.Control;
+            this.Insertupbtn.FlatAppearance.BorderSize = 0;
+            this.Insertupbtn.Image = global::Lorvolin.GMProgrammer.GMCAMEditor.Properties.Resources.InsertUp;
+            this.Insertupbtn.Name = "Insertupbtn";
+            this.descriptionTooltip.SetToolTip(this.Insertupbtn, resources.GetString("Insertupbtn.ToolTip"));
+            this.toolTip2.SetToolTip(this.Insertupbtn, resources.GetString("Insertupbtn.ToolTip1"));
+            this.toolTip1.SetToolTip(this.Insertupbtn, resources.GetString("Insertupbtn.ToolTip2"));
+            this.Insertupbtn.UseVisualStyleBackColor = false;
+            this.Insertupbtn.Click += new System.EventHandler(this.Insertupbtn_Click);
+            // 
+            // Deletebtn
+            // 
+            resources.ApplyResources(this.Deletebtn, "Deletebtn");
+            this.Deletebtn.FlatAppearance.BorderSize = 0;
+            this.Deletebtn.Name = "Deletebtn";
+            this.descriptionTooltip.SetToolTip(this.Deletebtn, resources.GetString("Deletebtn.ToolTip"));
+            this.toolTip2.SetToolTip(this.Deletebtn, resources.GetString("Deletebtn.ToolTip1"));
+            this.toolTip1.SetToolTip(this.Deletebtn, resources.GetString("Deletebtn.ToolTip2"));
+            this.Deletebtn.UseVisualStyleBackColor = true;
+            this.Deletebtn.Click += new System.EventHandler(this.Deletebtn_Click);
+            // 
+            // graphSettingBtn
+            // 
+            resources.ApplyResources(this.graphSettingBtn, "graphSettingBtn");
+            this.graphSettingBtn.Name = "graphSettingBtn";
+            this.descriptionTooltip.SetToolTip(this.graphSettingBtn, resources.GetString("graphSettingBtn.ToolTip"));
+            this.toolTip2.SetToolTip(this.graphSettingBtn, resources.GetString("graphSettingBtn.ToolTip1"));
+            this.toolTip1.SetToolTip(this.graphSettingBtn, resources.GetString("graphSettingBtn.ToolTip2"));
+            this.graphSettingBtn.UseVisualStyleBackColor = true;
+            this.graphSettingBtn.Click += new System.EventHandler(this.GraphSetting_Click);
+            // 
+            // fittingSizeCkb
+            // 
+            resources.ApplyResources(this.fittingSizeCkb, "fittingSizeCkb");
+            this.fittingSizeCkb.Name = "fittingSizeCkb";
+            this.descriptionTooltip.SetToolTip(this.fittingSizeCkb, resources.GetString("fittingSizeCkb.ToolTip"));
+            this.toolTip2.SetToolTip(this.fittingSizeCkb, resources.GetString("fittingSizeCkb.ToolTip1"));
+            this.toolTip1.SetToolTip(this.fittingSizeCkb, resources.GetString("fittingSizeCkb.ToolTip2"));
+            this.fittingSizeCkb.UseVisualStyleBackColor = true;
+            this.fittingSizeCkb.Click += new System.EventHandler(this.FittingSizeCkb_Click);
+            // 
+            // guiderbutton
+            // 
+            resources.ApplyResources(this.guiderbutton, "guiderbutton");
+            this.guiderbutton.BackColor = System.Drawing.SystemColors.Control;
+            this.guiderbutton.FlatAppearance.BorderSize = 0;
+            this.guiderbutton.Name = "guiderbutton";
+            this.descriptionTooltip.SetToolTip(this.guiderbutton, resources.GetString("guiderbutton.ToolTip"));
+            this.toolTip2.SetToolTip(this.guiderbutton, resources.GetString("guiderbutton.ToolTip1"));
+            this.toolTip1.SetToolTip(this.guiderbutton, resources.GetString("guiderbutton.ToolTip2"));
+            this.guiderbutton.UseVisualStyleBackColor = false;
+            this.guiderbutton.Click += new System.EventHandler(this.Guider_Click);
+            // 
+            // CAMGraphWindow
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AccessibleRole = System.Windows.Forms.AccessibleRole.None;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.SystemColors.Control;
+            this.Controls.Add(this.guiderbutton);
+            this.Controls.Add(this.fittingSizeCkb);
+            this.Controls.Add(this.graphSettingBtn);
+            this.Controls.Add(this.splitContainer5);
+            this.Name = "CAMGraphWindow";
+            this.toolTip2.SetToolTip(this, resources.GetString("$this.ToolTip"));
+            this.toolTip1.SetToolTip(this, resources.GetString("$this.ToolTip1"));
+            this.descriptionTooltip.SetToolTip(this, resources.GetString("$this.ToolTip2"));
+            this.SizeChanged += new System.EventHandler(this.CAMGraphWindow_SizeChanged);
+            this.splitContainer4.Panel1.ResumeLayout(false);
+            this.splitContainer4.Panel1.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer4)).EndInit();
+            this.splitContainer4.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this._pbJerk)).EndInit();
+            this.splitContainer5.Panel1.ResumeLayout(false);
+            this.splitContainer5.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer5)).EndInit();
+            this.splitContainer5.ResumeLayout(false);
+            this.panel1.ResumeLayout(false);
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel1.PerformLayout();
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
+            this.splitContainer1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this._pbPosition)).EndInit();
+            this.splitContainer2.Panel1.ResumeLayout(false);
+            this.splitContainer2.Panel1.PerformLayout();
+            this.splitContainer2.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer2)).EndInit();
+            this.splitContainer2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this._pbVelocity)).EndInit();
+            this.splitContainer3.Panel1.ResumeLayout(false);
+            this.splitContainer3.Panel1.PerformLayout();
+            this.splitContainer3.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer3)).EndInit();
+            this.splitContainer3.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this._pbAcceleration)).EndInit();
+            this.panel4.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
 
         }
-
-
-        private void CAMGraphWindow_DisableMultiSelectEvent()
-        {
-
-            //模拟鼠标单击 以使DataGridView的滚动条正常响应操作
-            mouse_event(0x2, 0, 0, 0, 0);
-            mouse_event(0x4, 0, 0, 0, 0);
-
-
-        }
-
-        //句柄卸载事件处理
-        void OnHandelDestroyed(object sender, EventArgs e)
-        {
-            timer.Stop();
-
-            SaveOptions();
-        }
-
-        //鼠标双击分割条事件
-        private void SplitContainer5_MouseDoubleClick(object sender, MouseEventArgs e)
-        {
-            splitContainer5.SplitterDistance = (int)((splitContainer5.Width - splitContainer5.SplitterWidth) * 0.6);
-        }
-
- 
-
-        //在选择项之前增加一条同样的轨迹
-        private void Insertupbtn_Click(object sender, EventArgs e)
-        {
-            if (_table.SelectedNodes == null)
-            {
-                return;
-            }
-
-            int row = _table.GetRowOfNode(_table.SelectedNodes[0]);
-            _3S.ElreVia.CAMObject.ICAMObject segobject = _editor.GetCAMObject(true);
-            if (row > 0)
-            {
-                if (segobject != null)
-                {
-                    _editor.SaveCAMForUndo(segobject);
-                    (segobject as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMObject).InsertSegment(segobject.GetSegment(row - 2) as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment);
-                }
-            }
-
-            _editor.UpdateTabWindows();
-        }
-
-        //在选择项之后增加一条同样的轨迹
-        private void Insertdownbtn_Click(object sender, EventArgs e)
-        {
-            if (_table.SelectedNodes.Count <= 0)
-                return;
-            int row = _table.GetRowOfNode(_table.SelectedNodes[0]);
-            _3S.ElreVia.CAMObject.ICAMObject segobject = _editor.GetCAMObject(true);
-            if (segobject != null)
-            {
-
-                _editor.SaveCAMForUndo(segobject);
-                (segobject as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMObject).InsertSegment(segobject.GetSegment(row - 1) as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment);
-            }
-            _editor.UpdateTabWindows();
-        }
-
-        //删除选择的所有轨迹
-        private void Deletebtn_Click(object sender, EventArgs e)
-        {
-            if (_table.SelectedNodes.Count <= 0)
-                return;
-
-            _3S.ElreVia.CAMObject.ICAMObject segobject = _editor.GetCAMObject(true);
-            _editor.SaveCAMForUndo(segobject);
-            try
-            {
-                List<_3S.ElreVia.CAMObject.ICAMSegment> list = new List<_3S.ElreVia.CAMObject.ICAMSegment>();
-                for (int num = _table.SelectedNodes.Count - 1; num >= 0; num--)
-                {
-                    int row = _table.GetRowOfNode(_table.SelectedNodes[num]);
-                    list.Add(segobject.GetSegment(row - 1));
-                }
-                segobject.DeleteObject(list);
-            }
-            catch (Exception ex)
-            {
-                _3S.ElreVia.Controls.MessageBoxes.DisplayMessage.Error(ex.Message);
-            }
-
-            _editor.Selection = null;
-
-            deleteSegmentFlag = true;
-            _editor.UpdateTabWindows();
-            deleteSegmentFlag = false;
-            OnSelectionChanged(null, null);
-        }
-
-
-        //从设置文件中获取各种值
-        private void GetHistoryValue()
-        {
-            splitContainer1.SplitterDistance = OptionsHelper.PositionHeight;
-            if (splitContainer1.SplitterDistance < 25)
-            {
-                splitContainer1.SplitterDistance = 25;
-            }
-
-            splitContainer2.SplitterDistance = OptionsHelper.VelocityHeight;
-            if (splitContainer2.SplitterDistance < 25)
-            {
-                splitContainer2.SplitterDistance = 25;
-            }
-
-            if (OptionsHelper.AccelerationHeight < 25)
-            {
-                OptionsHelper.AccelerationHeight = 25;
-            }
-            splitContainer3.SplitterDistance = OptionsHelper.AccelerationHeight;
-            if (OptionsHelper.JerkHeight < 25)
-            {
-                OptionsHelper.JerkHeight = 25;
-            }
-            splitContainer4.SplitterDistance = OptionsHelper.JerkHeight;
-
-            splitContainer5.SplitterDistance =(int)(OptionsHelper.SpliterDistance * splitContainer5.Width*1);
-
-
-        }
-
-        //保存制定控件的高度属性
-        void SetHistoryValue()
-        {
-            split1distance = splitContainer1.SplitterDistance;
-            split2distance = splitContainer2.SplitterDistance;
-            split3distance = splitContainer3.SplitterDistance;
-            split4distance = splitContainer4.SplitterDistance;
-            panelHeight = split1distance + split2distance + split3distance + split4distance;
-        }
-
-        //设置显示横坐标的lable位置相对于控件
-        private void SetAxisLabelLocation()
-        {
-            xPositionLabel.Top = _pbPosition.Height - 15;
-            xVelocityLabel.Top = _pbVelocity.Height - 15;
-            xAccelerationLabel.Top = _pbAcceleration.Height - 15;
-            xJerkLabel.Top = _pbJerk.Height - 15;
-        }
-
-        //设置默认的控件高度
-        void SetFittingValue()
-        {
-            int defaultHeight = 0;
-            defaultHeight = (GetSplit1Distance() < 25) ? 25 : GetSplit1Distance();
-            splitContainer1.SplitterDistance = defaultHeight;
-            splitContainer1.ResumeLayout();
-            defaultHeight = (GetSplit2Distance() < 25) ? 25 : GetSplit2Distance();
-            splitContainer2.SplitterDistance = defaultHeight;
-            splitContainer2.ResumeLayout();
-            defaultHeight = (GetSplit3Distance() < 25) ? 25 : GetSplit3Distance();
-            splitContainer3.SplitterDistance = defaultHeight;
-            splitContainer3.ResumeLayout();
-            defaultHeight = (GetSplit4Distance() < 25) ? 25 : GetSplit4Distance();
-            splitContainer4.SplitterDistance = defaultHeight;
-            splitContainer4.ResumeLayout();
-        }
-
-        //拉长所有控件的高度
-        int GetSaftyHeight()
-        {
-            int newPanelHeight = -1;
-            int val = -1;
-            double ratio = 0;
-            if (split1distance <= split2distance) val = split1distance;
-            else val = split2distance;
-            if (split3distance <= val) val = split3distance;
-            if (split4distance <= val) val = split4distance;
-            //历史最大拉长比例
-            ratio = (double)25 / (double)val;
-            newPanelHeight = (int)(ratio * (split1distance + split2distance + split3distance + split4distance));
-            return newPanelHeight;
-        }
-
-        private void OTreeTableViewMouseUp(object sender, MouseEventArgs e)
-        {
-            if (e.Button != MouseButtons.Right)
-                return;
-
-            if (_table.SelectedNodes.Count == 0)
-                return;
-
-            if (null == contextMenu) return;
-            contextMenu.Show(_table, e.Location);
-            foreach (ToolStripItem ts in contextMenu.Items)
-            {
-                if (ts.Text.Equals(Properties.Resources.CAMTableInsertUpbtnName))
-                {
-                    ts.Enabled = Insertupbtn.Enabled;
-                }
-                if (ts.Text.Equals(Properties.Resources.CAMTableInsertDownbtnName))
-                {
-                    ts.Enabled = Insertdownbtn.Enabled;
-                }
-                if (ts.Text.Equals(Properties.Resources.CAMTableDeletebtnName))
-                {
-                    ts.Enabled = Deletebtn.Enabled;
-                }
-
-            }
-
-        }
-
-        private void OnContextMenuItemClick(object sender, EventArgs e)
-        {
-            ToolStripMenuItem item = sender as ToolStripMenuItem;
-            if (item.Text.Equals(Properties.Resources.CAMTableInsertUpbtnName))
-            {
-                Insertupbtn_Click(null, null);
-            }
-            if (item.Text.Equals(Properties.Resources.CAMTableInsertDownbtnName))
-            {
-                Insertdownbtn_Click(null, null);
-            }
-            if (item.Text.Equals(Properties.Resources.CAMTableDeletebtnName))
-            {
-                Deletebtn_Click(null, null);
-            }
-        }
-
-
-        //向对应的pictureBox控件写值
-        private void Position_Paint(object sender, PaintEventArgs e)
-        {
-            e.Graphics.DrawString(Properties.Resources.Graph_SlavePos, new System.Drawing.Font("Arial", 8),
-            new System.Drawing.SolidBrush(System.Drawing.Color.Black), 15, 10, new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
-        }
-
-        //向对应的pictureBox控件写值
-        private void Velocity_Paint(object sender, PaintEventArgs e)
-        {
-            e.Graphics.DrawString(Properties.Resources.Graph_SlaveVel, new System.Drawing.Font("Arial", 8),
-            new System.Drawing.SolidBrush(System.Drawing.Color.Black), 15, 10, new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
-
-        }
-
-        //向对应的pictureBox控件写值
-        private void Acceleration_Paint(object sender, PaintEventArgs e)
-        {
-            e.Graphics.DrawString(Properties.Resources.Graph_SlaveAcc, new System.Drawing.Font("Arial", 8),
-            new System.Drawing.SolidBrush(System.Drawing.Color.Black), 15, 10, new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
-
-        }
-
-        //向对应的pictureBox控件写值
-        private void Jerk_Paint(object sender, PaintEventArgs e)
-        {
-            e.Graphics.DrawString(Properties.Resources.Graph_SlaveJerk, new System.Drawing.Font("Arial", 8),
-            new System.Drawing.SolidBrush(System.Drawing.Color.Black), 15, 10, new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
-
-        }
-
-        private void SettingBtn_Click(object sender, EventArgs e)
-        {
-            Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment cs = (_table.GetModelNode(_table.SelectedNodes[0]) as CAMTableEntryNode).ItemData as Lorvolin.GMCProgrammer.GM.GMCAMObject.IGMCAMSegment;
-            if (cs != null && cs.IsCompeleted)
-            {
-                if (cs.SegmentType.Contains("Floating Trapezoid"))
-                {
-                    _3S.ElreVia.CAMObject.ICAMObject inobject = _editor.GetCAMObject(true);
-                    _editor.SaveCAMDataDataForRevert(inobject);
-                    TrapezoidDialog td = new TrapezoidDialog(_table.GetModelNode(_table.SelectedNodes[0]), inobject, _editor);
-                    td.ShowDialog();
-                    _editor.RevertCAMDataData();
-                }
-            }
-        }
-
-        private void CAMGraphWindow_SizeChanged(object sender, EventArgs e)
-        {
-            if (fittingSizeCkb.Checked)
-            {
-                //when size change each time , determine windowMoveFlag is big or small,this flag will be used
-                windowMoveFlag = (ushort)((windowMoveFlag >= 65535) ? 0 : windowMoveFlag + 1);
-                time = DateTime.Now;
-            }
-
-        }
-
-        private void FittingSizeCkb_Click(object sender, EventArgs e)
-        {
-            if (fittingSizeCkb.Checked)
-            {
-                ChangeSize(true);
-            }
-        }
-
-        //适应窗口大小
-        void ChangeSize(bool skip = false)
-        {
-            //拉长之前的控件最大高度
-            int saftyHeight = GetSaftyHeight();
-            saftyHeight += graphSettingBtn.Location.Y + graphSettingBtn.Height + 30
-                + splitContainer1.SplitterWidth + splitContainer2.SplitterWidth
-                + splitContainer3.SplitterWidth + splitContainer4.SplitterWidth + 20;
-            if (this.Height <= saftyHeight || this.Width <= 190) { return; }
-            if (!skip && winHeight == this.Height && winWidth == this.Width)
-            {
-                return;
-            }
-            _setFittingFlag = false;
-            fittingSizeFlag = true;
-            splitContainer5.Width = this.Width - 20;
-            this.AutoScroll = true;
-            DoLayout(false);
-            fittingSizeFlag = false;
-            this.AutoScroll = false;
-            SetHistoryValue();
-        }
-
-        private void Guider_Click(object sender, EventArgs e)
-        {
-            var guider = _editor.CreatGuider();
-            if (guider.Visible)
-            {
-                guider.Hide();
-            }
-            else
-            {
-                guider.Show();
-            }
-            splitContainer1.Focus();
-        }
-
-        //查找小数点位置并且取出小数数值
-        double Parse(string s)
-        {
-            _3S.ElreVia.Core.LanguageModel.IConverterFromIEC conv = APEnvironment.LanguageModelMgr.GetConverterFromIEC();
-            double result = 0;
-            try
-            {
-                if (s.IndexOf('.') == -1)
-                {
-                    result = long.Parse(s);
-                }
-                else
-                {
-                    object value;
-                    _3S.ElreVia.Core.LanguageModel.TypeClass typeClass;
-                    int index = s.IndexOf('.');
-                    if (index == s.Length - 1)
-                    {
-                        string temp = s + "0";
-                        conv.GetReal(temp, out value, out typeClass);
-                    }
-                    else
-                    {
-                        conv.GetReal(s, out value, out typeClass);
-                    }
-                    result = (double)value;
-                }
-            }
-            catch
-            {
-                result = 0;
-            }
-            return result;
-        }
-
-        #region Component Designer generated code
-
-        /// <summary> 
-        /// 清理所有正在使用的资源。
-        /// </summary>
-        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-
-        #endregion
     }
 }
