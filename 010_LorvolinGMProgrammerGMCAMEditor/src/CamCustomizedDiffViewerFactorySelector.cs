@@ -15,21 +15,21 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
             // Other object types pass through unchanged.
             if (typeof(IGMCAMObject).IsAssignableFrom(objectType))
             {
-                var aaa = new List<Guid>();
+                var guidsToRemove = new List<Guid>();
                 foreach (Guid guid in embeddedDiffViewerFactoryGuids)
                 {
                     // Guid.ToString() gives lowercase digits without braces, so the literal is
                     // lowered to compare equal.
                     if (!guid.ToString().Equals("78527D86-2692-4979-AF21-EB60A441039C".ToLower()))
                     {
-                        aaa.Add(guid);
+                        guidsToRemove.Add(guid);
                     }
                 }
-                if (aaa.Count > 0)
+                if (guidsToRemove.Count > 0)
                 {
                     // Removal runs after the scan because changing the list inside its own foreach
                     // would throw.
-                    foreach (Guid guidRemove in aaa)
+                    foreach (Guid guidRemove in guidsToRemove)
                     {
                         embeddedDiffViewerFactoryGuids.Remove(guidRemove);
                     }
