@@ -6,6 +6,7 @@ using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Host;
 using Lorvolin.GMCProgrammer.GM.GMCAMObject;
 using Lorvolin.GMProgrammer.GM.Main;
@@ -238,6 +239,14 @@ namespace GMProgrammer.Tests
                 Assert.Equal(CAMCompileType.OneDim, cam.Properties.CompileType);
                 // Saving asks to delete the tappet outside the master range.
                 Assert.Equal(new[] { 50.0 }, Enumerable.Range(0, cam.GetTappetTrack(0).NumberOfTappets).Select(i => cam.GetTappetTrack(0).GetTappet(i).X));
+
+                // A page set up without the dialog's buttons reloads.
+                using (var page = new CAMPropertiesControl())
+                {
+                    var editor = new PageEditor { ProjectHandle = handle, ObjectGuid = guid };
+                    page.Initialize(editor);
+                    page.Reload();
+                }
             }
         }
 
@@ -247,6 +256,15 @@ namespace GMProgrammer.Tests
             guid = cam.MetaObject.ObjectGuid;
             var project = (HostProject)SystemInstances.Engine.Projects.PrimaryProject;
             project.SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(handle, Guid.Empty).GetNode(guid) };
+        }
+
+        /// <summary>An editor of the cam, other than the properties dialog.</summary>
+        private class PageEditor : IEditor
+        {
+            public int ProjectHandle { get; set; }
+            public Guid ObjectGuid { get; set; }
+            public void SetObject(int nProjectHandle, Guid objectGuid) { }
+            public void Reload() { }
         }
 
         private static T Find<T>(Control parent, string name) where T : Control

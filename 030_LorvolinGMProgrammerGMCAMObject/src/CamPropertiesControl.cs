@@ -112,7 +112,8 @@ namespace Lorvolin.GMProgrammer.GMCAMObject {
                 _coToModify = null;
                 _coCopy = null;
 
-                _btApply.Enabled = false;
+                if (_btApply != null)
+                    _btApply.Enabled = false;
                 buttonIndex = rbPolynomial.Checked ? 0 : rbOneDim.Checked ? 1 : 2;
             }
         }
