@@ -6,6 +6,7 @@ using _3S.ElreVia.CAMObject;
 using _3S.ElreVia.Core;
 using _3S.ElreVia.Core.Commands;
 using _3S.ElreVia.Core.Components;
+using _3S.ElreVia.Core.Objects;
 using _3S.ElreVia.Core.Views;
 using _3S.ElreVia.Host;
 using Lorvolin.GMCProgrammer.GM.GMCAMObject;
@@ -240,13 +241,18 @@ namespace GMProgrammer.Tests
                 // Saving asks to delete the tappet outside the master range.
                 Assert.Equal(new[] { 50.0 }, Enumerable.Range(0, cam.GetTappetTrack(0).NumberOfTappets).Select(i => cam.GetTappetTrack(0).GetTappet(i).X));
 
-                // A page set up without the dialog's buttons reloads.
+                // A page set up without the dialog's buttons reloads; one whose editor cannot fetch
+                // the cam to modify takes a change and leaves the cam as it is.
                 using (var page = new CAMPropertiesControl())
                 {
                     var editor = new PageEditor { ProjectHandle = handle, ObjectGuid = guid };
                     page.Initialize(editor);
                     page.Reload();
+                    page.Initialize(editor, new Button(), new Button());
+                    Find<CheckBox>(page, "cbPeriodic").Checked = false;
+                    page.Save(true);
                 }
+                Assert.True(cam.Periodic);
             }
         }
 
@@ -258,13 +264,14 @@ namespace GMProgrammer.Tests
             project.SelectedSVNodes = new[] { SystemInstances.ObjectMgr.GetStructuredView(handle, Guid.Empty).GetNode(guid) };
         }
 
-        /// <summary>An editor of the cam, other than the properties dialog.</summary>
+        /// <summary>An editor of the cam, other than the properties dialog, that cannot fetch it to modify.</summary>
         private class PageEditor : IEditor
         {
             public int ProjectHandle { get; set; }
             public Guid ObjectGuid { get; set; }
             public void SetObject(int nProjectHandle, Guid objectGuid) { }
             public void Reload() { }
+            public IMetaObject GetObjectToModify() => null;
         }
 
         private static T Find<T>(Control parent, string name) where T : Control

@@ -154,7 +154,7 @@ namespace Lorvolin.GMProgrammer.GMCAMObject {
 
         public IMetaObject GetObjectToModify() {
             IMetaObject mo = editor.GetObjectToModify();
-            IGMCAMObject cao = mo.Object as IGMCAMObject;
+            IGMCAMObject cao = mo?.Object as IGMCAMObject;
             if (cao != null) {
                 // Segments are brought up to date for splines each time an object to modify is
                 // fetched.
