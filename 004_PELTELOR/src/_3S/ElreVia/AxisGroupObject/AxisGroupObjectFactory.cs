@@ -333,12 +333,12 @@ namespace _3S.ElreVia.AxisGroupObject
 				{
 					// Create POU
 					const string stPrgName = stTaskBaseName + "_PlanningPrg";
-					bool boCreatedPOU;
-					ObjHelper.FindOrCreatePOU(nProj, gdParent, stPrgName, "PROGRAM " + stPrgName, ";", out boCreatedPOU);
+					bool boExistedPOU;
+					ObjHelper.FindOrCreatePOU(nProj, gdParent, stPrgName, "PROGRAM " + stPrgName, ";", out boExistedPOU);
 
-					// A call is added only when the program already existed; a newly created
-					// program is not given a call at this point.
-					if (!boCreatedPOU)
+					// A call is added only when the program was newly created; a program that
+					// already existed is not given a call at this point.
+					if (!boExistedPOU)
 					{
 						ObjHelper.AddTaskCall(nProj, gdTask, stPrgName);
 					}
