@@ -98,6 +98,10 @@ namespace GMProgrammer.Tests
                 editor.Mailbox.Visible = true;
 
                 Assert.False(editor.Mailbox.Visible);
+
+                // A master editor whose controls lack that path is passed over by the ticks.
+                editor.Controls.Clear();
+                Pump(600);
             }
         }
 

@@ -89,18 +89,23 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialogVisualization
                 Engine.Frame.EditorViewInFront?.Caption == "EtherCAT_Master")
             {
                 // The mailbox panel is reached by a fixed child path where every level is index 0;
-                // if the editor's layout changes, this test fails quietly and nothing is hidden.
-                if (typeof(Panel).IsAssignableFrom(Engine.Frame.EditorViewInFront
-                    .Control?.Controls[0]?.Controls[0]?.Controls[0].Controls[0]?.Controls[0]?.Controls["_panelMailbox"]?.GetType()))
+                // if the editor's layout changes, a missing level throws, and the empty catch
+                // below skips that tick, so nothing is hidden.
+                try
                 {
-                    var panel = (Panel)Engine.Frame.EditorViewInFront
-                    .Control?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls["_panelMailbox"];
+                    if (typeof(Panel).IsAssignableFrom(Engine.Frame.EditorViewInFront
+                        .Control?.Controls[0]?.Controls[0]?.Controls[0].Controls[0]?.Controls[0]?.Controls["_panelMailbox"]?.GetType()))
+                    {
+                        var panel = (Panel)Engine.Frame.EditorViewInFront
+                        .Control?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls[0]?.Controls["_panelMailbox"];
 
-                    // This runs on every 250 ms tick while the editor is in front; the handler is
-                    // attached once, and any attempt to show the panel sets it back to hidden.
-                    panel.VisibleChanged -= HidePanel;
-                    panel.VisibleChanged += HidePanel;
+                        // This runs on every 250 ms tick while the editor is in front; the handler is
+                        // attached once, and any attempt to show the panel sets it back to hidden.
+                        panel.VisibleChanged -= HidePanel;
+                        panel.VisibleChanged += HidePanel;
+                    }
                 }
+                catch { }
             }
         }
         private void HidePanel(object sender, EventArgs e)
