@@ -6,6 +6,7 @@ using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
+using System.Threading;
 using Deployment.Repository;
 using Deployment.Repository.Setup;
 using Deployment.Repository.Setup.Virtual;
@@ -58,6 +59,25 @@ namespace GMProgrammer.Tests
             using (var browseData = await all.GetBrowseDataAsync())
                 Assert.Equal(2, new SetupHandler(environment).GetBrowseData(browseData).SelectMany(item => item.Collection).Count());
             Assert.True(File.Exists(Path.Combine(browseFolder, "BrowseData", "second", "__BrowseData")));
+        });
+
+        [Fact]
+        public void CombinedBrowseDataRefreshPassesOnCancellationAndTheCauseOfAFailure() => Run(async () =>
+        {
+            var source = NewStorage(out var sourceFolder);
+            var browseFile = NewFolder();
+            await source.CreateObjectAsync("Tool 2021.2.1.exe", Text("setup"), default);
+            File.WriteAllText(browseFile, "a file where the browse data folder belongs");
+            var all = new ConfigurationBasedSetupRepositoryCollection(Configuration(
+                ("storages:0:name", "source"), ("storages:0:path", sourceFolder), ("storages:1:name", "browse"), ("storages:1:path", browseFile),
+                ("Setup:0:name", "local"), ("Setup:0:type", "Local"), ("Setup:0:storage", "source"),
+                ("Setup:1:name", "all"), ("Setup:1:type", "Combined"), ("Setup:1:sourceRepositories:0", "local"),
+                ("Setup:1:browseDataStorage", "browse")), _ => { }, new TestEnvironment(), null, null)["all"];
+
+            var cancelled = await Assert.ThrowsAsync<RepositoryException>(() => all.GetBrowseDataAsync(cancellationToken: new CancellationToken(true)));
+            Assert.IsAssignableFrom<OperationCanceledException>(cancelled.InnerException);
+            var failure = await Assert.ThrowsAsync<RepositoryException>(() => all.GetBrowseDataAsync());
+            Assert.IsAssignableFrom<IOException>(failure.InnerException);
         });
 
         [Fact]

@@ -149,11 +149,11 @@ namespace Deployment.Repository.Virtual
                 _invalidationTimeout = Environment.Scheduler.Now.AddHours(6);
                 return await DownloadBrowseDataAsync(null, progress, cancellationToken, allowRedirection);
             }
-            catch
+            catch (Exception ex)
             {
-                // Any failure during the refresh, cancellation included, comes out as
-                // NotSupportedException and the original exception is not kept.
-                throw new NotSupportedException();
+                // Any failure during the refresh, cancellation included, comes out as a
+                // repository exception that keeps the original exception, as the sources do.
+                throw RepositoryException.Wrap(ex);
             }
         }
 
