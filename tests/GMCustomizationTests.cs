@@ -75,9 +75,12 @@ namespace GMProgrammer.Tests
                 panel.Commands.Nodes.Add(new TreeTableViewNode(new IconLabelTreeTableViewCellData(0, "Options")));
                 object customizer = ComponentManager.Singleton.CreateInstance(CustomizationDialog);
 
-                customizer.GetType().GetMethod("CustomizeCommandPanel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customizer, new object[] { panel });
+                MethodInfo customize = customizer.GetType().GetMethod("CustomizeCommandPanel", BindingFlags.NonPublic | BindingFlags.Instance);
+                customize.Invoke(customizer, new object[] { panel });
+                customize.Invoke(customizer, new object[] { panel });
 
                 Assert.Equal(new object[] { gm }, panel.Categories.Nodes.Select(n => n.CellValues[0]));
+                Assert.Equal(1, panel.SelectionWatchers);
                 panel.Categories.SelectedNodes.Add(panel.Categories.Nodes[0]);
                 panel.RaiseSelectionChanged();
                 Assert.Equal(new object[] { "Options" }, panel.Commands.Nodes.Select(n => ((IconLabelTreeTableViewCellData)n.CellValues[0]).Label));
@@ -149,6 +152,8 @@ namespace GMProgrammer.Tests
         public TreeTableView Commands { get; } = new TreeTableView { Name = "_commandsTreeTableView" };
 
         public void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, EventArgs.Empty);
+
+        public int SelectionWatchers => SelectionChanged.GetInvocationList().Length;
     }
 
     [TypeGuid("{A8F489B6-40A2-46C5-8ED4-971E50982C84}")]

@@ -263,8 +263,10 @@ namespace Lorvolin.GMProgrammer.GMCustomizationDialog
 
                     EventInfo eventInfo = controlType.GetEvent("SelectionChanged");
                     // SelectionChanged is subscribed so commands are filtered each time a category
-                    // is picked, since the commands list is refilled on selection. Each call adds
-                    // another subscription to the same panel.
+                    // is picked, since the commands list is refilled on selection. The add-command
+                    // dialog is customized on every tick, so an earlier subscription is removed
+                    // first and the panel keeps one.
+                    eventInfo.RemoveEventHandler(commandPanel, new EventHandler(this.CommandPanelSelectionChanged));
                     eventInfo.AddEventHandler(commandPanel, new EventHandler(this.CommandPanelSelectionChanged));
                 }
                 catch
