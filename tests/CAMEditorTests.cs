@@ -160,6 +160,17 @@ namespace GMProgrammer.Tests
                 Assert.Equal(1, track.NumberOfTappets);
                 Assert.Equal(180, track.GetTappet(0).X, 0);
                 Assert.Same(track.GetTappet(0), editor.Selection);
+
+                // A press on the tappet's arrow, held and released further on in the row, turns
+                // its direction and does not move it.
+                int arrow = _3S.ElreVia.CAMEditor.Common.TAPPETSIZE - _3S.ElreVia.CAMEditor.Common.TAPPETARROWSIZE / 2;
+                var press = new MouseEventArgs(MouseButtons.Left, 1, click.X + arrow, click.Y + arrow, 0);
+                typeof(CAMTappetWindow).GetMethod("eh_MouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tappetWindow, new object[] { rows, press });
+                System.Threading.Thread.Sleep(350);
+                var release = new MouseEventArgs(MouseButtons.Left, 1, band.X + band.Width * 3 / 4, click.Y, 0);
+                typeof(CAMTappetWindow).GetMethod("eh_MouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tappetWindow, new object[] { rows, release });
+                Assert.Equal(CAMTappetActionType.Direction, track.GetTappet(0).PositivePass.ActionType & CAMTappetActionType.Direction);
+                Assert.Equal(180, track.GetTappet(0).X, 0);
             }
         }
 

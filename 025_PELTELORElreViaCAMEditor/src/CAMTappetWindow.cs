@@ -425,8 +425,8 @@ namespace _3S.ElreVia.CAMEditor
             ts = DateTime.Now - _dtTimeClick;
 
             // No final update when the release comes shortly after the press, so a plain click
-            // does not shift the tappet.
-            if (e.Button == MouseButtons.Left && ts.TotalMilliseconds > 300)
+            // does not shift the tappet, nor when no drag was armed (e.g. a press on an arrow).
+            if (e.Button == MouseButtons.Left && ts.TotalMilliseconds > 300 && _iMouseDragState != 0)
             {
                 UpdateTappetWithActualPosition(e.X, e.Y);
             }
