@@ -171,6 +171,9 @@ namespace GMProgrammer.Tests
                 typeof(CAMTappetWindow).GetMethod("eh_MouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tappetWindow, new object[] { rows, release });
                 Assert.Equal(CAMTappetActionType.Direction, track.GetTappet(0).PositivePass.ActionType & CAMTappetActionType.Direction);
                 Assert.Equal(180, track.GetTappet(0).X, 0);
+                // Without a cam the rows go, their ID boxes with them.
+                rows.UpdateObject(null);
+                Assert.Empty(rows.Controls);
             }
         }
 

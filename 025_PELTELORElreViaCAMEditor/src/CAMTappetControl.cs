@@ -269,12 +269,12 @@ namespace _3S.ElreVia.CAMEditor
                         trackConfig.EmptyTrack = k == cam.NumberOfTappetTracks;
                     }
                 }
+            }
 
-                foreach (TappetTrackDisplayConfig Track in TmpTracks.Values)
-                {
-                    // Rows no longer present lose their ID box from the panel.
-                    Controls.Remove(Track._tbTrackID);
-                }
+            foreach (TappetTrackDisplayConfig Track in TmpTracks.Values)
+            {
+                // Rows no longer present lose their ID box from the panel.
+                Controls.Remove(Track._tbTrackID);
             }
 
             Select();
