@@ -269,6 +269,10 @@ namespace GMProgrammer.Tests
                 knife.EndEdit();
                 Assert.Equal(new List<double> { 1, 40, 10, 100 }, cam.GetProfilesdata("Rotary knife A"));
                 Assert.NotEqual(before, cam.GetSegment(0).StartPoint.V);
+                // Without a cam the tappet rows go, their ID boxes with them.
+                CAMTappetControl rows = Find<CAMTappetControl>(editor).Single();
+                rows.UpdateObject(null);
+                Assert.Empty(rows.Controls);
             }
         }
 

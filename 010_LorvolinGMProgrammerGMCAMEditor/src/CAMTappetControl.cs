@@ -134,11 +134,11 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     iOffset += tt.PaintArea.Height;
                     tt.EmptyTrack = (i == cam.NumberOfTappetTracks);
                 }
-
-                // removing all still existing unused configs and delete them
-                foreach (TappetTrackDisplayConfig ttdc in htTracksOld.Values)
-                    this.Controls.Remove(ttdc._tbTrackID);
             }
+
+            // removing all still existing unused configs and delete them
+            foreach (TappetTrackDisplayConfig ttdc in htTracksOld.Values)
+                this.Controls.Remove(ttdc._tbTrackID);
 
             // The guard is cleared before Invalidate so the requested repaint is not skipped by
             // the check in OnPaint.
