@@ -118,8 +118,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     }
                     else if (items3[1].Contains("<"))
                     {
-                        flag &= GetValue(items3[0]) < GetValue(items3[1].Split(new char[] { '<' })[0]);
-                        flag &= GetValue(items3[1].Split(new char[] { '<' })[0]) <= GetValue(items3[1].Split(new char[] { '<' })[1]);
+                        flag &= GetValue(items3[0]) <= GetValue(items3[1].Split(new char[] { '<' })[0]);
+                        flag &= GetValue(items3[1].Split(new char[] { '<' })[0]) < GetValue(items3[1].Split(new char[] { '<' })[1]);
 
                     }
                     else
