@@ -295,6 +295,8 @@ namespace GMProgrammer.Tests
             Assert.True(either.CheckRange(1));
             either.Profiledatas[1] = 7;
             Assert.False(either.CheckRange(1));
+            either.Profiledatas[1] = 6;
+            Assert.True(either.CheckRange(1));
             // "low <= value < high" takes its low bound and not its high one.
             var bounds = new TestKnife("3 <= R < 5");
             Assert.True(bounds.CheckRange(0));

@@ -162,8 +162,8 @@ namespace Lorvolin.GMProgrammer.GMCAMEditor
                     }
                     else if (items5[1].Contains(">"))
                     {
-                        flag &= GetValue(items5[0]) > GetValue(items5[1].Split(new char[] { '>' })[0]);
-                        flag &= GetValue(items5[1].Split(new char[] { '>' })[0]) >= GetValue(items5[1].Split(new char[] { '>' })[1]);
+                        flag &= GetValue(items5[0]) >= GetValue(items5[1].Split(new char[] { '>' })[0]);
+                        flag &= GetValue(items5[1].Split(new char[] { '>' })[0]) > GetValue(items5[1].Split(new char[] { '>' })[1]);
                     }
                     else
                     {
