@@ -149,6 +149,21 @@ namespace GMProgrammer.Tests
         }
 
         [Fact]
+        public void ARemovedCallLeavesTheCallList()
+        {
+            using (GMMainForm frame = MainWindowTests.StartHost())
+            {
+                GMTaskEditor editor = OpenTask(frame, "2_User", out IProject project, out Guid task);
+                DataGridView calls = Find<DataGridView>(editor, "dgvPous");
+
+                calls.Rows[0].Selected = true;
+                Find<ToolStrip>(editor, "toolStrip1").Items["toolRemoveCall"].PerformClick();
+                Assert.Equal(new[] { "Axis_PRG" }, Stored(project, task).POUs.Select(p => p.Name));
+                Assert.Equal(new[] { "Axis_PRG" }, calls.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+            }
+        }
+
+        [Fact]
         public void PrintoutOfAUserTaskHoldsTypePriorityAndInterval()
         {
             using (GMMainForm frame = MainWindowTests.StartHost())

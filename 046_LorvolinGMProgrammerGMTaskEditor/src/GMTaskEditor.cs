@@ -2175,6 +2175,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 }
 
                 Save(true);
+                Refill();
             }            
         }
 
