@@ -145,6 +145,7 @@ namespace GMProgrammer.Tests
                 calls.Rows[0].Selected = true;
                 Find<ToolStrip>(editor, "toolStrip1").Items["toolMoveDown"].PerformClick();
                 Assert.Equal(new[] { "Axis_PRG", "PLC_PRG" }, Stored(project, task).POUs.Select(p => p.Name));
+                Assert.Equal(new[] { "Axis_PRG", "PLC_PRG" }, calls.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
             }
         }
 

@@ -2198,6 +2198,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 {
                     this.GetTaskToModify().POUs[selectedRows[0].Index] = pou;
                     this.Save(true);
+                    this.Refill();
                 }
             }
         }
@@ -2219,6 +2220,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 this.GetTaskToModify().POUs[index - 1] = pou;
                
                 this.Save(true);
+                this.Refill();
                 this.dgvPous.Rows[index - 1].Selected = true;
             }
         }
@@ -2240,6 +2242,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 this.GetTaskToModify().POUs[index + 1] = pou;
                 
                 this.Save(true); 
+                this.Refill();
                 this.dgvPous.Rows[index + 1].Selected = true;
             }
         }
