@@ -2141,7 +2141,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 return;
             }
 
-            IPouObject pou = GetTaskToModify().CreatePOU(idPou);
+            IPouObject pou = GetTaskToModify()?.CreatePOU(idPou);
             if (pou != null)
             {
                 GetTaskToModify().POUs.Add(pou);
@@ -2193,7 +2193,7 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                     return;
                 }
 
-                IPouObject pou = this.GetTaskToModify().CreatePOU(idPou);
+                IPouObject pou = this.GetTaskToModify()?.CreatePOU(idPou);
                 if (pou != null)
                 {
                     this.GetTaskToModify().POUs[selectedRows[0].Index] = pou;
@@ -2213,6 +2213,11 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
             {
                 int index = selectedRows[0].Index;
                 
+                if (this.GetTaskToModify() == null)
+                {
+                    return;
+                }
+
                 IPouObject pou = this.GetTaskToModify().POUs[index];
                 // Swaps with the row above. The button is disabled on the first row, so index - 1
                 // is never negative here.
@@ -2235,6 +2240,11 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
             {
                 int index = selectedRows[0].Index;
                 
+                if (this.GetTaskToModify() == null)
+                {
+                    return;
+                }
+
                 IPouObject pou = this.GetTaskToModify().POUs[index];
                 // Swaps with the row below. The button is disabled on the last row, so index + 1
                 // stays in range.
@@ -2322,6 +2332,11 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 if ((dragData.SourceProjectHandle == SystemInstances.Engine.Projects.PrimaryProject.Handle)
                     && (dragData.SourceProcessHandle == Process.GetCurrentProcess().Id))
                 {
+                    if (GetTaskToModify() == null)
+                    {
+                        return;
+                    }
+
                     foreach (Guid objGuid in dragData.ObjectGuids)
                     {
                         IMetaObjectStub metaObject = SystemInstances.ObjectMgr.GetMetaObjectStub(dragData.SourceProjectHandle, objGuid);
@@ -2466,7 +2481,13 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
             string name = tmpDGV[e.ColumnIndex, e.RowIndex].Value.ToString();
             if (tkObject.POUs[e.RowIndex].Comment != name)
             {
-                this.GetTaskToModify().POUs[e.RowIndex].Comment = name;
+                ITaskObject tObject = this.GetTaskToModify();
+                if (tObject == null)
+                {
+                    return;
+                }
+
+                tObject.POUs[e.RowIndex].Comment = name;
                 this.Save(true);
                 if (this.metaObject == null)
                 {
