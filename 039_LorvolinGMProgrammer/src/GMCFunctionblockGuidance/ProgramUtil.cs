@@ -621,8 +621,9 @@ namespace Lorvolin.GMProgrammer.GMCFunctionblockGuidance
                 foreach (var operand in inoutOperands)
                 {
                     // The widest input value, in grid cells, sets how far left of the box the
-                    // input variables are placed. Value must be non-null here, or ToString throws.
-                    InputMaxLength = Math.Max(StringToGridWidth(editor.ProjectHandle,objectGuid,  operand.Value.ToString()), InputMaxLength);
+                    // input variables are placed. An input without a variable (null value) is
+                    // measured as empty text.
+                    InputMaxLength = Math.Max(StringToGridWidth(editor.ProjectHandle,objectGuid,  (string)operand.Value), InputMaxLength);
                     if (operand.Flag == VarFlag.InOut)
                     {
                         ICFCPin cFCPinHoge2 = ComponentManager.Singleton.CreateInstance<ICFCPin>(GMProgrammerGuidDefine.GUIDCFCINOUTPUTPIN);
