@@ -138,7 +138,12 @@ namespace GMProgrammer.Tests
                 SystemInstances.ObjectMgr.ObjectModified += (s, e) => commits += e.ObjectGuid == task ? 1 : 0;
                 DataGridView calls = Find<DataGridView>(editor, "dgvPous");
 
-                calls.Rows[0].Cells[1].Value = "main program";
+                frame.Show();
+                calls.CurrentCell = calls.Rows[0].Cells[1];
+                calls.BeginEdit(false);
+                calls.EditingControl.Text = "main program";
+                calls.EndEdit();
+                Application.DoEvents();
                 Assert.Equal(1, commits);
                 Assert.Equal("main program", Stored(project, task).POUs[0].Comment);
 

@@ -2491,7 +2491,9 @@ namespace Lorvolin.GMProgrammer.GMTaskEditor
                 this.Save(true);
                 if (this.metaObject == null)
                 {
-                    this.Refill();
+                    // The rows are refilled after the grid has ended its edit, which clearing
+                    // them inside this event would break.
+                    this.BeginInvoke(new MethodInvoker(this.Refill));
                 }
             }
         }
